@@ -1,0 +1,16 @@
+using Android.Views;
+using Android.Widget;
+using com.mivalin.android.core.Views.Visibility;
+using Shared;
+
+namespace com.mivalin.android.core
+{
+    public class EwpsViewTopNavBar :  IEwpsViewTopNavBar {
+		/// <summary>
+		/// Deliberately empty; subclasses may override it to set up a back button.
+		/// </summary>
+		public virtual void InitializeBackButton(View root)
+		{
+		}
+	}
+}

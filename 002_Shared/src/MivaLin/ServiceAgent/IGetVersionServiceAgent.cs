@@ -1,0 +1,15 @@
+using com.mivalin.android.backend.sdk.ServiceAgent;
+using Shared;
+using System;
+
+namespace MivaLin.ServiceAgent
+{
+    /// <summary>
+    /// Initialize takes only a callback, which receives the version response once Execute
+    /// completes.
+    /// </summary>
+    public interface IGetVersionServiceAgent : IServiceAgentBase
+    {
+        void Initialize(Action<VersionResponse> callback);
+    }
+}

@@ -1,0 +1,8 @@
+namespace MivaLin.ServiceAgent
+{
+    public interface ISetupServiceAgent
+    {
+        void Register();
+        void RegisterMock();
+    }
+}

@@ -1,0 +1,13 @@
+using com.mivalin.android.backend.sdk.ServiceAgent;
+using System;
+
+namespace MivaLin.ServiceAgent
+{
+    /// <summary>
+    /// Stars is a double, so fractional ratings can be sent along with the text.
+    /// </summary>
+    public interface IShoppingExperienceServiceAgent : IServiceAgentBase
+    {
+        void Initialize(double stars, String text, Int64 orderId, Action successCallback);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Shared
+{
+    public class AdminDisabledSmartExcpetion : SmartException
+    {
+        /// <summary>
+        /// Code 415, Password level, alongside the expired case.
+        /// </summary>
+        public AdminDisabledSmartExcpetion() : base(415, ExceptionLevel.Password) { }
+    }
+}

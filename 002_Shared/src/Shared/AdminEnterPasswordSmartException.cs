@@ -1,0 +1,10 @@
+namespace Shared
+{
+    public class AdminEnterPasswordSmartException : SmartException
+    {
+        /// <summary>
+        /// Password level makes the UI prompt for the admin password.
+        /// </summary>
+        public AdminEnterPasswordSmartException() : base(30001, ExceptionLevel.Password) { }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Shared
+{
+    public class AdminWrongPasswordSmartException : SmartException
+    {
+        /// <summary>
+        /// Same Password level as the prompt, so the user can type the password again.
+        /// </summary>
+        public AdminWrongPasswordSmartException() : base(30002, ExceptionLevel.Password) { }
+    }
+}

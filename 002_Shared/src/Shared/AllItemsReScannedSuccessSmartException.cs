@@ -1,0 +1,10 @@
+namespace Shared
+{
+    public class AllItemsReScannedSuccessSmartException : SmartException
+    {
+        /// <summary>
+        /// Info level: a success notice routed through the error pipeline.
+        /// </summary>
+        public AllItemsReScannedSuccessSmartException() : base(30003, ExceptionLevel.Info) { }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Shared
+{
+    public class CreditCardCvvInvalidSmartException : SmartException
+    {
+        /// <summary>
+        /// Code 50006: a CVV is present but invalid.
+        /// </summary>
+        public CreditCardCvvInvalidSmartException() : base(50006, ExceptionLevel.Error) { }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Shared
+{
+    public class CreditCardInvalidExpDateSmartException : SmartException
+    {
+        /// <summary>
+        /// Code 50004 covers the expiry date check.
+        /// </summary>
+        public CreditCardInvalidExpDateSmartException() : base(50004, ExceptionLevel.Error) { }
+    }
+}

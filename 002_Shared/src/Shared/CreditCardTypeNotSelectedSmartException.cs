@@ -1,0 +1,10 @@
+namespace Shared
+{
+    public class CreditCardTypeNotSelectedSmartException : SmartException
+    {
+        /// <summary>
+        /// Payment validation codes run from 50001 upward, one per field check.
+        /// </summary>
+        public CreditCardTypeNotSelectedSmartException() : base(50001, ExceptionLevel.Error) { }
+    }
+}

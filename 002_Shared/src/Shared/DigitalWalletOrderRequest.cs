@@ -1,0 +1,9 @@
+namespace Shared
+{
+    public class DigitalWalletOrderRequest : BaseOrderRequest
+    {
+        public DigitalWalletOrderRequest(long orderId) : base(orderId)
+        {
+        }
+    }
+}

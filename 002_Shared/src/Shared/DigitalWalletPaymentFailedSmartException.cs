@@ -1,0 +1,10 @@
+namespace Shared
+{
+    public class DigitalWalletPaymentFailedSmartException : SmartException
+    {
+        /// <summary>
+        /// Code 50007: the wallet payment did not complete.
+        /// </summary>
+        public DigitalWalletPaymentFailedSmartException() : base(50007, ExceptionLevel.Error) { }
+    }
+}

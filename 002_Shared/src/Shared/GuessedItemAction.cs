@@ -1,0 +1,10 @@
+namespace Shared
+{
+    /// <summary>
+    /// Whether a guessed item is added or removed.
+    /// </summary>
+    public enum GuessedItemAction
+    {
+        Add, Remove
+    }
+}

@@ -1,0 +1,10 @@
+namespace Shared
+{
+    public class HistoryInvoiceNotFoundSmartException : SmartException
+    {
+        /// <summary>
+        /// Code 60002 at Error level.
+        /// </summary>
+        public HistoryInvoiceNotFoundSmartException() : base(60002, ExceptionLevel.Error) { }
+    }
+}

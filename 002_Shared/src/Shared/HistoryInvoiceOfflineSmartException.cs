@@ -1,0 +1,10 @@
+namespace Shared
+{
+    public class HistoryInvoiceOfflineSmartException : NetworkSmartException
+    {
+        /// <summary>
+        /// Code 10002: invoice history needs the network.
+        /// </summary>
+        public HistoryInvoiceOfflineSmartException() : base(10002, ExceptionLevel.Error) { }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Shared
+{
+    /// <summary>
+    /// Menu delegate set up with its action delegate.
+    /// </summary>
+    public interface IAdminOrderTabDotsMenuDelegate : IDotsMenuDelegate
+    {
+        void Initialize(IAdminOrderTabDotsMenuActionDelegate actionDelegate);
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+namespace Shared
+{
+    /// <summary>
+    /// Checks whether a package is in the foreground.
+    /// </summary>
+    public interface IAppForeground
+    {
+        Boolean IsAppForeground(String package = "mivalin");
+    }
+}

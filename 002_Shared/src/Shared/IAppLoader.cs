@@ -1,0 +1,10 @@
+namespace Shared
+{
+    /// <summary>
+    /// Loads the app.
+    /// </summary>
+    public interface IAppLoader
+    {
+        void Load();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Shared
+{
+    /// <summary>
+    /// Unloads the app.
+    /// </summary>
+    public interface IAppUnloader
+    {
+        void Unload();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Shared
+{
+    /// <summary>
+    /// Updates the app.
+    /// </summary>
+    public interface IAppUpdater
+    {
+        void Update();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Shared {
+    /// <summary>
+    /// Action handler that needs no input; Initialize takes no arguments.
+    /// </summary>
+    public interface ICalculateWeightActionHandler : IActionHandlerBase {
+        void Initialize();
+    }
+}

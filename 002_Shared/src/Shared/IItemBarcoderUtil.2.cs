@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace Shared
+{
+	/// <summary>
+	/// Barcode helpers: parse into string fields, and test for a weighted item.
+	/// </summary>
+	public interface IItemBarcoderUtil
+	{
+		Dictionary<string, string> parseBarcode(string barcode);
+		bool isWeightedItem(string barcode);
+	}
+}

@@ -1,0 +1,10 @@
+namespace Shared
+{
+    /// <summary>
+    /// Reports what kind of device the app runs on.
+    /// </summary>
+    public interface IMobileDeviceProperties
+    {
+        DeviceType getDeviceType();
+    }
+}

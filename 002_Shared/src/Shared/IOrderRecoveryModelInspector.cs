@@ -1,0 +1,14 @@
+using MvvmCross;
+using MvvmCross.Plugin.Messenger;
+using Shared.MivaLin;
+
+namespace Shared
+{
+    /// <summary>
+    /// Holds the order being recovered.
+    /// </summary>
+    public interface IOrderRecoveryModelInspector
+    {
+        SmartOrder Order { get; set; }
+	}
+}

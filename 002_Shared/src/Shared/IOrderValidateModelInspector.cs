@@ -1,0 +1,17 @@
+using Microsoft.Extensions.Configuration;
+using MvvmCross;
+using MvvmCross.Plugin.Messenger;
+using Shared.MivaLin;
+
+namespace Shared
+{
+    /// <summary>
+    /// Order under validation and how many carts were validated.
+    /// </summary>
+    public interface IOrderValidateModelInspector
+    {
+        SmartOrder Order { get; set; }
+
+		int CartsValidated { get; set; }
+    }
+}

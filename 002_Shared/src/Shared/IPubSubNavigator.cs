@@ -1,0 +1,10 @@
+namespace Shared
+{
+    /// <summary>
+    /// Single navigation entry point with no arguments.
+    /// </summary>
+    public interface IPubSubNavigator
+    {
+        void navigate();
+    }
+}

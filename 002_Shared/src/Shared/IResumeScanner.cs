@@ -1,0 +1,15 @@
+using com.mivalin.devices.scanner.core;
+
+namespace Shared
+{
+    /// <summary>
+    /// Single method to resume scanning.
+    /// </summary>
+    public interface IResumeScanner
+    {
+
+        void resumeScanner();
+
+    }
+
+}

@@ -1,0 +1,10 @@
+namespace Shared
+{
+    public class InvoiceDownloadFailedSmartException : SmartException
+    {
+        /// <summary>
+        /// Warning level, so a failed download can be retried by the user.
+        /// </summary>
+        public InvoiceDownloadFailedSmartException() : base(60003, ExceptionLevel.Warning) { }
+    }
+}

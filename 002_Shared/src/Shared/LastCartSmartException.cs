@@ -1,0 +1,10 @@
+namespace Shared
+{
+    public class LastCartSmartException : SmartException
+    {
+        /// <summary>
+        /// Approve level: asks for confirmation when the cart is the last one.
+        /// </summary>
+        public LastCartSmartException() : base(30009, ExceptionLevel.Approve) { }
+    }
+}

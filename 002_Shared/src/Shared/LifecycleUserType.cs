@@ -1,0 +1,11 @@
+namespace Shared
+{
+    /// <summary>
+    /// Separates customer sessions from operator sessions.
+    /// </summary>
+    public enum LifecycleUserType
+    {
+        Customer,
+        Operator
+    }
+}

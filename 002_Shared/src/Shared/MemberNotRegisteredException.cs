@@ -1,0 +1,10 @@
+namespace Shared
+{
+    public class MemberNotRegisteredException : SmartException
+    {
+        /// <summary>
+        /// Approve level, so the shopper is asked to decide instead of being blocked.
+        /// </summary>
+        public MemberNotRegisteredException() : base(90002, ExceptionLevel.Approve) { }
+    }
+}

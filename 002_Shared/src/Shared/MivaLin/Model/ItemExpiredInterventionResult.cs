@@ -1,0 +1,12 @@
+namespace Shared.MivaLin.Model
+{
+    /// <summary>
+    /// Adds no fields; uses the base serialization.
+    /// </summary>
+    public class ItemExpiredInterventionResult : AbstractInterventionResult
+    {
+        public ItemExpiredInterventionResult()
+        {
+		}
+	}
+}

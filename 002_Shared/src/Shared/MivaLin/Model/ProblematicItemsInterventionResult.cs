@@ -1,0 +1,13 @@
+namespace Shared.MivaLin.Model
+{
+    /// <summary>
+    /// Adds no fields; uses the base serialization.
+    /// </summary>
+    public class ProblematicItemsInterventionResult : AbstractInterventionResult
+    {
+        public ProblematicItemsInterventionResult()
+        {
+        }
+
+    }
+}

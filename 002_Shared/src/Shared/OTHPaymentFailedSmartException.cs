@@ -1,0 +1,10 @@
+namespace Shared
+{
+    public class OTHPaymentFailedSmartException : SmartException
+    {
+        /// <summary>
+        /// Code 50008, Error level.
+        /// </summary>
+        public OTHPaymentFailedSmartException() : base(50008, ExceptionLevel.Error) { }
+    }
+}

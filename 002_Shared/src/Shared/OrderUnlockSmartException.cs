@@ -1,0 +1,10 @@
+namespace Shared
+{
+    public class OrderUnlockSmartException: SmartException
+    {
+        /// <summary>
+        /// Approve level with no button keys, so the prompt uses the base class defaults.
+        /// </summary>
+        public OrderUnlockSmartException() : base(40012, ExceptionLevel.Approve) {}
+    }
+}

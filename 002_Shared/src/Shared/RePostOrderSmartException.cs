@@ -1,0 +1,11 @@
+namespace Shared
+{
+    public class RePostOrderSmartException: SmartException
+    {
+        /// <summary>
+        /// The two strings are keys for the button labels, passed as the okay and cancel keys in
+        /// that order.
+        /// </summary>
+        public RePostOrderSmartException() : base(40014, ExceptionLevel.Approve, "confirm", "cancel") { }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Shared
+{
+    public class RemoveAllCartsException : SmartException
+    {
+        /// <summary>
+        /// Approve level: the confirmation before removing all carts.
+        /// </summary>
+        public RemoveAllCartsException() : base(30011, ExceptionLevel.Approve) { }
+    }
+}

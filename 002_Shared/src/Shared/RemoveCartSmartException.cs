@@ -1,0 +1,10 @@
+namespace Shared
+{
+    public class RemoveCartSmartException : SmartException
+    {
+        /// <summary>
+        /// Approve level: removing a cart must be confirmed.
+        /// </summary>
+        public RemoveCartSmartException() : base(30010, ExceptionLevel.Approve) { }
+    }
+}

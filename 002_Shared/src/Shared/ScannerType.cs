@@ -1,0 +1,11 @@
+namespace Shared
+{
+    /// <summary>
+    /// Which scanner reads barcodes.
+    /// </summary>
+    public enum ScannerType
+    {
+        Camera,
+        Laser
+    }
+}

@@ -1,0 +1,12 @@
+namespace Shared
+{
+    public class UnauthorizedSmartException : SmartException
+    {
+        /// <summary>
+        /// Fixed code 80401 at Error level.
+        /// </summary>
+        public UnauthorizedSmartException() : base(80401, ExceptionLevel.Error)
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Shared
+{
+    /// <summary>
+    /// Units for weights.
+    /// </summary>
+    public enum UnitOfMeasure
+    {
+        Gr,
+        Kg,
+        Lb
+    }
+}

@@ -1,0 +1,10 @@
+namespace Shared
+{
+    public class WifiAvailableException : NetworkSmartException
+    {
+        /// <summary>
+        /// Shares code 10004 with WifiAvailableConfirmException; this one is the Info-level notice.
+        /// </summary>
+        public WifiAvailableException() : base(10004, ExceptionLevel.Info) { }
+    }
+}
