@@ -11,7 +11,6 @@ using global::Android.Content;
 using Android.Support.V4.Content;
 using com.mivalin.android.core.sdk;
 using Shared;
-using MvvmCross.Binding.Droid.Views;
 using Shared.MivaLin.Views.Converters;
 using global::Android.Graphics;
 using global::Android.Content.Res;

@@ -1,7 +1,6 @@
 using Android.App;
 using Android.OS;
 using Android.Support.V7.Widget;
-using MvvmCross.Droid.Binding;
 using MvvmCross.Binding.BindingContext;
 using Shared;
 using com.mivalin.android.devices;

@@ -2,7 +2,6 @@ using System;
 using Android.App;
 using Android.OS;
 using com.mivalin.android.core.sdk;
-using MvvmCross.Platforms.Android.Views.Fragments;
 using MvvmCross.Platforms.Android.Views;
 using Android.Content;
 using MvvmCross.Platforms.Android.Core;

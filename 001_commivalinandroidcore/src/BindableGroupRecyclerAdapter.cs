@@ -20,7 +20,6 @@ using com.mivalin.android.core.ItemInfo;
 using com.mivalin.android.core.sdk;
 using com.mivalin.android.core.scanditBarcode;
 using com.mivalin.android.core.scanditBarcode.ScanSettings;
-using MvvmCross.Platform;
 using Shared;
 using MivaLin.ScannedItemsControllers;
 using MivaLin.Views.Converters;

@@ -7,7 +7,6 @@ using Android.Support.V7.Widget;
 using Android.Content;
 using Shared;
 using MvvmCross.Binding.BindingContext;
-using MvvmCross.Binding.Droid.BindingContext;
 using com.mivalin.android.core.sdk;
 using global::Android.Widget;
 using global::Android.Graphics;

@@ -5,7 +5,6 @@ using Android.Content.Res;
 using Android.Graphics;
 using Android.Views;
 using MvvmCross.Binding.BindingContext;
-using MvvmCross.Binding.Droid.BindingContext;
 using Shared;
 using com.mivalin.android.core.sdk;
 

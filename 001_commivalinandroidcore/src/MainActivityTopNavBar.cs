@@ -1,6 +1,5 @@
 using Android.Views;
 using Android.Widget;
-using com.mivalin.android.core.Views.Visibility;
 using Shared;
 
 namespace com.mivalin.android.core

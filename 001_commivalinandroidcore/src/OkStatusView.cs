@@ -12,8 +12,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Shared;
 using com.mivalin.android.core.sdk;
-using static com.mivalin.android.core.Utils.LocalizeHelper;
-using MvvmCross.Binding.Droid;
 using MvvmCross.Binding.BindingContext;
 using System.IO;
 using com.mivalin.android.core.Views.Image;

@@ -13,7 +13,6 @@ using com.mivalin.android.core.sdk;
 using Android.Telephony;
 using Android.Support.V7.Widget;
 
-using MvvmCross.Platform.IoC;
 using MvvmCross.Binding.BindingContext;
 
 namespace com.mivalin.android.core

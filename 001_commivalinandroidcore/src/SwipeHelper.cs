@@ -12,7 +12,6 @@ using Android.Views;
 using Android.Widget;
 using com.mivalin.android.core.sdk;
 using Shared;
-using SharedXamarin.Android;
 
 namespace com.mivalin.android.core
 {

@@ -8,12 +8,10 @@ using Android.Views;
 using Android.Widget;
 using Android.Graphics;
 using Shared;
-using MvvmCross.Binding.Droid;
 using MvvmCross.Binding.BindingContext;
 using com.mivalin.android.core.sdk;
 using Android.Content.PM;
 using Android.Webkit;
-using static com.mivalin.android.core.Utils.LocalizeHelper;
 
 namespace com.mivalin.android.core {
 	[Activity(Label = "VerifyCartView", ScreenOrientation = ScreenOrientation.Portrait)]

@@ -1,5 +1,5 @@
 using com.mivalin.Sampling.core;
-using com.mivalin.sampling.core;
+using com.mivalin.Sampling.core;
 using Shared;
 using Shared.MivaLin;
 

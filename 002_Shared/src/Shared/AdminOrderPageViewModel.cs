@@ -6,10 +6,6 @@ using System.Net.Http;
 using System.Collections.Generic;
 using Android.OS;
 using MvvmCross.ViewModels;
-using Shared.MivaLin.Ui.Model;
-using Shared.MivaLin.Util.Ui;
-using Shared.MivaLin.Api.Operator;
-using Shared.MivaLin.Model.Transaction;
 
 namespace Shared {
 /// <summary>

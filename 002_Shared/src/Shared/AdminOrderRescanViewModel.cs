@@ -7,15 +7,9 @@ using System.Collections.Generic;
 using Android.OS;
 using MvvmCross.ViewModels;
 using System.Linq;
-using Shared.MivaLin.Modes;
-using Shared.MivaLin.Api.Operator;
-using Shared.MivaLin.Model.Transaction;
 using com.mivalin.devices.api;
 
 namespace Shared {
-    using Shared.MivaLin.Ui.Model;
-    using Shared.MivaLin.Ui.Admin.Rescan;
-    using Shared.MivaLin.Ui.Common;
 
 /// <summary>
 /// Lets staff rescan an order's items; an item counts as verified when its admin verification

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Shared.MivaLin.Model.Transaction;
 
 namespace Shared {
 public class AdminOrderTabDotsMenuDelegate : IAdminOrderTabDotsMenuDelegate, IDotsMenuDelegate {

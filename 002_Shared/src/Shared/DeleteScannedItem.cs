@@ -1,6 +1,4 @@
 using System;
-using Shared.MivaLin.Contracts.Service;
-using Shared.MivaLin.Interfaces.Service;
 using Shared.MivaLin.Model;
 
 namespace Shared

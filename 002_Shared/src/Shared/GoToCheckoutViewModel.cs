@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Shared.Viewmodels;
 using MivaLin.ServiceAgent;
 
 namespace Shared

@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using Android.App;
-using com.mivalin.devices.scale.android;
 using com.mivalin.devices.scale.api;
 using Shared.MivaLin;
 

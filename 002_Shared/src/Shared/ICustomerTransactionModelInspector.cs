@@ -1,5 +1,4 @@
 using MvvmCross;
-using MvvmCross.Plugin.Messenger;
 using System;
 
 namespace Shared

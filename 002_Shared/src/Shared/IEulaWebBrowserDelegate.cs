@@ -5,7 +5,6 @@ using System.Runtime.Serialization.Json;
 using System.Timers;
 using Android.Content;
 using com.mivalin.devices;
-using Shared.MivaLin.FileLog;
 
 namespace Shared {
 	/// <summary>

@@ -5,9 +5,8 @@ namespace Shared
 	/// <summary>
 	/// Barcode helpers: parse into string fields, and test for a weighted item.
 	/// </summary>
-	public interface IItemBarcoderUtil
+	public partial interface IItemBarcoderUtil
 	{
 		Dictionary<string, string> parseBarcode(string barcode);
-		bool isWeightedItem(string barcode);
 	}
 }

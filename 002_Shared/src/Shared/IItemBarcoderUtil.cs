@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Shared
 {
-    public interface IItemBarcoderUtil : IBarcodeUtil
+    public partial interface IItemBarcoderUtil : IBarcodeUtil
     {
         bool isWeightedItem(string barcode);
     }

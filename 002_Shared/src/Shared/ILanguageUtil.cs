@@ -1,4 +1,3 @@
-using BarcodeLib.BarcodeReader.MultiFormat.Algorithm.RSSE;
 using System;
 
 namespace Shared

@@ -1,6 +1,5 @@
 using Microsoft.Extensions.Configuration;
 using MvvmCross;
-using MvvmCross.Plugin.Messenger;
 using System;
 
 namespace Shared

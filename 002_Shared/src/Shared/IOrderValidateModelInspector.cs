@@ -1,6 +1,5 @@
 using Microsoft.Extensions.Configuration;
 using MvvmCross;
-using MvvmCross.Plugin.Messenger;
 using Shared.MivaLin;
 
 namespace Shared

@@ -1,4 +1,3 @@
-using com.mivalin.devices.scanner.core;
 
 namespace Shared
 {

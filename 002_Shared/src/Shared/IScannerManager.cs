@@ -1,6 +1,5 @@
 using Android.Support.V4.Util.Print;
 using com.mivalin.devices.api;
-using MvvmCross.Plugin.Messenger;
 using Shared.MivaLin;
 using System;
 

@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MvvmCross.Core.ViewModels;
-using MvvmCross.Platform;
 using Newtonsoft.Json;
 using Shared;
 using System.Timers;
 using Shared.MivaLin.Model;
-using MivaLin.Plugin.NavigationDelegates;
 
 #if __IOS__
 using AVFoundation;

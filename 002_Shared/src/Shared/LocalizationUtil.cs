@@ -1,5 +1,4 @@
 using System;
-using MivaLin.Plugin.NavigationDelegates;
 
 namespace Shared
 {

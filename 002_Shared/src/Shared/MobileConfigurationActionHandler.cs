@@ -3,8 +3,6 @@ using System.Threading.Tasks;
 using Android.Support.V4.View;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using MivaLin.Api;
-using MivaLin.ProxyCommandHandler;
 using MivaLin.ServiceAgent;
 using Shared;
 

@@ -13,15 +13,4 @@ namespace Shared
     {
         List<MultipleCartsRow> Carts { get; set; }
     }
-
-    /// <summary>
-    /// Declares the same Carts and HasCarts members as the two interfaces above without extending
-    /// them.
-    /// </summary>
-    public interface IMultipleCartsModelInspector
-    {
-        bool IsFullRow { get; set; }
-		List<MultipleCartsRow> Carts { get; set; }
-		bool HasCarts { get; set; }
-	}
 }

@@ -1,6 +1,5 @@
 using System;
 using MivaLin.ServiceAgent;
-using Shared.MivaLin.Contracts.Service;
 
 namespace Shared
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Assets.Shared;
 using MivaLin.ServiceAgent;
 
 namespace Shared

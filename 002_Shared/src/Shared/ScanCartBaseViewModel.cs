@@ -1,5 +1,4 @@
 using System;
-using Assets.Shared;
 using MivaLin.ServiceAgent;
 using com.mivalin.devices.api;
 

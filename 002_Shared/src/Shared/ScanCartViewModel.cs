@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Shared;
-using Assets.Shared.Model;
-using Assets.Shared.ViewModels;
 using MivaLin.ServiceAgent;
 
 namespace Shared

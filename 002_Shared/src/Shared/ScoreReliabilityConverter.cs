@@ -1,4 +1,3 @@
-using MvvmCross.Converters;
 using Shared;
 using Shared.MivaLin.Views.Converters;
 

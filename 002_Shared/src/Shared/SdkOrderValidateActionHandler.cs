@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using MivaLin.ServiceAgent;
-using static MivaLin.ServiceAgent.ServiceAgentBase;
 
 namespace Shared
 {

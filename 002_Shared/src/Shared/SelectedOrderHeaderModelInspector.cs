@@ -1,6 +1,5 @@
 using System;
 using Shared.MivaLin.Model;
-using static Shared.Model.AdminOrderDetails.OrderDetailsViewModel;
 
 namespace Shared
 {

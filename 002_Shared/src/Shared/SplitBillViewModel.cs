@@ -1,4 +1,3 @@
-using Shared.MivaLin.Checkout.Payment.SplitBill;
 using MvvmCross.Commands;
 
 namespace Shared

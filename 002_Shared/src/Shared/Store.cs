@@ -3,14 +3,6 @@ using Shared;
 using Android.OS;
 using MvvmCross.ViewModels;
 using Shared.MivaLin.Model;
-using Shared.MivaLin.Base;
-using Shared.MivaLin.Api.Shopper;
-using Shared.MivaLin.Api.Common;
-using Shared.MivaLin.Api.Merchant;
-using Shared.MivaLin.Api.Operator;
-using Shared.MivaLin.Util.Validation;
-using Shared.MivaLin.Modes;
-using Shared.MivaLin.Model.Transaction;
 
 namespace Shared {
 /// <summary>

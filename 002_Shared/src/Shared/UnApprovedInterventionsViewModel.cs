@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Shared.MivaLin.Interfaces.Service;
 using Shared.MivaLin.Model;
 using Java.IO;
 using MvvmCross.Commands;

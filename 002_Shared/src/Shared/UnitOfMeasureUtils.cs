@@ -1,5 +1,4 @@
 using System;
-using MivaLin.Plugin.Converters;
 using Shared.MivaLin.Views.Converters;
 
 namespace Shared

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using RabbitMQ.Client;
 using MivaLin.ServiceAgent;
-using static MivaLin.ServiceAgent.ServiceAgentBase;
 
 namespace Shared
 {

@@ -1,6 +1,4 @@
-using com.mivalin.android.backend.sdk.ServiceAgent;
 using System;
-using static MivaLin.Service.GetLiveWeightService;
 
 namespace MivaLin.ServiceAgent
 {

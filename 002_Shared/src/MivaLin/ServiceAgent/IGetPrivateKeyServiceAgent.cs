@@ -1,4 +1,3 @@
-using com.mivalin.android.backend.sdk.ServiceAgent;
 using System;
 
 namespace MivaLin.ServiceAgent

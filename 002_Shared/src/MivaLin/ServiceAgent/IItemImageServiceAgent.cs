@@ -1,6 +1,4 @@
-using MivaLin.Service;
 using System;
-using com.mivalin.android.backend.sdk.ServiceAgent;
 
 namespace MivaLin.ServiceAgent
 {

@@ -1,5 +1,3 @@
-using com.mivalin.android.backend.sdk.ServiceAgent;
-using com.mivalin.led.equalization;
 using Shared;
 using System;
 

@@ -1,4 +1,3 @@
-using com.mivalin.android.backend.sdk.ServiceAgent;
 using Shared;
 using System;
 using System.Collections.Generic;

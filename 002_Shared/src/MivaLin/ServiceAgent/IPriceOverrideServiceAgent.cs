@@ -1,6 +1,5 @@
 using Shared;
 using System;
-using com.mivalin.android.backend.sdk.ServiceAgent;
 
 namespace MivaLin.ServiceAgent
 {

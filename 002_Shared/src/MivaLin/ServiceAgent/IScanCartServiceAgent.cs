@@ -1,8 +1,4 @@
-using com.mivalin.android.backend.sdk.LogicalProducts;
-using com.mivalin.android.backend.sdk.ServiceAgent;
 using com.mivalin.android.core.sdk;
-using com.mivalin.app;
-using com.mivalin.util;
 using Shared;
 using System;
 

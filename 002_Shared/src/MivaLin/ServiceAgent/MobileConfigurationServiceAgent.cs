@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Android.OS;
 using Android.Runtime;
 using MvvmCross;
-using MvvmCross.Base;
 using Newtonsoft.Json;
 using Shared;
 using Shared.MivaLin.Contracts.Converters;

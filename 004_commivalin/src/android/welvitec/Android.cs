@@ -21,7 +21,6 @@ using Shared;
 using com.mivalin.android.core;
 using com.mivalin.android.core.sdk.API;
 using com.mivalin.payment.cashier.core;
-using com.mivalin.android.core.sdk.EwpsScannerIntegrationApi;
 using com.mivalin.payment.PaymentTower.core;
 using com.mivalin.android.payment.cashier;
 using com.mivalin.android.payment.PaymentTower;

@@ -1,9 +1,5 @@
-using MvvmCross.Core.ViewModels;
 using Shared;
-using MivaLin.ServiceAgent.ScaleServiceAgent;
 using com.mivalin.devices.api;
-using com.mivalin.mobilebar.shared.Sampling.Core.ItemSampleScanning.BeanColsDynamicInspectors;
-using com.mivalin.exceptions;
 
 namespace com.mivalin.Sampling.core
 {

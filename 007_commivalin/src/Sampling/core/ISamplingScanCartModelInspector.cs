@@ -2,7 +2,6 @@ using com.mivalin.devices.api;
 using Shared;
 using System;
 
-using com.mivalin.mobilebar.shared.Sampling.Core.ItemSampleScanning.BeanColsDynamicInspectors;
 
 namespace com.mivalin.Sampling.core
 {

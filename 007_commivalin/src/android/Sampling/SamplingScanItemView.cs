@@ -17,7 +17,6 @@ using Android.Support.Design.Widget;
 using Android.Support.V4.Content;
 using Android.Support.V4.Graphics.Drawable;
 using Android.Graphics;
-using MvvmCross.Base;
 using Android.Provider;
 
 namespace com.mivalin.android.Sampling

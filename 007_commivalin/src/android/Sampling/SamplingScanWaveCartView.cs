@@ -14,7 +14,6 @@ using Android.Graphics;
 using MvvmCross.Binding.BindingContext;
 using com.mivalin.android.core.sdk;
 using Shared;
-using com.mivalin.mobilebar.shared.Sampling.Core.ItemSampleScanning.BeanColsDynamicInspectors;
 using com.mivalin.devices.api;
 using com.mivalin.Sampling.core;
 

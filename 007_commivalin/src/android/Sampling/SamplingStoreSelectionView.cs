@@ -11,7 +11,6 @@ using Android.OS;
 using Shared;
 using MvvmCross.Binding.BindingContext;
 using com.mivalin.android.core.sdk;
-using com.mivalin.android.core.sdk.RecyclerViewTypes;
 using com.mivalin.Sampling.core;
 using Android.Support.V4.Content;
 

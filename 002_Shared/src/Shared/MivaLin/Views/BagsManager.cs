@@ -1,5 +1,4 @@
 using System;
-using MivaLin.Api;
 using System.Linq;
 using Shared.MivaLin;
 using Shared.MivaLin.Interfaces;

@@ -9,7 +9,6 @@ using com.mivalin.android.core;
 using com.mivalin.android.core.sdk;
 using com.mivalin.payment.PaymentTower.core;
 using MvvmCross;
-using MvvmCross.Base;
 using MvvmCross.Binding.BindingContext;
 using Shared;
 

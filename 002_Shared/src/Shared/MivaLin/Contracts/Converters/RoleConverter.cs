@@ -1,4 +1,3 @@
-using MivaLin.SignalR.Adapter.Model.RolesContract;
 using System;
 using System.Collections.Generic;
 

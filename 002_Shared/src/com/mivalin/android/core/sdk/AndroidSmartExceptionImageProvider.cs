@@ -4,7 +4,6 @@ using Android.Support.V4.Content;
 using Shared;
 using Shared.MivaLin.Popups;
 using static com.mivalin.android.core.sdk.API.IAndroidSmartExceptionImageProvider;
-using static Shared.PopupCoordinator;
 
 namespace com.mivalin.android.core.sdk
 {

@@ -1,5 +1,5 @@
 using Android.Graphics;
-using Core.Api.Order;
+using Shared;
 using com.mivalin.devices.api;
 using ZXing;
 using ZXing.Common;

@@ -9,7 +9,6 @@ using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
 using com.mivalin.devices.scale.api;
-using MvvmCross.Platforms.Android.Binding.BindingContext;
 using Shared;
 using Color = Android.Graphics.Color;
 

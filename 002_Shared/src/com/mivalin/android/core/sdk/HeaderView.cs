@@ -223,7 +223,7 @@ namespace com.mivalin.android.core.sdk
                 this.backImage.Visibility = ViewStates.Gone;
                 this.backText.Visibility = ViewStates.Visible;
 
-                this.backText.Text = Core.SmartLocalization.LanguageUtils.LocalizedString(backControlResource);
+                this.backText.Text = Shared.LanguageUtils.LocalizedString(backControlResource);
             }
         }
 

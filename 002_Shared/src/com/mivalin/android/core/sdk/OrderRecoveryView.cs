@@ -1,13 +1,10 @@
 using Android.Content;
 using Android.Views;
 using Android.Widget;
-using Core.Api.Exception;
+using Shared;
 using Android.Graphics.Drawables;
 using com.mivalin.android.core.sdk.API;
-using Core.SmartResolver;
-using Core.API.Utils;
 using MvvmCross;
-using Core.Tools.ConsoleUtils;
 using Android.Graphics;
 
 

@@ -4,11 +4,9 @@ using Android.Content;
 using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
-using Core.Api.Exception;
+using Shared;
 using Android.Graphics.Drawables;
 using com.mivalin.android.core.sdk.API;
-using Core.SmartResolver;
-using Core.API.Utils;
 using MvvmCross;
 using Android.Graphics;
 

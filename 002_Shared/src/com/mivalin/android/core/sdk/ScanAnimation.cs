@@ -5,7 +5,6 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Support.V4.Content;
 using Android.Views;
-using Shared.Images;
 
 namespace com.mivalin.android.core.sdk
 {

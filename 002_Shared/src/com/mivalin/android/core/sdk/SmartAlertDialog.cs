@@ -6,20 +6,14 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using Core.Api.Exception;
+using Shared;
 using ZXing.Mobile;
 using com.mivalin.android.core.sdk.API;
-using Core.Api;
-using Core.API.Utils;
 using System;
 using System.Collections.Generic;
 using System.Timers;
-using Core.SmartResolver;
-using Core.Api.ApplicationAttributes;
 using MvvmCross;
-using Core.Api.Order;
 
-using com.mivalin.android.core.sdk.API.model;
 using Android.Text;
 
 namespace com.mivalin.android.core.sdk
@@ -30,13 +24,13 @@ namespace com.mivalin.android.core.sdk
     /// </summary>
     public class SmartAlertDialog : ISmartAlertDialog
     {
-        public void Alert(Core.Api.Exception.SmartException exception, string messageParam = null, Action onDismiss = null, Action<Action> innerAction = null)
+        public void Alert(SmartException exception, string messageParam = null, Action onDismiss = null, Action<Action> innerAction = null)
         {
             AlertView alertView = new AlertView();
             alertView.Show(exception, messageParam, onDismiss, innerAction);
         }
 
-        public void Confirm(Core.Api.Exception.SmartException exception, string messageParam = null, Action<bool> completionHandler = null)
+        public void Confirm(SmartException exception, string messageParam = null, Action<bool> completionHandler = null)
         {
             ConfirmView confirmView = new ConfirmView();
             // exception must not be null, because its message is read here before the dialog is
@@ -47,9 +41,9 @@ namespace com.mivalin.android.core.sdk
         /// Uses a registered IResetOrderView if there is one, and otherwise falls back to a plain
         /// confirm dialog with the same arguments.
         /// </summary>
-        public void resetOrderPopup(Core.Api.Exception.SmartException exception, string messageParam = null, Action<bool> completionHandler = null)
+        public void resetOrderPopup(SmartException exception, string messageParam = null, Action<bool> completionHandler = null)
         {
-            IResetOrderView resetOrderView = Core.SmartResolver.SmartResolver.GetInstance<IResetOrderView>();
+            IResetOrderView resetOrderView = SmartResolver.GetInstance<IResetOrderView>();
             if(resetOrderView == null)
             {
                 Confirm(exception, messageParam, completionHandler);

@@ -2,7 +2,7 @@ using System.Net.Http;
 using Android.App;
 using MvvmCross;
 using MvvmCross.Platforms.Android;
-using Core.SmartResolver;
+using Shared;
 
 namespace com.mivalin.android.core.sdk
 {
@@ -14,7 +14,7 @@ namespace com.mivalin.android.core.sdk
     {
         public Activity getTopActivity()
         {
-            return Core.SmartResolver.SmartResolver.GetInstance<IMvxAndroidCurrentTopActivity>().Activity;
+            return SmartResolver.GetInstance<IMvxAndroidCurrentTopActivity>().Activity;
         }
     }
 }
