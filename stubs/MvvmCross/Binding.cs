@@ -97,7 +97,7 @@ namespace MvvmCross.Binding.BindingContext
 
         private void Follow(int from)
         {
-            var current = Walk(source, sourcePath, from);
+            var current = Try(() => Walk(source, sourcePath, from));
             for (int i = from; i < sourcePath.Length; i++)
             {
                 if (observed[i] != null) observed[i].PropertyChanged -= handlers[i];
@@ -111,9 +111,20 @@ namespace MvvmCross.Binding.BindingContext
                     };
                     observed[i].PropertyChanged += handlers[i];
                 }
-                current = current == null ? null : GetValue(sourcePath[i], current);
+                current = current == null ? null : Try(() => GetValue(sourcePath[i], current));
             }
-            Push(current);
+            Try(() => { Push(current); return null; });
+        }
+
+        /// <summary>A failing getter or setter leaves the binding as it is and is logged, as a binding warning.</summary>
+        private object Try(Func<object> action)
+        {
+            try { return action(); }
+            catch (Exception e)
+            {
+                Console.WriteLine("MvxBind: " + string.Join(".", sourcePath.Select(m => m.Name)) + " -> " + targetPath.Last().Name + " failed: " + (e.InnerException ?? e).Message);
+                return null;
+            }
         }
 
         private void Push(object value)
@@ -132,8 +143,12 @@ namespace MvvmCross.Binding.BindingContext
             var owner = Walk(source, sourcePath, sourcePath.Length - 1);
             if (owner == null) return;
             var member = sourcePath[sourcePath.Length - 1];
-            var value = GetValue(targetPath[targetPath.Length - 1], Walk(target, targetPath, targetPath.Length - 1));
-            SetValue(member, owner, Convert(value, MemberType(member)));
+            Try(() =>
+            {
+                var value = GetValue(targetPath[targetPath.Length - 1], Walk(target, targetPath, targetPath.Length - 1));
+                SetValue(member, owner, Convert(value, MemberType(member)));
+                return null;
+            });
         }
 
         public void Dispose()
