@@ -6,7 +6,7 @@ namespace com.mivalin.android.Sampling {
 	/// <summary>
 	///  Resource (type)
 	/// </summary>
-	public partial class Resource {
+	public partial class Resource : global::com.mivalin.android.welvitec.Resource {
 		
 		/// <summary>
 		///  Styleable (type)

@@ -9,7 +9,7 @@ namespace com.mivalin.android.payment.PaymentTower
 	///  aapt tool from the resource data it found. It
 	///  should not be modified by hand.
 	/// </summary>
-	public partial class Resource
+	public partial class Resource : global::com.mivalin.android.welvitec.Resource
 	{
 		
 		public partial class Styleable

@@ -4,7 +4,7 @@ namespace com.mivalin.android.payment.cashier.pendingOrder {
 	
 	
 	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
-	public partial class Resource {
+	public partial class Resource : global::com.mivalin.android.welvitec.Resource {
 		
 		public partial class Styleable {
 			
