@@ -1,0 +1,261 @@
+// Stands in for the Android system around the app: the activity stack, windows on screen, broadcasts; the host's and tests' door.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+
+namespace Android.App
+{
+    public static class AndroidHost
+    {
+        public static string DataDir => Path.GetFullPath(Environment.GetEnvironmentVariable("MIVALIN_DATA_DIR") ?? Path.Combine(Directory.GetCurrentDirectory(), ".android-data"));
+        static readonly List<Activity> stack = new List<Activity>();
+        static readonly List<(object owner, View root)> windows = new List<(object, View)>();
+        static readonly List<string> toasts = new List<string>();
+        static readonly List<(BroadcastReceiver receiver, IntentFilter filter, Context context)> receivers = new List<(BroadcastReceiver, IntentFilter, Context)>();
+        public static readonly List<Intent> ExternalIntents = new List<Intent>();
+        public static Action<string> Output = s => Console.Error.WriteLine(s);
+        internal static void Log(string level, string tag, string msg) => Output?.Invoke($"{level}/{tag}: {msg}");
+
+        public static Application Application { get; private set; }
+        public static Activity TopActivity { get { lock (stack) return stack.Count > 0 ? stack[^1] : null; } }
+        public static IReadOnlyList<Activity> Activities { get { lock (stack) return stack.ToArray(); } }
+
+        // Starts the [Application] class of the app assembly, then the launcher activity (MainLauncher, or the given one), and runs until idle.
+        public static void Start(Assembly app, Type launcher = null)
+        {
+            Looper.MainLooper.Prepare();
+            Directory.CreateDirectory(DataDir);
+            var appType = app.GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ApplicationAttribute>() != null && !t.IsAbstract) ?? typeof(Application);
+            Application = (Application)Activator.CreateInstance(appType);
+            Application.Context = Application;
+            Application.OnCreate();
+            launcher ??= app.GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
+                ?? throw new InvalidOperationException("No activity with MainLauncher = true; pass the launcher type.");
+            StartActivity(Application, new Intent(Application, launcher).AddFlags(ActivityFlags.NewTask), -1);
+            RunUntilIdle();
+        }
+
+        // Runs UI messages until none arrives for quietMs (delayed ones due later stay queued). False if maxMs passed first.
+        public static bool RunUntilIdle(int quietMs = 300, int maxMs = 30000)
+        {
+            var end = Looper.Now + maxMs;
+            while (Looper.Now < end)
+                if (!Looper.MainLooper.RunOne(quietMs)) return true;
+            return false;
+        }
+        // Runs UI messages for the given time (waits as the user would).
+        public static void Wait(int ms) { var end = Looper.Now + ms; while (Looper.Now < end) Looper.MainLooper.RunOne((int)Math.Max(1, end - Looper.Now)); }
+        // Runs UI messages until the condition holds; false on timeout.
+        public static bool RunUntil(Func<bool> condition, int maxMs = 30000)
+        {
+            var end = Looper.Now + maxMs;
+            while (!condition()) { if (Looper.Now >= end) return false; Looper.MainLooper.RunOne(50); }
+            return true;
+        }
+
+        internal static bool IsOnScreen(Activity a) { lock (stack) return stack.Contains(a); }
+
+        internal static void StartActivity(Context from, Intent intent, int requestCode)
+        {
+            if (intent.ComponentType == null) { ExternalIntents.Add(intent); Log("I", "ActivityManager", "external intent " + (intent.Action ?? "")); return; }
+            var caller = from as Activity;
+            Looper.MainLooper.Enqueue(() =>
+            {
+                var a = (Activity)Activator.CreateInstance(intent.ComponentType);
+                a.Intent = intent; a.RequestCode = requestCode; a.Caller = caller;
+                a.BaseContext = Application;
+                var prev = TopActivity;
+                if (prev != null && prev.Started) prev.Lifecycle("pause");
+                if ((intent.Flags & ActivityFlags.ClearTask) != 0) foreach (var old in Activities) Remove(old);
+                lock (stack) stack.Add(a);
+                a.Lifecycle("create");
+                a.Window.DecorView.DispatchAttached(true);
+                a.Lifecycle("start"); a.Lifecycle("resume"); a.Started = true;
+                if (prev != null && IsOnScreen(prev)) prev.Lifecycle("stop");
+            }, 0);
+        }
+
+        internal static void Finish(Activity a)
+        {
+            if (a.IsFinishing) return;
+            a.IsFinishing = true;
+            Looper.MainLooper.Enqueue(() =>
+            {
+                bool top = TopActivity == a;
+                Remove(a);
+                if (top && TopActivity is Activity below)
+                {
+                    if (a.RequestCode >= 0 && a.Caller == below) below.DeliverResult(a.RequestCode, a.ResultCode, a.ResultData);
+                    below.Lifecycle("restart"); below.Lifecycle("start"); below.Lifecycle("resume");
+                }
+            }, 0);
+        }
+
+        static void Remove(Activity a)
+        {
+            bool top = TopActivity == a;
+            lock (stack) if (!stack.Remove(a)) return;
+            a.IsFinishing = true;
+            if (top && a.Started) a.Lifecycle("pause");
+            foreach (var w in windows.Where(w => w.owner is Dialog d && d.Context == a).ToArray()) ((Dialog)w.owner).Dismiss();
+            if (a.Started) a.Lifecycle("stop");
+            a.Window.DecorView.DispatchAttached(false);
+            a.Lifecycle("destroy");
+            a.IsDestroyed = true;
+        }
+
+        internal static void FinishAll() { foreach (var a in Activities) Finish(a); }
+
+        internal static void AddWindow(object owner, View root) { windows.Add((owner, root)); root.DispatchAttached(true); }
+        internal static void RemoveWindow(object owner)
+        {
+            var i = windows.FindIndex(w => w.owner == owner);
+            if (i < 0) return;
+            var root = windows[i].root; windows.RemoveAt(i); root.DispatchAttached(false);
+        }
+        internal static void ShowToast(string text) { toasts.Add(text); Log("I", "Toast", text); }
+        public static IReadOnlyList<string> Toasts => toasts;
+        public static IReadOnlyList<object> Windows => windows.Select(w => w.owner).ToArray();
+
+        internal static Intent RegisterReceiver(Context context, BroadcastReceiver receiver, IntentFilter filter)
+        {
+            var sticky = filter.Action == Intent.ActionBatteryChanged ? Battery : null;
+            if (receiver != null)
+            {
+                receivers.Add((receiver, filter, context));
+                if (sticky != null) Looper.MainLooper.Enqueue(() => receiver.OnReceive(context, sticky), 0);
+            }
+            return sticky;
+        }
+        internal static void UnregisterReceiver(BroadcastReceiver receiver) => receivers.RemoveAll(r => r.receiver == receiver);
+        public static void SendBroadcast(Intent intent)
+        {
+            if (intent.Action == Intent.ActionBatteryChanged) Battery = intent;
+            foreach (var r in receivers.Where(r => r.filter.Action == intent.Action).ToArray()) Looper.MainLooper.Enqueue(() => r.receiver.OnReceive(r.context, intent), 0);
+        }
+        // The machine the host runs on counts as a charging device on mains power.
+        public static Intent Battery { get; private set; } = new Intent(Intent.ActionBatteryChanged)
+            .PutExtra("plugged", (int)BatteryPlugged.Ac).PutExtra("status", (int)BatteryStatus.Charging).PutExtra("level", 100).PutExtra("scale", 100);
+
+        // Runs a job service once, as the scheduler would; true if it said the work goes on.
+        public static bool RunJob(Type jobServiceType, int jobId = 1)
+        {
+            var s = (Android.App.Job.JobService)Activator.CreateInstance(jobServiceType);
+            s.BaseContext = Application;
+            bool r = false;
+            Looper.MainLooper.Enqueue(() => r = s.OnStartJob(new Android.App.Job.JobParameters(jobId)), 0);
+            RunUntilIdle();
+            return r;
+        }
+        internal static void JobFinished(Android.App.Job.JobService s, Android.App.Job.JobParameters p, bool reschedule) => Log("I", "JobScheduler", $"job {p.JobId} finished{(reschedule ? ", reschedule" : "")}");
+
+        // The roots on screen, topmost first: dialogs and popups over the top activity.
+        static IEnumerable<View> Roots()
+        {
+            for (int i = windows.Count - 1; i >= 0; i--) yield return windows[i].root;
+            if (TopActivity != null) yield return TopActivity.Window.DecorView;
+        }
+
+        // The screen as text: a header per window, then one line per visible view (indented by depth): id, kind, text, state.
+        public static string Dump()
+        {
+            var sb = new StringBuilder();
+            var top = TopActivity;
+            sb.Append("== ").Append(top?.GetType().Name ?? "(no activity)").Append('\n');
+            if (top != null) DumpView(sb, top.Window.DecorView, 0);
+            foreach (var w in windows) { sb.Append("== ").Append(w.owner.GetType().Name).Append('\n'); DumpView(sb, w.root, 0); }
+            foreach (var t in toasts) sb.Append("== Toast \"").Append(t).Append("\"\n");
+            if (InputMethodManagerShown) sb.Append("== keyboard\n");
+            return sb.ToString();
+        }
+        static bool InputMethodManagerShown => Android.Views.InputMethods.InputMethodManager.Instance.KeyboardShown;
+        static void DumpView(StringBuilder sb, View v, int depth)
+        {
+            if (v.Visibility != ViewStates.Visible) return;
+            var id = v.Id != 0 ? ResourceTable.Name("id", v.Id) ?? v.Id.ToString() : null;
+            var text = v.HostText; var state = v.HostState;
+            if (id != null || !string.IsNullOrEmpty(text) || !string.IsNullOrEmpty(state) || !(v is ViewGroup))
+            {
+                sb.Append(' ', depth * 2).Append(id ?? "-").Append(' ').Append(v.HostKind);
+                if (!string.IsNullOrEmpty(text)) sb.Append(" \"").Append(text.Replace("\n", "\\n")).Append('"');
+                if (!string.IsNullOrEmpty(state)) sb.Append(" [").Append(state).Append(']');
+                sb.Append('\n');
+                depth++;
+            }
+            if (v is ViewGroup g) foreach (var c in g.Children.ToArray()) DumpView(sb, c, depth);
+        }
+
+        // Finds a visible view on screen by id name (as in @+id/name) or by its text, topmost window first.
+        public static View Find(string idOrText)
+        {
+            int id = ResourceTable.Id("id", idOrText);
+            foreach (var root in Roots())
+            {
+                if (id != 0 && root.FindViewById(id) is View v && v.IsShown) return v;
+                var t = root.FindViewWithText(idOrText);
+                if (t != null && t.IsShown) return t;
+            }
+            return null;
+        }
+        static View Require(string idOrText) => Find(idOrText) ?? throw new InvalidOperationException($"No view \"{idOrText}\" on screen.\n{Dump()}");
+
+        static void BeginAction() => toasts.Clear();
+
+        // Taps a view: its touch listener, or a click on it or the nearest ancestor that takes clicks (a list row: the list's item click).
+        public static void Tap(string idOrText) { BeginAction(); TapView(Require(idOrText)); RunUntilIdle(); }
+        public static void TapView(View target)
+        {
+            for (View v = target; v != null; v = v.Parent as View)
+            {
+                if (v.HandlesTap) { v.DispatchTap(); return; }
+                if (v.Parent is AdapterView list && !list.HandlesTap) { list.PerformItemClick(v, list.IndexOfChild(v), list.IndexOfChild(v)); return; }
+            }
+        }
+
+        // Types text into a view (replacing what it holds), as the keyboard would.
+        public static void Type(string idOrText, string text)
+        {
+            BeginAction();
+            var v = Require(idOrText) as TextView ?? throw new InvalidOperationException($"\"{idOrText}\" takes no text.");
+            v.RequestFocus();
+            v.Text = text;
+            RunUntilIdle();
+        }
+
+        // Back key: the top dialog/popup if any (when cancelable), else the activity's OnBackPressed.
+        public static void Back()
+        {
+            BeginAction();
+            if (windows.Count > 0)
+            {
+                var w = windows[^1].owner;
+                if (w is Dialog d) { if (d.Cancelable) d.Cancel(); }
+                else if (w is PopupWindow p) p.Dismiss();
+                else RemoveWindow(w);
+            }
+            else Looper.MainLooper.Enqueue(() => TopActivity?.OnBackPressed(), 0);
+            RunUntilIdle();
+        }
+
+        // The camera sees a barcode: the active picker's listener gets it (on the scanner's thread, as the SDK does).
+        public static bool Scan(string data, string symbology = null)
+        {
+            BeginAction();
+            var picker = ScanditBarcodePicker.Android.BarcodePicker.Active;
+            if (picker == null) { Log("W", "Scanner", "no scanning picker for " + data); return false; }
+            var task = Task.Run(() => picker.Deliver(data, symbology));
+            RunUntil(() => task.IsCompleted);
+            if (task.Exception != null) throw task.Exception.InnerException;
+            RunUntilIdle();
+            return task.Result;
+        }
+    }
+}
