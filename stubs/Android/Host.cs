@@ -37,10 +37,22 @@ namespace Android.App
             Application = (Application)Activator.CreateInstance(appType);
             Application.Context = Application;
             Application.OnCreate();
-            launcher ??= app.GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
-                ?? throw new InvalidOperationException("No activity with MainLauncher = true; pass the launcher type.");
+            launcher ??= app.GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true) ?? ManifestLauncher(app)
+                ?? throw new InvalidOperationException("No activity with MainLauncher = true or a LAUNCHER intent filter in AndroidManifest.xml; pass the launcher type.");
             StartActivity(Application, new Intent(Application, launcher).AddFlags(ActivityFlags.NewTask), -1);
             RunUntilIdle();
+        }
+
+        // The activity whose intent filter has category LAUNCHER in the embedded AndroidManifest.xml (android:name = class full name or [Activity(Name)]).
+        static Type ManifestLauncher(Assembly app)
+        {
+            using var s = app.GetManifestResourceStream("AndroidManifest.xml");
+            if (s == null) return null;
+            var ns = System.Xml.Linq.XNamespace.Get("http://schemas.android.com/apk/res/android");
+            var act = System.Xml.Linq.XDocument.Load(s).Descendants("activity").FirstOrDefault(a => a.Descendants("category").Any(c => (string)c.Attribute(ns + "name") == "android.intent.category.LAUNCHER"));
+            var name = (string)act?.Attribute(ns + "name");
+            if (name == null) return null;
+            return app.GetTypes().FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t) && (string.Equals(t.FullName, name, StringComparison.OrdinalIgnoreCase) || t.GetCustomAttribute<ActivityAttribute>()?.Name == name || name.EndsWith("." + t.Name)));
         }
 
         // Runs UI messages until none arrives for quietMs (delayed ones due later stay queued). False if maxMs passed first.

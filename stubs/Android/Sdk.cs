@@ -25,6 +25,7 @@ namespace Android.Webkit
         public virtual void OnPageStarted(WebView view, string url, Bitmap favicon) { }
         public virtual void OnPageFinished(WebView view, string url) { }
         public virtual bool ShouldOverrideUrlLoading(WebView view, string url) => false;
+        public virtual bool ShouldOverrideUrlLoading(WebView view, IWebResourceRequest request) => ShouldOverrideUrlLoading(view, request.Url?.ToString());
     }
     // Loads nothing: the page counts as started and finished, and the host shows its address.
     public class WebView : Android.Widget.FrameLayout
@@ -37,12 +38,13 @@ namespace Android.Webkit
         public void SetWebViewClient(WebViewClient c) => client = c;
         public void LoadUrl(string url)
         {
-            if (client != null && Url != null && client.ShouldOverrideUrlLoading(this, url)) return;
+            if (client != null && Url != null && client.ShouldOverrideUrlLoading(this, new Request(url))) return;
             Url = url;
             client?.OnPageStarted(this, url, null);
             Post(() => client?.OnPageFinished(this, url));
         }
         internal override string HostText => Url;
+        sealed class Request : Java.Lang.Object, IWebResourceRequest { public Request(string url) { Url = Android.Net.Uri.Parse(url); } public Android.Net.Uri Url { get; } }
     }
 }
 
