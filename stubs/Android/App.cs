@@ -81,6 +81,35 @@ namespace Android.App
         public virtual void SetContentView(View view) { Window.SetContent(view); if (AndroidHost.IsOnScreen(this)) Window.DecorView.DispatchAttached(true); }
         public View FindViewById(int id) => Window.DecorView.FindViewById(id);
         public T FindViewById<T>(int id) where T : View => Window.DecorView.FindViewById<T>(id);
+        FragmentManager fragments;
+        public FragmentManager FragmentManager => fragments ??= new FragmentManager(this);
+    }
+
+    // Fragment transactions run when committed: the fragment's view goes into the container with that id.
+    public class FragmentManager : Java.Lang.Object
+    {
+        readonly Activity activity;
+        readonly Dictionary<int, Fragment> shown = new Dictionary<int, Fragment>();
+        internal FragmentManager(Activity activity) { this.activity = activity; }
+        public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
+        internal void Put(int containerId, Fragment f)
+        {
+            if (shown.TryGetValue(containerId, out var old)) old.Detach();
+            var container = activity.FindViewById<ViewGroup>(containerId);
+            container?.RemoveAllViews();
+            shown[containerId] = f;
+            f.AttachTo(activity, container);
+        }
+        internal void Remove(Fragment f) { foreach (var kv in new Dictionary<int, Fragment>(shown)) if (kv.Value == f) { shown.Remove(kv.Key); f.Detach(); } }
+    }
+    public class FragmentTransaction : Java.Lang.Object
+    {
+        readonly FragmentManager manager;
+        readonly List<Action> steps = new List<Action>();
+        internal FragmentTransaction(FragmentManager manager) { this.manager = manager; }
+        public FragmentTransaction Replace(int containerViewId, Fragment fragment) { steps.Add(() => manager.Put(containerViewId, fragment)); return this; }
+        public FragmentTransaction Remove(Fragment fragment) { steps.Add(() => manager.Remove(fragment)); return this; }
+        public int Commit() { foreach (var s in steps) s(); return 0; }
     }
 
     public class ActivityManager : Java.Lang.Object

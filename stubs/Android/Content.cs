@@ -164,6 +164,7 @@ namespace Android.Content
                 };
             }
         }
+        internal static void Forget() { lock (open) open.Clear(); }
         internal static SharedPreferences Open(string name)
         {
             lock (open)

@@ -95,7 +95,7 @@ namespace Android.Graphics
         public float StrokeWidth { get; set; }
         public Align TextAlign { get; set; } = Align.Left;
         public float TextSize { get; set; } = 28f;
-        public Typeface Typeface { get; private set; }
+        public Typeface Typeface { get; set; }
         public Style PaintStyle { get; private set; } = Style.Fill;
         public void SetStyle(Style style) => PaintStyle = style;
         public Typeface SetTypeface(Typeface typeface) => Typeface = typeface;

@@ -31,7 +31,13 @@ namespace Android.App
         // Starts the [Application] class of the app assembly, then the launcher activity (MainLauncher, or the given one), and runs until idle.
         public static void Start(Assembly app, Type launcher = null)
         {
+            // A new start is a new process: no activities, windows, receivers or queued work; preferences are read again from disk.
             Looper.MainLooper.Prepare();
+            Looper.MainLooper.Clear();
+            lock (stack) stack.Clear();
+            windows.Clear(); toasts.Clear(); receivers.Clear(); ExternalIntents.Clear();
+            ScanditBarcodePicker.Android.BarcodePicker.Active = null;
+            SharedPreferences.Forget();
             Directory.CreateDirectory(DataDir);
             var appType = app.GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ApplicationAttribute>() != null && !t.IsAbstract) ?? typeof(Application);
             Application = (Application)Activator.CreateInstance(appType);
@@ -239,6 +245,15 @@ namespace Android.App
             var v = Require(idOrText) as TextView ?? throw new InvalidOperationException($"\"{idOrText}\" takes no text.");
             v.RequestFocus();
             v.Text = text;
+            RunUntilIdle();
+        }
+
+        // The keyboard's action key (Done by default) on a text field.
+        public static void Editor(string idOrText, Android.Views.InputMethods.ImeAction action = Android.Views.InputMethods.ImeAction.Done)
+        {
+            BeginAction();
+            var v = Require(idOrText) as TextView ?? throw new InvalidOperationException($"\"{idOrText}\" takes no text.");
+            v.RaiseEditorAction(action);
             RunUntilIdle();
         }
 

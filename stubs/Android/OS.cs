@@ -47,6 +47,7 @@ namespace Android.OS
         {
             lock (gate) { queue.Add((Now + Math.Max(0, delayMs), seq++, action, token)); Monitor.PulseAll(gate); }
         }
+        internal void Clear() { lock (gate) queue.Clear(); }
         internal void RemoveToken(object token) { lock (gate) queue.RemoveAll(e => e.token == token); }
 
         // Makes the calling thread the UI thread and installs the context that brings awaits back to it.

@@ -120,6 +120,7 @@ namespace Android
 
         internal static int Color(int id)
         {
+            if (id == Android.Resource.Color.White) return unchecked((int)0xFFFFFFFF);
             var v = Value("color", id) ?? throw new Android.Content.Res.Resources.NotFoundException("Color resource " + id);
             return ParseColor(v);
         }
