@@ -60,6 +60,26 @@ namespace com.mivalin.android.core.sdk
             }));
         }
 
+        protected override void onCreateDialog(AlertDialog dialog)
+        {
+            dialog.SetOnDismissListener(new DialogOnDismissListener(() => onDismiss?.Invoke()));
+            cancelBT.SetOnClickListener(new OnClickListener(dialog.Dismiss));
+            saveBT.SetOnClickListener(new OnClickListener(() =>
+            {
+                bool noOld = string.IsNullOrEmpty(existingPassET.Text), noNew = string.IsNullOrEmpty(changePassET.Text), mismatch = repeatPassET.Text != changePassET.Text;
+                updatePassErrorStatus(wrongPassTV, "PassExistingMandatory", noOld);
+                updatePassErrorStatus(newPassInvalidTV, "PassNewMandatory", noNew);
+                updatePassErrorStatus(passMissmatchTV, string.IsNullOrEmpty(repeatPassET.Text) ? "PassRepeatMandatory" : "PassMismatch", mismatch);
+                if (noOld || noNew || mismatch) return;
+                var userId = SmartResolver.GetInstance<IUserLifecycleManager>()?.GetOpertorId()?.ToString();
+                saveAction?.Invoke(new ChangePasswordRequest(userId, existingPassET.Text, changePassET.Text), succeeded => saveBT.Post(() =>
+                {
+                    if (succeeded) dialog.Dismiss();
+                    else updatePassErrorStatus(wrongPassTV, "PassExistingIncorrect");
+                }));
+            }));
+        }
+
         protected override int getViewResourceId()
         {
             return Resource.Layout.customAlertDialogChangePassword;

@@ -4,7 +4,6 @@ using Android.Text.Style;
 using Android.Views;
 using Android.Widget;
 using com.mivalin.android.core.sdk.tools;
-using com.mivalin.android.core.sdk.tools.JsonConverters;
 using Java.Lang;
 using Newtonsoft.Json;
 using Shared;
