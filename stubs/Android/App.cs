@@ -78,7 +78,7 @@ namespace Android.App
         public void StartActivityForResult(Intent intent, int requestCode) => AndroidHost.StartActivity(this, intent, requestCode);
         public void RunOnUiThread(Action action) { if (Looper.MainLooper.IsCurrent) action(); else Looper.MainLooper.Enqueue(action, 0); }
         public virtual void SetContentView(int layoutResID) { var decor = (ViewGroup)Window.DecorView; decor.RemoveAllViews(); LayoutInflater.Inflate(layoutResID, decor, true); }
-        public virtual void SetContentView(View view) { Window.SetContent(view); if (AndroidHost.IsOnScreen(this)) Window.DecorView.DispatchAttached(true); }
+        public virtual void SetContentView(View view) { Window.SetContent(view); if (Started) Window.DecorView.DispatchAttached(true); }
         public View FindViewById(int id) => Window.DecorView.FindViewById(id);
         public T FindViewById<T>(int id) where T : View => Window.DecorView.FindViewById<T>(id);
         FragmentManager fragments;

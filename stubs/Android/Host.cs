@@ -95,8 +95,8 @@ namespace Android.App
                 if ((intent.Flags & ActivityFlags.ClearTask) != 0) foreach (var old in Activities) Remove(old);
                 lock (stack) stack.Add(a);
                 a.Lifecycle("create");
-                a.Window.DecorView.DispatchAttached(true);
                 a.Lifecycle("start"); a.Lifecycle("resume"); a.Started = true;
+                a.Window.DecorView.DispatchAttached(true);
                 if (prev != null && IsOnScreen(prev)) prev.Lifecycle("stop");
             }, 0);
         }

@@ -33,7 +33,7 @@ namespace Android.Views
         public interface IOnFocusChangeListener : Android.Runtime.IJavaObject { void OnFocusChange(View v, bool hasFocus); }
         public interface IOnLayoutChangeListener : Android.Runtime.IJavaObject { void OnLayoutChange(View v, int left, int top, int right, int bottom, int oldLeft, int oldTop, int oldRight, int oldBottom); }
         public interface IOnAttachStateChangeListener : Android.Runtime.IJavaObject { void OnViewAttachedToWindow(View attachedView); void OnViewDetachedFromWindow(View detachedView); }
-        public static class MeasureSpec { public static int GetSize(int measureSpec) => measureSpec & 0x3fffffff; public static int MakeMeasureSpec(int size, int mode) => size & 0x3fffffff | mode; }
+        public static class MeasureSpec { public static int GetSize(int measureSpec) => measureSpec & 0x3fffffff; internal static int Exactly(int size) => Math.Max(0, size) & 0x3fffffff | 0x40000000; }
 
         public View(Context context) { Context = context; }
         public View(Context context, IAttributeSet attrs) : this(context) { ApplyAttributes(attrs); }
@@ -126,7 +126,15 @@ namespace Android.Views
         protected virtual void OnDraw(Canvas canvas) { }
         public void Invalidate() { }
         public void PostInvalidate() { }
-        public void RequestLayout() => Post(FireLayoutChange);
+        public void RequestLayout() { Post(Measure); Post(FireLayoutChange); }
+        // The layout pass after attaching: measure with the exact size, and the first size change.
+        bool sized;
+        void Measure()
+        {
+            if (!IsAttachedToWindow) return;
+            OnMeasure(MeasureSpec.Exactly(Width), MeasureSpec.Exactly(Height));
+            if (!sized) { sized = true; OnSizeChanged(Width, Height, 0, 0); }
+        }
         public void SetBackgroundColor(Color color) => Background = new ColorDrawable(color);
         public void SetBackgroundResource(int resid) => Background = Drawable.FromResource(resid);
         public bool Post(Action action) { Looper.MainLooper.Enqueue(action, 0); return true; }
@@ -198,7 +206,7 @@ namespace Android.Views
             if (attached) OnAttachedToWindow(); else OnDetachedFromWindow();
             foreach (var l in attachListeners.ToArray()) { if (attached) l.OnViewAttachedToWindow(this); else l.OnViewDetachedFromWindow(this); }
             if (this is ViewGroup g) foreach (var c in g.Children.ToArray()) c.DispatchAttached(attached);
-            if (attached) { ViewTreeObserver.Schedule(); if (layoutListeners.Count > 0) Post(FireLayoutChange); }
+            if (attached) { Post(Measure); ViewTreeObserver.Schedule(); if (layoutListeners.Count > 0) Post(FireLayoutChange); }
         }
         protected virtual void OnAttachedToWindow() { }
         protected virtual void OnDetachedFromWindow() { }
@@ -397,8 +405,9 @@ namespace Android.Views
         {
             var decor = (ViewGroup)DecorView;
             decor.RemoveAllViews();
+            if (view == null) return;
             if (view.Parent is ViewGroup p) p.RemoveView(view);
-            if (view != null) decor.AddView(view, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
+            decor.AddView(view, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
         }
     }
 }
