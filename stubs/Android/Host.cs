@@ -211,17 +211,28 @@ namespace Android.App
             if (v is ViewGroup g) foreach (var c in g.Children.ToArray()) DumpView(sb, c, depth);
         }
 
-        // Finds a visible view on screen by id name (as in @+id/name) or by its text, topmost window first.
+        // Finds a visible view by id name (as in @+id/name) or by its text (exact, then ignoring case), topmost window first.
+        // "name#n" takes the n-th such view (1-based), e.g. the third row's button in a list.
         public static View Find(string idOrText)
         {
+            int n = 1, hash = idOrText.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(idOrText.Substring(hash + 1), out var k) && k > 0) { n = k; idOrText = idOrText.Substring(0, hash); }
             int id = ResourceTable.Id("id", idOrText);
             foreach (var root in Roots())
             {
-                if (id != 0 && root.FindViewById(id) is View v && v.IsShown) return v;
-                var t = root.FindViewWithText(idOrText);
-                if (t != null && t.IsShown) return t;
+                var shown = Visible(root).ToList();
+                var hit = (id != 0 ? shown.Where(v => v.Id == id).ElementAtOrDefault(n - 1) : null)
+                    ?? shown.Where(v => v.HostText == idOrText).ElementAtOrDefault(n - 1)
+                    ?? shown.Where(v => string.Equals(v.HostText, idOrText, StringComparison.OrdinalIgnoreCase)).ElementAtOrDefault(n - 1);
+                if (hit != null) return hit;
             }
             return null;
+        }
+        static IEnumerable<View> Visible(View v)
+        {
+            if (v.Visibility != ViewStates.Visible) yield break;
+            yield return v;
+            if (v is ViewGroup g) foreach (var c in g.Children.ToArray()) foreach (var d in Visible(c)) yield return d;
         }
         static View Require(string idOrText) => Find(idOrText) ?? throw new InvalidOperationException($"No view \"{idOrText}\" on screen.\n{Dump()}");
 

@@ -11,10 +11,7 @@ namespace Android.OS
 
     public static class Build
     {
-        public static class VERSION { public static BuildVersionCodes SdkInt => BuildVersionCodes.P; public static string Release => "9"; }
-        public static string Model => "stand-in";
-        public static string Manufacturer => "stand-in";
-        public static string Serial => Environment.MachineName;
+        public static class VERSION { public static BuildVersionCodes SdkInt => BuildVersionCodes.P; }
     }
 
     public class Bundle : Java.Lang.Object
@@ -23,11 +20,7 @@ namespace Android.OS
         public Bundle() { }
         public Bundle(Bundle other) { if (other != null) foreach (var kv in other.Values) Values[kv.Key] = kv.Value; }
         public void PutString(string key, string value) => Values[key] = value;
-        public void PutInt(string key, int value) => Values[key] = value;
         public string GetString(string key) => Values.TryGetValue(key, out var v) ? v as string : null;
-        public int GetInt(string key, int def = 0) => Values.TryGetValue(key, out var v) && v is int i ? i : def;
-        public bool ContainsKey(string key) => Values.ContainsKey(key);
-        public ICollection<string> KeySet() => Values.Keys;
     }
 
     // The UI message queue: work posted from any thread runs on the thread that drains it.

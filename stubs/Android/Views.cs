@@ -214,13 +214,6 @@ namespace Android.Views
         public View FindViewById(int id) => FindViewTraversal(id);
         public T FindViewById<T>(int id) where T : View => (T)FindViewTraversal(id);
         internal virtual View FindViewTraversal(int id) => Id == id && id != 0 ? this : null;
-        internal View FindViewWithText(string text)
-        {
-            if (!IsShownIgnoringAttach) return null;
-            if (this is ViewGroup g) for (int i = g.Children.Count - 1; i >= 0; i--) { var f = g.Children[i].FindViewWithText(text); if (f != null) return f; }
-            return HostText == text ? this : null;
-        }
-        internal bool IsShownIgnoringAttach => Visibility == ViewStates.Visible;
         // The line the host prints for this view ("" if it shows no text).
         internal virtual string HostText => null;
         internal virtual string HostState => Enabled ? "" : "disabled";
