@@ -30,6 +30,20 @@ namespace Android.Runtime
     }
 }
 
+namespace Android.Runtime
+{
+    // A .NET value carried where Java wants an object (Xamarin's boxing of primitives).
+    internal sealed class Wrapped : Java.Lang.Object
+    {
+        public readonly object Value;
+        public Wrapped(object value) { Value = value; }
+        public override string ToString() => Value?.ToString();
+        public override bool Equals(object o) => o is Wrapped w ? Equals(Value, w.Value) : false;
+        public override int GetHashCode() => Value?.GetHashCode() ?? 0;
+    }
+
+}
+
 namespace Android.Annotation
 {
     [AttributeUsage(AttributeTargets.All)]
@@ -49,20 +63,10 @@ namespace Java.Lang
         public void Dispose() { if (IsDisposed) return; Dispose(true); IsDisposed = true; GC.SuppressFinalize(this); }
         protected virtual void Dispose(bool disposing) { }
         public static implicit operator Object(string value) => value == null ? null : new String(value);
-        public static implicit operator Object(int value) => new Wrapped(value);
-        public static implicit operator Object(long value) => new Wrapped(value);
-        public static implicit operator Object(bool value) => new Wrapped(value);
+        public static implicit operator Object(int value) => new Android.Runtime.Wrapped(value);
+        public static implicit operator Object(long value) => new Android.Runtime.Wrapped(value);
+        public static implicit operator Object(bool value) => new Android.Runtime.Wrapped(value);
         public static explicit operator string(Object value) => value?.ToString();
-    }
-
-    // A .NET value carried where Java wants an object (Xamarin's boxing of primitives).
-    public sealed class Wrapped : Object
-    {
-        public readonly object Value;
-        public Wrapped(object value) { Value = value; }
-        public override string ToString() => Value?.ToString();
-        public override bool Equals(object o) => o is Wrapped w ? Equals(Value, w.Value) : false;
-        public override int GetHashCode() => Value?.GetHashCode() ?? 0;
     }
 
     public sealed class String : Object, ICharSequence

@@ -345,8 +345,8 @@ namespace Android.Widget
         public override int Count => items.Count;
         public override Java.Lang.Object GetItem(int position) => Wrap(items[position]);
         public override long GetItemId(int position) => position;
-        internal static Java.Lang.Object Wrap(object o) => o as Java.Lang.Object ?? (o is string s ? new Java.Lang.String(s) : o == null ? null : new Wrapped(o));
-        public void Add(Java.Lang.Object item) { items.Add(item is Wrapped w ? w.Value : item is Java.Lang.String s ? s.ToString() : item); NotifyDataSetChanged(); }
+        internal static Java.Lang.Object Wrap(object o) => o as Java.Lang.Object ?? (o is string s ? new Java.Lang.String(s) : o == null ? null : new Android.Runtime.Wrapped(o));
+        public void Add(Java.Lang.Object item) { items.Add(item is Android.Runtime.Wrapped w ? w.Value : item is Java.Lang.String s ? s.ToString() : item); NotifyDataSetChanged(); }
         public void Clear() { items.Clear(); NotifyDataSetChanged(); }
         public virtual Filter Filter => null;
         public override View GetView(int position, View convertView, ViewGroup parent)
