@@ -14,15 +14,9 @@ using Android.Text;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using com.mivalin.android.core.conversion;
-using com.mivalin.android.core.deviceMode;
-using com.mivalin.android.core.ItemInfo;
 using com.mivalin.android.core.sdk;
-using com.mivalin.android.core.scanditBarcode;
-using com.mivalin.android.core.scanditBarcode.ScanSettings;
 using Shared;
-using MivaLin.ScannedItemsControllers;
-using MivaLin.Views.Converters;
+using Shared.MivaLin.Views.Converters;
 
 namespace com.mivalin.android.core
 {

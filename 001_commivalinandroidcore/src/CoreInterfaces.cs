@@ -15,7 +15,11 @@ namespace com.mivalin.android.core
     {
         Bitmap GenerateBarcode();
         string GetBarcodeToShow();
-        bool isSquare();
+
+        /// <summary>
+        /// Two-dimensional codes are square; a line barcode (the default) is not.
+        /// </summary>
+        bool isSquare() => false;
     }
 
     /// <summary>

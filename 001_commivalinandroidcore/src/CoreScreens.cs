@@ -68,57 +68,6 @@ namespace com.mivalin.android.core
     }
 
     /// <summary>
-    /// The operator's rescan of an order: the scanner reads the items again and the list shows how
-    /// many of each are verified; back returns to the order page.
-    /// </summary>
-    [Activity(Label = "AdminOrderView", ScreenOrientation = ScreenOrientation.Portrait)]
-    public class AdminOrderView : BaseView<AdminOrderRescanViewModel>
-    {
-        private IAndroidScannerManager scannerManager;
-        private RelativeLayout scanLayout;
-
-        protected override void OnCreate(Bundle bundle)
-        {
-            base.OnCreate(bundle);
-            var layout = new LinearLayout(this) { Orientation = Orientation.Vertical };
-            scanLayout = new RelativeLayout(this);
-            layout.AddView(scanLayout);
-            layout.AddView(new BindableGroupRecyclerViewAdmin(this, null));
-            SetContentView(layout);
-            overrideFonts();
-        }
-
-        protected override void OnResume()
-        {
-            base.OnResume();
-            scannerManager = SmartResolver.GetInstance<IAndroidScannerManager>();
-            if (scannerManager == null)
-            {
-                return;
-            }
-            scannerManager.Initialize(SmartResolver.GetInstance<IBarcodeTypes>().getItems(), scanLayout);
-            scannerManager.AttachOnScannedEvent((sender, parameters) => ViewModel.handleItemScanned(parameters.barcode));
-        }
-
-        protected override void OnPause()
-        {
-            base.OnPause();
-            scannerManager?.Remove();
-            scannerManager = null;
-        }
-
-        public override void OnBackPressed()
-        {
-            if (backPressed || !onInterceptBackNavigation())
-            {
-                return;
-            }
-            backPressed = true;
-            ViewModel.GoBack();
-        }
-    }
-
-    /// <summary>
     /// The bags offered at payment: each row shows the bag, its price and quantity, with buttons
     /// to add or remove one and a tap on the quantity to pick it from a list.
     /// </summary>
@@ -179,6 +128,60 @@ namespace com.mivalin.android.core
                 price.Money = bag.unitPrice;
                 quantity.Text = bag.quantity.ToString();
             }
+        }
+    }
+}
+
+namespace com.mivalin.android.core.admin
+{
+    /// <summary>
+    /// The operator's rescan of an order: the scanner reads the items again and the list shows how
+    /// many of each are verified; back returns to the order page.
+    /// </summary>
+    [Activity(Label = "AdminOrderView", ScreenOrientation = ScreenOrientation.Portrait)]
+    public class AdminOrderView : BaseView<AdminOrderRescanViewModel>
+    {
+        private IAndroidScannerManager scannerManager;
+        private RelativeLayout scanLayout;
+
+        protected override void OnCreate(Bundle bundle)
+        {
+            base.OnCreate(bundle);
+            var layout = new LinearLayout(this) { Orientation = Orientation.Vertical };
+            scanLayout = new RelativeLayout(this);
+            layout.AddView(scanLayout);
+            layout.AddView(new BindableGroupRecyclerViewAdmin(this, null));
+            SetContentView(layout);
+            overrideFonts();
+        }
+
+        protected override void OnResume()
+        {
+            base.OnResume();
+            scannerManager = SmartResolver.GetInstance<IAndroidScannerManager>();
+            if (scannerManager == null)
+            {
+                return;
+            }
+            scannerManager.Initialize(SmartResolver.GetInstance<IBarcodeTypes>().getItems(), scanLayout);
+            scannerManager.AttachOnScannedEvent((sender, parameters) => ViewModel.handleItemScanned(parameters.barcode));
+        }
+
+        protected override void OnPause()
+        {
+            base.OnPause();
+            scannerManager?.Remove();
+            scannerManager = null;
+        }
+
+        public override void OnBackPressed()
+        {
+            if (backPressed || !onInterceptBackNavigation())
+            {
+                return;
+            }
+            backPressed = true;
+            ViewModel.GoBack();
         }
     }
 }

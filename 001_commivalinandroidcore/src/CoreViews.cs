@@ -104,27 +104,6 @@ namespace com.mivalin.android.core
     }
 
     /// <summary>
-    /// Shows an image given as file bytes (the invoice); it is hidden while there is none.
-    /// </summary>
-    public class ScaleImageView : ImageView
-    {
-        private byte[] rawImage;
-
-        public ScaleImageView(Context context) : base(context) { }
-        public ScaleImageView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-
-        public byte[] RawImage
-        {
-            get { return rawImage; }
-            set
-            {
-                rawImage = value;
-                Visibility = value != null && value.Length > 0 ? ViewStates.Visible : ViewStates.Invisible;
-            }
-        }
-    }
-
-    /// <summary>
     /// Divider between rows, none after the last row (the list's footer).
     /// </summary>
     public class FooterlessDividerItemDecoration : DividerItemDecoration
@@ -368,5 +347,29 @@ namespace com.mivalin.android.core
         public Color? getExtraInfoTextColor() => null;
         public bool isExtraInfoLabelHidden() => false;
         public TextView getPerUnitTextView() => perUnitTextView;
+    }
+}
+
+namespace com.mivalin.android.core.Views.Image
+{
+    /// <summary>
+    /// Shows an image given as file bytes (the invoice); it is hidden while there is none.
+    /// </summary>
+    public class ScaleImageView : ImageView
+    {
+        private byte[] rawImage;
+
+        public ScaleImageView(Context context) : base(context) { }
+        public ScaleImageView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+
+        public byte[] RawImage
+        {
+            get { return rawImage; }
+            set
+            {
+                rawImage = value;
+                Visibility = value != null && value.Length > 0 ? ViewStates.Visible : ViewStates.Invisible;
+            }
+        }
     }
 }

@@ -3,7 +3,6 @@ using Android.Graphics.Drawables.Shapes;
 using Android.Views;
 using Android.Widget;
 using Shared;
-using Shared.MivaLin.Threading;
 
 namespace com.mivalin.android.core.sdk
 {

@@ -7,7 +7,6 @@ using com.mivalin.android.core.sdk.API;
 using com.mivalin.android.core.sdk.Controllers;
 using com.mivalin.devices.api;
 using Shared;
-using Shared.MivaLin.Threading;
 
 namespace com.mivalin.android.core.sdk
 {

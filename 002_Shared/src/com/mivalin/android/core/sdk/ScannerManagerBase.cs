@@ -7,7 +7,7 @@ using Android.Widget;
 using com.mivalin.devices.api;
 using Shared;
 
-namespace com.mivalin.android.core.sdk
+namespace com.mivalin.android.core.sdk.Controllers
 {
     /// <summary>
     /// Runs the scanner for the screen on top: starts, pauses and resumes it, and hands each

@@ -3,10 +3,10 @@ using Android.OS;
 using Android.Support.V4.Widget;
 using Android.Views;
 using Android.Widget;
-using com.mivalin.android.core.sdk;
+
 using Shared;
 
-namespace com.mivalin.android.core
+namespace com.mivalin.android.core.sdk
 {
     /// <summary>
     /// A screen with the side menu. The screen's layout goes into a drawer that also holds the
@@ -42,7 +42,7 @@ namespace com.mivalin.android.core
         protected override void setNavBar()
         {
             base.setNavBar();
-            var menuButton = FindViewById(sdk.Resource.Id.menuLayout);
+            var menuButton = FindViewById(Resource.Id.menuLayout);
             if (menuButton != null)
             {
                 safeClickImposer.Impose(menuButton, openMenu);

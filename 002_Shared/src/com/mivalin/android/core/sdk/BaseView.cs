@@ -3,11 +3,11 @@ using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Views.InputMethods;
-using com.mivalin.android.core.sdk;
+
 using MvvmCross.Platforms.Android.Views;
 using Shared;
 
-namespace com.mivalin.android.core
+namespace com.mivalin.android.core.sdk
 {
     /// <summary>
     /// Base of the app's screens: forwards the activity lifecycle to the view model, loads the
