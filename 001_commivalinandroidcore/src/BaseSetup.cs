@@ -55,7 +55,7 @@ namespace com.mivalin.android.core
 
             SmartResolver.RegisterSingleton<IFontsProvider>(new FontsProvider());
             SmartResolver.RegisterSingleton<IBarcodeTypes>(new BarcodeTypesBase());
-            SmartResolver.RegisterSingleton<IAppUpdater>(new AppUpdater());
+            SmartResolver.RegisterSingleton<Shared.IAppUpdater>(new AppUpdater());
             // RegisterType takes a factory, so each resolve gets a new instance; RegisterSingleton
             // shares one object.
             SmartResolver.RegisterType<IHttpMassegeHandlerProvider>(() => { return new AndroidHttpMassegeHandlerProvider(); });

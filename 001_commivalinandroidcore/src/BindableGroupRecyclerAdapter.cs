@@ -594,7 +594,7 @@ namespace com.mivalin.android.core
 			// change can report exactly which row was removed.
 			itemIndexDeleted = position;
 			ScannedItem item = ItemsSource[position];
-		    buttonsDelegate?.Delete(item, true);
+		    buttonsDelegate?.Delete(item, true, null);
 		}
 
 		public void OverridePrice(int position)

@@ -251,3 +251,34 @@ namespace com.mivalin.android.core.sdk.Tools
         }
     }
 }
+
+namespace com.mivalin.android.core.sdk.Tools
+{
+    /// <summary>
+    /// Shows one of the app's drawables, by name, in the image view; an unknown name leaves the
+    /// view as it is.
+    /// </summary>
+    public class ImageExtension : com.mivalin.android.core.IImageExtension
+    {
+        public void GetImage(string name, ImageView target)
+        {
+            if (target == null || string.IsNullOrEmpty(name))
+            {
+                return;
+            }
+            var id = target.Resources.GetIdentifier(name.ToLower(), "drawable", target.Context.PackageName);
+            if (id != 0)
+            {
+                target.SetImageResource(id);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Registered at setup for the backend's certificate. The backend of this build is reached
+    /// over plain http on this machine, so there is no certificate to trust and nothing to set.
+    /// </summary>
+    public class TrustSSLCertificate : ITrustSSLCertificate
+    {
+    }
+}

@@ -151,13 +151,13 @@ namespace com.mivalin.android.core.sdk
                 case MenuComponent.RateExperience: action = vm.RateExperience; break;
                 case MenuComponent.ExitEditMode: action = vm.recalculateOrderAndExitEditMode; break;
                 case MenuComponent.RetailerDeepLink: action = vm.NavigateToRetailDeepLink; break;
-                case MenuComponent.AdminOrders: action = admin?.GoOrders; break;
-                case MenuComponent.AdminWaves: action = admin?.GoWaves; break;
-                case MenuComponent.Sampling: action = admin?.GoSampling; break;
-                case MenuComponent.AdminStoreSelection: action = admin?.GoStoreSelection; break;
-                case MenuComponent.ChangeServer: action = admin?.GoChangeServer; break;
-                case MenuComponent.ChangePassword: action = admin?.showChangePasswordUserDialog; break;
-                case MenuComponent.SwitchScanner: action = admin?.switchScannerComponent; break;
+                case MenuComponent.AdminOrders: action = () => admin?.GoOrders(); break;
+                case MenuComponent.AdminWaves: action = () => admin?.GoWaves(); break;
+                case MenuComponent.Sampling: action = () => admin?.GoSampling(); break;
+                case MenuComponent.AdminStoreSelection: action = () => admin?.GoStoreSelection(); break;
+                case MenuComponent.ChangeServer: action = () => admin?.GoChangeServer(); break;
+                case MenuComponent.ChangePassword: action = () => admin?.showChangePasswordUserDialog(); break;
+                case MenuComponent.SwitchScanner: action = () => admin?.switchScannerComponent(); break;
             }
             if (action != null)
             {
