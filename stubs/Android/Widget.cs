@@ -138,7 +138,7 @@ namespace Android.Widget
         {
             if (choosing || !(Adapter is IFilterable f) || Text.Length < Threshold) return;
             f.Filter.DoFilter(new Java.Lang.String(Text));
-            if (dropDown != null) return;
+            if (dropDown != null && AndroidHost.Windows.Contains(this)) return;
             dropDown = new ListView(Context) { Adapter = Adapter };
             dropDown.ItemClick = (row, pos) =>
             {
