@@ -112,10 +112,16 @@ namespace Android.Graphics
         public Canvas(Bitmap bitmap) { this.bitmap = bitmap; }
         public int Width => bitmap?.Width ?? 0;
         public int Height => bitmap?.Height ?? 0;
+        // What was drawn, kept so the host can show and tap it: rectangles with their colour and the text drawn inside.
+        internal readonly System.Collections.Generic.List<(RectF rect, Color color, string text)> Drawn = new System.Collections.Generic.List<(RectF, Color, string)>();
         public void DrawBitmap(Bitmap b, float left, float top, Paint paint) { }
-        public void DrawRect(RectF rect, Paint paint) { }
-        public void DrawRect(float left, float top, float right, float bottom, Paint paint) { }
-        public void DrawText(string text, float x, float y, Paint paint) { }
+        public void DrawRect(RectF rect, Paint paint) => Drawn.Add((rect, paint.Color, null));
+        public void DrawRect(float left, float top, float right, float bottom, Paint paint) => DrawRect(new RectF(left, top, right, bottom), paint);
+        public void DrawText(string text, float x, float y, Paint paint)
+        {
+            int i = Drawn.FindLastIndex(d => d.rect.Contains(x, y) || (x >= d.rect.Left && x <= d.rect.Right));
+            if (i >= 0) Drawn[i] = (Drawn[i].rect, Drawn[i].color, Drawn[i].text == null ? text : Drawn[i].text + " " + text);
+        }
     }
 }
 

@@ -209,6 +209,9 @@ namespace Android.App
                 depth++;
             }
             if (v is ViewGroup g) foreach (var c in g.Children.ToArray()) DumpView(sb, c, depth);
+            if (v is Android.Support.V7.Widget.RecyclerView r && r.SwipedRow != null)
+                for (int i = 0; i < r.Underlay.Count; i++) sb.Append(' ', depth * 2).Append("underlay#").Append(i + 1).Append(" [").Append(r.Underlay[i].color.ToString()).Append(']')
+                    .Append(r.Underlay[i].text == null ? "" : " \"" + r.Underlay[i].text + "\"").Append('\n');
         }
 
         // Finds a visible view by id name (as in @+id/name) or by its text (exact, then ignoring case), topmost window first.
@@ -239,7 +242,7 @@ namespace Android.App
         static void BeginAction() => toasts.Clear();
 
         // Taps a view: its touch listener, or a click on it or the nearest ancestor that takes clicks (a list row: the list's item click).
-        public static void Tap(string idOrText) { BeginAction(); TapView(Require(idOrText)); RunUntilIdle(); }
+        public static void Tap(string idOrText) { BeginAction(); if (!TapUnderlay(idOrText)) TapView(Require(idOrText)); RunUntilIdle(); }
         public static void TapView(View target)
         {
             for (View v = target; v != null; v = v.Parent as View)
@@ -247,6 +250,29 @@ namespace Android.App
                 if (v.HandlesTap) { v.DispatchTap(); return; }
                 if (v.Parent is AdapterView list && !list.HandlesTap) { list.PerformItemClick(v, list.IndexOfChild(v), list.IndexOfChild(v)); return; }
             }
+        }
+
+        // Swipes a list row (the row holding the view found by id or text) open, as a finger would; the item touch helper's
+        // callback runs and what it draws under the row shows in the dump as underlay#1, underlay#2 ... which Tap can hit.
+        public static void Swipe(string idOrText, bool left = true)
+        {
+            BeginAction();
+            View row = Require(idOrText);
+            while (row != null && !(row.Parent is Android.Support.V7.Widget.RecyclerView r && r.TouchHelper != null)) row = row.Parent as View;
+            if (row == null) throw new InvalidOperationException($"\"{idOrText}\" is in no swipeable list.");
+            ((Android.Support.V7.Widget.RecyclerView)row.Parent).Swipe(row, left);
+            RunUntilIdle();
+        }
+        static bool TapUnderlay(string spec)
+        {
+            if (!spec.StartsWith("underlay#") || !int.TryParse(spec.Substring(9), out var n)) return false;
+            var list = Roots().SelectMany(Visible).OfType<Android.Support.V7.Widget.RecyclerView>().FirstOrDefault(r => r.SwipedRow != null && r.Underlay.Count >= n)
+                ?? throw new InvalidOperationException($"No {spec} on screen.");
+            var rect = list.Underlay[n - 1].rect;
+            float x = (rect.Left + rect.Right) / 2, y = (rect.Top + rect.Bottom) / 2;
+            list.DispatchTouch(new MotionEvent(MotionEventActions.Down, x, y));
+            list.DispatchTouch(new MotionEvent(MotionEventActions.Up, x, y));
+            return true;
         }
 
         // Types text into a view (replacing what it holds), as the keyboard would.

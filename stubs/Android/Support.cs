@@ -83,6 +83,7 @@ namespace Android.Support.V7.Widget
         {
             foreach (var h in holders) h.Owner = null;
             holders.Clear();
+            SwipedRow = null; Underlay.Clear();
             RemoveAllViews();
             if (adapter == null || layout == null) return;
             int n = adapter.ItemCount;
@@ -101,9 +102,24 @@ namespace Android.Support.V7.Widget
         {
             if (adapter == null || position < 0 || position >= holders.Count || holders.Count != adapter.ItemCount) { Populate(); return; }
             if (adapter.GetItemViewType(position) != holders[position].ItemViewType) { Populate(); return; }
+            if (SwipedRow == holders[position].ItemView) { SwipedRow = null; Underlay.Clear(); }
             adapter.OnBindViewHolder(holders[position], position);
         }
         internal int Count => holders.Count;
+        // A row swiped open by the item touch helper and what its callback drew under it.
+        internal View SwipedRow;
+        internal List<(RectF rect, Color color, string text)> Underlay = new List<(RectF, Color, string)>();
+        internal void Swipe(View row, bool left)
+        {
+            var holder = HolderOf(row);
+            var cb = TouchHelper.TheCallback;
+            var canvas = new Canvas(null);
+            cb.OnSelectedChanged(holder, Helper.ItemTouchHelper.ActionStateSwipe);
+            cb.OnChildDraw(canvas, this, holder, left ? -row.Width : row.Width, 0, Helper.ItemTouchHelper.ActionStateSwipe, true);
+            cb.OnSwiped(holder, left ? Helper.ItemTouchHelper.Left : Helper.ItemTouchHelper.Right);
+            cb.OnSelectedChanged(null, Helper.ItemTouchHelper.ActionStateIdle);
+            if (HolderOf(row) != null) { SwipedRow = row; Underlay = canvas.Drawn; }
+        }
     }
 
     public class LinearLayoutManager : RecyclerView.LayoutManager

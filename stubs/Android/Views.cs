@@ -188,6 +188,7 @@ namespace Android.Views
 
         // What a finger does: touch listener first (Down, Up); if it does not consume, a click on the innermost view that takes it.
         internal virtual bool HandlesTap => touchListener != null || clickListener != null || click != null || clickable;
+        internal bool DispatchTouch(MotionEvent e) => touchListener != null && touchListener.OnTouch(this, e);
         internal bool DispatchTap()
         {
             if (touchListener != null)
