@@ -18,6 +18,7 @@ namespace Android.Content
         protected Context() { }
         protected Context(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base(handle, transfer) { }
         public virtual Resources Resources => Resources.App;
+        public Android.Content.Res.AssetManager Assets { get; } = new Android.Content.Res.AssetManager();
         public virtual string PackageName => ResourceTable.PackageName;
         public virtual Context ApplicationContext => Application.Context;
         public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Open(name);
