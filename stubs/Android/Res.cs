@@ -30,12 +30,14 @@ namespace Android
         static readonly object gate = new object();
         internal static string PackageName = "com.mivalin.android";
 
-        static void Load()
+        static void Load() { if (byName == null) Refresh(); }
+        // Rescans when assemblies were loaded since the last scan; true if it did.
+        static bool Refresh()
         {
             lock (gate)
             {
                 var asms = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).ToArray();
-                if (byName != null && asms.Length == assemblyCount) return;
+                if (byName != null && asms.Length == assemblyCount) return false;
                 assemblyCount = asms.Length;
                 var n = new Dictionary<string, int>(); var num = new Dictionary<string, string>(); var v = new Dictionary<string, string>(); var f = new Dictionary<string, Func<Stream>>();
                 foreach (var asm in asms)
@@ -62,6 +64,7 @@ namespace Android
                     if (manifest != null) using (var s = asm.GetManifestResourceStream(manifest)) PackageName = XDocument.Load(s).Root?.Attribute("package")?.Value ?? PackageName;
                 }
                 byName = n; byNumber = num; values = v; files = f;
+                return true;
             }
         }
 
@@ -85,9 +88,13 @@ namespace Android
         internal static int Id(string kind, string name)
         {
             Load();
-            return byName.TryGetValue(kind + "/" + name, out var id) ? id : 0;
+            return byName.TryGetValue(kind + "/" + name, out var id) || Refresh() && byName.TryGetValue(kind + "/" + name, out id) ? id : 0;
         }
-        internal static string Name(string kind, int id) { Load(); return byNumber.TryGetValue(kind + "/" + id, out var n) ? n : null; }
+        internal static string Name(string kind, int id)
+        {
+            Load();
+            return byNumber.TryGetValue(kind + "/" + id, out var n) || Refresh() && byNumber.TryGetValue(kind + "/" + id, out n) ? n : null;
+        }
         internal static string Value(string kind, int id)
         {
             var n = Name(kind, id);
@@ -179,7 +186,7 @@ namespace Android
         static XDocument LoadLayout(string name)
         {
             Load();
-            if (!files.TryGetValue("res/layout/" + name + ".xml", out var open)) throw new Android.Content.Res.Resources.NotFoundException("Layout file res/layout/" + name + ".xml");
+            if (!files.TryGetValue("res/layout/" + name + ".xml", out var open) && !(Refresh() && files.TryGetValue("res/layout/" + name + ".xml", out open))) throw new Android.Content.Res.Resources.NotFoundException("Layout file res/layout/" + name + ".xml");
             using (var s = open()) return XDocument.Load(s);
         }
 
