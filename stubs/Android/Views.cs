@@ -188,10 +188,10 @@ namespace Android.Views
 
         // What a finger does: touch listener first (Down, Up); if it does not consume, a click on the innermost view that takes it.
         internal virtual bool HandlesTap => touchListener != null || clickListener != null || click != null || clickable;
-        internal bool DispatchTouch(MotionEvent e) => touchListener != null && touchListener.OnTouch(this, e);
+        internal bool DispatchTouch(MotionEvent e) => touchListener != null && Enabled && touchListener.OnTouch(this, e);
         internal bool DispatchTap()
         {
-            if (touchListener != null)
+            if (touchListener != null && Enabled)
             {
                 bool down = touchListener.OnTouch(this, new MotionEvent(MotionEventActions.Down, x + 1, y + 1));
                 bool up = touchListener.OnTouch(this, new MotionEvent(MotionEventActions.Up, x + 1, y + 1));
