@@ -65,15 +65,12 @@ namespace MvvmCross.Binding.BindingContext
     /// </summary>
     public class MvxPathBinding : IMvxBinding
     {
-        /// <summary>Platform hook: watches a target property that the user edits (EditText.Text); returns the unsubscriber or null.</summary>
-        public static Func<object, string, Action, IDisposable> WatchTarget;
-
         private readonly object target;
         private readonly MemberInfo[] targetPath;
         private readonly MemberInfo[] sourcePath;
         private readonly INotifyPropertyChanged[] observed;
         private readonly PropertyChangedEventHandler[] handlers;
-        private readonly IDisposable targetWatch;
+        private readonly Action unwatchTarget;
         private object source;
         private bool pushing;
 
@@ -84,9 +81,13 @@ namespace MvvmCross.Binding.BindingContext
             this.sourcePath = sourcePath;
             observed = new INotifyPropertyChanged[sourcePath.Length];
             handlers = new PropertyChangedEventHandler[sourcePath.Length];
-            var end = Walk(target, targetPath, targetPath.Length - 1);
-            if (end != null && WatchTarget != null)
-                targetWatch = WatchTarget(end, targetPath[targetPath.Length - 1].Name, TargetChanged);
+            // What the user types into an EditText goes back to the source.
+            if (Walk(target, targetPath, targetPath.Length - 1) is Android.Widget.EditText edit && targetPath.Last().Name == "Text")
+            {
+                EventHandler<Android.Text.TextChangedEventArgs> typed = (sender, e) => TargetChanged();
+                edit.TextChanged += typed;
+                unwatchTarget = () => edit.TextChanged -= typed;
+            }
         }
 
         public void SetSource(object newSource)
@@ -156,7 +157,7 @@ namespace MvvmCross.Binding.BindingContext
             for (int i = 0; i < observed.Length; i++)
                 if (observed[i] != null) observed[i].PropertyChanged -= handlers[i];
             Array.Clear(observed, 0, observed.Length);
-            targetWatch?.Dispose();
+            unwatchTarget?.Invoke();
         }
 
         private static object Walk(object start, MemberInfo[] path, int count)
