@@ -434,6 +434,12 @@ namespace com.mivalin.android.welvitec
 			public const int weightPerUnit = 2131231009;
 			public const int weightTextView = 2131231010;
 			public const int weightUnit = 2131231011;
+			public const int starterTextView = 2131231012;
+			public const int backgroundView = 2131231013;
+			public const int cartIdContainer = 2131231014;
+			public const int cartImage = 2131231015;
+			public const int checkmarkImage = 2131231016;
+			public const int rowNumber = 2131231017;
 			
 			private Id()
 			{
@@ -523,6 +529,7 @@ namespace com.mivalin.android.welvitec
 			public const int view_splash_screen = 2131427405;
 			public const int view_verify_cart = 2131427406;
 			public const int view_verify_multiple_carts = 2131427407;
+			public const int sell_by_department_cell = 2131427408;
 			
 			private Layout()
 			{
