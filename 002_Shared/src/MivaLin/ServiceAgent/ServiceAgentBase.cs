@@ -116,6 +116,12 @@ namespace MivaLin.ServiceAgent {
         }
 
         /// <summary>
+        /// The same call for agents that name the response type.
+        /// </summary>
+        protected Task GeneralAsyncLoad<T>(HttpClientParameters parameters, Action<T> successCallback) where T : TResponseBase
+            => GeneralAsyncLoad(parameters, response => successCallback?.Invoke((T)response));
+
+        /// <summary>
         /// A null status is treated as Ok. The method returns false only for an Error status whose
         /// handling did not throw.
         /// </summary>

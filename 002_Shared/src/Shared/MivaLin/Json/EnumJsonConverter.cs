@@ -10,7 +10,7 @@ namespace Shared.MivaLin.Json
     /// ClientUnknown if the enum has that member, otherwise to its first member. A nullable enum
     /// gets null instead.
     /// </summary>
-    public class EnumJsonConverter : JsonConverter
+    public class EnumJsonConverter : Newtonsoft.Json.JsonConverter
     {
         public override bool CanConvert(Type objectType)
         {

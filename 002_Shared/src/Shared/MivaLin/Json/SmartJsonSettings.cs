@@ -19,7 +19,7 @@ namespace Shared.MivaLin.Json
             return settings;
         }
 
-        JsonConverter createInterventionSettings()
+        Newtonsoft.Json.JsonConverter createInterventionSettings()
         {
             return JsonSubtypesConverterBuilder
                 .Of(typeof(AbstractInterventionResultContract), "@c")
@@ -29,7 +29,7 @@ namespace Shared.MivaLin.Json
                 .Build();
         }
 
-        JsonConverter createValidatorResultSettings()
+        Newtonsoft.Json.JsonConverter createValidatorResultSettings()
         {
             return JsonSubtypesConverterBuilder
                 .Of(typeof(ValidatorResultContract), "@c")

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Shared.MivaLin.Model
+namespace Shared
 {
     /// <summary>
     /// Base for intervention results; subclasses extend Serialize and Deserialize by calling base

@@ -1,6 +1,7 @@
+using Shared.MivaLin.Model;
 using Newtonsoft.Json;
 
-namespace Shared.MivaLin.Model
+namespace Shared
 {
 	/// <summary>
 	/// A cart is identified by id and store; null id and type are stored as -1.

@@ -1,6 +1,6 @@
 using System;
 
-namespace Shared.MivaLin.Model
+namespace Shared
 {
 	/// <summary>
 	/// Deposit line with barcode, description and price; fields are read in the order they are

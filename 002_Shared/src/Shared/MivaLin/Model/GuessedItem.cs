@@ -1,4 +1,4 @@
-namespace Shared.MivaLin.Model
+namespace Shared
 {
 	/// <summary>
 	/// Guessed item, with an item id, the scanned barcode and an action, on top of the base guess

@@ -1,4 +1,4 @@
-namespace Shared.MivaLin.Model
+namespace Shared
 {
 	/// <summary>
 	/// Pair of id and code, written and read in that order.

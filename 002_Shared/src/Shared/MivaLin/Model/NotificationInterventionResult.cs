@@ -1,4 +1,4 @@
-namespace Shared.MivaLin.Model
+namespace Shared
 {
     /// <summary>
     /// Adds no fields; uses the base serialization.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Shared.MivaLin.Model
+namespace Shared
 {
     /// <summary>
     /// Order with its carts, items, totals, interventions and validation; Serialize and Deserialize

@@ -1,3 +1,4 @@
+using Shared;
 using System.Collections.Generic;
 
 namespace com.mivalin.devices.api

@@ -1,4 +1,3 @@
-using com.mivalin.android.backend.sdk.Version2;
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using com.mivalin.android.backend.sdk.Version2;
 using System;
 
 namespace com.mivalin.devices.scale.api

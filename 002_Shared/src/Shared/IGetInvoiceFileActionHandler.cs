@@ -1,0 +1,9 @@
+namespace Shared
+{
+    /// <summary>
+    /// Fetches the invoice of an order as file bytes.
+    /// </summary>
+    public interface IGetInvoiceFileActionHandler : IGetInvoiceActionHandlerBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Shared
+{
+    /// <summary>
+    /// Transaction state of an operator working on a shopper's order.
+    /// </summary>
+    public interface IOperatorTransactionModelInspector : ITransactionModelInspectorBase
+    {
+    }
+}
