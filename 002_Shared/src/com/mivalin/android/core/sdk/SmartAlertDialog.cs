@@ -86,7 +86,7 @@ namespace com.mivalin.android.core.sdk
             itemInfoView.Show(scannedItem);    
         }
 
-        public void ShowRecommendedItemsPopup(List<Shared.MivaLin.Model.GuessedItem> guessedItems)
+        public void ShowRecommendedItemsPopup(List<GuessedItem> guessedItems)
         {
             RecommendedItemsView recommendedItemsView = new RecommendedItemsView();
             recommendedItemsView.Show(guessedItems);
