@@ -34,6 +34,7 @@ namespace Android.App
             // A new start is a new process: no activities, windows, receivers or queued work; preferences are read again from disk.
             Looper.MainLooper.Prepare();
             Looper.MainLooper.Clear();
+            NetWatch.Init();
             lock (stack) stack.Clear();
             windows.Clear(); toasts.Clear(); receivers.Clear(); ExternalIntents.Clear();
             ScanditBarcodePicker.Android.BarcodePicker.Active = null;
@@ -61,13 +62,30 @@ namespace Android.App
             return app.GetTypes().FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t) && (string.Equals(t.FullName, name, StringComparison.OrdinalIgnoreCase) || t.GetCustomAttribute<ActivityAttribute>()?.Name == name || name.EndsWith("." + t.Name)));
         }
 
-        // Runs UI messages until none arrives for quietMs (delayed ones due later stay queued). False if maxMs passed first.
+        // Runs UI messages until none arrives for quietMs and no HTTP request of the app is in flight (delayed messages due
+        // later stay queued). False if maxMs passed first.
         public static bool RunUntilIdle(int quietMs = 300, int maxMs = 30000)
         {
             var end = Looper.Now + maxMs;
             while (Looper.Now < end)
-                if (!Looper.MainLooper.RunOne(quietMs)) return true;
+                if (!Looper.MainLooper.RunOne(quietMs) && NetWatch.InFlight == 0) return true;
             return false;
+        }
+
+        // Counts HTTP requests in flight through the runtime's HTTP diagnostics events.
+        sealed class NetWatch : IObserver<System.Diagnostics.DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+        {
+            internal static int InFlight;
+            static NetWatch() => System.Diagnostics.DiagnosticListener.AllListeners.Subscribe(new NetWatch());
+            internal static void Init() { }
+            public void OnNext(System.Diagnostics.DiagnosticListener l) { if (l.Name == "HttpHandlerDiagnosticListener") l.Subscribe(this); }
+            public void OnNext(KeyValuePair<string, object> e)
+            {
+                if (e.Key == "System.Net.Http.HttpRequestOut.Start") System.Threading.Interlocked.Increment(ref InFlight);
+                else if (e.Key == "System.Net.Http.HttpRequestOut.Stop") System.Threading.Interlocked.Decrement(ref InFlight);
+            }
+            public void OnCompleted() { }
+            public void OnError(Exception error) { }
         }
         // Runs UI messages for the given time (waits as the user would).
         public static void Wait(int ms) { var end = Looper.Now + ms; while (Looper.Now < end) Looper.MainLooper.RunOne((int)Math.Max(1, end - Looper.Now)); }
