@@ -64,7 +64,6 @@ namespace Android.Views
         public virtual bool Enabled { get => enabled; set => enabled = value; }
         public virtual bool Clickable { get => clickable || click != null || clickListener != null; set => clickable = value; }
         public bool Activated { get; set; }
-        public bool Selected { get; set; }
         public float Alpha { get; set; } = 1f;
         public float ScaleX { get; set; } = 1f;
         public float TranslationX { get; set; }
@@ -98,7 +97,8 @@ namespace Android.Views
         {
             if (spec >= 0) return spec;
             if (spec == ViewGroup.LayoutParams.WrapContent && !horizontal) return (int)(48 * DisplayMetrics.Screen.Density);
-            return Parent is View p ? p.Size(p.LayoutParameters?.Width ?? -1, horizontal) - 0 : horizontal ? DisplayMetrics.Screen.WidthPixels : DisplayMetrics.Screen.HeightPixels;
+            if (Parent is View p) return horizontal ? p.Width : p.Height;
+            return horizontal ? DisplayMetrics.Screen.WidthPixels : DisplayMetrics.Screen.HeightPixels;
         }
         public int MeasuredWidth => Width;
         public int MeasuredHeight => Height;
@@ -106,25 +106,18 @@ namespace Android.Views
         public int Top => (int)y;
         public int Right => Left + Width;
         public int Bottom => Top + Height;
-        public int MinimumHeight { get; private set; }
-        public int MinimumWidth { get; private set; }
-        public void SetMinimumHeight(int h) => MinimumHeight = h;
-        public void SetMinimumWidth(int w) => MinimumWidth = w;
-        public int PaddingLeft { get; private set; }
-        public int PaddingTop { get; private set; }
-        public int PaddingRight { get; private set; }
-        public int PaddingBottom { get; private set; }
-        public void SetPadding(int left, int top, int right, int bottom) { PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom; }
+
+        public void SetMinimumHeight(int h) { }
+        public void SetMinimumWidth(int w) { }
+        public void SetPadding(int left, int top, int right, int bottom) { }
         public void GetLocationInWindow(int[] location) { location[0] = (int)(x + TranslationX); location[1] = (int)(y + TranslationY); }
         public void GetLocationOnScreen(int[] location) => GetLocationInWindow(location);
         public bool GetGlobalVisibleRect(Rect r) { r.Set(Left, Top, Right, Bottom); return IsShown; }
         public void GetWindowVisibleDisplayFrame(Rect r) => r.Set(0, 0, DisplayMetrics.Screen.WidthPixels, DisplayMetrics.Screen.HeightPixels);
         public void SetScrollContainer(bool isScrollContainer) { }
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
-        protected void SetMeasuredDimension(int measuredWidth, int measuredHeight) { }
         protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
         protected virtual void OnDraw(Canvas canvas) { }
-        public void Invalidate() { }
         public void PostInvalidate() { }
         public void RequestLayout() { Post(Measure); Post(FireLayoutChange); }
         // The layout pass after attaching: measure with the exact size, and the first size change.
@@ -145,7 +138,7 @@ namespace Android.Views
 
         // Focus: one focused view per window root.
         public bool HasFocus => IsFocused;
-        public bool IsFocused { get; private set; }
+        internal bool IsFocused { get; private set; }
         public IOnFocusChangeListener OnFocusChangeListener { get; set; }
         public bool RequestFocus()
         {
@@ -158,7 +151,7 @@ namespace Android.Views
         }
         public void ClearFocus() { if (IsFocused) SetFocused(false); }
         void SetFocused(bool f) { IsFocused = f; OnFocusChangeListener?.OnFocusChange(this, f); }
-        public View FindFocus() { if (IsFocused) return this; if (this is ViewGroup g) foreach (var c in g.Children) { var f = c.FindFocus(); if (f != null) return f; } return null; }
+        internal View FindFocus() { if (IsFocused) return this; if (this is ViewGroup g) foreach (var c in g.Children) { var f = c.FindFocus(); if (f != null) return f; } return null; }
         internal View Root { get { View v = this; while (v.Parent is View p) v = p; return v; } }
 
         // Listeners.
@@ -252,8 +245,8 @@ namespace Android.Views
         protected ViewGroup(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
         IViewParent IViewParent.Parent => Parent;
         public Android.Animation.LayoutTransition LayoutTransition { get; set; }
-        public int ChildCount => Children.Count;
-        public View GetChildAt(int index) => index >= 0 && index < Children.Count ? Children[index] : null;
+        internal int ChildCount => Children.Count;
+        internal View GetChildAt(int index) => index >= 0 && index < Children.Count ? Children[index] : null;
         public int IndexOfChild(View child) => Children.IndexOf(child);
         // The layout params a child of this group gets when it has none of its own kind.
         protected internal virtual LayoutParams GenerateLayoutParams(int width, int height) => new MarginLayoutParams(width, height);
