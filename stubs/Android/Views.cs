@@ -245,8 +245,8 @@ namespace Android.Views
         protected ViewGroup(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
         IViewParent IViewParent.Parent => Parent;
         public Android.Animation.LayoutTransition LayoutTransition { get; set; }
-        internal int ChildCount => Children.Count;
-        internal View GetChildAt(int index) => index >= 0 && index < Children.Count ? Children[index] : null;
+        public int ChildCount => Children.Count;
+        public View GetChildAt(int index) => index >= 0 && index < Children.Count ? Children[index] : null;
         public int IndexOfChild(View child) => Children.IndexOf(child);
         // The layout params a child of this group gets when it has none of its own kind.
         protected internal virtual LayoutParams GenerateLayoutParams(int width, int height) => new MarginLayoutParams(width, height);
