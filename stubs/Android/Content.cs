@@ -290,7 +290,7 @@ namespace Android.Content.Res
         }
         public bool HasValue(int index) => Raw(index) != null;
         public string GetString(int index) { var r = Raw(index); return r == null ? null : ResourceTable.Resolve(r); }
-        public int GetColor(int index, int defValue) { var r = Raw(index); return r == null ? defValue : ResourceTable.ParseColor(r); }
+        public Android.Graphics.Color GetColor(int index, int defValue) => new Android.Graphics.Color(Raw(index) is string r ? ResourceTable.ParseColor(r) : defValue);
         public float GetDimension(int index, float defValue) { var r = Raw(index); return r == null ? defValue : ResourceTable.ParseDimension(r); }
         public int GetDimensionPixelSize(int index, int defValue) { var r = Raw(index); return r == null ? defValue : (int)Math.Round(ResourceTable.ParseDimension(r)); }
         public bool GetBoolean(int index, bool defValue) { var r = Raw(index); return r == null ? defValue : ResourceTable.Resolve(r) == "true"; }

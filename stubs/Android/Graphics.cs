@@ -101,8 +101,8 @@ namespace Android.Graphics
         public Typeface SetTypeface(Typeface typeface) => Typeface = typeface;
         // Text metrics of a plain sans font: each character ~0.55 em wide.
         public float MeasureText(string text) => (text?.Length ?? 0) * TextSize * 0.55f;
-        public float MeasureText(string text, int start, int end) => (end - start) * TextSize * 0.55f;
-        public void GetTextBounds(string text, int start, int end, Rect bounds) => bounds.Set(0, (int)-TextSize, (int)MeasureText(text, start, end), 0);
+        public float MeasureText(Java.Lang.ICharSequence text, int start, int end) => (end - start) * TextSize * 0.55f;
+        public void GetTextBounds(string text, int start, int end, Rect bounds) => bounds.Set(0, (int)-TextSize, (int)((end - start) * TextSize * 0.55f), 0);
         public FontMetrics GetFontMetrics() => new FontMetrics { Ascent = -0.93f * TextSize, Descent = 0.24f * TextSize };
     }
 
