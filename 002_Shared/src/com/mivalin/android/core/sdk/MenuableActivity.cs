@@ -18,6 +18,7 @@ namespace com.mivalin.android.core.sdk
     {
         protected DrawerLayout drawerLayout;
         protected ListView menuListView;
+        private ViewGroup content;
         private MenuListAdapter menuAdapter;
         private bool menuOpened;
 
@@ -27,6 +28,7 @@ namespace com.mivalin.android.core.sdk
         {
             base.OnCreate(bundle);
             var content = LayoutInflater.Inflate(getContentView(), null);
+            this.content = content as ViewGroup;
             drawerLayout = content as DrawerLayout ?? content.FindViewById<DrawerLayout>(Resource.Id.drawer_layout);
             var ownDrawer = drawerLayout == null;
             if (ownDrawer)
@@ -43,10 +45,14 @@ namespace com.mivalin.android.core.sdk
         {
             base.setNavBar();
             var menuButton = FindViewById(Resource.Id.menuLayout);
-            if (menuButton != null)
+            if (menuButton == null)
             {
-                safeClickImposer.Impose(menuButton, openMenu);
+                // A bar without its menu button gets one beside the menu separator (or at the top).
+                menuButton = new ImageView(this) { Id = Resource.Id.menuLayout };
+                var bar = FindViewById(Resource.Id.separatorMenu)?.Parent as ViewGroup ?? content ?? drawerLayout;
+                bar.AddView(menuButton, 0);
             }
+            safeClickImposer.Impose(menuButton, openMenu);
         }
 
         /// <summary>
