@@ -40,16 +40,7 @@ namespace com.mivalin.android.core.sdk.controls.manualBarcode
             {
                 return new BarcodePageHolder(context, onBarcodeConfirm, onCancel);
             }
-            var page = new LinearLayout(context) { Orientation = Orientation.Vertical };
-            page.AddView(new AutoCompleteTextView(context) { Id = Resource.Id.autocompleteTextView });
-            var priceView = new RelativeLayout(context) { Id = Resource.Id.priceViewBackground };
-            var priceRow = new LinearLayout(context) { Orientation = Orientation.Vertical };
-            priceRow.AddView(new TextView(context) { Id = Resource.Id.departmentTextView });
-            priceRow.AddView(new TextView(context) { Id = Resource.Id.changeButton, Text = LanguageUtils.LocalizedString("change") });
-            priceRow.AddView(new EditText(context) { Id = Resource.Id.priceEditText });
-            priceView.AddView(priceRow);
-            page.AddView(priceView);
-            addButtons(page);
+            var page = LayoutInflater.From(context).Inflate(Resource.Layout.sell_by_department_cell, parent, false);
             return new SellByDepartmentViewHolder(page, onDepartmentConfirm, onCancel);
         }
 
