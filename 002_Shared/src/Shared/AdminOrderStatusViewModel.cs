@@ -94,7 +94,7 @@ namespace Shared
         private void addStatusModel(SmartOrder order)
         {
             var orderheadertype = new OrderHeaderType(order);
-            OrderFilterStatus filterStatus = OrderFilterStatus.Unknown;
+            OrderFilterStatus filterStatus = OrderFilterStatus.All;
             filterStatus = orderheadertype.GetFilterStatus();
             // Failed validations can add several models, while a passing order gets exactly one
             // status model.
@@ -151,7 +151,7 @@ namespace Shared
                     {
                         // The scale error is read from the last validation data entry; an empty
                         // list would throw here.
-                        List<MivaLin.Model.ValidationData> validationData = orderHeader.validation.lastValidation.validationData;
+                        List<ValidationData> validationData = orderHeader.validation.lastValidation.validationData;
                         ScaleError? lastScaleError = validationData[validationData.Count - 1].scaleResponse.error;
                         this.models.Add(new AdminOrderStatusFailedWithScaleErrorModel(scanErrorCount, lastScaleError, OrderFilterStatus.FailedValidation));
                     }

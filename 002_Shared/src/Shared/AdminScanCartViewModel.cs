@@ -29,14 +29,14 @@ namespace Shared
             var cartConfiguration = SmartResolver.GetInstance<ICartTypesConfiguration>();
             string defaultResource = "scan_cart_view_code";
             // A null cart type makes the configuration give its default instruction text.
-            return cartConfiguration.GetScanInstructionText(null, defaultResource);
+            return cartConfiguration.GetScanInstructionText((MivaLin.Model.CartType?)null, defaultResource);
         }
 
         public string getInstructionDrawableName()
         {
             var cartConfiguration = SmartResolver.GetInstance<ICartTypesConfiguration>();
 
-            String cartTypeResourceKey = cartConfiguration.getScanInstructionResourceCartType(null);
+            String cartTypeResourceKey = cartConfiguration.getScanInstructionResourceCartType((MivaLin.Model.CartType?)null);
 
             // The name is built from parts; for example a key "abc" gives
             // "scan_cart_view_abc_icon".

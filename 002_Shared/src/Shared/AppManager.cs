@@ -13,7 +13,7 @@ namespace Shared
 		}
 
        
-        public void initializeMvxApplication(System.Runtime.Remoting.Contexts.Context applicationContext)
+        public void initializeMvxApplication(Android.Content.Context applicationContext)
 	    {
         }
 

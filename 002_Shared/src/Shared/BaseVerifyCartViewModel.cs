@@ -131,11 +131,11 @@ namespace Shared
 
         /// <summary>
         /// Only success, success with warnings and already-pushed outcomes move forward; any other
-        /// outcome apart from Cancelled is shown as a timeout.
+        /// outcome apart from Canceled is shown as a timeout.
         /// </summary>
         private void checkErrors(ActionHandlerOutcome outcome)
         {
-            if (outcome == ActionHandlerOutcome.Cancelled)
+            if (outcome == ActionHandlerOutcome.Canceled)
                 return;
 
             if (outcome != ActionHandlerOutcome.OrderValidateSuccess &&

@@ -31,7 +31,7 @@ namespace Shared
 		}
 
         /// <summary>
-        /// A null user leaves the current user unchanged and yields BecomeAdminFailed.
+        /// A null user leaves the current user unchanged and yields AdminNotExist.
         /// </summary>
         private void Callback(User user)
         {
@@ -45,7 +45,7 @@ namespace Shared
 
         private void GenerateOutCome(User user)
         {
-			outcome = user == null ? ActionHandlerOutcome.BecomeAdminFailed : ActionHandlerOutcome.BecomeAdminOk;
+			outcome = user == null ? ActionHandlerOutcome.AdminNotExist : ActionHandlerOutcome.AdminSignInComplete;
         }
 
         /// <summary>

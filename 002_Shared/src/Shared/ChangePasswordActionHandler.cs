@@ -35,7 +35,7 @@ namespace Shared
         private void getnerateOutcome(bool response)
         {
             // Without a callback the outcome stays Failed from the reset.
-            outcome = response ? ActionHandlerOutcome.ChangePasswordSuccess : ActionHandlerOutcome.ChangePasswordFail;
+            outcome = response ? ActionHandlerOutcome.PasswordChanged : ActionHandlerOutcome.PasswordNotChanged;
         }
     }
 }

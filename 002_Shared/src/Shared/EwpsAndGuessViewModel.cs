@@ -214,11 +214,11 @@ namespace Shared
 
 
             actionHandler.Initialize(orderId : GetSmartOrder().id,
-                                 productId : lastBarcode,
-                          barcodeEntryMethod : entryMethod,
+                                 barcode : lastBarcode,
+                          entryMethod : entryMethod,
                                     quantity : 1,
-                                   attributed : null,
-                              previouslyAdded : itemId);
+                                   warningCallback : null,
+                              scannedItemId : itemId);
 
             ExecuteActionHandlerAsync(actionHandler, true, outcome =>
                 {
@@ -251,11 +251,11 @@ namespace Shared
             BarcodeParameters parameters = new BarcodeParameters(barcode, entryMethod, 1, itemid);
 
             actionHandler.Initialize(orderId: GetSmartOrder().id, 
-                               product: null, 
-                            parameters: parameters, 
-                        operatorIntent: false, 
-                             searchAll: true,
-                    completionHandler: outcome =>
+                               scannedItem: null, 
+                            barcodeParameters: parameters, 
+                        deleteAll: false, 
+                             showHud: true,
+                    callback: outcome =>
                     {
                         if (outcome != default(ActionHandlerOutcome))
                         {
@@ -279,7 +279,7 @@ namespace Shared
                             updateView(index);
                         }
                     },
-                    executeActionHandlerAsync: ExecuteActionHandlerAsync);
+                    executeActionHandlerAction: ExecuteActionHandlerAsync);
         }
 
         private GuessedItem searchForItemInGuessedItems(string barcode)
@@ -343,10 +343,10 @@ namespace Shared
             var sdkOrderValidateActionHandler = SmartResolver.GetInstance<ISdkOrderValidateActionHandler>();
             // The card number comes from the device id; the digital-asset values are fixed strings
             // sent on every validation.
-            sdkOrderValidateActionHandler.Initialize(customerCardNumber : DeviceUtils.getId().Value.ToString(),
-                                          digitalAssetATrackingId : "2110000420000211",
-                                          digitalAssetQuantity : "4",
-                                          digitalAssetBarcode : "7430000400001743");
+            sdkOrderValidateActionHandler.Initialize(uuid : DeviceUtils.getId().Value.ToString(),
+                                          waveBarcode : "2110000420000211",
+                                          storeCode : "4",
+                                          cartCode : "7430000400001743");
 
             ExecuteActionHandlerAsync(sdkOrderValidateActionHandler, false, 
                 (outcome) => {

@@ -5,6 +5,6 @@ namespace Shared
     /// </summary>
     public enum ExceptionLevel
     {
-        Error, Warning, Info, Approve, Password
+        Error, Warning, Info, Approve, Password, Critical
     }
 }

@@ -75,9 +75,9 @@ namespace Shared
 
         private void GenerateOutcome(List<StoreActivity> storeActivities)
         {
-            // An empty list gives StoreActivityResultMultiple, since only exactly one counts as
+            // An empty list gives GetStoreActivityMultiStore, since only exactly one counts as
             // single.
-            outcome = storeActivities.Count == 1 ? ActionHandlerOutcome.StoreActivityResultSingle : ActionHandlerOutcome.StoreActivityResultMultiple;
+            outcome = storeActivities.Count == 1 ? ActionHandlerOutcome.GetStoreActivitySingleStore : ActionHandlerOutcome.GetStoreActivityMultiStore;
         }
     }
 }

@@ -66,7 +66,7 @@ namespace Shared
                 this.historicalOrdersModelInspector.InvoiceImage = byteContent;
             });
 
-            this.ExecuteActionHandlerAsync(handler, isUsingBackgroundConnection: true, finishedCallback: (outcome) =>
+            this.ExecuteActionHandlerAsync(handler, showHud: true, completion: (outcome) =>
             {
                 if(ActionHandlerOutcome.Success == outcome)
                 {
@@ -107,7 +107,7 @@ namespace Shared
                 completion?.Invoke();
             });
 
-            this.ExecuteActionHandlerAsync(handler, isUsingBackgroundConnection: true, finishedCallback: (outcome) =>
+            this.ExecuteActionHandlerAsync(handler, showHud: true, completion: (outcome) =>
             {
                 if(ActionHandlerOutcome.Success == outcome)
                 {

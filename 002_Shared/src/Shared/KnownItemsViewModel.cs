@@ -309,7 +309,7 @@ namespace Shared
 
             actionHandler.Initialize(
                 orderId: GetSmartOrder().id,
-                knownItem: scannedItem,
+                scannedItem: scannedItem,
                 entryMethod: entryMethod,
                 quantity: quantity,
                 warningCallback: addCallback,

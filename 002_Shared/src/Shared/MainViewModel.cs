@@ -315,7 +315,7 @@ namespace Shared
             if (ShopperUtils.hasPaidTransaction() && deepLinkNavigator != null && deepLinkNavigator.shouldShowDeepLinkPopup())
             {
                 // Show the popup only up to 1 time each month
-                var lastPopupMs = SmartResolver.GetInstance<global::Shared.MivaLin.Interfaces.ICacher>().getLong("deepLink_lastShowed");
+                var lastPopupMs = SmartResolver.GetInstance<ICacher>().getLong("deepLink_lastShowed");
                 var nowDate = DateTime.Now;
                 // The cache stores DateTime ticks, not milliseconds, because SaveLong below writes
                 // nowDate.Ticks. A missing value gives year 1, which is always more than 30 days
@@ -325,7 +325,7 @@ namespace Shared
                 {
                     // The timestamp is saved before the popup opens, so declining it still counts
                     // as shown.
-                    SmartResolver.GetInstance<global::Shared.MivaLin.Interfaces.ICacher>().SaveLong("deepLink_lastShowed", nowDate.Ticks);
+                    SmartResolver.GetInstance<ICacher>().SaveLong("deepLink_lastShowed", nowDate.Ticks);
 
                     SmartException exception = new SmartException(99401, ExceptionLevel.Approve);
                     SmartPopup.Instance.Confirm(exception, null,
@@ -665,7 +665,7 @@ namespace Shared
                     updateView();
                     callback?.Invoke();
 
-                    if (GetSmartOrder().status == OrderStatus.Created)
+                    if (GetSmartOrder().status == OrderStatus.Active)
                     {
                         executeBasketCalculationActionHandler();
                     }

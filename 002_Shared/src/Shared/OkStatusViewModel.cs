@@ -65,7 +65,7 @@ namespace Shared
             {
                 this.InvoiceFile = byteContent;
             });
-            this.ExecuteActionHandlerAsync(actionHandler, isBlocker: true);
+            this.ExecuteActionHandlerAsync(actionHandler, showHud: true);
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace Shared
             {
                 this.InvoiceImage = byteContent;
             });
-            this.ExecuteActionHandlerAsync(actionHandler, isBlocker: true);
+            this.ExecuteActionHandlerAsync(actionHandler, showHud: true);
         }
 
 		public override List<MenuComponent> getMenuComponents()

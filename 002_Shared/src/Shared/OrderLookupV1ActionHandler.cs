@@ -37,7 +37,7 @@ namespace Shared
 		private void generateOutcome(SmartOrder order)
 		{
 			outcome = order == null
-				? ActionHandlerOutcome.OrderNotFound
+				? ActionHandlerOutcome.OrderLookupNoOrder
 				: ActionHandlerOutcome.OrderLookupComplete;
 		}
 

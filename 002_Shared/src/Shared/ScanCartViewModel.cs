@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using MivaLin.ServiceAgent;
+using com.mivalin.devices.api;
 
 namespace Shared
 {
@@ -72,12 +73,12 @@ namespace Shared
         protected override string getScanInstructionText()
         {
             var singleCartText = "scan_cart_view_code";
-            return SmartResolver.GetInstance<ICartTypesConfiguration>().GetScanInstructionText(null, singleCartText);
+            return SmartResolver.GetInstance<ICartTypesConfiguration>().GetScanInstructionText((SmartOrder)null, singleCartText);
         }
 
         public override string getInstructionDrawableName()
         {
-            var cartType = SmartResolver.GetInstance<ICartTypesConfiguration>().getScanInstructionResourceCartType(null);
+            var cartType = SmartResolver.GetInstance<ICartTypesConfiguration>().getScanInstructionResourceCartType((SmartOrder)null);
             // Resource name depends only on the configured cart type, because no order is passed.
             return "scan_cart_view_"+ cartType + "_icon";
         }
@@ -85,7 +86,7 @@ namespace Shared
         private string getMoreThanOneCartText()
         {
             var singleCartText = "more_than_one_code";
-            return SmartResolver.GetInstance<ICartTypesConfiguration>().GetScanInstructionText(null, singleCartText);
+            return SmartResolver.GetInstance<ICartTypesConfiguration>().GetScanInstructionText((SmartOrder)null, singleCartText);
         }
 
         public override List<MenuComponent> getMenuComponents()

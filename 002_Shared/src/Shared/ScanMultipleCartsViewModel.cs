@@ -254,7 +254,7 @@ namespace Shared
             SmartPopup.Instance.Confirm(new RemoveAllCartsException(), null, confirm => {
                 if(confirm) {
                     var actionHandler = SmartResolver.GetInstance<IRemoveCartActionhandler>();
-                    actionHandler.Initialize(orderId: orderId, removeCart: true);
+                    actionHandler.Initialize(orderId: orderId, removeAll: true);
                     ExecuteActionHandlerAsync(actionHandler, true, outcome => { updateView(); });
                 }
             });

@@ -115,7 +115,7 @@ namespace Shared
                     }
                 }
             }
-            else if (order.status == OrderStatus.Building && orderHasItems())
+            else if (order.status == OrderStatus.Active && orderHasItems())
             {
                 SmartNavigator.Instance.Navigate<GoToCheckoutViewModel>();
             }

@@ -281,6 +281,16 @@ namespace MivaLin.ServiceAgent
                 return new GetInvoiceImageServiceAgent();
             });
 
+            SmartResolver.RegisterType<IGetExternalInvoiceFileServiceAgent>(() =>
+            {
+                return new GetExternalInvoiceFileServiceAgent();
+            });
+
+            SmartResolver.RegisterType<IGetExternalInvoiceImageServiceAgent>(() =>
+            {
+                return new GetExternalInvoiceImageServiceAgent();
+            });
+
             SmartResolver.RegisterType<IOrderScanServiceAgent>(() =>
             {
                 return new OrderScanServiceAgent();

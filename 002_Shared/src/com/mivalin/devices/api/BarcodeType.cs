@@ -16,6 +16,7 @@ namespace com.mivalin.devices.api
         QR,
         UPCA,
         UPCE,
-        Pdf417
+        Pdf417,
+        ALL
     }
 }
