@@ -40,6 +40,6 @@ public class GetCartActionHandler : ActionHandlerBase, IGetCartActionHandler
 
 	private void generateOutcome()
 	{
-		outcome = ActionHandlerOutcome.SUCCESS;
+		outcome = ActionHandlerOutcome.Success;
 	}
 }

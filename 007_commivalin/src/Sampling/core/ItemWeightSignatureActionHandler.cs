@@ -51,7 +51,7 @@ namespace com.mivalin.Sampling.core
 		
 		private void generateOutcome()
 		{
-			outcome = ActionHandlerOutcome.SUCCESS;
+			outcome = ActionHandlerOutcome.Success;
 		}
 
 		protected override void ReportWarning(SmartWarning smartWarning)
@@ -64,7 +64,7 @@ namespace com.mivalin.Sampling.core
 				linkedItemModelInspector.Subtitle = linkedItemSmartWarning.description;
 				// A linked-item warning fills the linked-item inspector and gives a separate
 				// outcome instead of the default warning handling.
-				outcome = ActionHandlerOutcome.LINKED_ITEM_WARNING;
+				outcome = ActionHandlerOutcome.LinkedItemWarning;
 			}
 			else
 			{
@@ -85,7 +85,7 @@ namespace com.mivalin.Sampling.core
 				unidentifiedWeightSignatureHeader.validSamplesCount = 0;
 				modelInspector.unattachedSampleBarcode = barcode;
 				modelInspector.scannedItemWeightSignature = unidentifiedWeightSignatureHeader;
-				outcome = ActionHandlerOutcome.UNKNOWN_SAMPLE;
+				outcome = ActionHandlerOutcome.itemNotFound;
 			}
 			else
 			{

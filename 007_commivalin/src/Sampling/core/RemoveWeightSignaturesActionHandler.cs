@@ -36,7 +36,7 @@ namespace com.mivalin.Sampling.core
 		}
 
 		/// <summary>
-		/// Runs only when the service returns data; the outcome becomes SUCCESS only here,
+		/// Runs only when the service returns data; the outcome becomes Success only here,
 		/// otherwise it stays as the base handler set it.
 		/// </summary>
 		private void callback(SampleItemWeightSignature sampleItemWeightSignature)
@@ -54,7 +54,7 @@ namespace com.mivalin.Sampling.core
 
 		private void generateOutcome()
 		{
-			outcome = ActionHandlerOutcome.SUCCESS;
+			outcome = ActionHandlerOutcome.Success;
 		}
 	}
 }

@@ -49,10 +49,10 @@ namespace com.mivalin.Sampling.core
 
 		private void getWaveWeightCallbackFinish(ActionHandlerOutcome outcome)
 		{
-			if (outcome == ActionHandlerOutcome.ERROR)
+			if (outcome == ActionHandlerOutcome.Failed)
 			{
 				// Any error is shown as the same fatal alert code, whatever the actual cause.
-				SmartException weightOutOfRangeException = new SmartException(99903, ExceptionLevel.FATAL);
+				SmartException weightOutOfRangeException = new SmartException(99903, ExceptionLevel.Critical);
 				SmartPopup.Instance.Alert(weightOutOfRangeException);
 			}
 
@@ -65,10 +65,10 @@ namespace com.mivalin.Sampling.core
 			switch (chosenCartType)
 			{
 				case ChosenCartType.Cart:
-					type = CartType.CART;
+					type = CartType.Trolley;
 					break;
 				case ChosenCartType.basket:
-					type = CartType.BASKET;
+					type = CartType.Basket;
 					break;
 				default:
 					// Values other than the two listed keep the cart's existing type, or else use
@@ -90,7 +90,7 @@ namespace com.mivalin.Sampling.core
 			saveCartActionHandler.initialize(carts);
 			ExecuteActionHandlerAsync(saveCartActionHandler, true, (ActionHandlerOutcome outcome) =>
 			{
-				if (outcome == ActionHandlerOutcome.SUCCESS)
+				if (outcome == ActionHandlerOutcome.Success)
 				{
 					// Leaves the screen only on success, so the user can retry after a failure.
 					OnBackPressed();

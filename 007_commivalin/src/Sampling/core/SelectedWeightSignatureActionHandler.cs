@@ -55,7 +55,7 @@ namespace com.mivalin.Sampling.core
 
 		private void generateOutcome()
 		{
-			outcome = ActionHandlerOutcome.SUCCESS;
+			outcome = ActionHandlerOutcome.Success;
 		}
 	}
 }

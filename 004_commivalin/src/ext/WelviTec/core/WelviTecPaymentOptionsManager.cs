@@ -24,7 +24,7 @@ namespace com.mivalin.ext.WelviTec.core
                     // base flow runs.
                     if (only2CashPayments)
                     {
-                        if (paymentOption.paymentOptionsType == PaymentOptionsType.CREDIT_CARD || paymentOption.paymentOptionsType == PaymentOptionsType.CASH_PAYMENT)
+                        if (paymentOption.paymentOptionsType == PaymentOptionsType.CreditCard || paymentOption.paymentOptionsType == PaymentOptionsType.Cashier)
                         {
                             only2CashPayments = true;
                         }
