@@ -75,7 +75,7 @@ namespace com.mivalin.android.core.sdk
             // The currency comes from the culture's country, and its display name from the current
             // app language. For example, "de-DE" gives the currency of Germany, named in the app
             // language.
-            return Currency.GetInstance(readCurrencyLocale).GetDisplayName(matchCurrentLocale);
+            return Java.Util.Currency.GetInstance(readCurrencyLocale).GetDisplayName(matchCurrentLocale);
         }
 
         private Android.Content.Context getCurrentContext()

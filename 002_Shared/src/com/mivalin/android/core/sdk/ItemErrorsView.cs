@@ -46,7 +46,7 @@ namespace com.mivalin.android.core.sdk
                 dialog.SetCanceledOnTouchOutside(false);
                 okButton.SetOnClickListener(new OnClickListener(dialog.Dismiss));
                 dialog.Window.SetBackgroundDrawable(new ColorDrawable(Color.Transparent));
-                contentView.LayoutDirection = Shared.LanguageUtils.GetLayoutDirection();
+                contentView.LayoutDirection = Android.Views.LayoutDirection.Locale;
                 dialog.SetView(contentView);
                 // Notifies the list after the view is attached so rows reflect the list as
                 // modified by the adapter constructor.

@@ -61,7 +61,7 @@ namespace com.mivalin.android.core.sdk
                 var dialog = VersionCheck.GetBuilder(act);
                 closeButton.SetOnClickListener(new OnClickListener(dialog.Dismiss));
                 dialog.Window.SetBackgroundDrawable(new ColorDrawable(Color.Transparent));
-                contentView.LayoutDirection = Shared.LanguageUtils.GetLayoutDirection();
+                contentView.LayoutDirection = Android.Views.LayoutDirection.Locale;
                 dialog.SetView(contentView);
                 // Showing a dialog on a finishing activity can fail, so the dialog is silently
                 // skipped in that case.

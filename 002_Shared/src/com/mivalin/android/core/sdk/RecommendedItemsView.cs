@@ -47,7 +47,7 @@ namespace com.mivalin.android.core.sdk
                 var dialog = VersionCheck.GetBuilder(act);
                 closeButton.SetOnClickListener(new OnClickListener(dialog.Dismiss));
                 dialog.Window.SetBackgroundDrawable(new ColorDrawable(Color.Transparent));
-                contentView.LayoutDirection = Shared.LanguageUtils.GetLayoutDirection();
+                contentView.LayoutDirection = Android.Views.LayoutDirection.Locale;
                 dialog.SetView(contentView);
                 if (!act.IsFinishing)
                 {

@@ -65,7 +65,7 @@ namespace com.mivalin.android.core.sdk
                 cancelButton.SetOnClickListener(new OnClickListener(dialog.Dismiss));
                 dialog.SetCanceledOnTouchOutside(false);
                 dialog.Window.SetBackgroundDrawable(new ColorDrawable(Color.Transparent));
-                contentView.LayoutDirection = Shared.LanguageUtils.GetLayoutDirection();
+                contentView.LayoutDirection = Android.Views.LayoutDirection.Locale;
                 dialog.SetView(contentView);
                 if (!act.IsFinishing)
                 {
