@@ -206,7 +206,7 @@ namespace Android.Widget
         public void SetImageDrawable(Drawable drawable) => Drawable = drawable;
         public void SetImageBitmap(Bitmap bm) => Drawable = new BitmapDrawable(bm);
         public void SetColorFilter(Color color, PorterDuff.Mode mode) => Drawable?.SetColorFilter(color, mode);
-        internal override string HostState => (base.HostState + (Drawable != null ? " " + Drawable : "")).Trim();
+        internal override string HostState => (base.HostState + ((Drawable ?? Background) is Drawable d ? " " + d : "")).Trim();
     }
 
     public class ImageButton : ImageView
