@@ -45,7 +45,7 @@ namespace Android.App
         internal Activity Caller;
         internal Result ResultCode = Result.Canceled;
         internal Intent ResultData;
-        internal bool Started;
+        internal bool Shown;
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
@@ -56,18 +56,25 @@ namespace Android.App
         protected virtual void OnDestroy() { }
         protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
         public virtual void OnBackPressed() => Finish();
-        internal void Lifecycle(string step, Bundle b = null)
+        // Lifecycle state: 0 none or destroyed, 1 created (stopped), 2 started (paused), 3 resumed; MoveTo runs the callbacks in between.
+        internal int State;
+        bool everStarted;
+        internal void MoveTo(int target)
         {
-            switch (step)
-            {
-                case "create": OnCreate(b); break;
-                case "start": OnStart(); break;
-                case "restart": OnRestart(); break;
-                case "resume": OnResume(); break;
-                case "pause": OnPause(); break;
-                case "stop": OnStop(); break;
-                case "destroy": OnDestroy(); break;
-            }
+            while (State < target && !(IsFinishing && State > 0))
+                switch (++State)
+                {
+                    case 1: OnCreate(null); break;
+                    case 2: if (everStarted) OnRestart(); everStarted = true; OnStart(); break;
+                    case 3: OnResume(); break;
+                }
+            while (State > target)
+                switch (State--)
+                {
+                    case 3: OnPause(); break;
+                    case 2: OnStop(); break;
+                    case 1: OnDestroy(); break;
+                }
         }
         internal void DeliverResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
 
@@ -78,7 +85,7 @@ namespace Android.App
         public void StartActivityForResult(Intent intent, int requestCode) => AndroidHost.StartActivity(this, intent, requestCode);
         public void RunOnUiThread(Action action) { if (Looper.MainLooper.IsCurrent) action(); else Looper.MainLooper.Enqueue(action, 0); }
         public virtual void SetContentView(int layoutResID) { var decor = (ViewGroup)Window.DecorView; decor.RemoveAllViews(); LayoutInflater.Inflate(layoutResID, decor, true); }
-        public virtual void SetContentView(View view) { Window.SetContent(view); if (Started) Window.DecorView.DispatchAttached(true); }
+        public virtual void SetContentView(View view) { Window.SetContent(view); if (Shown) Window.DecorView.DispatchAttached(true); }
         public View FindViewById(int id) => Window.DecorView.FindViewById(id);
         public T FindViewById<T>(int id) where T : View => Window.DecorView.FindViewById<T>(id);
         FragmentManager fragments;

@@ -109,13 +109,12 @@ namespace Android.App
                 a.Intent = intent; a.RequestCode = requestCode; a.Caller = caller;
                 a.BaseContext = Application;
                 var prev = TopActivity;
-                if (prev != null && prev.Started) prev.Lifecycle("pause");
+                prev?.MoveTo(2);
                 if ((intent.Flags & ActivityFlags.ClearTask) != 0) foreach (var old in Activities) Remove(old);
                 lock (stack) stack.Add(a);
-                a.Lifecycle("create");
-                a.Lifecycle("start"); a.Lifecycle("resume"); a.Started = true;
-                a.Window.DecorView.DispatchAttached(true);
-                if (prev != null && IsOnScreen(prev)) prev.Lifecycle("stop");
+                a.MoveTo(3);
+                if (a.State == 3) { a.Shown = true; a.Window.DecorView.DispatchAttached(true); }
+                if (prev != null && IsOnScreen(prev)) prev.MoveTo(1);
             }, 0);
         }
 
@@ -130,21 +129,20 @@ namespace Android.App
                 if (top && TopActivity is Activity below)
                 {
                     if (a.RequestCode >= 0 && a.Caller == below) below.DeliverResult(a.RequestCode, a.ResultCode, a.ResultData);
-                    below.Lifecycle("restart"); below.Lifecycle("start"); below.Lifecycle("resume");
+                    below.MoveTo(3);
                 }
             }, 0);
         }
 
         static void Remove(Activity a)
         {
-            bool top = TopActivity == a;
             lock (stack) if (!stack.Remove(a)) return;
             a.IsFinishing = true;
-            if (top && a.Started) a.Lifecycle("pause");
-            foreach (var w in windows.Where(w => w.owner is Dialog d && d.Context == a).ToArray()) ((Dialog)w.owner).Dismiss();
-            if (a.Started) a.Lifecycle("stop");
+            a.MoveTo(1);
+            // Windows the activity still shows go with it (Android reports them as leaked).
+            foreach (var w in windows.Where(w => (w.owner as Dialog)?.Context == a || w.root.Context == a).ToArray()) RemoveWindow(w.owner);
             a.Window.DecorView.DispatchAttached(false);
-            a.Lifecycle("destroy");
+            a.MoveTo(0);
             a.IsDestroyed = true;
         }
 
