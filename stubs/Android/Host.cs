@@ -258,7 +258,17 @@ namespace Android.App
         static void BeginAction() => toasts.Clear();
 
         // Taps a view: its touch listener, or a click on it or the nearest ancestor that takes clicks (a list row: the list's item click).
-        public static void Tap(string idOrText) { BeginAction(); if (!TapUnderlay(idOrText)) TapView(Require(idOrText)); RunUntilIdle(); }
+        // times > 1: quick taps in a row (work already queued runs between them, nothing is waited for).
+        public static void Tap(string idOrText, int times = 1)
+        {
+            BeginAction();
+            for (int i = 0; i < times; i++)
+            {
+                if (!TapUnderlay(idOrText)) TapView(Require(idOrText));
+                while (Looper.MainLooper.RunOne(0)) { }
+            }
+            RunUntilIdle();
+        }
         public static void TapView(View target)
         {
             for (View v = target; v != null; v = v.Parent as View)
