@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading.Tasks;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
@@ -20,7 +19,7 @@ namespace com.mivalin.android.core.sdk.Controllers
         /// <summary>
         /// Wait before a delayed resume, so the barcode just read is not read again at once.
         /// </summary>
-        private const int resumeDelay_ms = 500;
+        private const int resumeDelay_ms = 250;
         private readonly Handler handler = new Handler(Looper.MainLooper);
         protected IScanner scanner;
         private EventHandler<BarcodeEntryParameters> onScanned;
@@ -96,7 +95,7 @@ namespace com.mivalin.android.core.sdk.Controllers
         {
             if (delayed)
             {
-                Task.Delay(resumeDelay_ms).ContinueWith(t => handler.Post(resumeNow));
+                handler.PostDelayed(resumeNow, resumeDelay_ms);
                 return;
             }
             resumeNow();
