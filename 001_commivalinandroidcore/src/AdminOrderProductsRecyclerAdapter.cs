@@ -70,13 +70,13 @@ namespace com.mivalin.android.core
 
             // Unit price and its label only show for quantities above one or for weighted items;
             // otherwise they stay Invisible to keep the row layout.
-            if (item.quantity > 1 || item.type == ScannedItemType.Weighted)
+            if (item.quantity > 1 || item.type == ScannedItemType.WEIGHTED)
             {
                 row.starterTextView.Visibility = row.unitPriceTextView.Visibility = row.perUnitTextView.Visibility = ViewStates.Visible;
 
                 // Weighted items are priced per kilogram, even though their count text below uses
                 // grams.
-                var unitType = item.type == ScannedItemType.Weighted ? UnitOfMeasureUtils.GetUomStringResourceKey(UnitOfMeasure.Kilogram) : "unit";
+                var unitType = item.type == ScannedItemType.WEIGHTED ? UnitOfMeasureUtils.GetUomStringResourceKey(UnitOfMeasure.Kg) : "unit";
                 var perUnitString = String.Format(LanguageUtils.LocalizedString("adminProductsPerUnit"), 
                                                   LanguageUtils.LocalizedString(unitType));
                 row.perUnitTextView.Text = perUnitString;
@@ -93,7 +93,7 @@ namespace com.mivalin.android.core
             row.itemPriceTextView.Money = item.price;
 
             var itemReliability = new ReliabilityConverter().ConvertReliability(item);
-            checkReliabilityStatus(row.itemReliabilityTextView, itemReliability, item.type == ScannedItemType.Weighted);
+            checkReliabilityStatus(row.itemReliabilityTextView, itemReliability, item.type == ScannedItemType.WEIGHTED);
 
             new ImageViewItemAssociator().associate(row.itemImageView, item.item);
 
@@ -151,10 +151,10 @@ namespace com.mivalin.android.core
             var counts = rawCount.ToString();
 
             string formattableString;
-            if (scannedItem.type == ScannedItemType.Weighted)
+            if (scannedItem.type == ScannedItemType.WEIGHTED)
             {
                 counts = UnitOfMeasureUtils.GetScannedItemDisplayableWeight(scannedItem);
-                formattableString = UnitOfMeasureUtils.GetFormattableWeightWithUomString(UnitOfMeasure.Gram);
+                formattableString = UnitOfMeasureUtils.GetFormattableWeightWithUomString(UnitOfMeasure.Gr);
             }
             else if (rawCount > 1)
             {
@@ -188,7 +188,7 @@ namespace com.mivalin.android.core
             int colorResource = 0;
             string localizableKey = "reliable";
 
-            if (!isWeighted && reliability != Reliability.Reliable)
+            if (!isWeighted && reliability != Reliability.PERFECT)
             {
                 visibility = ViewStates.Visible;
                 resource = Resource.Drawable.itemNotReliableBackground;

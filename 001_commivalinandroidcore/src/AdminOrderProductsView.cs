@@ -121,22 +121,22 @@ namespace com.mivalin.android.core
         void onSubmenuItemClicked(View view)
         {
             // An unknown view falls back to scan order.
-            var action = ProductsFloatingSubmenuType.scan_ascending;
+            var action = ProductsFloatingSubmenuType.ScanOrder;
             if (view == submenuScanningOrderTextView)
             {
-                action = ProductsFloatingSubmenuType.scan_ascending;
+                action = ProductsFloatingSubmenuType.ScanOrder;
             }
             else if (view == submenuReliabilityTextView)
             {
-                action = ProductsFloatingSubmenuType.reliability_ascending;
+                action = ProductsFloatingSubmenuType.Reliability;
             }
             else if (view == submenuTotalPriceTextView)
             {
-                action = ProductsFloatingSubmenuType.total_price_descending;
+                action = ProductsFloatingSubmenuType.Price;
             }
             else if (view == submenuAlphabeticallyTextView)
             {
-                action = ProductsFloatingSubmenuType.alphabetical_ascending;
+                action = ProductsFloatingSubmenuType.Alphabetically;
             }
 
             // Sorting happens in the model; the list updates when the sorted items are assigned

@@ -15,6 +15,6 @@ namespace com.mivalin.android.core
         /// <summary>
         /// The base implementation reports no device type; subclasses override it.
         /// </summary>
-        public virtual DeviceType getDeviceType() => DeviceType.NONE;
+        public virtual DeviceType getDeviceType() => DeviceType.ClientUnknown;
     }
 }

@@ -138,17 +138,17 @@ namespace com.mivalin.android.core
 			{
 				switch(item.type)
 				{
-					case ScannedItemType.Unit:
+					case ScannedItemType.UNIT:
 						rowType = RowTypes.SELECTED_UNIT_ITEM;
 						break;
-					case ScannedItemType.Weighted:
+					case ScannedItemType.WEIGHTED:
 						rowType = RowTypes.SELECTED_WEIGHTED_ITEM;
 						break;
-					case ScannedItemType.Department:
-					case ScannedItemType.Offline:
+					case ScannedItemType.DEPARTMENT:
+					case ScannedItemType.OFFLINE:
 						rowType = RowTypes.SELECTED_DEPARTMENT_ITEM;
 						break;
-					case ScannedItemType.FixedQuantity:
+					case ScannedItemType.FIXED_QUANTITY:
 						rowType = RowTypes.SELECTED_FIXED_QUANTITY_ITEM;
 						break;
 					default:
@@ -237,7 +237,7 @@ namespace com.mivalin.android.core
 				populateFixedQtyItemRowViewHolder(fixedQtyHolder, item, regularFont, boldFont, position);
 			}
 
-			if(item.type == ScannedItemType.Offline)
+			if(item.type == ScannedItemType.OFFLINE)
 			{
 				rowHolder.itemImage.SetImageResource(Resource.Drawable.OfflineMode);
 			}else{
@@ -280,11 +280,11 @@ namespace com.mivalin.android.core
 		{
 			holder.itemName.Typeface = regularFont;
 
-			if(item.type == ScannedItemType.Weighted)
+			if(item.type == ScannedItemType.WEIGHTED)
 			{
 				holder.weightTv.Typeface = regularFont;
 				holder.weightTv.Text = UnitOfMeasureUtils.GetScannedItemDisplayableWeight(item);
-				holder.weightUnitTv.Text = LanguageUtils.LocalizedString(UnitOfMeasureUtils.GetUomStringResourceKey(UnitOfMeasure.Kilogram));
+				holder.weightUnitTv.Text = LanguageUtils.LocalizedString(UnitOfMeasureUtils.GetUomStringResourceKey(UnitOfMeasure.Kg));
 				holder.tvQuantity.Visibility = ViewStates.Gone;
 				holder.weightTv.Visibility = ViewStates.Visible;
 				holder.weightUnitTv.Visibility = ViewStates.Visible;
@@ -329,10 +329,10 @@ namespace com.mivalin.android.core
 		{
 			populateExpandedRowViewHolder(viewHolder, item, regularFont, boldFont, position);
 
-			viewHolder.tvPerUnit.Text = UnitOfMeasureUtils.GetPerUomStringShort(UnitOfMeasure.Gram);
+			viewHolder.tvPerUnit.Text = UnitOfMeasureUtils.GetPerUomStringShort(UnitOfMeasure.Gr);
 			viewHolder.tvWeight.Typeface = boldFont;
 			viewHolder.tvWeightUnit.Typeface = regularFont;
-			viewHolder.tvWeightUnit.Text = LanguageUtils.LocalizedString(UnitOfMeasureUtils.GetUomStringResourceKey(UnitOfMeasure.Kilogram));
+			viewHolder.tvWeightUnit.Text = LanguageUtils.LocalizedString(UnitOfMeasureUtils.GetUomStringResourceKey(UnitOfMeasure.Kg));
 			viewHolder.tvWeight.Text = UnitOfMeasureUtils.GetScannedItemDisplayableWeight(item);
 		}
 
@@ -393,7 +393,7 @@ namespace com.mivalin.android.core
 					holder.tvPerUnit.Visibility = ViewStates.Visible;
 				}
 
-				if(item.type == ScannedItemType.Offline)
+				if(item.type == ScannedItemType.OFFLINE)
 				{
 					if(holder.unitPrice != null)
 					{
@@ -544,7 +544,7 @@ namespace com.mivalin.android.core
 					transactionLifecycleManager.ClearLastScannedBarcode();
                     transactionLifecycleManager.ClearLastScannedItemId();
 
-					if(item.type == ScannedItemType.Weighted)
+					if(item.type == ScannedItemType.WEIGHTED)
 					{
 						// Weighted items are always shown at the top rather than at their stored
 						// pos.
@@ -873,7 +873,7 @@ namespace com.mivalin.android.core
 					transactionLifecycleManager.ClearLastScannedItemId();
 
 					// As in the online path, weighted items are shown at the top.
-					var position = item.type == ScannedItemType.Weighted ? 0 : item.pos;
+					var position = item.type == ScannedItemType.WEIGHTED ? 0 : item.pos;
 
                     ClickedRowPosition = position;
                     baseRecyclerView.SmoothScrollToPosition(position);

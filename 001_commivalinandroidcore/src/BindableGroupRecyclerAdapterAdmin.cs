@@ -88,7 +88,7 @@ namespace com.mivalin.android.core
 
 			viewHolder.vscTv.Text = scannedItem.item.vsc;
 
-            if (scannedItem.type == ScannedItemType.Offline)
+            if (scannedItem.type == ScannedItemType.OFFLINE)
             {
                 viewHolder.ivItemImage2.SetImageResource(Resource.Drawable.OfflineMode);
             }
@@ -112,7 +112,7 @@ namespace com.mivalin.android.core
 
 			if (isWeight)
 			{
-                var uom = UnitOfMeasureUtils.GetFormattableWeightWithUomString(UnitOfMeasure.Miles_Kilometers);
+                var uom = UnitOfMeasureUtils.GetFormattableWeightWithUomString(UnitOfMeasure.Kg);
                 var formattedString = string.Format(uom, UnitOfMeasureUtils.GetScannedItemDisplayableWeight(scannedItem));
                 viewHolder.tvQuantity.Text = formattedString;
                 viewHolder.tvQuantity.Typeface = regularFont;

@@ -202,7 +202,7 @@ namespace com.mivalin.android.core
         {
             scannerManager = SmartResolver.GetInstance<IAndroidScannerManager>();
             var scanAreaLinearLayout = FindViewById<RelativeLayout>(Resource.Id.scanAreaLinearLayout);
-            List<devices.api.BarcodeType> barcodeTypes = SmartResolver.GetInstance<IBarcodeTypes>().getItems();
+            List<com.mivalin.devices.api.BarcodeType> barcodeTypes = SmartResolver.GetInstance<IBarcodeTypes>().getItems();
             scannerManager.Initialize(barcodeTypes, scanAreaLinearLayout, ViewModel.DelayScanner);
             // DelayScanner applies only to the first initialization after it is set.
             ViewModel.DelayScanner = false;
@@ -547,9 +547,9 @@ namespace com.mivalin.android.core
 
         BarcodeEntryParameters createSelectedEntryParameters(string barcode)
         {
-            var scannedBarcode = new devices.api.SmartBarcode()
+            var scannedBarcode = new com.mivalin.devices.api.SmartBarcode()
             {
-                BarcodeType = devices.api.BarcodeType.EAN13, 
+                BarcodeType = com.mivalin.devices.api.BarcodeType.EAN13, 
                 Data = barcode
             };
             // The stored barcode is always resent as EAN13 with MULTIPLY, whatever type was

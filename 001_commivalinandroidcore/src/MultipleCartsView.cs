@@ -504,7 +504,7 @@ namespace com.mivalin.android.core
 
             setItemName(selectedHolder, itemForPosition);
 
-			if (itemForPosition.type == ScannedItemType.OfflineItem)
+			if (itemForPosition.type == ScannedItemType.OFFLINE)
 			{
 				selectedHolder.itemImage.SetImageResource(Resource.Drawable.OfflineMode);
 			}

@@ -10,7 +10,7 @@ namespace com.mivalin.android.core
         {
             var barcodeNumber = GetBarcodeToShow();
 
-            var barcode = new SmartBarcode(barcodeNumber, BarcodeType.CODE128);
+            var barcode = new SmartBarcode(barcodeNumber, BarcodeType.Code128);
             var barcodeGenerator = new BarcodeGenerator();
 
             var barcodeImage = barcodeGenerator.Generate(barcode);

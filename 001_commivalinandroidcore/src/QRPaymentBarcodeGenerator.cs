@@ -17,7 +17,7 @@ namespace com.mivalin.android.core {
 			}
 			// Payload is the padded id between two "123" marks, e.g. "1230000004521123".
 			string strrr123 = "123" + smartOrderId + "123";
-			SmartBarcode barcode = new SmartBarcode(strrr123, BarcodeType.QR_CODE_PAYMENT);
+			SmartBarcode barcode = new SmartBarcode(strrr123, BarcodeType.QR);
 			var barcodeBitmap = barcodeGenerator.Generate(barcode);
 			return barcodeBitmap;
 		}

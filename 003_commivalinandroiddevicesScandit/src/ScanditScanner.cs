@@ -108,7 +108,7 @@ namespace com.mivalin.android.devices.Scandit
                 settings.GetSymbologySettings(barcodeCode).SetActiveSymbolCounts(activeCounts);
             }
 
-            if (types.Contains(BarcodeType.InterleavedOf))
+            if (types.Contains(BarcodeType.ITF))
             {
                 short[] activeCounts = new short[48];
                 // Indexes 0..9 stay 0 here, so only Interleaved 2 of 5 lengths 10 to 47 are
@@ -117,7 +117,7 @@ namespace com.mivalin.android.devices.Scandit
                 {
                     activeCounts[i] = i;
                 }
-                int barcodeCode = dict[BarcodeType.InterleavedOf];
+                int barcodeCode = dict[BarcodeType.ITF];
                 settings.GetSymbologySettings(barcodeCode).SetActiveSymbolCounts(activeCounts);
             }
 
@@ -151,16 +151,16 @@ namespace com.mivalin.android.devices.Scandit
         {
             Dictionary<BarcodeType, int> dict = new Dictionary<BarcodeType, int>();
             dict.Add(BarcodeType.Code128, Barcode.SymbologyCode128);
-            dict.Add(BarcodeType.GS1Databar, Barcode.SymbologyGs1Databar);
-            dict.Add(BarcodeType.GS1DatabarExpanded, Barcode.SymbologyGs1DatabarExpanded);
-            dict.Add(BarcodeType.GS1DatabarLimited, Barcode.SymbologyGs1DatabarLimited);
+            dict.Add(BarcodeType.DataBar14, Barcode.SymbologyGs1Databar);
+            dict.Add(BarcodeType.DataBarExpanded, Barcode.SymbologyGs1DatabarExpanded);
+            dict.Add(BarcodeType.DataBarLimited, Barcode.SymbologyGs1DatabarLimited);
             dict.Add(BarcodeType.DataMatrix, Barcode.SymbologyDataMatrix);
-            dict.Add(BarcodeType.Ean13, Barcode.SymbologyEan13);
-            dict.Add(BarcodeType.Ean8, Barcode.SymbologyEan8);
-            dict.Add(BarcodeType.InterleavedOf, Barcode.SymbologyInterleaved2Of5);
-            dict.Add(BarcodeType.Qr, Barcode.SymbologyQr);
-            dict.Add(BarcodeType.Upca, Barcode.SymbologyUpca);
-            dict.Add(BarcodeType.Upce, Barcode.SymbologyUpce);
+            dict.Add(BarcodeType.EAN13, Barcode.SymbologyEan13);
+            dict.Add(BarcodeType.EAN8, Barcode.SymbologyEan8);
+            dict.Add(BarcodeType.ITF, Barcode.SymbologyInterleaved2Of5);
+            dict.Add(BarcodeType.QR, Barcode.SymbologyQr);
+            dict.Add(BarcodeType.UPCA, Barcode.SymbologyUpca);
+            dict.Add(BarcodeType.UPCE, Barcode.SymbologyUpce);
             dict.Add(BarcodeType.Pdf417, Barcode.SymbologyPdf417);
             return dict;
         }
@@ -200,39 +200,39 @@ namespace com.mivalin.android.devices.Scandit
             }
             else if (type == Barcode.SymbologyGs1Databar)
             {
-                barcodeType = BarcodeType.GS1Databar;
+                barcodeType = BarcodeType.DataBar14;
             }
             else if (type == Barcode.SymbologyGs1DatabarExpanded)
             {
-                barcodeType = BarcodeType.GS1DatabarExpanded;
+                barcodeType = BarcodeType.DataBarExpanded;
             }
             else if (type == Barcode.SymbologyGs1DatabarLimited)
             {
-                barcodeType = BarcodeType.GS1DatabarLimited;
+                barcodeType = BarcodeType.DataBarLimited;
             }
             else if (type == Barcode.SymbologyEan13)
             {
-                barcodeType = BarcodeType.Ean13;
+                barcodeType = BarcodeType.EAN13;
             }
             else if (type == Barcode.SymbologyEan8)
             {
-                barcodeType = BarcodeType.Ean8;
+                barcodeType = BarcodeType.EAN8;
             }
             else if (type == Barcode.SymbologyInterleaved2Of5)
             {
-                barcodeType = BarcodeType.InterleavedOf;
+                barcodeType = BarcodeType.ITF;
             }
             else if (type == Barcode.SymbologyQr)
             {
-                barcodeType = BarcodeType.Qr;
+                barcodeType = BarcodeType.QR;
             }
             else if (type == Barcode.SymbologyUpca)
             {
-                barcodeType = BarcodeType.Upca;
+                barcodeType = BarcodeType.UPCA;
             }
             else if (type == Barcode.SymbologyUpce)
             {
-                barcodeType = BarcodeType.Upce;
+                barcodeType = BarcodeType.UPCE;
             }
             else if (type == Barcode.SymbologyPdf417)
             {

@@ -71,7 +71,7 @@ namespace com.mivalin.Sampling.MobileScale.core
 			// can show an error.
 			for(var i = 0; i < modelInspector.Devices.Get().Count; i++) {
 				var d = modelInspector.Devices.Get()[i];
-				if(d.state == DeviceConnectionState.Error) {
+				if(d.state == DeviceConnectionState.ConnectionFailed) {
 					d.state = DeviceConnectionState.Disconnected;
 					modelInspector.Devices.Get()[i] = d;
 				}
@@ -175,7 +175,7 @@ namespace com.mivalin.Sampling.MobileScale.core
 				}
 				if(device.state == DeviceConnectionState.Connected) {
 					dismissScaleChooser?.Invoke();
-					SmartResolver.GetInstance<ISamplingOptionsModelInspector>().AddSampleOptionType = AddSampleOptionType.DeviceScale;
+					SmartResolver.GetInstance<ISamplingOptionsModelInspector>().AddSampleOptionType = AddSampleOptionType.Scale;
 					var type = SmartResolver.GetInstance<ISamplingGetScanViewModelType>().getType();
 					SmartNavigator.Instance.Navigate(type, null);
 				}

@@ -97,14 +97,14 @@ namespace com.mivalin.Sampling.MobileScale.core
 				}
 
 				HUD.Instance.Hide();
-				SmartResolver.GetInstance<ISamplingOptionsModelInspector>().AddSampleOptionType = AddSampleOptionType.DeviceScale;
+				SmartResolver.GetInstance<ISamplingOptionsModelInspector>().AddSampleOptionType = AddSampleOptionType.Scale;
 				var type = SmartResolver.GetInstance<ISamplingGetScanViewModelType>().getType();
 				SmartNavigator.Instance.Navigate(type, null);
-			} else if(device.state == DeviceConnectionState.Disconnected || device.state == DeviceConnectionState.Error) {
+			} else if(device.state == DeviceConnectionState.Disconnected || device.state == DeviceConnectionState.ConnectionFailed) {
 				HUD.Instance.Hide();
 				// A plain Disconnected event only hides the progress; only Error reopens the
 				// chooser.
-				if(device.state == DeviceConnectionState.Error) {
+				if(device.state == DeviceConnectionState.ConnectionFailed) {
 					ShowScaleChooser(device);
 				}
 			}

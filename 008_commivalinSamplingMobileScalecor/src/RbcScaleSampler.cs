@@ -92,7 +92,7 @@ namespace com.mivalin.Sampling.MobileScale.core
 			}
 			if(device.state == DeviceConnectionState.Connected) {
 				addSampleAction?.Invoke();
-			} else if(device.state == DeviceConnectionState.Error && connnectionAttemptCount >= maxConnnectionAttempts) {
+			} else if(device.state == DeviceConnectionState.ConnectionFailed && connnectionAttemptCount >= maxConnnectionAttempts) {
 				connnectionAttemptCount = 0;
 				device.state = DeviceConnectionState.Disconnected;
 				handleStateChange(device);
@@ -127,7 +127,7 @@ namespace com.mivalin.Sampling.MobileScale.core
 		{
 			return CanConnect() &&
 				(device.state == DeviceConnectionState.Disconnected ||
-					device.state == DeviceConnectionState.Error);
+					device.state == DeviceConnectionState.ConnectionFailed);
 		}
 
 		/// <summary>
@@ -193,7 +193,7 @@ namespace com.mivalin.Sampling.MobileScale.core
 				case DeviceConnectionState.Disconnecting:
 					setWarningText(LanguageUtils.LocalizedString("samplingScaleConnecting"));
 					break;
-				case DeviceConnectionState.Error:
+				case DeviceConnectionState.ConnectionFailed:
 					setErrorText(LanguageUtils.LocalizedString("samplingScaleConnectionError"), true);
 					break;
 				case DeviceConnectionState.Disconnected:
@@ -303,7 +303,7 @@ namespace com.mivalin.Sampling.MobileScale.core
 			} else {
 				// The count only grows on Error and is capped at the maximum. Once it reaches the
 				// maximum, CanConnect fails and the error text with Try again is shown.
-				if(device.state == DeviceConnectionState.Error && connnectionAttemptCount < maxConnnectionAttempts) {
+				if(device.state == DeviceConnectionState.ConnectionFailed && connnectionAttemptCount < maxConnnectionAttempts) {
 					connnectionAttemptCount++;
 				}
 				isReadingWeight = false;
@@ -318,7 +318,7 @@ namespace com.mivalin.Sampling.MobileScale.core
 		public void OnReadDataComplete(RemoteDeviceDataResponse response)
 		{
 			isReadingWeight = false;
-			if(CanReadWeight() && response.status == RemoteDeviceDataStatus.Complete) {
+			if(CanReadWeight() && response.status == RemoteDeviceDataStatus.Success) {
 				var weight = parseOutput(response.data);
 				if(!string.IsNullOrEmpty(weight)) {
 					setWeightText(weight);

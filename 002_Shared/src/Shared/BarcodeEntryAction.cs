@@ -5,6 +5,6 @@ namespace Shared
 	/// </summary>
 	public enum BarcodeEntryAction
 	{
-		SCANNED, KEYED, SELECTED
+		SCANNED, KEYED, SELECTED, MULTIPLY
 	}
 }

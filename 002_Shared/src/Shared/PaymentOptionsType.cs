@@ -17,6 +17,7 @@ namespace Shared
         DigitalWallet,
         OTH,
         PaymentTower,
-        ClientUnknown
+        ClientUnknown,
+        OSCases
     }
 }

@@ -9,6 +9,9 @@ namespace Shared
         WEIGHTED,
         DEPARTMENT,
         FIXED_QUANTITY,
-        OFFLINE
+        OFFLINE,
+        Pwp,
+        Multicode,
+        VirtualLabel
     }
 }

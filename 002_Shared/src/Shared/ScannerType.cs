@@ -6,6 +6,7 @@ namespace Shared
     public enum ScannerType
     {
         Camera,
-        Laser
+        Laser,
+        TerminalPro
     }
 }

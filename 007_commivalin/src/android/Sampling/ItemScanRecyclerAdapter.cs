@@ -58,9 +58,9 @@ namespace com.mivalin.android.Sampling
                 castedHolder.samplesTextView.ValueText = (weightSignatureHolder.validSamplesCount.ToString() ?? ""); 
 
                 castedHolder.weightTextView.Prefix = LanguageUtils.LocalizedString("samplingItemScanAvgWeightTitle");
-                castedHolder.weightTextView.Postfix = LanguageUtils.LocalizedString(UnitOfMeasureUtils.GetUomStringResourceKey(UnitOfMeasure.LB));
+                castedHolder.weightTextView.Postfix = LanguageUtils.LocalizedString(UnitOfMeasureUtils.GetUomStringResourceKey(UnitOfMeasure.Lb));
 
-                castedHolder.weightTextView.ValueText = UnitOfMeasureUtils.GetDisplayableWeight(weightSignatureHolder.avgWeight, UnitOfMeasure.LB);
+                castedHolder.weightTextView.ValueText = UnitOfMeasureUtils.GetDisplayableWeight(weightSignatureHolder.avgWeight, UnitOfMeasure.Lb);
 			    imageViewItemAssociator.associate(castedHolder.itemImageView, weightSignatureHolder);
 
                 // Item Row Info Extender.

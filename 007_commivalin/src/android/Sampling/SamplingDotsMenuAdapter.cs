@@ -38,7 +38,7 @@ namespace com.mivalin.android.Sampling
 
             switch (componnet)
             {
-                case DotsMenuComponent.ResetScale:
+                case DotsMenuComponent.ResetWeight:
                     title = Shared.LanguageUtils.LocalizedString("samplingScaleResetWeight");
                     icon = ContextCompat.GetDrawable(item.Context, Resource.Drawable.ic_reset_scale);
                     break;

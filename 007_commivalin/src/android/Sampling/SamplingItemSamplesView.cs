@@ -134,7 +134,7 @@ namespace com.mivalin.android.Sampling
             this.stdTextView = FindViewById<SmartDescriptionedTextView>(Resource.Id.stdTextView);
 
             // The average and deviation labels always show kilograms, whatever the item's unit.
-            var uom = UnitOfMeasureUtils.GetUomStringResourceKey(UnitOfMeasure.KG);
+            var uom = UnitOfMeasureUtils.GetUomStringResourceKey(UnitOfMeasure.Kg);
 
             this.weightTextView.Prefix = LanguageUtils.LocalizedString("samplingChosenItemAvg") + " (" + LanguageUtils.LocalizedString(uom) + "):";
             this.stdTextView.Prefix = LanguageUtils.LocalizedString("samplingChosenItemSTD") + " (" + LanguageUtils.LocalizedString(uom) + "):";

@@ -145,8 +145,8 @@ namespace com.mivalin.android.Sampling
             }
 
             // Weights are always formatted and shown in kilograms.
-            viewHolder.sampleTextView.Text = string.Format(Shared.UnitOfMeasureUtils.GetFormattableWeightWithUomString(Shared.UnitOfMeasure.KG),
-                                                           Shared.UnitOfMeasureUtils.GetDisplayableWeight(sample.weight, Shared.UnitOfMeasure.KG));
+            viewHolder.sampleTextView.Text = string.Format(Shared.UnitOfMeasureUtils.GetFormattableWeightWithUomString(Shared.UnitOfMeasure.Kg),
+                                                           Shared.UnitOfMeasureUtils.GetDisplayableWeight(sample.weight, Shared.UnitOfMeasure.Kg));
         }
 
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)

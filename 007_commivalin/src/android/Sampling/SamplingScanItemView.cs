@@ -10,6 +10,7 @@ using com.mivalin.android.core.sdk;
 using MvvmCross.Binding.BindingContext;
 using com.mivalin.Sampling.core;
 using Shared;
+using Shared.MivaLin.Views.Converters;
 using Android.Support.V4.App;
 using Android.Support.V7.Widget;
 using Android.Graphics.Drawables;
@@ -192,9 +193,9 @@ namespace com.mivalin.android.Sampling
                 itemWeightSignatureView.samplesTextView.ValueText =(currentItemWeightSignature.validSamplesCount.ToString() ?? "");
 
                 itemWeightSignatureView.weightTextView.Prefix = LanguageUtils.LocalizedString("samplingItemScanAvgWeightTitle");
-                itemWeightSignatureView.weightTextView.Postfix = LanguageUtils.LocalizedString(UnitOfMeasureUtils.GetUomStringResourceKey(UnitOfMeasure.LB));
+                itemWeightSignatureView.weightTextView.Postfix = LanguageUtils.LocalizedString(UnitOfMeasureUtils.GetUomStringResourceKey(UnitOfMeasure.Lb));
 
-                itemWeightSignatureView.weightTextView.ValueText = UnitOfMeasureUtils.GetDisplayableWeight(currentItemWeightSignature.avgWeight, UnitOfMeasure.LB);
+                itemWeightSignatureView.weightTextView.ValueText = UnitOfMeasureUtils.GetDisplayableWeight(currentItemWeightSignature.avgWeight, UnitOfMeasure.Lb);
 
 
                 itemWeightSignatureView.barcodeTextView.Visibility = ViewStates.Visible;
@@ -239,8 +240,8 @@ namespace com.mivalin.android.Sampling
                 itemWeightSignatureView.samplesTextView.Prefix = LanguageUtils.LocalizedString("samplingItemScanSamplesTitle");
 
                 itemWeightSignatureView.weightTextView.Prefix = LanguageUtils.LocalizedString("samplingCartScanWeightTitle");
-                itemWeightSignatureView.weightTextView.Postfix = LanguageUtils.LocalizedString(UnitOfMeasureUtils.GetUomStringResourceKey(UnitOfMeasure.LB));
-                itemWeightSignatureView.weightTextView.ValueText = UnitOfMeasureUtils.GetDisplayableWeight(cart.weight, UnitOfMeasure.LB);
+                itemWeightSignatureView.weightTextView.Postfix = LanguageUtils.LocalizedString(UnitOfMeasureUtils.GetUomStringResourceKey(UnitOfMeasure.Lb));
+                itemWeightSignatureView.weightTextView.ValueText = UnitOfMeasureUtils.GetDisplayableWeight(cart.weight, UnitOfMeasure.Lb);
                 itemWeightSignatureView.barcodeTextView.Visibility = ViewStates.Visible;
 
                 if (!cart.type.HasValue)

@@ -81,7 +81,7 @@ namespace com.mivalin.android.payment.PaymentTower
             // An order that is already paid, processing or on cash skips the scan step and shows
             // the cashier barcode at once.
             var order = ViewModel.GetSmartOrder();
-            if(order.status == OrderStatus.paid || order.status == OrderStatus.processing || order.status == OrderStatus.onCash)
+            if(order.status == OrderStatus.Paid || order.status == OrderStatus.Locked || order.status == OrderStatus.Pending)
             {
                 this.setCashierBarcode();
             }

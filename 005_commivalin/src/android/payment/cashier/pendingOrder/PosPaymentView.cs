@@ -48,7 +48,7 @@ namespace com.mivalin.android.payment.cashier.pendingOrder
             SmartOrder order = base.ViewModel.GetSmartOrder();
             // For these statuses the barcode is shown at once, without waiting for the bags
             // binding.
-            if (order.status == OrderStatus.PendingPayment || order.status == OrderStatus.Ready || order.status == OrderStatus.Paid)
+            if (order.status == OrderStatus.Pending || order.status == OrderStatus.Validated || order.status == OrderStatus.Paid)
             {
                 handleCheckoutView();
             }

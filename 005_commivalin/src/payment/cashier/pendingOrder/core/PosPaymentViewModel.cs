@@ -90,7 +90,7 @@ namespace com.mivalin.payment.cashier.pendingOrder.core
             {
                 // Records whether this request ran offline; doneButtonPressed reads the flag to
                 // decide whether to sync first.
-                if (outcome == ActionHandlerOutcome.OPERATION_OFFLINE)
+                if (outcome == ActionHandlerOutcome.Offline)
                     BaseViewModel.lastOperationOffline = true;
                 else
                     BaseViewModel.lastOperationOffline = false;

@@ -212,7 +212,7 @@ namespace com.mivalin.android.core.sdk
                     {
                         if(applicationLifecycleManager.GetUnmutableAttributes().showSwitchScannerMenuComponent)
                         {
-                            var scannerType = SmartResolver.GetInstance<IScannerChooser>().currentScannerType == ScannerType.laser ? "laserScanner" : "cameraScanner";
+                            var scannerType = SmartResolver.GetInstance<IScannerChooser>().currentScannerType == ScannerType.Laser ? "laserScanner" : "cameraScanner";
                             var text = "switchScanner";
                             var title = string.Format(LanguageUtils.LocalizedString(text), LanguageUtils.LocalizedString(scannerType));
                             row = generateGeneralCell(parent, title);

@@ -80,13 +80,13 @@ namespace com.mivalin.android.core.sdk
             changePasswordView.Show(saveAction, onDismiss);
         }
 
-        public void ShowItemInfoDialog(Shared.Api.NavitionList.ItemList.ScannedItem scannedItem)
+        public void ShowItemInfoDialog(ScannedItem scannedItem)
         {
             ItemInfoView itemInfoView = new ItemInfoView();
             itemInfoView.Show(scannedItem);    
         }
 
-        public void ShowRecommendedItemsPopup(List<Shared.Api.ItemSearch.Revolver.GuessedItem> guessedItems)
+        public void ShowRecommendedItemsPopup(List<GuessedItem> guessedItems)
         {
             RecommendedItemsView recommendedItemsView = new RecommendedItemsView();
             recommendedItemsView.Show(guessedItems);
@@ -117,7 +117,7 @@ namespace com.mivalin.android.core.sdk
             validationOverrideView.Show(reasons, overrideAction, onDismiss);
         }
 
-        public void ShowPriceOverridePopup(Shared.Api.NavitionList.ItemList.ScannedItem item, Action<Shared.Api.NavitionList.ItemList.ScannedItem, double> approveAction, Action<bool> onDismiss = null)
+        public void ShowPriceOverridePopup(ScannedItem item, Action<ScannedItem, double> approveAction, Action<bool> onDismiss = null)
         {
             PriceOverrideView priceOverrideView = new PriceOverrideView();
             priceOverrideView.Show(item, approveAction, onDismiss);
