@@ -122,9 +122,4 @@ namespace com.mivalin.android.core.sdk
         public void OnCheckedChange(View view, int position, bool isChecked) { }
         public void onSafeClick(View view, int position) => guard.Run(view, () => OnClick(view, position));
     }
-
-    public static class LocalizedStringExtension
-    {
-        public static string LocalizedString(this string key) => Shared.LanguageUtils.LocalizedString(key);
-    }
 }
