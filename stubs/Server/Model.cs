@@ -128,13 +128,14 @@ namespace MivaLin.Server
             double avg = ok.Average(s => s.Weight);
             return (R(avg), R(Math.Sqrt(ok.Average(s => (s.Weight - avg) * (s.Weight - avg)))), ok.Count);
         }
-        /// <summary>Marks samples more than three deviations from the mean as outliers once there are five.</summary>
+        /// <summary>Marks samples far from the median (beyond 3 robust deviations, at least 5% of it) as outliers once there are four.</summary>
         public void Outliers(Item it)
         {
             foreach (var s in it.Samples) s.Outlier = false;
-            if (it.Samples.Count < 5) return;
-            double avg = it.Samples.Average(s => s.Weight), sd = Math.Sqrt(it.Samples.Average(s => (s.Weight - avg) * (s.Weight - avg)));
-            foreach (var s in it.Samples) s.Outlier = sd > 0 && Math.Abs(s.Weight - avg) > 3 * sd;
+            if (it.Samples.Count < 4) return;
+            double Median(IEnumerable<double> v) { var a = v.OrderBy(x => x).ToArray(); return a.Length % 2 == 1 ? a[a.Length / 2] : (a[a.Length / 2 - 1] + a[a.Length / 2]) / 2; }
+            double m = Median(it.Samples.Select(s => s.Weight)), mad = Median(it.Samples.Select(s => Math.Abs(s.Weight - m)));
+            foreach (var s in it.Samples) s.Outlier = Math.Abs(s.Weight - m) > Math.Max(3 * 1.4826 * mad, 0.05 * m);
         }
 
         public Order NewOrder(Device dev, StoreD store)

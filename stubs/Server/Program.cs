@@ -16,6 +16,7 @@ using Microsoft.Extensions.Logging;
 using MivaLin.Server;
 
 var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
+builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
 var app = builder.Build();
 var cfg = app.Configuration;
 var log = app.Logger;
