@@ -277,7 +277,7 @@ namespace MivaLin.Server
         public object CartJson(CartD c) => c == null ? null : new { id = c.Id, barcode = c.Barcode, weight = c.Weight, store = StoreJson(D.Stores.FirstOrDefault(s => s.Id == c.StoreId)), type = c.Type };
         public object PromoJson(Item i) => i.Promo == null ? null : new { id = i.Promo.Id, description = i.Promo.Description, minimumQuantity = (double)i.Promo.Min, discountedPrice = i.Promo.Price, barcode = i.Barcode };
         public object SampleJson(Sample s) => new { id = s.Id, weight = s.Weight, samplerId = s.SamplerId, itemId = s.ItemId, outlier = s.Outlier, lastUpdateTime = s.LastUpdateTime };
-        public string Reliability(Item i) => i.Weighted ? "WEIGHTED" : Stats(i).n >= 10 ? "PERFECT" : Stats(i).n >= 3 ? "LIMITED" : "NONE";
+        public string Reliability(Item i) => i.Weighted ? "WEIGHTED" : Stats(i).n >= 10 ? "PERFECT" : Stats(i).n >= 3 || i.Weight > 0 ? "LIMITED" : "NONE";
         public object ItemJson(Item i)
         {
             var (avg, std, _) = Stats(i);

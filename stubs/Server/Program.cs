@@ -26,9 +26,10 @@ var shop = new Shop(JsonSerializer.Deserialize<Data>(File.ReadAllText(dataFile),
 var broker = new Broker(int.Parse(cfg["rabbit-port"] ?? "5672"), cfg["rabbit-user"] ?? "guest", cfg["rabbit-password"] ?? "guest", log);
 broker.Start();
 var outJson = new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
-var open = new HashSet<string> { "/security/login", "/services/v4/customer/signin", "/services/v3/customer/signin", "/services/v4/item/image" };
+var open = new HashSet<string> { "/security/login", "/services/v4/customer/signin", "/services/v3/customer/signin", "/services/eula/approve", "/services/v4/item/image" };
 
-// Authorization: every route but sign-in, /security/login and the stand-in's own /stub routes needs a token this server issued.
+// Authorization: every route but sign-in (with its EULA step), /security/login, item pictures and the stand-in's own /stub routes
+// needs a token this server issued.
 app.Use(async (ctx, next) =>
 {
     var path = ctx.Request.Path.Value.TrimEnd('/');
@@ -116,7 +117,7 @@ Post("/security/login", (c, b) =>
 });
 Post("/services/eula/approve", (c, b) =>
 {
-    var dev = shop.DeviceByUuid(S(b, "uuid") ?? Caller(c).Uuid);
+    var dev = shop.DeviceByUuid(S(b, "uuid") ?? Caller(c)?.Uuid ?? throw new Biz(401, "Unknown device"));
     dev.ApprovedEula = shop.D.EulaVersion;
     return new { appUser = shop.AppUserJson(dev) };
 });
