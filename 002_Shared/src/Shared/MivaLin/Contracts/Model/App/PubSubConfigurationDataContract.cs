@@ -1,18 +1,18 @@
 namespace Shared.MivaLin.Contracts.Model.App
 {
     /// <summary>
-    /// Connection data for the pub/sub service; setters are private, so values come only from
-    /// deserialization.
+    /// Connection data for the pub/sub service, read from the
+    /// configuration answer.
     /// </summary>
     public class PubSubConfigurationDataContract
     {
-        public string pubsubUrl { get; private set; }
+        public string pubsubUrl { get; set; }
 
-        public int pubsubPort { get; private set; }
+        public int pubsubPort { get; set; }
 
-        public string pubsubUsername { get; private set; }
+        public string pubsubUsername { get; set; }
 
-        public string pubsubPassword { get; private set; }
+        public string pubsubPassword { get; set; }
 
     }
 }
