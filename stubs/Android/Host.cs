@@ -31,7 +31,13 @@ namespace Android.App
         // Starts the [Application] class of the app assembly, then the launcher activity (MainLauncher, or the given one), and runs until idle.
         public static void Start(Assembly app, Type launcher = null)
         {
+            // A new start is a new process: no activities, windows, receivers or queued work; preferences are read again from disk.
             Looper.MainLooper.Prepare();
+            Looper.MainLooper.Clear();
+            lock (stack) stack.Clear();
+            windows.Clear(); toasts.Clear(); receivers.Clear(); ExternalIntents.Clear();
+            ScanditBarcodePicker.Android.BarcodePicker.Active = null;
+            SharedPreferences.Forget();
             Directory.CreateDirectory(DataDir);
             var appType = app.GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ApplicationAttribute>() != null && !t.IsAbstract) ?? typeof(Application);
             Application = (Application)Activator.CreateInstance(appType);
@@ -89,8 +95,8 @@ namespace Android.App
                 if ((intent.Flags & ActivityFlags.ClearTask) != 0) foreach (var old in Activities) Remove(old);
                 lock (stack) stack.Add(a);
                 a.Lifecycle("create");
-                a.Window.DecorView.DispatchAttached(true);
                 a.Lifecycle("start"); a.Lifecycle("resume"); a.Started = true;
+                a.Window.DecorView.DispatchAttached(true);
                 if (prev != null && IsOnScreen(prev)) prev.Lifecycle("stop");
             }, 0);
         }
@@ -205,17 +211,28 @@ namespace Android.App
             if (v is ViewGroup g) foreach (var c in g.Children.ToArray()) DumpView(sb, c, depth);
         }
 
-        // Finds a visible view on screen by id name (as in @+id/name) or by its text, topmost window first.
+        // Finds a visible view by id name (as in @+id/name) or by its text (exact, then ignoring case), topmost window first.
+        // "name#n" takes the n-th such view (1-based), e.g. the third row's button in a list.
         public static View Find(string idOrText)
         {
+            int n = 1, hash = idOrText.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(idOrText.Substring(hash + 1), out var k) && k > 0) { n = k; idOrText = idOrText.Substring(0, hash); }
             int id = ResourceTable.Id("id", idOrText);
             foreach (var root in Roots())
             {
-                if (id != 0 && root.FindViewById(id) is View v && v.IsShown) return v;
-                var t = root.FindViewWithText(idOrText);
-                if (t != null && t.IsShown) return t;
+                var shown = Visible(root).ToList();
+                var hit = (id != 0 ? shown.Where(v => v.Id == id).ElementAtOrDefault(n - 1) : null)
+                    ?? shown.Where(v => v.HostText == idOrText).ElementAtOrDefault(n - 1)
+                    ?? shown.Where(v => string.Equals(v.HostText, idOrText, StringComparison.OrdinalIgnoreCase)).ElementAtOrDefault(n - 1);
+                if (hit != null) return hit;
             }
             return null;
+        }
+        static IEnumerable<View> Visible(View v)
+        {
+            if (v.Visibility != ViewStates.Visible) yield break;
+            yield return v;
+            if (v is ViewGroup g) foreach (var c in g.Children.ToArray()) foreach (var d in Visible(c)) yield return d;
         }
         static View Require(string idOrText) => Find(idOrText) ?? throw new InvalidOperationException($"No view \"{idOrText}\" on screen.\n{Dump()}");
 
@@ -239,6 +256,15 @@ namespace Android.App
             var v = Require(idOrText) as TextView ?? throw new InvalidOperationException($"\"{idOrText}\" takes no text.");
             v.RequestFocus();
             v.Text = text;
+            RunUntilIdle();
+        }
+
+        // The keyboard's action key (Done by default) on a text field.
+        public static void Editor(string idOrText, Android.Views.InputMethods.ImeAction action = Android.Views.InputMethods.ImeAction.Done)
+        {
+            BeginAction();
+            var v = Require(idOrText) as TextView ?? throw new InvalidOperationException($"\"{idOrText}\" takes no text.");
+            v.RaiseEditorAction(action);
             RunUntilIdle();
         }
 

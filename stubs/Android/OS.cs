@@ -11,10 +11,7 @@ namespace Android.OS
 
     public static class Build
     {
-        public static class VERSION { public static BuildVersionCodes SdkInt => BuildVersionCodes.P; public static string Release => "9"; }
-        public static string Model => "stand-in";
-        public static string Manufacturer => "stand-in";
-        public static string Serial => Environment.MachineName;
+        public static class VERSION { public static BuildVersionCodes SdkInt => BuildVersionCodes.P; }
     }
 
     public class Bundle : Java.Lang.Object
@@ -23,11 +20,7 @@ namespace Android.OS
         public Bundle() { }
         public Bundle(Bundle other) { if (other != null) foreach (var kv in other.Values) Values[kv.Key] = kv.Value; }
         public void PutString(string key, string value) => Values[key] = value;
-        public void PutInt(string key, int value) => Values[key] = value;
         public string GetString(string key) => Values.TryGetValue(key, out var v) ? v as string : null;
-        public int GetInt(string key, int def = 0) => Values.TryGetValue(key, out var v) && v is int i ? i : def;
-        public bool ContainsKey(string key) => Values.ContainsKey(key);
-        public ICollection<string> KeySet() => Values.Keys;
     }
 
     // The UI message queue: work posted from any thread runs on the thread that drains it.
@@ -47,6 +40,7 @@ namespace Android.OS
         {
             lock (gate) { queue.Add((Now + Math.Max(0, delayMs), seq++, action, token)); Monitor.PulseAll(gate); }
         }
+        internal void Clear() { lock (gate) queue.Clear(); }
         internal void RemoveToken(object token) { lock (gate) queue.RemoveAll(e => e.token == token); }
 
         // Makes the calling thread the UI thread and installs the context that brings awaits back to it.
