@@ -44,6 +44,11 @@ public abstract class CoreEarlySetup : ICoreEarlySetup {
 		SmartResolver.RegisterSingleton<ITransactionLifecycleManager>(new TransactionLifecycleManager());
 		SmartResolver.RegisterSingleton<IUserLifecycleManager>(new UserLifecycleManager());
 		SmartResolver.RegisterSingleton<IServiceErrorModelInspector>(new ServiceErrorModelInspector());
+		SmartResolver.RegisterSingleton<IAdminOrderModelInspector>(new AdminOrderModelInspector());
+		SmartResolver.RegisterSingleton<IAdminOrderDetailsTabsModelInspector>(new AdminOrderDetailsTabsModelInspector());
+		SmartResolver.RegisterSingleton<IInterventionModelInspector>(new InterventionModelInspector());
+		SmartResolver.RegisterSingleton<IMultipleCartsModelInspector>(new MultipleCartsModelInspector());
+		SmartResolver.RegisterSingleton<ILinkedItemModelInspector>(new LinkedItemModelInspector());
 
 		// Uses the attributes passed to Initialize, or the defaults when none were given.
 		var applicationLifecycleManager = extUnmutableAttributes ?? CreateDefaultUnmutableAttributes();
