@@ -18,6 +18,7 @@ namespace Android.Content
         protected Context() { }
         protected Context(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base(handle, transfer) { }
         public virtual Resources Resources => Resources.App;
+        public Android.Content.Res.AssetManager Assets { get; } = new Android.Content.Res.AssetManager();
         public virtual string PackageName => ResourceTable.PackageName;
         public virtual Context ApplicationContext => Application.Context;
         public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Open(name);
@@ -289,7 +290,7 @@ namespace Android.Content.Res
         }
         public bool HasValue(int index) => Raw(index) != null;
         public string GetString(int index) { var r = Raw(index); return r == null ? null : ResourceTable.Resolve(r); }
-        public int GetColor(int index, int defValue) { var r = Raw(index); return r == null ? defValue : ResourceTable.ParseColor(r); }
+        public Android.Graphics.Color GetColor(int index, int defValue) => new Android.Graphics.Color(Raw(index) is string r ? ResourceTable.ParseColor(r) : defValue);
         public float GetDimension(int index, float defValue) { var r = Raw(index); return r == null ? defValue : ResourceTable.ParseDimension(r); }
         public int GetDimensionPixelSize(int index, int defValue) { var r = Raw(index); return r == null ? defValue : (int)Math.Round(ResourceTable.ParseDimension(r)); }
         public bool GetBoolean(int index, bool defValue) { var r = Raw(index); return r == null ? defValue : ResourceTable.Resolve(r) == "true"; }

@@ -34,6 +34,7 @@ namespace Android.App
             // A new start is a new process: no activities, windows, receivers or queued work; preferences are read again from disk.
             Looper.MainLooper.Prepare();
             Looper.MainLooper.Clear();
+            NetWatch.Init();
             lock (stack) stack.Clear();
             windows.Clear(); toasts.Clear(); receivers.Clear(); ExternalIntents.Clear();
             ScanditBarcodePicker.Android.BarcodePicker.Active = null;
@@ -61,13 +62,30 @@ namespace Android.App
             return app.GetTypes().FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t) && (string.Equals(t.FullName, name, StringComparison.OrdinalIgnoreCase) || t.GetCustomAttribute<ActivityAttribute>()?.Name == name || name.EndsWith("." + t.Name)));
         }
 
-        // Runs UI messages until none arrives for quietMs (delayed ones due later stay queued). False if maxMs passed first.
+        // Runs UI messages until none arrives for quietMs and no HTTP request of the app is in flight (delayed messages due
+        // later stay queued). False if maxMs passed first.
         public static bool RunUntilIdle(int quietMs = 300, int maxMs = 30000)
         {
             var end = Looper.Now + maxMs;
             while (Looper.Now < end)
-                if (!Looper.MainLooper.RunOne(quietMs)) return true;
+                if (!Looper.MainLooper.RunOne(quietMs) && NetWatch.InFlight == 0) return true;
             return false;
+        }
+
+        // Counts HTTP requests in flight through the runtime's HTTP diagnostics events.
+        sealed class NetWatch : IObserver<System.Diagnostics.DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+        {
+            internal static int InFlight;
+            static NetWatch() => System.Diagnostics.DiagnosticListener.AllListeners.Subscribe(new NetWatch());
+            internal static void Init() { }
+            public void OnNext(System.Diagnostics.DiagnosticListener l) { if (l.Name == "HttpHandlerDiagnosticListener") l.Subscribe(this); }
+            public void OnNext(KeyValuePair<string, object> e)
+            {
+                if (e.Key == "System.Net.Http.HttpRequestOut.Start") System.Threading.Interlocked.Increment(ref InFlight);
+                else if (e.Key == "System.Net.Http.HttpRequestOut.Stop") System.Threading.Interlocked.Decrement(ref InFlight);
+            }
+            public void OnCompleted() { }
+            public void OnError(Exception error) { }
         }
         // Runs UI messages for the given time (waits as the user would).
         public static void Wait(int ms) { var end = Looper.Now + ms; while (Looper.Now < end) Looper.MainLooper.RunOne((int)Math.Max(1, end - Looper.Now)); }
@@ -91,13 +109,12 @@ namespace Android.App
                 a.Intent = intent; a.RequestCode = requestCode; a.Caller = caller;
                 a.BaseContext = Application;
                 var prev = TopActivity;
-                if (prev != null && prev.Started) prev.Lifecycle("pause");
+                prev?.MoveTo(2);
                 if ((intent.Flags & ActivityFlags.ClearTask) != 0) foreach (var old in Activities) Remove(old);
                 lock (stack) stack.Add(a);
-                a.Lifecycle("create");
-                a.Lifecycle("start"); a.Lifecycle("resume"); a.Started = true;
-                a.Window.DecorView.DispatchAttached(true);
-                if (prev != null && IsOnScreen(prev)) prev.Lifecycle("stop");
+                a.MoveTo(3);
+                if (a.State == 3) { a.Shown = true; a.Window.DecorView.DispatchAttached(true); }
+                if (prev != null && IsOnScreen(prev)) prev.MoveTo(1);
             }, 0);
         }
 
@@ -112,21 +129,20 @@ namespace Android.App
                 if (top && TopActivity is Activity below)
                 {
                     if (a.RequestCode >= 0 && a.Caller == below) below.DeliverResult(a.RequestCode, a.ResultCode, a.ResultData);
-                    below.Lifecycle("restart"); below.Lifecycle("start"); below.Lifecycle("resume");
+                    below.MoveTo(3);
                 }
             }, 0);
         }
 
         static void Remove(Activity a)
         {
-            bool top = TopActivity == a;
             lock (stack) if (!stack.Remove(a)) return;
             a.IsFinishing = true;
-            if (top && a.Started) a.Lifecycle("pause");
-            foreach (var w in windows.Where(w => w.owner is Dialog d && d.Context == a).ToArray()) ((Dialog)w.owner).Dismiss();
-            if (a.Started) a.Lifecycle("stop");
+            a.MoveTo(1);
+            // Windows the activity still shows go with it (Android reports them as leaked).
+            foreach (var w in windows.Where(w => (w.owner as Dialog)?.Context == a || w.root.Context == a).ToArray()) RemoveWindow(w.owner);
             a.Window.DecorView.DispatchAttached(false);
-            a.Lifecycle("destroy");
+            a.MoveTo(0);
             a.IsDestroyed = true;
         }
 
@@ -209,6 +225,9 @@ namespace Android.App
                 depth++;
             }
             if (v is ViewGroup g) foreach (var c in g.Children.ToArray()) DumpView(sb, c, depth);
+            if (v is Android.Support.V7.Widget.RecyclerView r && r.SwipedRow != null)
+                for (int i = 0; i < r.Underlay.Count; i++) sb.Append(' ', depth * 2).Append("underlay#").Append(i + 1).Append(" [").Append(r.Underlay[i].color.ToString()).Append(']')
+                    .Append(r.Underlay[i].text == null ? "" : " \"" + r.Underlay[i].text + "\"").Append('\n');
         }
 
         // Finds a visible view by id name (as in @+id/name) or by its text (exact, then ignoring case), topmost window first.
@@ -239,7 +258,17 @@ namespace Android.App
         static void BeginAction() => toasts.Clear();
 
         // Taps a view: its touch listener, or a click on it or the nearest ancestor that takes clicks (a list row: the list's item click).
-        public static void Tap(string idOrText) { BeginAction(); TapView(Require(idOrText)); RunUntilIdle(); }
+        // times > 1: quick taps in a row (work already queued runs between them, nothing is waited for).
+        public static void Tap(string idOrText, int times = 1)
+        {
+            BeginAction();
+            for (int i = 0; i < times; i++)
+            {
+                if (!TapUnderlay(idOrText)) TapView(Require(idOrText));
+                while (Looper.MainLooper.RunOne(0)) { }
+            }
+            RunUntilIdle();
+        }
         public static void TapView(View target)
         {
             for (View v = target; v != null; v = v.Parent as View)
@@ -247,6 +276,29 @@ namespace Android.App
                 if (v.HandlesTap) { v.DispatchTap(); return; }
                 if (v.Parent is AdapterView list && !list.HandlesTap) { list.PerformItemClick(v, list.IndexOfChild(v), list.IndexOfChild(v)); return; }
             }
+        }
+
+        // Swipes a list row (the row holding the view found by id or text) open, as a finger would; the item touch helper's
+        // callback runs and what it draws under the row shows in the dump as underlay#1, underlay#2 ... which Tap can hit.
+        public static void Swipe(string idOrText, bool left = true)
+        {
+            BeginAction();
+            View row = Require(idOrText);
+            while (row != null && !(row.Parent is Android.Support.V7.Widget.RecyclerView r && r.TouchHelper != null)) row = row.Parent as View;
+            if (row == null) throw new InvalidOperationException($"\"{idOrText}\" is in no swipeable list.");
+            ((Android.Support.V7.Widget.RecyclerView)row.Parent).Swipe(row, left);
+            RunUntilIdle();
+        }
+        static bool TapUnderlay(string spec)
+        {
+            if (!spec.StartsWith("underlay#") || !int.TryParse(spec.Substring(9), out var n)) return false;
+            var list = Roots().SelectMany(Visible).OfType<Android.Support.V7.Widget.RecyclerView>().FirstOrDefault(r => r.SwipedRow != null && r.Underlay.Count >= n)
+                ?? throw new InvalidOperationException($"No {spec} on screen.");
+            var rect = list.Underlay[n - 1].rect;
+            float x = (rect.Left + rect.Right) / 2, y = (rect.Top + rect.Bottom) / 2;
+            list.DispatchTouch(new MotionEvent(MotionEventActions.Down, x, y));
+            list.DispatchTouch(new MotionEvent(MotionEventActions.Up, x, y));
+            return true;
         }
 
         // Types text into a view (replacing what it holds), as the keyboard would.
