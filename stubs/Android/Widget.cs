@@ -138,7 +138,7 @@ namespace Android.Widget
         {
             if (choosing || !(Adapter is IFilterable f) || Text.Length < Threshold) return;
             f.Filter.DoFilter(new Java.Lang.String(Text));
-            if (dropDown != null) return;
+            if (dropDown != null && AndroidHost.Windows.Contains(this)) return;
             dropDown = new ListView(Context) { Adapter = Adapter };
             dropDown.ItemClick = (row, pos) =>
             {
@@ -206,7 +206,7 @@ namespace Android.Widget
         public void SetImageDrawable(Drawable drawable) => Drawable = drawable;
         public void SetImageBitmap(Bitmap bm) => Drawable = new BitmapDrawable(bm);
         public void SetColorFilter(Color color, PorterDuff.Mode mode) => Drawable?.SetColorFilter(color, mode);
-        internal override string HostState => (base.HostState + (Drawable != null ? " " + Drawable : "")).Trim();
+        internal override string HostState => (base.HostState + ((Drawable ?? Background) is Drawable d ? " " + d : "")).Trim();
     }
 
     public class ImageButton : ImageView
@@ -345,8 +345,8 @@ namespace Android.Widget
         public override int Count => items.Count;
         public override Java.Lang.Object GetItem(int position) => Wrap(items[position]);
         public override long GetItemId(int position) => position;
-        internal static Java.Lang.Object Wrap(object o) => o as Java.Lang.Object ?? (o is string s ? new Java.Lang.String(s) : o == null ? null : new Wrapped(o));
-        public void Add(Java.Lang.Object item) { items.Add(item is Wrapped w ? w.Value : item is Java.Lang.String s ? s.ToString() : item); NotifyDataSetChanged(); }
+        internal static Java.Lang.Object Wrap(object o) => o as Java.Lang.Object ?? (o is string s ? new Java.Lang.String(s) : o == null ? null : new Android.Runtime.Wrapped(o));
+        public void Add(Java.Lang.Object item) { items.Add(item is Android.Runtime.Wrapped w ? w.Value : item is Java.Lang.String s ? s.ToString() : item); NotifyDataSetChanged(); }
         public void Clear() { items.Clear(); NotifyDataSetChanged(); }
         public virtual Filter Filter => null;
         public override View GetView(int position, View convertView, ViewGroup parent)
