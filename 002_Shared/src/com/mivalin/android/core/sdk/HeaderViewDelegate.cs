@@ -22,7 +22,9 @@ namespace com.mivalin.android.core.sdk
     /// </summary>
     public enum HeaderViewType
     {
-        IMAGE,TEXT
+        IMAGE,TEXT,
+        // Names other screens use: a back control given as a text key, a menu or drawable button.
+        Back = TEXT, Menu = IMAGE, DrawableButton = IMAGE
     }
 
     /// <summary>
@@ -33,6 +35,8 @@ namespace com.mivalin.android.core.sdk
     {
         Text,
         Currency,
-        None
+        None,
+        // Names other screens use: a bound text, the amount label, an icon without a title.
+        DynamicText = Text, Label = Currency, Icon = None
     }
 }

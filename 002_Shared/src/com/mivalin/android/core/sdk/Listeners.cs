@@ -13,9 +13,10 @@ namespace com.mivalin.android.core.sdk
     /// </summary>
     public class OnClickListener : Java.Lang.Object, View.IOnClickListener
     {
-        readonly Action action;
-        public OnClickListener(Action action) { this.action = action; }
-        public void OnClick(View v) => action?.Invoke();
+        readonly Action<View> action;
+        public OnClickListener(Action action) { this.action = v => action?.Invoke(); }
+        public OnClickListener(Action<View> action) { this.action = action; }
+        public void OnClick(View v) => action?.Invoke(v);
     }
 
     public class OnLongClickListener : Java.Lang.Object, View.IOnLongClickListener

@@ -19,5 +19,12 @@ namespace com.mivalin.android.core.sdk
             get => money;
             set { money = value; Text = ((decimal)value).SmartDecimalToCurrencyString(); }
         }
+
+        /// <summary>The amount as text (e.g. "12.5"), shown in the currency format.</summary>
+        public string Currency
+        {
+            get => money.ToString();
+            set => Money = (double)(value ?? "0").SmartDecimalParse();
+        }
     }
 }
