@@ -25,7 +25,7 @@ namespace Android.App
     {
         public Application() { }
         protected Application(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        public static new Context Context { get; internal set; }
+        public static Context Context { get; internal set; }
         public virtual void OnCreate() { }
     }
 
