@@ -141,7 +141,7 @@ namespace Android.Graphics.Drawables
         public void SetBounds(int left, int top, int right, int bottom) => Bounds.Set(left, top, right, bottom);
         public void SetColorFilter(Color color, PorterDuff.Mode mode) => ColorFilter = color;
         public virtual void Draw(Canvas canvas) { }
-        internal static Drawable FromResource(int id) => new Drawable { Name = "@drawable/" + (ResourceTable.Name("drawable", id) ?? ResourceTable.Name("mipmap", id) ?? id.ToString()) };
+        internal static Drawable FromResource(int id) => id == 0 ? null : new Drawable { Name = "@drawable/" + (ResourceTable.Name("drawable", id) ?? ResourceTable.Name("mipmap", id) ?? id.ToString()) };
         internal static Drawable FromValue(string raw) =>
             raw.StartsWith("@drawable/") || raw.StartsWith("@mipmap/") ? new Drawable { Name = raw } : new ColorDrawable(new Color(ResourceTable.ParseColor(raw)));
         public override string ToString() => Name ?? GetType().Name;

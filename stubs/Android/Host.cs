@@ -110,6 +110,7 @@ namespace Android.App
                 a.BaseContext = Application;
                 var prev = TopActivity;
                 prev?.MoveTo(2);
+                Android.Views.InputMethods.InputMethodManager.Instance.KeyboardShown = false;
                 if ((intent.Flags & ActivityFlags.ClearTask) != 0) foreach (var old in Activities) Remove(old);
                 lock (stack) stack.Add(a);
                 a.MoveTo(3);
@@ -158,6 +159,13 @@ namespace Android.App
         internal static void ShowToast(string text) { toasts.Add(text); Log("I", "Toast", text); }
         public static IReadOnlyList<string> Toasts => toasts;
         public static IReadOnlyList<object> Windows => windows.Select(w => w.owner).ToArray();
+        // The windows on screen, bottom first: those of the top activity and those of no activity (an activity's dialogs and
+        // popups are hidden while another activity is over it).
+        static List<(object owner, View root)> Shown()
+        {
+            var top = TopActivity;
+            return windows.Where(w => ((w.owner as Dialog)?.Context ?? w.root.Context) is Activity a ? a == top : true).ToList();
+        }
 
         internal static Intent RegisterReceiver(Context context, BroadcastReceiver receiver, IntentFilter filter)
         {
@@ -194,7 +202,8 @@ namespace Android.App
         // The roots on screen, topmost first: dialogs and popups over the top activity.
         static IEnumerable<View> Roots()
         {
-            for (int i = windows.Count - 1; i >= 0; i--) yield return windows[i].root;
+            var shown = Shown();
+            for (int i = shown.Count - 1; i >= 0; i--) yield return shown[i].root;
             if (TopActivity != null) yield return TopActivity.Window.DecorView;
         }
 
@@ -205,7 +214,7 @@ namespace Android.App
             var top = TopActivity;
             sb.Append("== ").Append(top?.GetType().Name ?? "(no activity)").Append('\n');
             if (top != null) DumpView(sb, top.Window.DecorView, 0);
-            foreach (var w in windows) { sb.Append("== ").Append(w.owner.GetType().Name).Append('\n'); DumpView(sb, w.root, 0); }
+            foreach (var w in Shown()) { sb.Append("== ").Append(w.owner.GetType().Name).Append('\n'); DumpView(sb, w.root, 0); }
             foreach (var t in toasts) sb.Append("== Toast \"").Append(t).Append("\"\n");
             if (InputMethodManagerShown) sb.Append("== keyboard\n");
             return sb.ToString();
@@ -324,9 +333,10 @@ namespace Android.App
         public static void Back()
         {
             BeginAction();
-            if (windows.Count > 0)
+            var shown = Shown();
+            if (shown.Count > 0)
             {
-                var w = windows[^1].owner;
+                var w = shown[^1].owner;
                 if (w is Dialog d) { if (d.Cancelable) d.Cancel(); }
                 else if (w is PopupWindow p) p.Dismiss();
                 else RemoveWindow(w);

@@ -96,7 +96,7 @@ namespace ScanditBarcodePicker.Android
         public void StopScanning() { scanning = false; if (Active == this) Active = null; }
         public void PauseScanning() => paused = true;
         public void ResumeScanning() { if (scanning) { paused = false; Active = this; } }
-        internal override string HostState => (base.HostState + (scanning && !paused ? " scanning" : " not scanning")).Trim();
+        internal override string HostState => Join(base.HostState, scanning && !paused ? "scanning" : "not scanning");
 
         // Returns false if the picker would not read it (not scanning, or the symbology is not enabled).
         internal bool Deliver(string data, string symbology)

@@ -273,7 +273,7 @@ namespace Android.Support.V4.Widget
         public bool Refreshing { get; set; }
         internal IOnRefreshListener Listener;
         public void SetOnRefreshListener(IOnRefreshListener listener) => Listener = listener;
-        internal override string HostState => (base.HostState + (Refreshing ? " refreshing" : "")).Trim();
+        internal override string HostState => Join(base.HostState, Refreshing ? "refreshing" : null);
     }
 }
 

@@ -211,6 +211,7 @@ namespace Android.Views
         // The line the host prints for this view ("" if it shows no text).
         internal virtual string HostText => null;
         internal virtual string HostState => Enabled ? "" : "disabled";
+        internal static string Join(string a, string b) => string.IsNullOrEmpty(a) ? b : string.IsNullOrEmpty(b) ? a : a + ", " + b;
         internal virtual string HostKind => GetType().Name;
     }
 

@@ -92,7 +92,7 @@ namespace Android.Widget
         public ActionMode.ICallback CustomInsertionActionModeCallback { get; set; }
         public ActionMode.ICallback CustomSelectionActionModeCallback { get; set; }
         internal override string HostText => AllCaps ? text.ToUpperInvariant() : text;
-        internal override string HostState => (base.HostState + (text.Length == 0 && Hint != null ? " hint=" + Hint : "")).Trim();
+        internal override string HostState => Join(base.HostState, text.Length == 0 && Hint != null ? "hint \"" + Hint + "\"" : null);
     }
 
     sealed class EditableText : Java.Lang.Object, IEditable
@@ -120,7 +120,7 @@ namespace Android.Widget
         public int SelectionStart { get; private set; }
         public void SetSelection(int index) => SelectionStart = index;
         internal override string HostKind => "EditText";
-        internal override string HostState => (base.HostState + (IsFocused ? " focused" : "")).Trim();
+        internal override string HostState => Join(base.HostState, IsFocused ? "focused" : null);
     }
 
     public class AutoCompleteTextView : EditText
@@ -179,7 +179,7 @@ namespace Android.Widget
         public virtual void Toggle() => Checked = !Checked;
         internal override bool HandlesTap => true;
         public override bool PerformClick() { if (!Enabled) return false; Toggle(); base.PerformClick(); return true; }
-        internal override string HostState => (base.HostState + (Checked ? " checked" : "")).Trim();
+        internal override string HostState => Join(base.HostState, Checked ? "checked" : null);
     }
 
     public class CheckBox : CompoundButton
@@ -206,7 +206,7 @@ namespace Android.Widget
         public void SetImageDrawable(Drawable drawable) => Drawable = drawable;
         public void SetImageBitmap(Bitmap bm) => Drawable = new BitmapDrawable(bm);
         public void SetColorFilter(Color color, PorterDuff.Mode mode) => Drawable?.SetColorFilter(color, mode);
-        internal override string HostState => (base.HostState + ((Drawable ?? Background) is Drawable d ? " " + d : "")).Trim();
+        internal override string HostState => Join(base.HostState, (Drawable ?? Background)?.ToString());
     }
 
     public class ImageButton : ImageView
@@ -237,7 +237,7 @@ namespace Android.Widget
         public float Rating { get => rating; set { rating = value; RatingBarChange?.Invoke(this, new RatingBarChangeEventArgs(this, value, false)); } }
         public event EventHandler<RatingBarChangeEventArgs> RatingBarChange;
         internal void RateByUser(float value) { rating = value; RatingBarChange?.Invoke(this, new RatingBarChangeEventArgs(this, value, true)); }
-        internal override string HostState => (base.HostState + " rating=" + rating).Trim();
+        internal override string HostState => Join(base.HostState, "rating " + rating);
     }
 
     public class FrameLayout : ViewGroup
