@@ -354,6 +354,7 @@ namespace Android.App
             var task = Task.Run(() => picker.Deliver(data, symbology));
             RunUntil(() => task.IsCompleted);
             if (task.Exception != null) throw task.Exception.InnerException;
+            if (!task.Result) Log("W", "Scanner", "the picker did not read " + data + (symbology == null ? "" : " as " + symbology));
             RunUntilIdle();
             return task.Result;
         }

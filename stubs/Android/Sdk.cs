@@ -98,12 +98,16 @@ namespace ScanditBarcodePicker.Android
         public void ResumeScanning() { if (scanning) { paused = false; Active = this; } }
         internal override string HostState => Join(base.HostState, scanning && !paused ? "scanning" : "not scanning");
 
-        // Returns false if the picker would not read it (not scanning, or the symbology is not enabled).
+        // Returns false if the picker would not read it (not scanning, or the symbology is not enabled). With no symbology
+        // named, the label is of the kind the data suggests if that is enabled, else of the first kind enabled.
         internal bool Deliver(string data, string symbology)
         {
             if (!scanning || paused || listener == null) return false;
             int code = Barcode.Guess(data, symbology);
-            if (settings != null && !(settings.Symbologies.TryGetValue(code, out var s) && s.Enabled)) return false;
+            bool Enabled(int c) => settings == null || settings.Symbologies.TryGetValue(c, out var s) && s.Enabled;
+            if (!Enabled(code) && symbology == null)
+                foreach (var kv in settings.Symbologies) if (kv.Value.Enabled) { code = kv.Key; break; }
+            if (!Enabled(code)) return false;
             var session = new ScanSession();
             session.NewlyRecognizedCodes.Add(new Barcode(data, code));
             listener.DidScan(session);
