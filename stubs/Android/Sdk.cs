@@ -1,6 +1,7 @@
 // Stands in for Android.Webkit and the SDKs that can't be had: Scandit barcode picker, ZXing.Mobile writer, CrashlyticsKit.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using Android.Graphics;
 using Android.OS;
@@ -99,14 +100,14 @@ namespace ScanditBarcodePicker.Android
         internal override string HostState => Join(base.HostState, scanning && !paused ? "scanning" : "not scanning");
 
         // Returns false if the picker would not read it (not scanning, or the symbology is not enabled). With no symbology
-        // named, the label is of the kind the data suggests if that is enabled, else of the first kind enabled.
+        // named, the label is of the kind the data suggests if that is enabled, else Code 128, else QR, else the first kind enabled.
         internal bool Deliver(string data, string symbology)
         {
             if (!scanning || paused || listener == null) return false;
             int code = Barcode.Guess(data, symbology);
             bool Enabled(int c) => settings == null || settings.Symbologies.TryGetValue(c, out var s) && s.Enabled;
             if (!Enabled(code) && symbology == null)
-                foreach (var kv in settings.Symbologies) if (kv.Value.Enabled) { code = kv.Key; break; }
+                foreach (var c in new[] { Barcode.SymbologyCode128, Barcode.SymbologyQr }.Concat(settings.Symbologies.Keys)) if (Enabled(c)) { code = c; break; }
             if (!Enabled(code)) return false;
             var session = new ScanSession();
             session.NewlyRecognizedCodes.Add(new Barcode(data, code));
