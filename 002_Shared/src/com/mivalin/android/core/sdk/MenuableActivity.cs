@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Android.OS;
 using Android.Support.V4.Widget;
 using Android.Views;
@@ -182,12 +183,23 @@ namespace com.mivalin.android.core.sdk
         }
 
         /// <summary>
-        /// The app has no setting for a chosen currency: the choice is logged and the menu closes.
+        /// Prices are shown in the currency of the order's store (CultureUtils), so the chosen
+        /// currency becomes the store's for this order and the screen is rebuilt.
         /// </summary>
         private void onCurrencySelected(object sender, string currencyCode)
         {
-            SmartLogger.log(GetType().Name, $"currency selected {currencyCode}");
-            closeMenu();
+            var vm = ViewModel as MenuViewModel;
+            runAfterClosing(() =>
+            {
+                var store = vm?.GetSmartOrder()?.store;
+                var currency = CultureUtils.getCultures().FirstOrDefault(c => c.code == currencyCode);
+                if (store == null || currency == null)
+                {
+                    return;
+                }
+                store.supportedCurrency = currency;
+                vm.Reload();
+            });
         }
     }
 }
