@@ -31,7 +31,12 @@ namespace MvvmCross.ViewModels
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
-        protected void InvokeOnMainThread(Action action) => MvxMainThread.Run(action);
+        protected void InvokeOnMainThread(Action action, bool maskExceptions = true)
+            => MvxMainThread.Run(!maskExceptions ? action : () =>
+            {
+                try { action(); }
+                catch (Exception e) { Console.Error.WriteLine("InvokeOnMainThread: " + e); }
+            });
 
         public void RaisePropertyChanged<T>(Expression<Func<T>> property)
         {
