@@ -50,6 +50,19 @@ namespace MvvmCross.Platforms.Android.Core
             MvxViewDispatcher.Show = MvxAndroidNavigation.Show;
         }
 
+        private static Func<MvxAndroidSetup> factory;
+
+        /// <summary>The application registers its setup; it is created when first needed, after the application's OnCreate.</summary>
+        internal static void Register(Func<MvxAndroidSetup> setupFactory) => factory = setupFactory;
+
+        /// <summary>Creates and initializes the registered setup once: at the first activity, or at the app start.</summary>
+        public static void EnsureInitialized()
+        {
+            var create = factory;
+            factory = null;
+            create?.Invoke().InitializeApp();
+        }
+
         protected abstract IMvxApplication CreateApp();
 
         public virtual IEnumerable<Assembly> GetViewAssemblies() => new[] { GetType().Assembly };
@@ -81,17 +94,18 @@ namespace MvvmCross.Platforms.Android.Core
         protected MvxAndroidApplication(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         /// <summary>
-        /// Creates the setup (its constructor registers the services) and the app, runs Initialize, then the app start.
+        /// Registers the setup (created at the first activity: its constructor registers the services, then the app's Initialize runs), then the app start.
         /// The app start waits until the work queued at launch (Android starting the launcher activity) has run, and
         /// shows the start view model only if no screen came up, so the launcher is not shown twice.
         /// </summary>
         public override void OnCreate()
         {
             base.OnCreate();
-            new TSetup().InitializeApp();
+            MvxAndroidSetup.Register(() => new TSetup());
             var handler = new Handler(Looper.MainLooper);
             handler.Post(() => handler.Post(() =>
             {
+                MvxAndroidSetup.EnsureInitialized();
                 if (MvvmCross.Platforms.Android.MvxAndroidCurrentTopActivity.Instance.Activity == null && Mvx.IoCProvider.CanResolve<IMvxAppStart>())
                     Mvx.IoCProvider.Resolve<IMvxAppStart>().Start();
             }));
@@ -193,6 +207,7 @@ namespace MvvmCross.Platforms.Android.Views
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
+            MvvmCross.Platforms.Android.Core.MvxAndroidSetup.EnsureInitialized();
             MvvmCross.Platforms.Android.MvxAndroidCurrentTopActivity.Instance.Activated(this);
             if (ViewModel == null) ViewModel = MvxAndroidNavigation.LoadViewModel(Intent, ViewModelType);
             base.OnCreate(savedInstanceState);
