@@ -257,7 +257,13 @@ namespace Android.Content.Res
         public Android.Util.DisplayMetrics DisplayMetrics { get; } = Android.Util.DisplayMetrics.Screen;
         public void UpdateConfiguration(Configuration config, Android.Util.DisplayMetrics metrics) { if (config != null) Configuration = config; }
         public string GetString(int id) => ResourceTable.Value("string", id) ?? throw new NotFoundException("String resource " + id);
-        public string GetString(int id, params object[] formatArgs) => string.Format(GetString(id), formatArgs);
+        /// <summary>Formats as Java's String.format does (%s, %d, %1$s); braces are plain text.</summary>
+        public string GetString(int id, params object[] formatArgs)
+        {
+            var next = 0;
+            return global::System.Text.RegularExpressions.Regex.Replace(GetString(id), @"%(?:(\d+)\$)?([sdf%])", m => m.Groups[2].Value == "%" ? "%"
+                : Convert.ToString(formatArgs[m.Groups[1].Success ? int.Parse(m.Groups[1].Value) - 1 : next++], CultureInfo.InvariantCulture));
+        }
         public int GetColor(int id) => ResourceTable.Color(id);
         public float GetDimension(int id) => ResourceTable.Dimension(id);
         public int GetDimensionPixelSize(int id) => (int)Math.Round(GetDimension(id));
