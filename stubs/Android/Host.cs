@@ -207,7 +207,7 @@ namespace Android.App
             if (TopActivity != null) yield return TopActivity.Window.DecorView;
         }
 
-        // The screen as text: a header per window, then one line per visible view (indented by depth): id, kind, text, state.
+        // The screen as text: a header per window, then one line per visible view (not gone, invisible or fully transparent) (indented by depth): id, kind, text, state.
         public static string Dump()
         {
             var sb = new StringBuilder();
@@ -222,7 +222,7 @@ namespace Android.App
         static bool InputMethodManagerShown => Android.Views.InputMethods.InputMethodManager.Instance.KeyboardShown;
         static void DumpView(StringBuilder sb, View v, int depth)
         {
-            if (v.Visibility != ViewStates.Visible) return;
+            if (v.Visibility != ViewStates.Visible || v.Alpha == 0) return;
             var id = v.Id != 0 ? ResourceTable.Name("id", v.Id) ?? v.Id.ToString() : null;
             var text = v.HostText; var state = v.HostState;
             if (id != null || !string.IsNullOrEmpty(text) || !string.IsNullOrEmpty(state) || !(v is ViewGroup))
@@ -258,7 +258,7 @@ namespace Android.App
         }
         static IEnumerable<View> Visible(View v)
         {
-            if (v.Visibility != ViewStates.Visible) yield break;
+            if (v.Visibility != ViewStates.Visible || v.Alpha == 0) yield break;
             yield return v;
             if (v is ViewGroup g) foreach (var c in g.Children.ToArray()) foreach (var d in Visible(c)) yield return d;
         }
