@@ -310,13 +310,30 @@ namespace Android.App
             return true;
         }
 
-        // Types text into a view (replacing what it holds), as the keyboard would.
+        // Types text into a view (replacing what it holds), as the keyboard would; on a rating bar, the number of stars.
         public static void Type(string idOrText, string text)
         {
             BeginAction();
-            var v = Require(idOrText) as TextView ?? throw new InvalidOperationException($"\"{idOrText}\" takes no text.");
-            v.RequestFocus();
-            v.Text = text;
+            var found = Require(idOrText);
+            if (found is RatingBar bar) bar.RateByUser(float.Parse(text, System.Globalization.CultureInfo.InvariantCulture));
+            else
+            {
+                var v = found as TextView ?? throw new InvalidOperationException($"\"{idOrText}\" takes no text.");
+                v.RequestFocus();
+                v.Text = text;
+            }
+            RunUntilIdle();
+        }
+
+        // Pulls the list holding the view (or the view itself) down to refresh it.
+        public static void Pull(string idOrText)
+        {
+            BeginAction();
+            View v = Require(idOrText);
+            while (v != null && !(v is Android.Support.V4.Widget.SwipeRefreshLayout)) v = v.Parent as View;
+            var layout = v as Android.Support.V4.Widget.SwipeRefreshLayout ?? throw new InvalidOperationException($"\"{idOrText}\" is in nothing that refreshes.");
+            layout.Refreshing = true;
+            layout.Listener?.OnRefresh();
             RunUntilIdle();
         }
 
