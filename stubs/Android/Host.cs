@@ -315,7 +315,7 @@ namespace Android.App
         {
             BeginAction();
             var found = Require(idOrText);
-            if (found is RatingBar bar) bar.RateByUser(float.Parse(text, System.Globalization.CultureInfo.InvariantCulture));
+            if (found is RatingBar bar && !bar.IsIndicator) bar.RateByUser(float.Parse(text, System.Globalization.CultureInfo.InvariantCulture));
             else
             {
                 var v = found as TextView ?? throw new InvalidOperationException($"\"{idOrText}\" takes no text.");
