@@ -12,7 +12,7 @@ using com.mivalin.android.core.Interfaces;
 
 namespace com.mivalin.android.core
 {
-    [Activity(Label = "@string/app_name", ScreenOrientation = ScreenOrientation.Portrait, Icon = "@mipmap/icon")]
+    [Activity(Label = "@string/app_name", ScreenOrientation = ScreenOrientation.Portrait, Icon = "@mipmap/icon", MainLauncher = true)]
     public class SplashScreenView : BaseView<SplashScreenViewModel>, View.IOnTouchListener
     {
         private long startMillis = 0;
