@@ -198,7 +198,7 @@ namespace MivaLin.Server
             if (o == null) o = NewOrder(dev, Store(cart.StoreId));
             Modifiable(o, false);
             if (cart.StoreId != o.Store.Id) throw new Biz(307, "The cart belongs to another store");
-            if (o.Carts.Contains(cart)) throw new Biz(208, "The cart is already on the order");
+            if (o.Carts.Contains(cart)) throw new Biz(209, "The cart is already on your order", "Warning", new { order = OrderJson(o) });
             if (action == 0) o.Carts.Clear();
             int max = (int?)D.Config["maxCartNum"] ?? 1;
             if (o.Carts.Count >= max) throw new Biz(210, "Too many carts", description: "An order can hold at most {maxCartNumber} carts");
@@ -209,7 +209,7 @@ namespace MivaLin.Server
 
         // ---------- validation and interventions ----------
         /// <summary>Compares what the order should weigh (items and cart tare) with what the box's scale reads, and applies the intervention rules.</summary>
-        public Order Validate(Order o, string wave, bool reValidate)
+        public Order Validate(Order o, string wave, bool reValidate, int cartNumber = 0)
         {
             if (o.Status == "Paid") throw new Biz(219, "The order was already paid");
             if (!Open.Contains(o.Status)) throw new Biz(222, "The order is not operative");
@@ -230,10 +230,18 @@ namespace MivaLin.Server
             var missing = new List<object>();
             if (!string.IsNullOrEmpty(wave))
             {
+                // A cart barcode scanned where the box's code belongs, or a cart number beyond the order's carts: the order comes back with the warning.
+                var asCart = Box(wave) == null ? Cart(wave) : null;
+                if (asCart != null && Orders.Any(x => x != o && Open.Contains(x.Status) && x.Carts.Contains(asCart)))
+                    throw new Biz(208, "This cart belongs to another order", "Warning", new { order = OrderJson(o) });
+                if (asCart != null || cartNumber > Math.Max(1, o.Carts.Count)) throw new Biz(318, "Invalid cart", "Warning", new { order = OrderJson(o) });
                 var box = Box(wave) ?? throw new Biz(302, "Not a wave code");
                 if (!box.Online) throw new Biz(306, "The box can't be reached");
                 measured = box.Weight ?? expected;  // no reading set: the scale sees exactly what was scanned
-                double diff = measured.Value - expected;
+                double diff = measured.Value - expected, tare = o.Carts.Sum(c => c.Weight);
+                // The scale reads less than the carts alone (the cart is not on it), or just the empty carts while the order holds items.
+                if (tare > 0 && measured > 0 && measured < tare - 20) throw new Biz(316, "The cart was not placed on the scale", "Warning", new { order = OrderJson(o) });
+                if (tare > 0 && measured > 0 && Math.Abs(measured.Value - tare) <= 20) throw new Biz(315, "The cart on the scale is empty", "Warning", new { order = OrderJson(o) });
                 if (measured <= 0) { status = "FAILED"; reason = "ScaleZeroWeight"; scaleError = "ScaleZeroWeight"; }
                 else if (measured > box.MaxWeight) { status = "FAILED"; reason = "ScaleOverWeight"; scaleError = "ScaleOverWeight"; }
                 else if (Math.Abs(diff) <= tol) status = "PASSED";

@@ -138,10 +138,10 @@ JsonObject MobileConfig()
     return o;
 }
 Post("/services/v4/mobile/configuration", (c, b) => MobileConfig());
-Post("/services/v4/configuration/mobile", (c, b) => MobileConfig());
-Post("/services/configbycategory", (c, b) =>
+// The category list (name/value strings) the app-configuration agents read: v1 names the category in the body, v4 in the route.
+List<object> ConfigList(string cat)
 {
-    var m = MobileConfig(); var cat = S(b) ?? "mobile_category";
+    var m = MobileConfig();
     string J(string k) => m[k]?.ToJsonString().Trim('"');
     var kv = new Dictionary<string, string>
     {
@@ -156,8 +156,10 @@ Post("/services/configbycategory", (c, b) =>
     };
     if (m["pubSubConnectionData"] is JsonObject p)
     { kv["pubsub_url"] = S(p, "pubsubUrl"); kv["pubsub_port"] = S(p, "pubsubPort"); kv["pubsub_username"] = S(p, "pubsubUsername"); kv["pubsub_password"] = S(p, "pubsubPassword"); }
-    return kv.Select(x => new { category = cat, name = x.Key, value = x.Value }).ToList();
-});
+    return kv.Select(x => (object)new { category = cat, name = x.Key, value = x.Value }).ToList();
+}
+Post("/services/v4/configuration/mobile", (c, b) => ConfigList("mobile_category"));
+Post("/services/configbycategory", (c, b) => ConfigList(S(b) ?? "mobile_category"));
 Post("/services/v4/maintenance/version/search", (c, b) => new
 {
     id = 1, server = "1.0", iosSupported = shop.D.MinAppVersion, androidSupported = shop.D.MinAppVersion, zebraSupported = shop.D.MinAppVersion,
@@ -204,6 +206,8 @@ Post("/services/v4/validate/customer", (c, b) =>
     if (sh == null) shop.Shoppers.Add(sh = new Shopper { Id = shop.Shoppers.Count + 1, CustomerId = id, ApprovedEula = shop.Devices.FirstOrDefault(d => d.Uuid == id)?.ApprovedEula });
     if (shop.D.EulaRequired && sh.ApprovedEula != shop.D.EulaVersion) throw new Biz(410, "Please accept the terms of use", description: "EULA version " + shop.D.EulaVersion);
     var o = shop.Active((L(b, "deviceId") is long d ? shop.DeviceById(d) : null) ?? Caller(c));
+    if (o != null && shop.Orders.Any(x => x != o && Shop.Open.Contains(x.Status) && x.MemberId == id))
+        throw new Biz(411, "This customer is already shopping with another order", "Warning", OrderResp(o));
     if (o != null) o.MemberId = id;
     return OrderResp(o);
 });
@@ -264,7 +268,7 @@ Post("/services/v4/order/sync", (c, b) =>
     return OrderResp(o);
 });
 Post("/services/v4/order/calculateweight", (c, b) => { var o = OrderOf(b); o.Errors = new List<object>(); return OrderResp(o); });
-Post("/services/v4/mobile/order/validate", (c, b) => OrderResp(shop.Validate(OrderOf(b), S(b, "scannedBarcode"), B(b, "reValidate"))));
+Post("/services/v4/mobile/order/validate", (c, b) => OrderResp(shop.Validate(OrderOf(b), S(b, "scannedBarcode"), B(b, "reValidate"), (int)(L(b, "cartNumber") ?? 0))));
 Post("/services/v4/order/validate", (c, b) =>
 {
     var dev = shop.DeviceByUuid(S(b, "userUuid") ?? Caller(c).Uuid);
@@ -303,12 +307,16 @@ IEnumerable<string> InvoiceLines(Order o)
     foreach (var l in o.Lines) { var p = shop.Price(l); yield return $"{l.Item.Name}  x{(l.Type == 1 ? l.Weight + "g" : l.Qty.ToString())}  {p.total.ToString("0.00", CultureInfo.InvariantCulture)}"; }
     yield return $"Items {t.count}  Discount {t.disc.ToString("0.00", CultureInfo.InvariantCulture)}  Total {t.total.ToString("0.00", CultureInfo.InvariantCulture)}";
 }
-Route("GET", "/services/v4/invoice", (c, b) => Results.Bytes(Files.Pdf(InvoiceLines(shop.Orders.FirstOrDefault(o => o.Id == Q(c, "orderId")) ?? throw new Biz(903, "Invoice not found"))), "application/pdf"));
-Route("GET", "/services/v4/invoiceImg", (c, b) =>
+// The store's own invoice and the external (regional) one are made from the same order data.
+foreach (var (pdf, img) in new[] { ("/services/v4/invoice", "/services/v4/invoiceImg"), ("/services/v4/metro/invoice", "/services/v4/metro/invoiceImg") })
+{
+Route("GET", pdf, (c, b) => Results.Bytes(Files.Pdf(InvoiceLines(shop.Orders.FirstOrDefault(o => o.Id == Q(c, "orderId")) ?? throw new Biz(903, "Invoice not found"))), "application/pdf"));
+Route("GET", img, (c, b) =>
 {
     var o = shop.Orders.FirstOrDefault(o => o.Id == Q(c, "orderId")) ?? throw new Biz(903, "Invoice not found");
     return Results.Bytes(Files.Png(o.Lines.Select(l => shop.Price(l).total).Append(shop.Totals(o).total).ToList()), "image/png");
 });
+}
 List<object> Bags() => shop.D.Items.Where(i => i.Bag).Select(shop.BagJson).ToList();
 Post("/services/v4/packages/own", (c, b) => new { packages = Bags() });
 Post("/services/v4/maintenance/find/packs", (c, b) => { shop.Store(L(b) ?? 0); return Bags(); });
@@ -413,7 +421,12 @@ Post("/services/v4/order/header", (c, b) =>
     if (L(b, "deviceId") is long did) list = list.Where(o => o.Device?.Id == did);
     return new { orders = list.OrderByDescending(o => o.Id).Select(shop.HeaderJson).ToList() };
 });
-Post("/services/v4/admin/hijack", (c, b) => { var o = OrderOf(b); o.OperatorId = shop.Operator(L(b, "operatorId") ?? 0).Id; return OrderResp(o); });
+Post("/services/v4/admin/hijack", (c, b) =>
+{
+    var o = OrderOf(b); o.OperatorId = shop.Operator(L(b, "operatorId") ?? 0).Id;
+    if (o.Device?.OrderId != o.Id) throw new Biz(601, "No device holds this order", "Warning", OrderResp(o));
+    return OrderResp(o);
+});
 Post("/services/v4/order/unlock", (c, b) =>
 {
     var o = OrderOf(b);
