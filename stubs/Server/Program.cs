@@ -150,7 +150,7 @@ List<object> ConfigList(string cat)
         ["weight_uom"] = J("weightUOM"), ["retailer_cart_types"] = string.Join(",", m["supportedCartTypes"].AsArray().Select(x => S(x))),
         ["request_response_log"] = J("shouldLogRequestResponse"), ["allow_multiple_carts"] = ((int)m["maxCartNum"] > 1).ToString().ToLower(),
         ["max_cart_num"] = J("maxCartNum"), ["allow_split_bill"] = J("allowSplitBill"), ["should_present_rate_popup"] = J("showRatePopup"),
-        ["use_own_packages"] = J("useOwnPackages"), ["weight_warning_items"] = J("weightWarningItems"), ["validation_timeout"] = ((long)m["validationTimeout"] / 1000).ToString(),
+        ["use_own_packages"] = J("useOwnPackages"), ["weight_warning_items"] = J("weightWarningItems"), ["validation_timeout"] = J("validationTimeout"),
         ["auto_post_after_all_interventions_approved"] = J("autoPostAfterInterventions"), ["allow_department_sale"] = shop.D.Stores.Any(s => s.AllowDepartmentSale).ToString().ToLower(),
         ["show_customer_trust_level_in_admin_screens"] = J("showCustomerTrustLevel"), ["should_update_hhd_app_version"] = J("shouldUpdateHhdVersion")
     };

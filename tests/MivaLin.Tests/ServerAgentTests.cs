@@ -1,0 +1,98 @@
+using System;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
+using com.mivalin.android.core.sdk.Tools;
+using com.mivalin.android.Sampling;
+using com.mivalin.ext.WelviTec.core;
+using MivaLin.ServiceAgent;
+using Shared;
+using Shared.MivaLin.Contracts;
+using Xunit;
+#pragma warning disable CS0618 // the app still resolves its obsolete agents
+
+// The app's service locator is process-wide, so test classes take turns.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace MivaLin.Tests
+{
+    [CollectionDefinition("server")]
+    public class ServerCollection : ICollectionFixture<ServerFixture> { }
+
+    // The app's own service agents, resolved as the app resolves them, against stubs/Server on a free loopback port.
+    [Collection("server")]
+    public abstract class ServerAgentTestBase
+    {
+        protected readonly ServerFixture server;
+
+        protected ServerAgentTestBase(ServerFixture server)
+        {
+            this.server = server;
+            // The registrations the app's early setup and Setup make for HTTP, then the server address as the Settings screen saves it.
+            new WelviTecCoreEarlySetup().Initialize();
+            new WelviTecBaseSetup().Initialize();
+            SmartResolver.RegisterType<IHttpMassegeHandlerProvider>(() => new AndroidHttpMassegeHandlerProvider());
+            SmartResolver.RegisterType<INetworkExceptionResolver>(() => new AndroidNetworkExceptionResolver());
+            SmartResolver.RegisterSingleton<ICartTypesConfiguration>(new CartTypesConfiguration());
+            // The app's AndroidLanguageUtil does not compile yet: texts stay their keys.
+            SmartResolver.RegisterSingleton(SharedCoreTests.Fake.Of<ILanguageUtil>((m, a) => m.Name == "LocalizedString" ? a[0] : null));
+            SmartResolver.GetInstance<ISetupContract>().Register();
+            SmartResolver.GetInstance<ISetupServiceAgent>().Register();
+            SmartResolver.GetInstance<ISetupActionHandler>().Register();
+            new SamplingSetup().Initialize();
+            SmartResolver.GetInstance<IApplicationLifecycleManager>().SetServerIp(server.Url);
+        }
+
+        // Resolves the agent, lets init give it its callback, runs it and returns what the callback got.
+        protected static async Task<T> Call<TAgent, T>(Action<TAgent, Action<T>> init) where TAgent : class, IServiceAgentBase
+        {
+            var agent = SmartResolver.GetInstance<TAgent>();
+            T result = default;
+            init(agent, r => result = r);
+            await agent.Execute();
+            return result;
+        }
+
+        // An agent that answers an order; the order becomes the current one, as the app's order handlers keep it.
+        protected static async Task<SmartOrder> Order<TAgent>(Action<TAgent, Action<SmartOrder, Shopper>> init) where TAgent : class, IServiceAgentBase
+        {
+            var order = await Call<TAgent, SmartOrder>((a, done) => init(a, (o, s) => done(o)));
+            SmartResolver.GetInstance<ITransactionLifecycleManager>().SetSmartOrder(order);
+            return order;
+        }
+
+        // Signs a new device in through the app's sign-in handler (it keeps the device; the agent keeps the token).
+        protected static async Task<Device> SignIn()
+        {
+            var handler = SmartResolver.GetInstance<ISignInActionHandler>();
+            handler.Initialize(new SignInData("4.2.0", Guid.NewGuid().ToString("N"), DeviceType.Android));
+            await handler.ExecuteAsync();
+            SmartResolver.GetInstance<ITransactionLifecycleManager>().SetSmartOrder(null);
+            return SmartResolver.GetInstance<IApplicationLifecycleManager>().GetDevice();
+        }
+
+        protected Task Stub(string pathAndQuery) => new HttpClient().PostAsync(server.Url + pathAndQuery, null);
+    }
+
+    public class SignInAgentTests : ServerAgentTestBase
+    {
+        public SignInAgentTests(ServerFixture server) : base(server) { }
+
+        [Fact]
+        public async Task SignInGivesTheDeviceAndATokenTheConfigurationRoutesAccept()
+        {
+            var device = await SignIn();
+            Assert.True(device.id > 0);
+            Assert.False(string.IsNullOrEmpty(device.uuid));
+
+            var mobile = await Call<IMobileConfigurationServiceAgent, SmartAppConfiguration>((a, done) => a.initialize(done));
+            var app = await Call<IAppConfigurationServiceAgent, SmartAppConfiguration>((a, done) => a.initialize(done));
+            var v1 = await Call<IAppConfigurationV1ServiceAgent, SmartAppConfiguration>((a, done) => a.initialize(done));
+            foreach (var config in new[] { mobile, app, v1 })
+            {
+                Assert.Equal(2, config.userFlowConfiguration.maxCartNum);
+                Assert.Equal(15, config.userFlowConfiguration.validationTimeoutSec);
+            }
+        }
+    }
+}
