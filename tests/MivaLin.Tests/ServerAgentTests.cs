@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using com.mivalin.devices.api;
+using Shared.MivaLin.Model;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -93,6 +96,71 @@ namespace MivaLin.Tests
                 Assert.Equal(2, config.userFlowConfiguration.maxCartNum);
                 Assert.Equal(15, config.userFlowConfiguration.validationTimeoutSec);
             }
+        }
+    }
+    public class OrderAgentTests : ServerAgentTestBase
+    {
+        public OrderAgentTests(ServerFixture server) : base(server) { }
+
+        [Fact]
+        public async Task TheServerPricesScannedItemsAndTheOrderConvertersReadItBack()
+        {
+            var device = await SignIn();
+            var order = await Order<IScanCartServiceAgent>((a, cb) => a.Initialize(new SmartBarcode("CART0001", BarcodeType.Code128), ScanCartAction.Add, cb));
+            Assert.Equal(OrderStatus.Active, order.status);
+            Assert.Equal(1, order.store.id);
+            Assert.Equal("CART0001", order.carts.Single().barcode);
+
+            order = await Order<IValidateCustomerServiceAgent>((a, cb) => a.Initialize(device.uuid, device.id, null, cb));
+            Assert.Equal(device.uuid, order.memberId);
+
+            await Order<IAddScannedItemServiceAgent>((a, cb) => a.Initialize(order.id, "7290000000015", new BarcodeEntryMethod(), 2, cb));
+            order = await Order<IAddScannedItemServiceAgent>((a, cb) => a.Initialize(order.id, "7290000000053", new BarcodeEntryMethod(), 3, cb));
+            Assert.Equal(6.9 * 2 + 12, order.totalPrice, 2);   // chocolate 3 for 12
+            Assert.Equal(3, order.totalDiscount, 2);
+            Assert.Equal(5, order.totalItems);
+            Assert.Equal(2, order.items.Single(i => i.scannedBarcode == "7290000000015").quantity);
+
+            var linked = await Assert.ThrowsAsync<LinkedItemSmartWarning>(() => Order<IAddScannedItemServiceAgent>((a, cb) => a.Initialize(order.id, "7290000000077", new BarcodeEntryMethod(), 1, cb)));
+            Assert.Equal(new[] { "7290000000084", "7290000000091" }, linked.items.Select(i => i.barcode));
+
+            var milk = new BarcodeParameters(new SmartBarcode("7290000000015", BarcodeType.Code128), new BarcodeEntryMethod(), 1);
+            order = await Order<IRemoveMultipleItemsServiceAgent>((a, cb) => a.Initialize(order.id, new List<BarcodeParameters> { milk }, false, cb));
+            Assert.Equal(6.9 + 12, order.totalPrice, 2);
+
+            var looked = await Order<IOrderLookupServiceAgent>((a, cb) => a.Initialize(null, device.id, cb));
+            Assert.Equal(order.id, looked.id);
+            Assert.Equal(4, looked.totalItems);
+        }
+    }
+
+    public class CartAgentTests : ServerAgentTestBase
+    {
+        public CartAgentTests(ServerFixture server) : base(server) { }
+
+        [Fact]
+        public async Task CartsAreFoundAttachedOnceHeldByOneOrderAndRemoved()
+        {
+            await SignIn();
+            var cart = await Call<IGetCartServiceAgent, Cart>((a, done) => a.Initialize("BASK0002", done));
+            Assert.Equal(CartType.Basket, cart.type);
+            Assert.Equal(500, cart.weight);
+            var missing = await Assert.ThrowsAnyAsync<SmartException>(() => Call<IGetCartServiceAgent, Cart>((a, done) => a.Initialize("NOCART", done)));
+            Assert.Equal(SmartException.CartNotFoundExceptionCode, missing.code);
+
+            var scan = new SmartBarcode("CART0002", BarcodeType.Code128);
+            var order = await Order<IScanCartServiceAgent>((a, cb) => a.Initialize(scan, ScanCartAction.Add, cb));
+            // The same cart again: the warning the client knows as "cart in use" carries this order back.
+            var again = await Assert.ThrowsAsync<OrderSmartWarning>(() => Order<IScanCartServiceAgent>((a, cb) => a.Initialize(scan, ScanCartAction.Add, cb)));
+            Assert.Equal(ErrorCode.SCAN_CART_IN_USE, again.code);
+            Assert.Equal(order.id, again.smartOrder.id);
+
+            await SignIn();
+            var taken = await Assert.ThrowsAnyAsync<SmartException>(() => Order<IScanCartServiceAgent>((a, cb) => a.Initialize(scan, ScanCartAction.Add, cb)));
+            Assert.Equal(SmartException.CartAlreadyExistsExceptionCode, taken.code);
+
+            var removed = await Order<IRemoveCartServiceAgent>((a, cb) => a.Initialize(order.id, order.carts[0].id.Value, false, cb));
+            Assert.Empty(removed.carts);
         }
     }
 }
