@@ -74,6 +74,21 @@ namespace MivaLin.Tests
             return SmartResolver.GetInstance<IApplicationLifecycleManager>().GetDevice();
         }
 
+        // A signed-in shopper's order on the cart, holding the items; the configuration is loaded as the splash screen loads it.
+        protected static async Task<SmartOrder> ShopperOrder(string cart, params string[] barcodes)
+        {
+            await SignIn();
+            var config = await Call<IMobileConfigurationServiceAgent, SmartAppConfiguration>((a, done) => a.initialize(done));
+            SmartResolver.GetInstance<IApplicationLifecycleManager>().SetAppConfiguration(config);
+            var order = await Order<IScanCartServiceAgent>((a, cb) => a.Initialize(new SmartBarcode(cart, BarcodeType.Code128), ScanCartAction.Add, cb));
+            foreach (var barcode in barcodes)
+                order = await Order<IAddScannedItemServiceAgent>((a, cb) => a.Initialize(order.id, barcode, new BarcodeEntryMethod(), 1, cb));
+            return order;
+        }
+
+        protected static Task<SmartOrder> Validate(SmartOrder order, string wave, int cartNumber = 1) =>
+            Order<IOrderValidateServiceAgent>((a, cb) => a.Initialize(order.id, wave, cartNumber, false, cb));
+
         protected Task Stub(string pathAndQuery) => new HttpClient().PostAsync(server.Url + pathAndQuery, null);
     }
 
@@ -161,6 +176,79 @@ namespace MivaLin.Tests
 
             var removed = await Order<IRemoveCartServiceAgent>((a, cb) => a.Initialize(order.id, order.carts[0].id.Value, false, cb));
             Assert.Empty(removed.carts);
+        }
+    }
+    public class ValidationAgentTests : ServerAgentTestBase
+    {
+        public ValidationAgentTests(ServerFixture server) : base(server) { }
+
+        [Fact]
+        public async Task TheBoxWeighsTheOrderAndTheCartWarningsCarryTheOrder()
+        {
+            var order = await ShopperOrder("BASK0001", "7290000000015", "7290000000022");   // basket 500 g, milk 1040 g, bread 750 g
+            try
+            {
+                var notABox = await Assert.ThrowsAsync<OrderSmartWarning>(() => Validate(order, "BASK0002"));
+                Assert.Equal(ErrorCode.INVALID_CART, notABox.code);
+                Assert.Equal(order.id, notABox.smartOrder.id);
+
+                await Stub("/stub/box/weight?box=WAVE0001&grams=500");
+                var empty = await Assert.ThrowsAsync<OrderSmartWarning>(() => Validate(order, "WAVE0001"));
+                Assert.Equal(ErrorCode.INVALID_CART_KNOWN_EMPTY, empty.code);
+
+                await Stub("/stub/box/weight?box=WAVE0001&grams=3330");   // one more milk than scanned
+                var failed = await Validate(order, "WAVE0001");
+                Assert.Equal(OrderStatus.Active, failed.status);
+                Assert.False(failed.validation.lastValidation.isSuccessfull);
+                Assert.Contains(failed.validation.lastValidation.possibleMissingItems, g => g.scannedBarcode == "7290000000015");
+
+                await Stub("/stub/box/weight?box=WAVE0001&grams=2285");
+                var passed = await Validate(order, "WAVE0001");
+                Assert.Equal(OrderStatus.Validated, passed.status);
+                Assert.True(passed.validation.lastValidation.isSuccessfull);
+            }
+            finally { await Stub("/stub/box/weight?box=WAVE0001"); }
+        }
+    }
+
+    public class AdminAgentTests : ServerAgentTestBase
+    {
+        public AdminAgentTests(ServerFixture server) : base(server) { }
+
+        [Fact]
+        public async Task OperatorsSignInSeeTheStoresOrdersAndBoxesAndApproveOrOverride()
+        {
+            var order = await ShopperOrder("CART0101", "7290000000046");   // beer: age check at validation
+            var pending = await Assert.ThrowsAnyAsync<SmartWarning>(() => Validate(order, "WAVE0101"));
+            Assert.Equal(SmartException.UnapprovedInterventionExcpetionCode, pending.code);
+
+            var admin = await Call<IAdminLoginServiceAgent, User>((a, done) => a.initialize(null, "1111", done));
+            Assert.Equal("admin", admin.userName);
+            Assert.Contains(Role.Admin, admin.systemRoles);
+            var wrong = await Assert.ThrowsAnyAsync<SmartException>(() => Call<IAdminLoginServiceAgent, User>((a, done) => a.initialize(null, "9999", done)));
+            Assert.Equal(SmartException.UserNotFoundExceptionCode, wrong.code);
+
+            var stores = await Call<IGetStoreActivetiesServiceAgent, List<StoreActivity>>((a, done) => a.Initialize(admin.id, true, done));
+            Assert.Equal(new long[] { 1, 2 }, stores.Select(x => x.store.id));
+            var headers = await Call<IOrderListServiceAgent, List<OrderHeaderType>>((a, done) => a.Initialize(order.id, done));
+            Assert.Equal(OrderStatus.Validated, headers.Single().status);
+            var boxes = await Call<IGetOperatorBoxListServiceAgent, List<SmartBox>>((a, done) => a.Initialize(2, done));
+            Assert.Equal("North box", boxes.Single().description);
+
+            var check = Assert.Single((await Order<IOrderLookupServiceAgent>((a, cb) => a.Initialize(order.id, null, cb))).interventionResults);
+            var approved = await Order<IApproveInterventionServiceAgent>((a, cb) => a.Initialize(check.id, admin.userName, cb));
+            Assert.True(approved.interventionResults.Single().approved);
+
+            // The reason list comes with the warning when no reason is given.
+            var ask = await Assert.ThrowsAsync<PushOrderSmartWarning>(() => Order<IValidationOverrideOrderServiceAgent>((a, cb) => a.Initialize(order.id, admin.id, null, cb)));
+            Assert.Equal((int)SmartErrorCode.Warning.OrderScanError, ask.code);
+            Assert.Equal("Items checked by staff", ask.Reasons.First().value);
+
+            // The shopper's device lets go of the order; taking it over then warns that no device holds it, with the order.
+            await Order<IReleaseOrderServiceAgent>((a, cb) => a.initialize(order.id, cb));
+            var hijack = await Assert.ThrowsAsync<OrderSmartWarning>(() => Order<IHijackOrderServiceAgent>((a, cb) => a.Initialize(admin.id, order.id, cb)));
+            Assert.Equal((int)SmartErrorCode.Warning.DeviceIDNotAffected, hijack.code);
+            Assert.Equal(order.id, hijack.smartOrder.id);
         }
     }
 }
