@@ -26,6 +26,8 @@ var shop = new Shop(JsonSerializer.Deserialize<Data>(File.ReadAllText(dataFile),
 var broker = new Broker(int.Parse(cfg["rabbit-port"] ?? "5672"), cfg["rabbit-user"] ?? "guest", cfg["rabbit-password"] ?? "guest", log);
 broker.Start();
 var outJson = new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+// Routes whose agents read a bare value or list, not a header: their business errors go out as HTTP 500.
+var plain = new HashSet<string> { "/services/v4/box/getweight", "/services/v4/box/reboot", "/services/v4/maintenance/find/packs", "/services/v4/maintenance/carts/save", "/services/v4/order/rate" };
 var open = new HashSet<string> { "/security/login", "/services/v4/customer/signin", "/services/v3/customer/signin", "/services/eula/approve", "/services/v4/item/image" };
 
 // Authorization: every route but sign-in (with its EULA step), /security/login, item pictures and the stand-in's own /stub routes
@@ -79,6 +81,12 @@ void Route(string method, string path, Func<HttpContext, JsonNode, object> h) =>
     if (n is JsonValue sv && sv.TryGetValue(out string inner) && inner.TrimStart().StartsWith("{")) try { n = JsonNode.Parse(inner); } catch (JsonException) { }
     object r;
     try { lock (shop) r = h(ctx, n); }
+    catch (Biz e) when (plain.Contains(path))
+    {
+        // Agents that read a bare value (no header) learn of a business error only from the HTTP status.
+        ctx.Response.StatusCode = 500;
+        r = new { level = "Error", code = e.Code, message = e.Message, description = e.Description };
+    }
     catch (Biz e)
     {
         var o = e.Extra == null ? new JsonObject() : JsonSerializer.SerializeToNode(e.Extra, outJson).AsObject();

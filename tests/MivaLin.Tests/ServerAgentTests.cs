@@ -7,6 +7,8 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using com.mivalin.android.core.sdk.Tools;
 using com.mivalin.android.Sampling;
+using com.mivalin.Sampling.core;
+using System.Text;
 using com.mivalin.ext.WelviTec.core;
 using MivaLin.ServiceAgent;
 using Shared;
@@ -249,6 +251,100 @@ namespace MivaLin.Tests
             var hijack = await Assert.ThrowsAsync<OrderSmartWarning>(() => Order<IHijackOrderServiceAgent>((a, cb) => a.Initialize(admin.id, order.id, cb)));
             Assert.Equal((int)SmartErrorCode.Warning.DeviceIDNotAffected, hijack.code);
             Assert.Equal(order.id, hijack.smartOrder.id);
+        }
+    }
+    public class SamplingAgentTests : ServerAgentTestBase
+    {
+        public SamplingAgentTests(ServerFixture server) : base(server) { }
+
+        [Fact]
+        public async Task SamplesAreAddedFlaggedRemovedAndReadBackAsSignatures()
+        {
+            const string cola = "7290000000039", colaId = "1003";
+            const long sampler = 3;
+            await SignIn();
+            var header = Assert.Single(await Call<IItemWeightSignatureServiceAgent, List<ItemWeightSignatureHeader>>((a, done) => a.Initialize(cola, 1, done, null)));
+            Assert.Equal(colaId, header.id);
+            Assert.Equal(1600, header.avgWeight);
+            var linked = await Assert.ThrowsAsync<LinkedItemSmartWarning>(() => Call<IItemWeightSignatureServiceAgent, List<ItemWeightSignatureHeader>>((a, done) => a.Initialize("7290000000077", 1, done, null)));
+            Assert.Equal(2, linked.items.Count);
+
+            SampleItemWeightSignature signature = null;
+            foreach (var grams in new[] { 1598.0, 1601, 1603, 1700 })
+                signature = await Call<IAddWeightSignatureServiceAgent, SampleItemWeightSignature>((a, done) => a.Initialize(grams, sampler, colaId, cola, 1, done));
+            var outlier = Assert.Single(signature.samples, x => x.outlier);
+            Assert.Equal(1700, outlier.weight);
+
+            var selected = await Call<ISelectedWeightSignatureServiceAgent, SampleItemWeightSignature>((a, done) => a.Initialize(sampler, cola, colaId, 1, done));
+            Assert.Equal(4, selected.samples.Count);
+            var left = await Call<IRemoveWeightSignaturesServiceAgent, SampleItemWeightSignature>((a, done) => a.Initialize(new List<Sample> { outlier }, sampler, colaId, cola, 1, done));
+            Assert.Equal(new[] { 1598.0, 1601, 1603 }, left.samples.Select(x => x.weight));
+
+            var history = await Call<IHistoricalWeightSignaturesServiceAgent, List<ItemWeightSignatureHeader>>((a, done) => a.Initialize(sampler, 1, done));
+            var sampled = Assert.Single(history, h => h.barcode == cola);
+            Assert.Equal(3, sampled.validSamplesCount);
+            Assert.Equal(1600.67, sampled.avgWeight, 2);
+        }
+
+        [Fact]
+        public async Task TheBoxScaleIsReadAndNewCartsAreSavedWithTheirWeight()
+        {
+            await SignIn();
+            try
+            {
+                await Stub("/stub/box/weight?box=WAVE0101&grams=1234.5");
+                Assert.Equal(1234.5, await Call<IGetWeightFromBoxServiceAgent, double>((a, done) => a.Initialize("WAVE0101", done)));
+            }
+            finally { await Stub("/stub/box/weight?box=WAVE0101"); }
+            var offline = await Assert.ThrowsAnyAsync<SmartException>(() => Call<IGetWeightFromBoxServiceAgent, double>((a, done) => a.Initialize("WAVE0002", done)));
+            Assert.Equal(80500, offline.code);   // a bare-value agent sees the server's error as "80" + HTTP status, not as a parse failure
+
+            var barcode = "CART" + DateTime.Now.Ticks % 100000;
+            var ids = await Call<ISaveCartServiceAgent, List<long>>((a, done) => a.initialize(new[] { new Cart(null, barcode, 8200, null, CartType.Basket) }, done));
+            var saved = await Call<IGetCartServiceAgent, Cart>((a, done) => a.Initialize(barcode, done));
+            Assert.Equal(ids.Single(), saved.id);
+            Assert.Equal(8200, saved.weight);
+            Assert.Equal(CartType.Basket, saved.type);
+        }
+    }
+
+    public class InvoiceAgentTests : ServerAgentTestBase
+    {
+        public InvoiceAgentTests(ServerFixture server) : base(server) { }
+
+        [Fact]
+        public async Task APaidOrderHasInvoicesMadeFromItAndIsInTheShoppersHistory()
+        {
+            var order = await ShopperOrder("CART0002", "7290000000015", "7290000000022");
+            order = await Validate(order, "WAVE0001");
+            await Stub("/stub/order/paid?orderId=" + order.id);
+
+            foreach (var agent in new IGetInvoiceServiceAgentBase[] { SmartResolver.GetInstance<IGetInvoiceFileServiceAgent>(), SmartResolver.GetInstance<IGetExternalInvoiceFileServiceAgent>() })
+            {
+                byte[] pdf = null;
+                agent.Initialize(order.id, b => pdf = b);
+                await agent.Execute();
+                var text = Encoding.ASCII.GetString(pdf);
+                Assert.StartsWith("%PDF", text);
+                Assert.Contains("Total 16.40", text);
+            }
+            foreach (var agent in new IGetInvoiceServiceAgentBase[] { SmartResolver.GetInstance<IGetInvoiceImageServiceAgent>(), SmartResolver.GetInstance<IGetExternalInvoiceImageServiceAgent>() })
+            {
+                byte[] png = null;
+                agent.Initialize(order.id, b => png = b);
+                await agent.Execute();
+                Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png.Take(4));
+            }
+
+            var uuid = SmartResolver.GetInstance<IApplicationLifecycleManager>().GetDevice().uuid;
+            // The history agent's interface is internal to the app: its handler (public) is how the app calls it.
+            var handler = new GetHistoryActionHandler();
+            handler.Initialize(uuid);
+            Assert.Equal(ActionHandlerOutcome.Success, await handler.ExecuteAsync());
+            var paid = Assert.Single(SmartResolver.GetInstance<IHistoricalOrdersModelInspector>().HistoricalOrders);
+            Assert.Equal(order.id, paid.id);
+            Assert.Equal(OrderStatus.Paid, paid.status);
+            Assert.Equal(16.4, paid.totalPrice, 2);
         }
     }
 }
