@@ -268,9 +268,12 @@ Post("/services/v4/item/override/saleprice", (c, b) =>
 });
 Post("/services/v4/order/sync", (c, b) =>
 {
+    // The client sends its whole list (the order's items plus what it scanned offline or added as bags): the scanned lines become that list.
     var o = OrderOf(b); var errors = new List<object>();
+    shop.Modifiable(o, false);
+    o.Lines.RemoveAll(l => l.Type != 2);
     foreach (var x in G(b, "scannedItems")?.AsArray() ?? new JsonArray())
-        try { shop.AddScan(o, S(x, "scannedBarcode"), (int)(L(x, "quantity") ?? 1), G(x, "entryMethod")); }
+        if (L(x, "type") != 2 && S(x, "type") != "DEPARTMENT") try { shop.AddScan(o, S(x, "scannedBarcode"), (int)(L(x, "quantity") ?? 1), G(x, "entryMethod")); }
         catch (Biz e) when (e.Code != 201 && e.Code != 219 && e.Code != 222) { errors.Add(new { barcode = S(x, "scannedBarcode"), error = e.Message, description = e.Description, imageName = (string)null, errorCode = e.Code }); }
     o.Errors = errors;
     return OrderResp(o);

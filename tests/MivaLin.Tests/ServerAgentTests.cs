@@ -145,9 +145,25 @@ namespace MivaLin.Tests
             order = await Order<IRemoveMultipleItemsServiceAgent>((a, cb) => a.Initialize(order.id, new List<BarcodeParameters> { milk }, false, cb));
             Assert.Equal(6.9 + 12, order.totalPrice, 2);
 
+            // A bag added on the device is synced with the whole item list: the server holds that list, not twice the items.
+            var bag = (await Call<IGetBagsServiceAgent, List<ScannedItem>>((a, done) => a.Initialize(done, 1))).First();
+            bag.quantity = 1;
+            order.items.Add(bag);
+            order = await Order<IOrderSyncServiceAgent>((a, cb) => a.Initialize(order.id, order.items, cb));
+            Assert.Equal(5, order.totalItems);
+            Assert.Equal(6.9 + 12 + 0.1, order.totalPrice, 2);
+
+            var bakery = (await Call<IGetDepartmentsServiceAgent, List<Department>>((a, done) => a.Initialize(done))).First(d => d.saleable);
+            await Order<IAddDepartmentItemServiceAgent>((a, cb) => a.Initialize(order.id, bakery.id, 4.5, new BarcodeEntryMethod(), cb));
+            var milkLine = order.items.Single(i => i.scannedBarcode == "7290000000015");
+            order = await Order<IPriceOverrideServiceAgent>((a, cb) => a.Initialize(order.id, milkLine, 5, cb));
+            Assert.Equal(5 + 12 + 0.1 + 4.5, order.totalPrice, 2);
+
             var looked = await Order<IOrderLookupServiceAgent>((a, cb) => a.Initialize(null, device.id, cb));
             Assert.Equal(order.id, looked.id);
-            Assert.Equal(4, looked.totalItems);
+            Assert.Equal(6, looked.totalItems);
+            var links = await Call<IGetLinkedItemServiceAgent, Dictionary<string, string[]>>((a, done) => a.Initialize(order.id, done));
+            Assert.Equal(new[] { "7290000000084", "7290000000091" }, links["7290000000077"]);
         }
     }
 
