@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using com.mivalin.android.core.sdk.Tools;
 using com.mivalin.android.Sampling;
 using com.mivalin.Sampling.core;
+using com.mivalin.payment.PaymentTower.core;
 using System.Text;
 using com.mivalin.ext.WelviTec.core;
 using MivaLin.ServiceAgent;
@@ -45,6 +46,7 @@ namespace MivaLin.Tests
             SmartResolver.GetInstance<ISetupServiceAgent>().Register();
             SmartResolver.GetInstance<ISetupActionHandler>().Register();
             new SamplingSetup().Initialize();
+            new PaymnetTowerBaseSetup().initialize();
             SmartResolver.GetInstance<IApplicationLifecycleManager>().SetServerIp(server.Url);
         }
 
@@ -329,10 +331,13 @@ namespace MivaLin.Tests
         public InvoiceAgentTests(ServerFixture server) : base(server) { }
 
         [Fact]
-        public async Task APaidOrderHasInvoicesMadeFromItAndIsInTheShoppersHistory()
+        public async Task AnOrderPaidAtTheTowerHasInvoicesMadeFromItAndIsInTheShoppersHistory()
         {
             var order = await ShopperOrder("CART0002", "7290000000015", "7290000000022");
             order = await Validate(order, "WAVE0001");
+            // Sent to the payment tower, which is then paid (the tower's part is the stand-in's own route).
+            order = await Order<ILoadTicketServiceAgent>((a, cb) => a.Initialize("TOWER01", order.id, cb));
+            Assert.Equal(OrderStatus.Pending, order.status);
             await Stub("/stub/order/paid?orderId=" + order.id);
 
             foreach (var agent in new IGetInvoiceServiceAgentBase[] { SmartResolver.GetInstance<IGetInvoiceFileServiceAgent>(), SmartResolver.GetInstance<IGetExternalInvoiceFileServiceAgent>() })
