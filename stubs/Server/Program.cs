@@ -434,7 +434,9 @@ Post("/services/v4/order/header", (c, b) =>
 });
 Post("/services/v4/admin/hijack", (c, b) =>
 {
-    var o = OrderOf(b); o.OperatorId = shop.Operator(L(b, "operatorId") ?? 0).Id;
+    var o = OrderOf(b); var op = shop.Operator(L(b, "operatorId") ?? 0);
+    if (o.Status == "Locked" || o.Status == "Pending") throw new Biz(204, "The order was already sent for payment");
+    o.OperatorId = op.Id;
     if (o.Device?.OrderId != o.Id) throw new Biz(601, "No device holds this order", "Warning", OrderResp(o));
     return OrderResp(o);
 });

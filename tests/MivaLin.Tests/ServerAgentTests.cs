@@ -338,6 +338,8 @@ namespace MivaLin.Tests
             // Sent to the payment tower, which is then paid (the tower's part is the stand-in's own route).
             order = await Order<ILoadTicketServiceAgent>((a, cb) => a.Initialize("TOWER01", order.id, cb));
             Assert.Equal(OrderStatus.Pending, order.status);
+            var pushed = await Assert.ThrowsAnyAsync<SmartException>(() => Order<IHijackOrderServiceAgent>((a, cb) => a.Initialize(1, order.id, cb)));
+            Assert.Equal(SmartException.OrderPushedExcpetionCode, pushed.code);
             await Stub("/stub/order/paid?orderId=" + order.id);
 
             foreach (var agent in new IGetInvoiceServiceAgentBase[] { SmartResolver.GetInstance<IGetInvoiceFileServiceAgent>(), SmartResolver.GetInstance<IGetExternalInvoiceFileServiceAgent>() })
