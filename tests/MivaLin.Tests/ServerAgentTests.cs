@@ -1,19 +1,19 @@
 using System;
 using System.Collections.Generic;
-using com.mivalin.devices.api;
-using Shared.MivaLin.Model;
 using System.Linq;
 using System.Net.Http;
+using System.Text;
 using System.Threading.Tasks;
 using com.mivalin.android.core.sdk.Tools;
 using com.mivalin.android.Sampling;
-using com.mivalin.Sampling.core;
-using com.mivalin.payment.PaymentTower.core;
-using System.Text;
+using com.mivalin.devices.api;
 using com.mivalin.ext.WelviTec.core;
+using com.mivalin.payment.PaymentTower.core;
+using com.mivalin.Sampling.core;
 using MivaLin.ServiceAgent;
 using Shared;
 using Shared.MivaLin.Contracts;
+using Shared.MivaLin.Model;
 using Xunit;
 #pragma warning disable CS0618 // the app still resolves its obsolete agents
 
@@ -115,6 +115,15 @@ namespace MivaLin.Tests
                 Assert.Equal(2, config.userFlowConfiguration.maxCartNum);
                 Assert.Equal(15, config.userFlowConfiguration.validationTimeoutSec);
             }
+
+            // A token the server does not know is a 401 (the app then refreshes it at /security/login).
+            SmartHttpClient.setAuthentication("Bearer", "stale");
+            var stale = await Assert.ThrowsAnyAsync<SmartException>(() => Call<IMobileConfigurationServiceAgent, SmartAppConfiguration>((a, done) => a.initialize(done)));
+            Assert.Equal(SmartException.UserNotAuthorizedSmartExceptionCode, stale.code);
+            var refresh = SmartResolver.GetInstance<IRefreshTokenServiceAgent>();
+            refresh.initialize(device.uuid, null);
+            await refresh.Execute();
+            Assert.NotNull(await Call<IMobileConfigurationServiceAgent, SmartAppConfiguration>((a, done) => a.initialize(done)));
         }
     }
     public class OrderAgentTests : ServerAgentTestBase
