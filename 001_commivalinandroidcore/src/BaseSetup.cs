@@ -56,6 +56,7 @@ namespace com.mivalin.android.core
             SmartResolver.RegisterSingleton<IFontsProvider>(new FontsProvider());
             SmartResolver.RegisterSingleton<IBarcodeTypes>(new BarcodeTypesBase());
             SmartResolver.RegisterSingleton<Shared.IAppUpdater>(new AppUpdater());
+            SmartResolver.RegisterType<ICheckForUpdatesExecuter>(() => new CheckForUpdatesExecuter());
             // RegisterType takes a factory, so each resolve gets a new instance; RegisterSingleton
             // shares one object.
             SmartResolver.RegisterType<IHttpMassegeHandlerProvider>(() => { return new AndroidHttpMassegeHandlerProvider(); });

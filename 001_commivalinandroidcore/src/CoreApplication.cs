@@ -1,5 +1,7 @@
 using System;
 using Android.App;
+using Android.App.Job;
+using Android.Content;
 using Android.Runtime;
 using MvvmCross.Platforms.Android.Core;
 using MvvmCross.Platforms.Android.Views;
@@ -33,6 +35,9 @@ namespace com.mivalin.android.core
             SmartLogger.log(this.GetType().Name, $"{ApplicationLifecycleEventsEnum.APPLICATION_CREATED}");
 
             CreateEarlySetup().Initialize();
+
+            // Hourly, so one run falls in the update job's 02:30-03:31 window each night.
+            ((JobScheduler)GetSystemService(JobSchedulerService)).Schedule(new JobInfo.Builder(1, new ComponentName(this, Java.Lang.Class.FromType(typeof(AppUpdateJobService)))).SetPeriodic(60 * 60 * 1000).Build());
         }
     }
 }

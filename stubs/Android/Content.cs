@@ -14,7 +14,7 @@ namespace Android.Content
 
     public abstract class Context : Java.Lang.Object
     {
-        public const string ActivityService = "activity", InputMethodService = "input_method", LayoutInflaterService = "layout_inflater", WindowService = "window";
+        public const string ActivityService = "activity", InputMethodService = "input_method", LayoutInflaterService = "layout_inflater", WindowService = "window", JobSchedulerService = "jobscheduler";
         protected Context() { }
         protected Context(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base(handle, transfer) { }
         public virtual Resources Resources => Resources.App;
@@ -30,6 +30,7 @@ namespace Android.Content
                 case InputMethodService: return Android.Views.InputMethods.InputMethodManager.Instance;
                 case LayoutInflaterService: return Android.Views.LayoutInflater.From(this);
                 case WindowService: return Android.Views.WindowManagerImpl.Instance;
+                case JobSchedulerService: return Android.App.Job.JobScheduler.Instance;
                 default: return null;
             }
         }
@@ -59,7 +60,7 @@ namespace Android.Content
     public class Intent : Java.Lang.Object
     {
         public const string ActionBatteryChanged = "android.intent.action.BATTERY_CHANGED", ActionSend = "android.intent.action.SEND",
-            ActionView = "android.intent.action.VIEW", ActionChooser = "android.intent.action.CHOOSER", ActionMain = "android.intent.action.MAIN",
+            ActionView = "android.intent.action.VIEW", ActionInstallPackage = "android.intent.action.INSTALL_PACKAGE", ActionChooser = "android.intent.action.CHOOSER", ActionMain = "android.intent.action.MAIN",
             ExtraStream = "android.intent.extra.STREAM", ExtraSubject = "android.intent.extra.SUBJECT", ExtraText = "android.intent.extra.TEXT",
             ExtraIntent = "android.intent.extra.INTENT", ExtraTitle = "android.intent.extra.TITLE";
         internal readonly Dictionary<string, object> extras = new Dictionary<string, object>();
@@ -114,6 +115,8 @@ namespace Android.Content
     public class ComponentName : Java.Lang.Object
     {
         public ComponentName(string pkg, string cls) { PackageName = pkg; ClassName = cls; }
+        public ComponentName(Context context, Java.Lang.Class cls) : this(context.PackageName, cls.Name) { Type = cls.Type; }
+        internal Type Type { get; }
         public string PackageName { get; }
         public string ClassName { get; }
     }

@@ -39,16 +39,15 @@ namespace com.mivalin.android.core.sdk.Tools
     }
 
     /// <summary>
-    /// Sends the user to the app's page in the app store to install the new version.
+    /// Hands on to the update check, which installs the newer version the server names.
     /// </summary>
     public class AppUpdater : Shared.IAppUpdater
     {
         public void Update()
         {
-            var context = Application.Context;
-            var intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse("market://details?id=" + context.PackageName));
-            intent.AddFlags(ActivityFlags.NewTask);
-            context.StartActivity(intent);
+            var checkForUpdates = SmartResolver.GetInstance<ICheckForUpdatesExecuter>();
+            checkForUpdates.Initialize(null);
+            checkForUpdates.Execute();
         }
     }
 }
