@@ -49,6 +49,7 @@ public abstract class CoreEarlySetup : ICoreEarlySetup {
 		SmartResolver.RegisterSingleton<IInterventionModelInspector>(new InterventionModelInspector());
 		SmartResolver.RegisterSingleton<IMultipleCartsModelInspector>(new MultipleCartsModelInspector());
 		SmartResolver.RegisterSingleton<ILinkedItemModelInspector>(new LinkedItemModelInspector());
+		SmartResolver.RegisterSingleton<IPubSubNavigator>(new PubsubNavigator());
 
 		// Uses the attributes passed to Initialize, or the defaults when none were given.
 		var applicationLifecycleManager = extUnmutableAttributes ?? CreateDefaultUnmutableAttributes();
