@@ -440,6 +440,50 @@ namespace com.mivalin.android.welvitec
 			public const int cartImage = 2131231015;
 			public const int checkmarkImage = 2131231016;
 			public const int rowNumber = 2131231017;
+			// Screens for the view models that had no view (ids from 2131231100 on).
+			public const int adminOrderTabContainer = 2131231100;
+			public const int boxDescriptionTextView = 2131231101;
+			public const int boxesLayout = 2131231102;
+			public const int boxIdTextView = 2131231103;
+			public const int boxOnlineTextView = 2131231104;
+			public const int boxWeightTextView = 2131231105;
+			public const int checkInterventionButton = 2131231106;
+			public const int emptyListTextView = 2131231107;
+			public const int guessedItemsRecyclerView = 2131231108;
+			public const int historicalTransactionsRecyclerView = 2131231109;
+			public const int interventionsTabButton = 2131231110;
+			public const int itemsCountTextView = 2131231111;
+			public const int liveWeightButton = 2131231112;
+			public const int liveWeightTextView = 2131231113;
+			public const int moreThanOneCartTextView = 2131231114;
+			public const int moveToMainButton = 2131231115;
+			public const int moveToSplitButton = 2131231116;
+			public const int orderActionsLayout = 2131231117;
+			public const int orderCountTextView = 2131231118;
+			public const int orderIdTextView = 2131231119;
+			public const int orderItemsTextView = 2131231120;
+			public const int ordersLayout = 2131231121;
+			public const int orderStatusTextView = 2131231122;
+			public const int orderTotalTextView = 2131231123;
+			public const int priceTextView = 2131231124;
+			public const int productsTabButton = 2131231125;
+			public const int rebootWaveButton = 2131231126;
+			public const int refreshButton = 2131231127;
+			public const int resetScaleButton = 2131231128;
+			public const int retryButton = 2131231129;
+			public const int scanCartButton = 2131231130;
+			public const int scanInstructionTextView = 2131231131;
+			public const int splitBillCheckBox = 2131231132;
+			public const int splitBillDoneButton = 2131231133;
+			public const int splitItemNameTextView = 2131231134;
+			public const int splitItemQuantityTextView = 2131231135;
+			public const int splitItemsLayout = 2131231136;
+			public const int splitItemSplittedTextView = 2131231137;
+			public const int totalDiscountTextView = 2131231138;
+			public const int totalGrossPriceTextView = 2131231139;
+			public const int totalItemsTextView = 2131231140;
+			public const int verifyButton = 2131231141;
+			public const int weightInterventionTextView = 2131231142;
 			
 			private Id()
 			{
@@ -530,6 +574,23 @@ namespace com.mivalin.android.welvitec
 			public const int view_verify_cart = 2131427406;
 			public const int view_verify_multiple_carts = 2131427407;
 			public const int sell_by_department_cell = 2131427408;
+			// Layouts of those screens (from 2131427430 on).
+			public const int admin_order_list_row = 2131427430;
+			public const int operator_box_row = 2131427431;
+			public const int split_bill_row = 2131427432;
+			public const int view_admin_order_list = 2131427433;
+			public const int view_admin_order_page = 2131427434;
+			public const int view_admin_order_rescan = 2131427435;
+			public const int view_admin_scan_cart = 2131427436;
+			public const int view_ewps = 2131427437;
+			public const int view_ewps_and_guess = 2131427438;
+			public const int view_go_to_checkout = 2131427439;
+			public const int view_historical_transactions = 2131427440;
+			public const int view_operator_box = 2131427441;
+			public const int view_operator_box_list = 2131427442;
+			public const int view_scan_cart = 2131427443;
+			public const int view_split_bill = 2131427444;
+			public const int view_unapproved_interventions = 2131427445;
 			
 			private Layout()
 			{

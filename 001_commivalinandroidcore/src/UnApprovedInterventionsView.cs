@@ -1,0 +1,55 @@
+using Android.App;
+using Android.Content.PM;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using com.mivalin.android.core.sdk;
+using MvvmCross.Binding.BindingContext;
+using Shared;
+
+namespace com.mivalin.android.core
+{
+    /// <summary>
+    /// Waiting screen while staff approve the order's interventions; the check button looks the
+    /// order up again and moves on once everything is approved.
+    /// </summary>
+    [Activity(Label = "UnApprovedInterventionsView", ScreenOrientation = ScreenOrientation.Portrait)]
+    public class UnApprovedInterventionsView : MenuableActivity<UnApprovedInterventionsViewModel>
+    {
+        protected override void OnCreate(Bundle bundle)
+        {
+            base.OnCreate(bundle);
+            setNavBar();
+
+            this.CreateBinding(FindViewById<TextView>(Resource.Id.priceTextView)).For(tv => tv.Text).To((UnApprovedInterventionsViewModel vm) => vm.Price).Apply();
+            this.CreateBinding(FindViewById<TextView>(Resource.Id.orderIdTextView)).For(tv => tv.Text).To((UnApprovedInterventionsViewModel vm) => vm.OrderId).Apply();
+            safeClickImposer.Impose(FindViewById(Resource.Id.checkInterventionButton), ViewModel.CheckIntervention);
+            overrideFonts(false, null);
+        }
+
+        protected override void setNavBar()
+        {
+            base.setNavBar();
+            // There is no way back from here: the order waits for approval.
+            FindViewById<View>(Resource.Id.backLayout).Visibility = ViewStates.Gone;
+            FindViewById<View>(Resource.Id.separatorMenu).Visibility = topNavBarView.GetMenuSeparatorViewStates();
+            FindViewById<View>(Resource.Id.separatorBack).Visibility = ViewStates.Gone;
+        }
+
+        public override void OnBackPressed()
+        {
+            onInterceptBackNavigation();
+        }
+
+        protected override void OnDestroy()
+        {
+            this.ClearAllBindings();
+            base.OnDestroy();
+        }
+
+        protected override int getContentView()
+        {
+            return Resource.Layout.view_unapproved_interventions;
+        }
+    }
+}
