@@ -12,62 +12,6 @@ using Shared;
 namespace com.mivalin.android.core
 {
     /// <summary>
-    /// The shopper's past orders ("My orders"); a row opens the order's invoice, back returns to
-    /// the shopping flow.
-    /// </summary>
-    [Activity(Label = "HistoricalTransactionsView", ScreenOrientation = ScreenOrientation.Portrait)]
-    public class HistoricalTransactionsView : BaseView<HistoricalTransactionsViewModel>
-    {
-        protected override void OnCreate(Bundle bundle)
-        {
-            base.OnCreate(bundle);
-            var layout = new LinearLayout(this) { Orientation = Orientation.Vertical };
-            layout.AddView(new TextView(this) { Text = LanguageUtils.LocalizedString("myOrders") });
-            layout.AddView(new HistoricalTransactionsRecyclerView(this, null));
-            SetContentView(layout);
-            overrideFonts();
-        }
-
-        public override void OnBackPressed()
-        {
-            if (backPressed || !onInterceptBackNavigation())
-            {
-                return;
-            }
-            backPressed = true;
-            ViewModel.GoBack();
-        }
-    }
-
-    /// <summary>
-    /// Items the checkout could not match, with guesses to pick from; back returns to the scan
-    /// screen.
-    /// </summary>
-    [Activity(Label = "EwpsAndGuessView", ScreenOrientation = ScreenOrientation.Portrait)]
-    public class EwpsAndGuessView : BaseView<EwpsAndGuessViewModel>
-    {
-        protected override void OnCreate(Bundle bundle)
-        {
-            base.OnCreate(bundle);
-            var recycler = new RecyclerView(this);
-            recycler.SetLayoutManager(new LinearLayoutManager(this, LinearLayoutManager.Vertical, false));
-            SetContentView(recycler);
-            recycler.SetAdapter(new GuessedItemsRecyclerAdapter(this));
-            overrideFonts();
-        }
-
-        public override void OnBackPressed()
-        {
-            if (backPressed || !onInterceptBackNavigation())
-            {
-                return;
-            }
-            backPressed = true;
-            ViewModel.GoBack();
-        }
-    }
-
-    /// <summary>
     /// The bags offered at payment: each row shows the bag, its price and quantity, with buttons
     /// to add or remove one and a tap on the quantity to pick it from a list.
     /// </summary>
@@ -128,60 +72,6 @@ namespace com.mivalin.android.core
                 price.Money = bag.unitPrice;
                 quantity.Text = bag.quantity.ToString();
             }
-        }
-    }
-}
-
-namespace com.mivalin.android.core.admin
-{
-    /// <summary>
-    /// The operator's rescan of an order: the scanner reads the items again and the list shows how
-    /// many of each are verified; back returns to the order page.
-    /// </summary>
-    [Activity(Label = "AdminOrderView", ScreenOrientation = ScreenOrientation.Portrait)]
-    public class AdminOrderView : BaseView<AdminOrderRescanViewModel>
-    {
-        private IAndroidScannerManager scannerManager;
-        private RelativeLayout scanLayout;
-
-        protected override void OnCreate(Bundle bundle)
-        {
-            base.OnCreate(bundle);
-            var layout = new LinearLayout(this) { Orientation = Orientation.Vertical };
-            scanLayout = new RelativeLayout(this);
-            layout.AddView(scanLayout);
-            layout.AddView(new BindableGroupRecyclerViewAdmin(this, null));
-            SetContentView(layout);
-            overrideFonts();
-        }
-
-        protected override void OnResume()
-        {
-            base.OnResume();
-            scannerManager = SmartResolver.GetInstance<IAndroidScannerManager>();
-            if (scannerManager == null)
-            {
-                return;
-            }
-            scannerManager.Initialize(SmartResolver.GetInstance<IBarcodeTypes>().getItems(), scanLayout);
-            scannerManager.AttachOnScannedEvent((sender, parameters) => ViewModel.handleItemScanned(parameters.barcode));
-        }
-
-        protected override void OnPause()
-        {
-            base.OnPause();
-            scannerManager?.Remove();
-            scannerManager = null;
-        }
-
-        public override void OnBackPressed()
-        {
-            if (backPressed || !onInterceptBackNavigation())
-            {
-                return;
-            }
-            backPressed = true;
-            ViewModel.GoBack();
         }
     }
 }
