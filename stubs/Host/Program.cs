@@ -4,7 +4,7 @@ using System;
 using System.Reflection;
 using Android.App;
 
-const string Usage = "actions: tap ID|\"text\", type ID text, scan BARCODE [TYPE], back, wait SECONDS, quit";
+const string Usage = "actions: tap ID|\"text\" [TIMES], type ID text, scan BARCODE [TYPE], back, wait SECONDS, quit";
 AndroidHost.Start(Assembly.Load("MivaLin"));
 Console.WriteLine(AndroidHost.Dump());
 string line;
@@ -18,7 +18,7 @@ while ((line = Console.ReadLine()?.Trim()) != null && line != "quit")
         var (first, tail) = Next(rest);
         switch (verb)
         {
-            case "tap": AndroidHost.Tap(first); break;
+            case "tap": AndroidHost.Tap(first, tail.Length > 0 ? int.Parse(tail) : 1); break;
             case "type": AndroidHost.Type(first, tail); break;
             case "scan": AndroidHost.Scan(first, tail.Length > 0 ? tail : null); break;
             case "back": AndroidHost.Back(); break;

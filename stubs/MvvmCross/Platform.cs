@@ -82,14 +82,15 @@ namespace MvvmCross.Platforms.Android.Core
 
         /// <summary>
         /// Creates the setup (its constructor registers the services) and the app, runs Initialize, then the app start.
-        /// The app start waits until the work queued at launch (Android starting the launcher activity) has run, and
-        /// shows the start view model only if no screen came up, so the launcher is not shown twice.
+        /// The setup runs first on the UI queue, after the application's OnCreate (a subclass's early setup) and before
+        /// the first activity. The app start waits until the work queued at launch (Android starting the launcher
+        /// activity) has run, and shows the start view model only if no screen came up, so the launcher is not shown twice.
         /// </summary>
         public override void OnCreate()
         {
             base.OnCreate();
-            new TSetup().InitializeApp();
             var handler = new Handler(Looper.MainLooper);
+            handler.Post(() => new TSetup().InitializeApp());
             handler.Post(() => handler.Post(() =>
             {
                 if (MvvmCross.Platforms.Android.MvxAndroidCurrentTopActivity.Instance.Activity == null && Mvx.IoCProvider.CanResolve<IMvxAppStart>())
