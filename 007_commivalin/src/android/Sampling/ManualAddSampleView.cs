@@ -13,6 +13,7 @@ using Shared;
 using com.mivalin.android.core.sdk;
 using System.Diagnostics;
 using System.Threading.Tasks;
+using Activity = Android.App.Activity;
 
 namespace com.mivalin.android.Sampling
 {
