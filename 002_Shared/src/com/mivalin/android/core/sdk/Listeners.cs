@@ -13,9 +13,10 @@ namespace com.mivalin.android.core.sdk
     /// </summary>
     public class OnClickListener : Java.Lang.Object, View.IOnClickListener
     {
-        readonly Action action;
-        public OnClickListener(Action action) { this.action = action; }
-        public void OnClick(View v) => action?.Invoke();
+        readonly Action<View> action;
+        public OnClickListener(Action action) { this.action = v => action?.Invoke(); }
+        public OnClickListener(Action<View> action) { this.action = action; }
+        public void OnClick(View v) => action?.Invoke(v);
     }
 
     public class OnLongClickListener : Java.Lang.Object, View.IOnLongClickListener
@@ -121,10 +122,5 @@ namespace com.mivalin.android.core.sdk
         public void OnLongClick(View view, int position) => onLongClick?.Invoke(view, position);
         public void OnCheckedChange(View view, int position, bool isChecked) { }
         public void onSafeClick(View view, int position) => guard.Run(view, () => OnClick(view, position));
-    }
-
-    public static class LocalizedStringExtension
-    {
-        public static string LocalizedString(this string key) => Shared.LanguageUtils.LocalizedString(key);
     }
 }
