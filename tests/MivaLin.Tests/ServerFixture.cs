@@ -1,11 +1,16 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
+using Android.App;
+
+// The app is one process-wide state (the Android host, the IoC container): tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace MivaLin.Tests
 {
@@ -35,6 +40,21 @@ namespace MivaLin.Tests
                 try { http.GetAsync(Url).Wait(); return; }
                 catch (AggregateException) when (DateTime.Now < end && !process.HasExited) { }
             }
+        }
+
+        // Starts the app as the host does (MainApplication, then the launcher activity) on a fresh data folder and points
+        // it at this server through the Settings screen: quick taps on the splash image, serverLocal, the address, save.
+        public void StartApp()
+        {
+            Environment.SetEnvironmentVariable("MIVALIN_DATA_DIR", Path.Combine(Path.GetTempPath(), "mivalin-test-" + Guid.NewGuid().ToString("N")));
+            // A start is a new process: the app's one static cache of a resolved service starts empty (other tests fake it).
+            typeof(Shared.LanguageUtils).GetField("nativeLanguageUtil", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            AndroidHost.Start(typeof(com.mivalin.android.core.SplashScreenView).Assembly);
+            AndroidHost.Tap("splashImageView", 9);
+            AndroidHost.Tap("serverProduction");
+            AndroidHost.Tap("serverLocal");
+            AndroidHost.Type("serverIpEditText", Url);
+            AndroidHost.Tap("saveButton");
         }
 
         public void Dispose() { try { process.Kill(true); } catch (InvalidOperationException) { } process.Dispose(); }
