@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Net.Http;
+using Android.App;
+using Android.App.Job;
+using Android.Content;
+using com.mivalin.android.core;
+using Shared;
+using Xunit;
+
+namespace MivaLin.Tests
+{
+    // Issue 17: the update job through the JobScheduler stand-in, and the update check as the job runs it.
+    public class AppUpdateTests : IClassFixture<ServerFixture>
+    {
+        readonly ServerFixture server;
+        public AppUpdateTests(ServerFixture server) { this.server = server; }
+
+        [Fact]
+        public void UpdateJobEndsAtOnceOutsideItsWindowAndTheUpdateCheckReachesTheInstaller()
+        {
+            server.StartApp();
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is ScanCartView), AndroidHost.Dump());
+            using var requests = new Requests();
+            var tz = Environment.GetEnvironmentVariable("TZ");
+            try
+            {
+                // The clock at local noon, outside the job's 02:30-03:31 window.
+                Environment.SetEnvironmentVariable("TZ", $"Etc/GMT{DateTime.UtcNow.Hour - 12:+0;-0}");
+                TimeZoneInfo.ClearCachedData();
+                var scheduler = (JobScheduler)AndroidHost.Application.GetSystemService(Context.JobSchedulerService);
+                scheduler.Schedule(new JobInfo.Builder(1, new ComponentName(AndroidHost.Application, Java.Lang.Class.FromType(typeof(AppUpdateJobService)))).SetPeriodic(3600000).Build());
+                AndroidHost.RunUntilIdle();
+                Assert.Empty(requests.Paths);
+            }
+            finally { Environment.SetEnvironmentVariable("TZ", tz); TimeZoneInfo.ClearCachedData(); }
+
+            // The server's latest Android version (4.2.0) is newer than the app's: the package goes to the installer.
+            bool? updated = null;
+            var check = SmartResolver.GetInstance<ICheckForUpdatesExecuter>();
+            check.Initialize(null, ok => updated = ok);
+            check.Execute();
+            Assert.True(AndroidHost.RunUntil(() => updated != null));
+            Assert.True(updated);
+            Assert.Equal(new[] { "/services/v4/maintenance/version/search" }, requests.Paths);
+            Assert.Single(AndroidHost.ExternalIntents, i => i.Action == Intent.ActionInstallPackage);
+        }
+
+        // The paths of the HTTP requests the app sends while it lives.
+        sealed class Requests : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>, IDisposable
+        {
+            readonly List<IDisposable> subscriptions = new List<IDisposable>();
+            readonly List<string> paths = new List<string>();
+            public Requests() => subscriptions.Add(DiagnosticListener.AllListeners.Subscribe(this));
+            public string[] Paths { get { lock (paths) return paths.ToArray(); } }
+            public void OnNext(DiagnosticListener l) { if (l.Name == "HttpHandlerDiagnosticListener") lock (subscriptions) subscriptions.Add(l.Subscribe(this)); }
+            public void OnNext(KeyValuePair<string, object> e)
+            {
+                if (e.Key == "System.Net.Http.HttpRequestOut.Start" && e.Value.GetType().GetProperty("Request")?.GetValue(e.Value) is HttpRequestMessage m)
+                    lock (paths) paths.Add(m.RequestUri.AbsolutePath);
+            }
+            public void OnCompleted() { }
+            public void OnError(Exception error) { }
+            public void Dispose() { lock (subscriptions) subscriptions.ForEach(s => s.Dispose()); }
+        }
+    }
+}
