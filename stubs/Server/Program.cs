@@ -26,7 +26,7 @@ var shop = new Shop(JsonSerializer.Deserialize<Data>(File.ReadAllText(dataFile),
 var broker = new Broker(int.Parse(cfg["rabbit-port"] ?? "5672"), cfg["rabbit-user"] ?? "guest", cfg["rabbit-password"] ?? "guest", log);
 broker.Start();
 var outJson = new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
-var open = new HashSet<string> { "/security/login", "/services/v4/customer/signin", "/services/v3/customer/signin", "/services/eula/approve", "/services/v4/item/image" };
+var open = new HashSet<string> { "/security/login", "/services/v4/customer/signin", "/services/v3/customer/signin", "/services/eula/approve", "/services/v4/item/image", "/services/v4/maintenance/version/search" };
 
 // Authorization: every route but sign-in (with its EULA step), /security/login, item pictures and the stand-in's own /stub routes
 // needs a token this server issued.
