@@ -43,10 +43,10 @@ namespace Android.App.Job
 
         void Run(JobInfo job, object token, long delayMs) => Looper.MainLooper.Enqueue(() =>
         {
-            AndroidHost.Log("I", "JobScheduler", $"job {job.Id} starts {job.Service.ClassName}");
             var service = (JobService)Activator.CreateInstance(job.Service.Type);
             service.BaseContext = AndroidHost.Application;
-            service.OnStartJob(new JobParameters(job.Id));
+            bool goesOn = service.OnStartJob(new JobParameters(job.Id));
+            AndroidHost.Log("I", "JobScheduler", $"job {job.Id} ran {job.Service.ClassName}, OnStartJob: {(goesOn ? "works on" : "done")}");
             if (job.IntervalMillis > 0) Run(job, token, job.IntervalMillis);
         }, delayMs, token);
     }

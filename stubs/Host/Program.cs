@@ -20,7 +20,7 @@ while ((line = Console.ReadLine()?.Trim()) != null && line != "quit")
         {
             case "tap": AndroidHost.Tap(first, tail.Length > 0 ? int.Parse(tail) : 1); break;
             case "type": AndroidHost.Type(first, tail); break;
-            case "scan": AndroidHost.Scan(first, tail.Length > 0 ? tail : null); break;
+            case "scan": if (!AndroidHost.Scan(first, tail.Length > 0 ? tail : null)) Console.WriteLine("! no scanner took it"); break;
             case "back": AndroidHost.Back(); break;
             case "wait": AndroidHost.Wait((int)(double.Parse(first, System.Globalization.CultureInfo.InvariantCulture) * 1000)); break;
             default: Console.WriteLine(Usage); continue;
