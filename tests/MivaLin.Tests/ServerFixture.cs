@@ -43,13 +43,15 @@ namespace MivaLin.Tests
         }
 
         // Starts the app as the host does (MainApplication, then the launcher activity) on a fresh data folder and points
-        // it at this server through the Settings screen: quick taps on the splash image, serverLocal, the address, save.
+        // it at this server through the Settings screen. The first sign-in (to the address the app is built with, which
+        // this machine can't reach) ends in the offline popup; cancel it, then quick taps on the splash image open Settings.
         public void StartApp()
         {
             Environment.SetEnvironmentVariable("MIVALIN_DATA_DIR", Path.Combine(Path.GetTempPath(), "mivalin-test-" + Guid.NewGuid().ToString("N")));
             // A start is a new process: the app's one static cache of a resolved service starts empty (other tests fake it).
             typeof(Shared.LanguageUtils).GetField("nativeLanguageUtil", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             AndroidHost.Start(typeof(com.mivalin.android.core.SplashScreenView).Assembly);
+            AndroidHost.Tap("Cancel");
             AndroidHost.Tap("splashImageView", 9);
             AndroidHost.Tap("serverProduction");
             AndroidHost.Tap("serverLocal");
