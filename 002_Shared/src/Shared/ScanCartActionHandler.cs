@@ -53,8 +53,9 @@ namespace Shared
 
         private void generateOutcome(SmartOrder order)
         {
-            // A success response carrying no order still counts as Failed.
-            outcome = order == null ? ActionHandlerOutcome.Failed : ActionHandlerOutcome.Success;
+            // A success response carrying no order still counts as Failed; the scan screens wait for
+            // CartScannedSuccessfully.
+            outcome = order == null ? ActionHandlerOutcome.Failed : ActionHandlerOutcome.CartScannedSuccessfully;
         }
 
         protected override void ReportError(SmartException smartException)
