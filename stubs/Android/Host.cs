@@ -110,6 +110,7 @@ namespace Android.App
                 a.BaseContext = Application;
                 var prev = TopActivity;
                 prev?.MoveTo(2);
+                Android.Views.InputMethods.InputMethodManager.Instance.KeyboardShown = false;
                 if ((intent.Flags & ActivityFlags.ClearTask) != 0) foreach (var old in Activities) Remove(old);
                 lock (stack) stack.Add(a);
                 a.MoveTo(3);
@@ -158,6 +159,13 @@ namespace Android.App
         internal static void ShowToast(string text) { toasts.Add(text); Log("I", "Toast", text); }
         public static IReadOnlyList<string> Toasts => toasts;
         public static IReadOnlyList<object> Windows => windows.Select(w => w.owner).ToArray();
+        // The windows on screen, bottom first: those of the top activity and those of no activity (an activity's dialogs and
+        // popups are hidden while another activity is over it).
+        static List<(object owner, View root)> Shown()
+        {
+            var top = TopActivity;
+            return windows.Where(w => ((w.owner as Dialog)?.Context ?? w.root.Context) is Activity a ? a == top : true).ToList();
+        }
 
         internal static Intent RegisterReceiver(Context context, BroadcastReceiver receiver, IntentFilter filter)
         {
@@ -194,18 +202,19 @@ namespace Android.App
         // The roots on screen, topmost first: dialogs and popups over the top activity.
         static IEnumerable<View> Roots()
         {
-            for (int i = windows.Count - 1; i >= 0; i--) yield return windows[i].root;
+            var shown = Shown();
+            for (int i = shown.Count - 1; i >= 0; i--) yield return shown[i].root;
             if (TopActivity != null) yield return TopActivity.Window.DecorView;
         }
 
-        // The screen as text: a header per window, then one line per visible view (indented by depth): id, kind, text, state.
+        // The screen as text: a header per window, then one line per visible view (not gone, invisible or fully transparent) (indented by depth): id, kind, text, state.
         public static string Dump()
         {
             var sb = new StringBuilder();
             var top = TopActivity;
             sb.Append("== ").Append(top?.GetType().Name ?? "(no activity)").Append('\n');
             if (top != null) DumpView(sb, top.Window.DecorView, 0);
-            foreach (var w in windows) { sb.Append("== ").Append(w.owner.GetType().Name).Append('\n'); DumpView(sb, w.root, 0); }
+            foreach (var w in Shown()) { sb.Append("== ").Append(w.owner.GetType().Name).Append('\n'); DumpView(sb, w.root, 0); }
             foreach (var t in toasts) sb.Append("== Toast \"").Append(t).Append("\"\n");
             if (InputMethodManagerShown) sb.Append("== keyboard\n");
             return sb.ToString();
@@ -213,7 +222,7 @@ namespace Android.App
         static bool InputMethodManagerShown => Android.Views.InputMethods.InputMethodManager.Instance.KeyboardShown;
         static void DumpView(StringBuilder sb, View v, int depth)
         {
-            if (v.Visibility != ViewStates.Visible) return;
+            if (v.Visibility != ViewStates.Visible || v.Alpha == 0) return;
             var id = v.Id != 0 ? ResourceTable.Name("id", v.Id) ?? v.Id.ToString() : null;
             var text = v.HostText; var state = v.HostState;
             if (id != null || !string.IsNullOrEmpty(text) || !string.IsNullOrEmpty(state) || !(v is ViewGroup))
@@ -249,7 +258,7 @@ namespace Android.App
         }
         static IEnumerable<View> Visible(View v)
         {
-            if (v.Visibility != ViewStates.Visible) yield break;
+            if (v.Visibility != ViewStates.Visible || v.Alpha == 0) yield break;
             yield return v;
             if (v is ViewGroup g) foreach (var c in g.Children.ToArray()) foreach (var d in Visible(c)) yield return d;
         }
@@ -301,13 +310,30 @@ namespace Android.App
             return true;
         }
 
-        // Types text into a view (replacing what it holds), as the keyboard would.
+        // Types text into a view (replacing what it holds), as the keyboard would; on a rating bar, the number of stars.
         public static void Type(string idOrText, string text)
         {
             BeginAction();
-            var v = Require(idOrText) as TextView ?? throw new InvalidOperationException($"\"{idOrText}\" takes no text.");
-            v.RequestFocus();
-            v.Text = text;
+            var found = Require(idOrText);
+            if (found is RatingBar bar && !bar.IsIndicator) bar.RateByUser(float.Parse(text, System.Globalization.CultureInfo.InvariantCulture));
+            else
+            {
+                var v = found as TextView ?? throw new InvalidOperationException($"\"{idOrText}\" takes no text.");
+                v.RequestFocus();
+                v.Text = text;
+            }
+            RunUntilIdle();
+        }
+
+        // Pulls the list holding the view (or the view itself) down to refresh it.
+        public static void Pull(string idOrText)
+        {
+            BeginAction();
+            View v = Require(idOrText);
+            while (v != null && !(v is Android.Support.V4.Widget.SwipeRefreshLayout)) v = v.Parent as View;
+            var layout = v as Android.Support.V4.Widget.SwipeRefreshLayout ?? throw new InvalidOperationException($"\"{idOrText}\" is in nothing that refreshes.");
+            layout.Refreshing = true;
+            layout.Listener?.OnRefresh();
             RunUntilIdle();
         }
 
@@ -324,9 +350,10 @@ namespace Android.App
         public static void Back()
         {
             BeginAction();
-            if (windows.Count > 0)
+            var shown = Shown();
+            if (shown.Count > 0)
             {
-                var w = windows[^1].owner;
+                var w = shown[^1].owner;
                 if (w is Dialog d) { if (d.Cancelable) d.Cancel(); }
                 else if (w is PopupWindow p) p.Dismiss();
                 else RemoveWindow(w);
@@ -344,6 +371,7 @@ namespace Android.App
             var task = Task.Run(() => picker.Deliver(data, symbology));
             RunUntil(() => task.IsCompleted);
             if (task.Exception != null) throw task.Exception.InnerException;
+            if (!task.Result) Log("W", "Scanner", "the picker did not read " + data + (symbology == null ? "" : " as " + symbology));
             RunUntilIdle();
             return task.Result;
         }

@@ -1,6 +1,7 @@
 // Stands in for Android.Webkit and the SDKs that can't be had: Scandit barcode picker, ZXing.Mobile writer, CrashlyticsKit.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using Android.Graphics;
 using Android.OS;
@@ -96,14 +97,18 @@ namespace ScanditBarcodePicker.Android
         public void StopScanning() { scanning = false; if (Active == this) Active = null; }
         public void PauseScanning() => paused = true;
         public void ResumeScanning() { if (scanning) { paused = false; Active = this; } }
-        internal override string HostState => (base.HostState + (scanning && !paused ? " scanning" : " not scanning")).Trim();
+        internal override string HostState => Join(base.HostState, scanning && !paused ? "scanning" : "not scanning");
 
-        // Returns false if the picker would not read it (not scanning, or the symbology is not enabled).
+        // Returns false if the picker would not read it (not scanning, or the symbology is not enabled). With no symbology
+        // named, the label is of the kind the data suggests if that is enabled, else Code 128, else QR, else the first kind enabled.
         internal bool Deliver(string data, string symbology)
         {
             if (!scanning || paused || listener == null) return false;
             int code = Barcode.Guess(data, symbology);
-            if (settings != null && !(settings.Symbologies.TryGetValue(code, out var s) && s.Enabled)) return false;
+            bool Enabled(int c) => settings == null || settings.Symbologies.TryGetValue(c, out var s) && s.Enabled;
+            if (!Enabled(code) && symbology == null)
+                foreach (var c in new[] { Barcode.SymbologyCode128, Barcode.SymbologyQr }.Concat(settings.Symbologies.Keys)) if (Enabled(c)) { code = c; break; }
+            if (!Enabled(code)) return false;
             var session = new ScanSession();
             session.NewlyRecognizedCodes.Add(new Barcode(data, code));
             listener.DidScan(session);

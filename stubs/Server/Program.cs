@@ -28,7 +28,7 @@ broker.Start();
 var outJson = new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 // Routes whose agents read a bare value or list, not a header: their business errors go out as HTTP 500.
 var plain = new HashSet<string> { "/services/v4/box/getweight", "/services/v4/box/reboot", "/services/v4/maintenance/find/packs", "/services/v4/maintenance/carts/save", "/services/v4/order/rate" };
-var open = new HashSet<string> { "/security/login", "/services/v4/customer/signin", "/services/v3/customer/signin", "/services/eula/approve", "/services/v4/item/image" };
+var open = new HashSet<string> { "/security/login", "/services/v4/customer/signin", "/services/v3/customer/signin", "/services/eula/approve", "/services/v4/item/image", "/services/v4/maintenance/version/search" };
 
 // Authorization: every route but sign-in (with its EULA step), /security/login, item pictures and the stand-in's own /stub routes
 // needs a token this server issued.

@@ -17,9 +17,6 @@ using Shared.MivaLin.Model;
 using Xunit;
 #pragma warning disable CS0618 // the app still resolves its obsolete agents
 
-// The app's service locator is process-wide, so test classes take turns.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace MivaLin.Tests
 {
     [CollectionDefinition("server")]
