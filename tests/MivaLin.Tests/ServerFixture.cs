@@ -9,9 +9,6 @@ using System.Reflection;
 using System.Threading;
 using Android.App;
 
-// The app is one process-wide state (the Android host, the IoC container): tests run one at a time.
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
-
 namespace MivaLin.Tests
 {
     // The backend replacement (stubs/Server, built with the tests once) as a child process on a free loopback port.
