@@ -37,7 +37,7 @@ namespace MivaLin.Tests
             SmartResolver.RegisterType<IHttpMassegeHandlerProvider>(() => new AndroidHttpMassegeHandlerProvider());
             SmartResolver.RegisterType<INetworkExceptionResolver>(() => new AndroidNetworkExceptionResolver());
             SmartResolver.RegisterSingleton<ICartTypesConfiguration>(new CartTypesConfiguration());
-            // The app's AndroidLanguageUtil does not compile yet: texts stay their keys.
+            // The app's AndroidLanguageUtil needs a started Application (no Android host here): texts stay their keys.
             SmartResolver.RegisterSingleton(SharedCoreTests.Fake.Of<ILanguageUtil>((m, a) => m.Name == "LocalizedString" ? a[0] : null));
             SmartResolver.GetInstance<ISetupContract>().Register();
             SmartResolver.GetInstance<ISetupServiceAgent>().Register();
