@@ -256,6 +256,8 @@ namespace MivaLin.Tests
 
             var stores = await Call<IGetStoreActivetiesServiceAgent, List<StoreActivity>>((a, done) => a.Initialize(admin.id, true, done));
             Assert.Equal(new long[] { 1, 2 }, stores.Select(x => x.store.id));
+            Assert.Equal(Shared.MivaLin.Model.Store.AdminAction.EditOrder, stores[1].store.configuration.validationConfiguration.adminAction);
+            Assert.Equal(1, stores[1].orderCounter.inProcess);
             var headers = await Call<IOrderListServiceAgent, List<OrderHeaderType>>((a, done) => a.Initialize(order.id, done));
             Assert.Equal(OrderStatus.Validated, headers.Single().status);
             var boxes = await Call<IGetOperatorBoxListServiceAgent, List<SmartBox>>((a, done) => a.Initialize(2, done));
