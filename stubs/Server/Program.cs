@@ -321,12 +321,12 @@ IEnumerable<string> InvoiceLines(Order o)
 // The store's own invoice and the external (regional) one are made from the same order data.
 foreach (var (pdf, img) in new[] { ("/services/v4/invoice", "/services/v4/invoiceImg"), ("/services/v4/metro/invoice", "/services/v4/metro/invoiceImg") })
 {
-Route("GET", pdf, (c, b) => Results.Bytes(Files.Pdf(InvoiceLines(shop.Orders.FirstOrDefault(o => o.Id == Q(c, "orderId")) ?? throw new Biz(903, "Invoice not found"))), "application/pdf"));
-Route("GET", img, (c, b) =>
-{
-    var o = shop.Orders.FirstOrDefault(o => o.Id == Q(c, "orderId")) ?? throw new Biz(903, "Invoice not found");
-    return Results.Bytes(Files.Png(o.Lines.Select(l => shop.Price(l).total).Append(shop.Totals(o).total).ToList()), "image/png");
-});
+    Route("GET", pdf, (c, b) => Results.Bytes(Files.Pdf(InvoiceLines(shop.Orders.FirstOrDefault(o => o.Id == Q(c, "orderId")) ?? throw new Biz(903, "Invoice not found"))), "application/pdf"));
+    Route("GET", img, (c, b) =>
+    {
+        var o = shop.Orders.FirstOrDefault(o => o.Id == Q(c, "orderId")) ?? throw new Biz(903, "Invoice not found");
+        return Results.Bytes(Files.Png(o.Lines.Select(l => shop.Price(l).total).Append(shop.Totals(o).total).ToList()), "image/png");
+    });
 }
 List<object> Bags() => shop.D.Items.Where(i => i.Bag).Select(shop.BagJson).ToList();
 Post("/services/v4/packages/own", (c, b) => new { packages = Bags() });
