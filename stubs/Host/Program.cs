@@ -26,7 +26,7 @@ while ((line = Console.ReadLine()?.Trim()) != null && line != "quit")
             default: Console.WriteLine(Usage); continue;
         }
     }
-    catch (Exception e) when (e is InvalidOperationException || e is FormatException) { Console.WriteLine("! " + e.Message.Split('\n')[0]); }
+    catch (Exception e) when (e is InvalidOperationException || e is FormatException || e is ArgumentException) { Console.WriteLine("! " + e.Message.Split('\n')[0]); }
     Console.WriteLine(AndroidHost.Dump());
 }
 
