@@ -22,8 +22,9 @@ namespace Android.App.Job
         }
     }
 
-    // The system's scheduler: a scheduled job runs on the UI thread when due (at once, then every period), as the
-    // service's OnStartJob; scheduling the same id again replaces the job. Jobs live as long as the host's process.
+    // The system's scheduler: a scheduled job runs on the UI thread when due (a second after it is scheduled, as the system
+    // gets to it, then every period), as the service's OnStartJob; scheduling the same id again replaces the job. Jobs live
+    // as long as the host's process.
     public class JobScheduler : Java.Lang.Object
     {
         public const int ResultSuccess = 1;
@@ -36,7 +37,7 @@ namespace Android.App.Job
             {
                 if (tokens.TryGetValue(job.Id, out var old)) Looper.MainLooper.RemoveToken(old);
                 tokens[job.Id] = new object();
-                Run(job, tokens[job.Id], 0);
+                Run(job, tokens[job.Id], 1000);
             }
             return ResultSuccess;
         }

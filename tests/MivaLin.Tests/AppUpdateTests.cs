@@ -31,7 +31,12 @@ namespace MivaLin.Tests
                 Environment.SetEnvironmentVariable("TZ", $"Etc/GMT{DateTime.UtcNow.Hour - 12:+0;-0}");
                 TimeZoneInfo.ClearCachedData();
                 var scheduler = (JobScheduler)AndroidHost.Application.GetSystemService(Context.JobSchedulerService);
+                bool ran = false;
+                var output = AndroidHost.Output;
+                AndroidHost.Output = s => { ran |= s.Contains("job 1 ran"); output?.Invoke(s); };
                 scheduler.Schedule(new JobInfo.Builder(1, new ComponentName(AndroidHost.Application, Java.Lang.Class.FromType(typeof(AppUpdateJobService)))).SetPeriodic(3600000).Build());
+                Assert.True(AndroidHost.RunUntil(() => ran));
+                AndroidHost.Output = output;
                 AndroidHost.RunUntilIdle();
                 Assert.Empty(requests.Paths);
             }
