@@ -8,6 +8,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using Android.App;
+using Xunit;
 
 namespace MivaLin.Tests
 {
@@ -17,6 +18,7 @@ namespace MivaLin.Tests
     {
         public string Url { get; }
         readonly Process process;
+        string dataDir;
 
         public ServerFixture() : this(null) { }
         protected ServerFixture(string dataFile)
@@ -44,10 +46,11 @@ namespace MivaLin.Tests
         // this machine can't reach) ends in the offline popup; cancel it, then quick taps on the splash image open Settings.
         public void StartApp()
         {
-            Environment.SetEnvironmentVariable("MIVALIN_DATA_DIR", Path.Combine(Path.GetTempPath(), "mivalin-test-" + Guid.NewGuid().ToString("N")));
+            Environment.SetEnvironmentVariable("MIVALIN_DATA_DIR", dataDir = Path.Combine(Path.GetTempPath(), "mivalin-test-" + Guid.NewGuid().ToString("N")));
             // A start is a new process: the app's one static cache of a resolved service starts empty (other tests fake it).
             typeof(Shared.LanguageUtils).GetField("nativeLanguageUtil", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             AndroidHost.Start(typeof(com.mivalin.android.core.SplashScreenView).Assembly);
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.Find("Cancel") != null), AndroidHost.Dump());
             AndroidHost.Tap("Cancel");
             AndroidHost.Tap("splashImageView", 9);
             AndroidHost.Tap("serverProduction");
@@ -56,6 +59,11 @@ namespace MivaLin.Tests
             AndroidHost.Tap("saveButton");
         }
 
-        public void Dispose() { try { process.Kill(true); } catch (InvalidOperationException) { } process.Dispose(); }
+        public void Dispose()
+        {
+            try { process.Kill(true); } catch (InvalidOperationException) { }
+            process.Dispose();
+            if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
+        }
     }
 }
