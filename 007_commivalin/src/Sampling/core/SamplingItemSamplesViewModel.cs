@@ -125,7 +125,7 @@ namespace com.mivalin.Sampling.core
 
 		private PostfixWeightStringFormatter formatter()
 		{
-			return new PostfixWeightStringFormatter(12, LanguageUtils.LocalizedString(UnitOfMeasureUtils.GetUomStringResourceKey(UnitOfMeasure.Kg)));
+			return new PostfixWeightStringFormatter(12, LanguageUtils.LocalizedString(UnitOfMeasureUtils.GetUomStringResourceKey()));
 		}
 
 		private long samplerId()

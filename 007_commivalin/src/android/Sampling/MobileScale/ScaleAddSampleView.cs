@@ -89,7 +89,7 @@ namespace com.mivalin.android.Sampling.MobileScale
 			var text = sampler.FormattedWeight.Get();
 			var isWeight = !sampler.IsErrorText.Get() && double.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out _);
 			weightTextView.Text = isWeight
-				? displayWeight(text) + " " + LanguageUtils.LocalizedString(UnitOfMeasureUtils.GetUomStringResourceKey(UnitOfMeasure.Kg))
+				? displayWeight(text) + " " + LanguageUtils.LocalizedString(UnitOfMeasureUtils.GetUomStringResourceKey())
 				: text;
 		}
 
