@@ -22,7 +22,6 @@ namespace com.mivalin.android.core
             setNavBar();
 
             this.CreateBinding(FindViewById<TextView>(Resource.Id.priceTextView)).For(tv => tv.Text).To((UnApprovedInterventionsViewModel vm) => vm.Price).Apply();
-            this.CreateBinding(FindViewById<TextView>(Resource.Id.orderIdTextView)).For(tv => tv.Text).To((UnApprovedInterventionsViewModel vm) => vm.OrderId).Apply();
             safeClickImposer.Impose(FindViewById(Resource.Id.checkInterventionButton), ViewModel.CheckIntervention);
             overrideFonts(false, null);
         }
