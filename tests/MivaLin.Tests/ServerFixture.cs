@@ -10,6 +10,9 @@ using System.Threading;
 using Android.App;
 using Xunit;
 
+// The app is one process-wide state (the Android host, the IoC container): tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace MivaLin.Tests
 {
     // The backend replacement (stubs/Server, built with the tests once) as a child process on a free loopback port.
