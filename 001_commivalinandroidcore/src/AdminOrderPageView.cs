@@ -48,7 +48,8 @@ namespace com.mivalin.android.core
                 actionsLayout.RemoveAllViews();
                 foreach (var component in ViewModel.menuComponnents)
                 {
-                    var button = new Button(this) { Text = component.ToString(), Enabled = ViewModel.dotsMenuDelegate.ShouldDoAction(component) };
+                    var name = component.ToString();
+                    var button = new Button(this) { Text = LanguageUtils.LocalizedString(char.ToLower(name[0]) + name.Substring(1)), Enabled = ViewModel.dotsMenuDelegate.ShouldDoAction(component) };
                     button.SetOnClickListener(new OnClickListener(() => ViewModel.dotsMenuDelegate.MenuComponentClicked(component)));
                     actionsLayout.AddView(button);
                 }

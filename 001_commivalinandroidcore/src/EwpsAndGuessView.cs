@@ -44,6 +44,7 @@ namespace com.mivalin.android.core
             this.CreateBinding(FindViewById<TextView>(Resource.Id.totalItemsTextView)).For(tv => tv.Text).To((EwpsAndGuessViewModel vm) => vm.TotalItems).Apply();
             safeClickImposer.Impose(FindViewById(Resource.Id.checkoutButton), () => ViewModel.GoCheckout.Execute(null));
             safeClickImposer.Impose(FindViewById(Resource.Id.retryButton), ViewModel.Retry);
+            safeClickImposer.Impose(FindViewById(Resource.Id.refreshButton), () => ViewModel.RefreshOrder(null));
             overrideFonts(false, null);
         }
 

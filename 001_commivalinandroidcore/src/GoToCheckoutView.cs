@@ -33,6 +33,7 @@ namespace com.mivalin.android.core
             splitBill.CheckedChange += (sender, e) => ViewModel.SetSplitBill(e.IsChecked);
 
             safeClickImposer.Impose(FindViewById(Resource.Id.verifyButton), ViewModel.goToVerify);
+            safeClickImposer.Impose(FindViewById(Resource.Id.refreshButton), () => ViewModel.RefreshOrder(null));
             overrideFonts(false, null);
         }
 
