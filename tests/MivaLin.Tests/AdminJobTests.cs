@@ -1,0 +1,130 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using Android.App;
+using com.mivalin.android.core;
+using com.mivalin.android.Sampling;
+using Xunit;
+
+namespace MivaLin.Tests
+{
+    // Issue 15, J18-J20: the operator's side from the menu's admin prompt, as the host drives it, against the server stand-in.
+    [Collection("AdminJobs")]
+    public class AdminJobTests : IClassFixture<ServerFixture>
+    {
+        readonly ServerFixture server;
+        public AdminJobTests(ServerFixture server) { this.server = server; }
+
+        internal static void Start(ServerFixture server)
+        {
+            server.StartApp();
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is ScanCartView), AndroidHost.Dump());
+        }
+
+        // The menu's top (order) row opens the password prompt; the password is typed and confirmed.
+        internal static void Login(string password, bool openPrompt = true)
+        {
+            if (openPrompt) { AndroidHost.Tap("menuLayout"); AndroidHost.Tap("titleTextView#2"); }
+            AndroidHost.Type("passwordEditText", password);
+            AndroidHost.Tap("dialogOkButton");
+        }
+
+        internal static string Text(string id) => (AndroidHost.Find(id) as Android.Widget.TextView)?.Text;
+
+        [Fact]
+        public void J18_AdminLoginRefusesWrongAndDisabledAndEmptyThenEntersByRoleAndLogsOut()
+        {
+            Start(server);
+            Login("9999");
+            Assert.Equal("Wrong password", Text("invalidPasswordTextView"));
+            Login("", false);
+            Assert.Equal("Wrong password", Text("invalidPasswordTextView"));
+            Login("4444", false);
+            Assert.Equal("The user is disabled", Text("invalidPasswordTextView"));
+            Login("1111", false);
+            Assert.IsType<AdminStoreSelectionView>(AndroidHost.TopActivity);
+            AndroidHost.Tap("menuLayout");
+            Assert.NotNull(AndroidHost.Find("Hello Ada Admin"));
+            AndroidHost.Tap("adminLogOutButton");
+            Assert.IsType<ScanCartView>(AndroidHost.TopActivity);
+
+            Login("3333");
+            Assert.IsType<SamplingOptionsView>(AndroidHost.TopActivity);
+        }
+
+        [Fact]
+        public void J19_StoresAreListedSearchedAndPickedAndBackSignsOut()
+        {
+            Start(server);
+            Login("2222");
+            Assert.NotNull(AndroidHost.Find("WelviTec Center"));
+            AndroidHost.Tap("searchImageView");
+            AndroidHost.Type("searchTextEdit", "North");
+            Assert.Null(AndroidHost.Find("WelviTec Center"));
+            AndroidHost.Tap("WelviTec North");
+            Assert.IsType<AdminOrderListView>(AndroidHost.TopActivity);
+            Assert.Equal("WelviTec North", Text("storeNameTextView"));
+            AndroidHost.Back();
+            Assert.IsType<AdminStoreSelectionView>(AndroidHost.TopActivity);
+            AndroidHost.Back();
+            Assert.IsType<ScanCartView>(AndroidHost.TopActivity);
+        }
+
+        [Fact]
+        public void J20_OrderListShowsTheStoresOrdersSearchesByIdAndARowOpensTheOrder()
+        {
+            Start(server);
+            AndroidHost.Scan("CART0002");
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is MainActivity), AndroidHost.Dump());
+            while (AndroidHost.Find("dialogOkButton") != null) AndroidHost.Tap("dialogOkButton");
+            AndroidHost.Scan("7290000000015");
+            AndroidHost.Tap("menuLayout");
+            var row = Enumerable.Range(1, 5).Select(n => Text("titleTextView#" + n)).First(t => t?.StartsWith("Order ") == true);
+            var order = row.Split(' ').Last();
+            AndroidHost.Tap(row);
+            Login("1111", false);
+            AndroidHost.Tap("WelviTec Center");
+            Assert.IsType<AdminOrderListView>(AndroidHost.TopActivity);
+            Assert.Equal(order, Text("orderIdTextView"));
+            AndroidHost.Type("searchTextEdit", "999999");
+            Assert.Null(AndroidHost.Find("orderIdTextView"));
+            Assert.Equal("No orders found", Text("emptyListTextView"));
+            AndroidHost.Type("searchTextEdit", order);
+            AndroidHost.Tap("orderIdTextView");
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is AdminOrderPageView), AndroidHost.Dump());
+        }
+    }
+
+    // A server whose data has one store: the store selection is skipped, and back from the order list signs out.
+    public class OneStoreServer : ServerFixture
+    {
+        public OneStoreServer() : base(OneStore()) { }
+        static string OneStore()
+        {
+            var d = JsonNode.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(ServerFixture).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "ServerDll").Value), "data.json"))).AsObject();
+            foreach (var list in new[] { "stores", "carts", "boxes" })
+                foreach (var e in d[list].AsArray().Where(e => (long)(e[list == "stores" ? "id" : "storeId"]) != 1).ToList()) d[list].AsArray().Remove(e);
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, d.ToJsonString());
+            return file;
+        }
+    }
+
+    [Collection("AdminJobs")]
+    public class AdminOneStoreTests : IClassFixture<OneStoreServer>
+    {
+        readonly OneStoreServer server;
+        public AdminOneStoreTests(OneStoreServer server) { this.server = server; }
+
+        [Fact]
+        public void J19_ASingleStoreIsSkippedAndBackSignsOut()
+        {
+            AdminJobTests.Start(server);
+            AdminJobTests.Login("1111");
+            Assert.IsType<AdminOrderListView>(AndroidHost.TopActivity);
+            AndroidHost.Back();
+            Assert.IsType<ScanCartView>(AndroidHost.TopActivity);
+        }
+    }
+}
