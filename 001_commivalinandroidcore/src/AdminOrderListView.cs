@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
@@ -55,9 +56,47 @@ namespace com.mivalin.android.core
             this.CreateBinding(FindViewById<TextView>(Resource.Id.emptyListTextView)).For(tv => tv.Text).To((AdminOrderListViewModel vm) => vm.orderListModelInspector.emptyListString).Apply();
             this.CreateBinding(FindViewById<EditText>(Resource.Id.searchTextEdit)).For(et => et.Text).To((AdminOrderListViewModel vm) => vm.SearchString).Apply();
 
+            addFilters();
             safeClickImposer.Impose(FindViewById(Resource.Id.scanCartButton), ViewModel.ScanCartButtonClicked);
             safeClickImposer.Impose(FindViewById(Resource.Id.refreshButton), () => ViewModel.Refresh(null));
             overrideFonts(false, null);
+        }
+
+        /// <summary>
+        /// One check box per status filter of the data source, above the list. "All" clears the
+        /// others (no status checked lets every order pass); checking a status clears "All".
+        /// </summary>
+        void addFilters()
+        {
+            var inspector = ViewModel.orderListModelInspector;
+            var filters = inspector.FilterList;
+            var boxes = new List<CheckBox>();
+            var row = new LinearLayout(this);
+            bool updating = false;
+            foreach (var filter in filters)
+            {
+                var box = new CheckBox(this) { Text = filter.GetTitle(), Checked = filter.Status == OrderFilterStatus.All ? !inspector.isFilterOptionSelected : filter.IsChecked };
+                box.CheckedChange += (s, e) =>
+                {
+                    if (updating) return;
+                    updating = true;
+                    for (int i = 0; i < filters.Count; i++)
+                    {
+                        if (filters[i].Status == OrderFilterStatus.All)
+                            boxes[i].Checked = filter.Status == OrderFilterStatus.All ? e.IsChecked : !filters.Where((f, j) => j != i && boxes[j].Checked).Any();
+                        else if (filter.Status == OrderFilterStatus.All && e.IsChecked)
+                            boxes[i].Checked = false;
+                        filters[i].IsChecked = filters[i].Status != OrderFilterStatus.All && boxes[i].Checked;
+                    }
+                    inspector.Filter(filters);
+                    inspector.Filter(inspector.getSearchTerm());
+                    updating = false;
+                };
+                boxes.Add(box);
+                row.AddView(box);
+            }
+            var list = (View)ordersLayout.Parent;
+            ((ViewGroup)list.Parent).AddView(row, ((ViewGroup)list.Parent).IndexOfChild(list));
         }
 
         protected override void setNavBar()

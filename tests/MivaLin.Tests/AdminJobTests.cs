@@ -87,6 +87,13 @@ namespace MivaLin.Tests
             AndroidHost.Tap("WelviTec Center");
             Assert.IsType<AdminOrderListView>(AndroidHost.TopActivity);
             Assert.Equal(order, Text("orderIdTextView"));
+            Assert.Equal("1", Text("orderCountTextView"));
+            Assert.Null(AndroidHost.Find("Pending approval"));
+            AndroidHost.Tap("Paid");
+            Assert.Null(AndroidHost.Find("orderIdTextView"));
+            AndroidHost.Tap("In progress");
+            Assert.Equal(order, Text("orderIdTextView"));
+            AndroidHost.Tap("All");
             AndroidHost.Type("searchTextEdit", "999999");
             Assert.Null(AndroidHost.Find("orderIdTextView"));
             Assert.Equal("No orders found", Text("emptyListTextView"));

@@ -54,7 +54,7 @@ namespace Shared.MivaLin.Contracts.Converters
             // intervention result there is left to those converters.
             return new OrderHeaderType(headerTypeContract.id, orderStatusConverter.Convert(headerTypeContract.status), headerTypeContract.totalPrice,
                 headerTypeContract.totalItems, validationConverter.Convert(headerTypeContract.validation),
-                interventionResultConverter.Convert(headerTypeContract.interventionResults));
+                interventionResultConverter.Convert(headerTypeContract.interventionResults)) { isActive = headerTypeContract.isActive };
         }
     }
 }
