@@ -72,7 +72,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J20_OrderListShowsTheStoresOrdersSearchesByIdAndARowOpensTheOrder()
+        public void J20_OrderListFiltersByStatusAndCartSearchesByIdAndARowOpensTheOrder()
         {
             Start(server);
             AndroidHost.Scan("CART0002");
@@ -94,6 +94,13 @@ namespace MivaLin.Tests
             AndroidHost.Tap("In progress");
             Assert.Equal(order, Text("orderIdTextView"));
             AndroidHost.Tap("All");
+            AndroidHost.Tap("scanCartButton");
+            Assert.IsType<AdminScanCartView>(AndroidHost.TopActivity);
+            AndroidHost.Scan("CART0001");
+            Assert.Equal("No orders found", Text("emptyListTextView"));
+            AndroidHost.Tap("scanCartButton");
+            AndroidHost.Scan("CART0002");
+            Assert.Equal(order, Text("orderIdTextView"));
             AndroidHost.Type("searchTextEdit", "999999");
             Assert.Null(AndroidHost.Find("orderIdTextView"));
             Assert.Equal("No orders found", Text("emptyListTextView"));
