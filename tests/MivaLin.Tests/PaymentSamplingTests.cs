@@ -8,9 +8,6 @@ using com.mivalin.Sampling.MobileScale.core;
 using Shared;
 using Xunit;
 
-// The app's IoC container is one for the process, so tests that register into it run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace MivaLin.Tests
 {
     // The cashier barcode and the Bluetooth scale reading, through the app's own classes.
