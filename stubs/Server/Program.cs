@@ -26,6 +26,8 @@ var shop = new Shop(JsonSerializer.Deserialize<Data>(File.ReadAllText(dataFile),
 var broker = new Broker(int.Parse(cfg["rabbit-port"] ?? "5672"), cfg["rabbit-user"] ?? "guest", cfg["rabbit-password"] ?? "guest", log);
 broker.Start();
 var outJson = new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+// Routes whose agents read a bare value or list, not a header: their business errors go out as HTTP 500.
+var plain = new HashSet<string> { "/services/v4/box/getweight", "/services/v4/box/reboot", "/services/v4/maintenance/find/packs", "/services/v4/maintenance/carts/save", "/services/v4/order/rate" };
 var open = new HashSet<string> { "/security/login", "/services/v4/customer/signin", "/services/v3/customer/signin", "/services/eula/approve", "/services/v4/item/image", "/services/v4/maintenance/version/search" };
 
 // Authorization: every route but sign-in (with its EULA step), /security/login, item pictures and the stand-in's own /stub routes
@@ -79,6 +81,12 @@ void Route(string method, string path, Func<HttpContext, JsonNode, object> h) =>
     if (n is JsonValue sv && sv.TryGetValue(out string inner) && inner.TrimStart().StartsWith("{")) try { n = JsonNode.Parse(inner); } catch (JsonException) { }
     object r;
     try { lock (shop) r = h(ctx, n); }
+    catch (Biz e) when (plain.Contains(path))
+    {
+        // Agents that read a bare value (no header) learn of a business error only from the HTTP status.
+        ctx.Response.StatusCode = 500;
+        r = new { level = "Error", code = e.Code, message = e.Message, description = e.Description };
+    }
     catch (Biz e)
     {
         var o = e.Extra == null ? new JsonObject() : JsonSerializer.SerializeToNode(e.Extra, outJson).AsObject();
@@ -138,10 +146,10 @@ JsonObject MobileConfig()
     return o;
 }
 Post("/services/v4/mobile/configuration", (c, b) => MobileConfig());
-Post("/services/v4/configuration/mobile", (c, b) => MobileConfig());
-Post("/services/configbycategory", (c, b) =>
+// The category list (name/value strings) the app-configuration agents read: v1 names the category in the body, v4 in the route.
+List<object> ConfigList(string cat)
 {
-    var m = MobileConfig(); var cat = S(b) ?? "mobile_category";
+    var m = MobileConfig();
     string J(string k) => m[k]?.ToJsonString().Trim('"');
     var kv = new Dictionary<string, string>
     {
@@ -150,14 +158,16 @@ Post("/services/configbycategory", (c, b) =>
         ["weight_uom"] = J("weightUOM"), ["retailer_cart_types"] = string.Join(",", m["supportedCartTypes"].AsArray().Select(x => S(x))),
         ["request_response_log"] = J("shouldLogRequestResponse"), ["allow_multiple_carts"] = ((int)m["maxCartNum"] > 1).ToString().ToLower(),
         ["max_cart_num"] = J("maxCartNum"), ["allow_split_bill"] = J("allowSplitBill"), ["should_present_rate_popup"] = J("showRatePopup"),
-        ["use_own_packages"] = J("useOwnPackages"), ["weight_warning_items"] = J("weightWarningItems"), ["validation_timeout"] = ((long)m["validationTimeout"] / 1000).ToString(),
+        ["use_own_packages"] = J("useOwnPackages"), ["weight_warning_items"] = J("weightWarningItems"), ["validation_timeout"] = J("validationTimeout"),
         ["auto_post_after_all_interventions_approved"] = J("autoPostAfterInterventions"), ["allow_department_sale"] = shop.D.Stores.Any(s => s.AllowDepartmentSale).ToString().ToLower(),
         ["show_customer_trust_level_in_admin_screens"] = J("showCustomerTrustLevel"), ["should_update_hhd_app_version"] = J("shouldUpdateHhdVersion")
     };
     if (m["pubSubConnectionData"] is JsonObject p)
     { kv["pubsub_url"] = S(p, "pubsubUrl"); kv["pubsub_port"] = S(p, "pubsubPort"); kv["pubsub_username"] = S(p, "pubsubUsername"); kv["pubsub_password"] = S(p, "pubsubPassword"); }
-    return kv.Select(x => new { category = cat, name = x.Key, value = x.Value }).ToList();
-});
+    return kv.Select(x => (object)new { category = cat, name = x.Key, value = x.Value }).ToList();
+}
+Post("/services/v4/configuration/mobile", (c, b) => ConfigList("mobile_category"));
+Post("/services/configbycategory", (c, b) => ConfigList(S(b) ?? "mobile_category"));
 Post("/services/v4/maintenance/version/search", (c, b) => new
 {
     id = 1, server = "1.0", iosSupported = shop.D.MinAppVersion, androidSupported = shop.D.MinAppVersion, zebraSupported = shop.D.MinAppVersion,
@@ -204,6 +214,8 @@ Post("/services/v4/validate/customer", (c, b) =>
     if (sh == null) shop.Shoppers.Add(sh = new Shopper { Id = shop.Shoppers.Count + 1, CustomerId = id, ApprovedEula = shop.Devices.FirstOrDefault(d => d.Uuid == id)?.ApprovedEula });
     if (shop.D.EulaRequired && sh.ApprovedEula != shop.D.EulaVersion) throw new Biz(410, "Please accept the terms of use", description: "EULA version " + shop.D.EulaVersion);
     var o = shop.Active((L(b, "deviceId") is long d ? shop.DeviceById(d) : null) ?? Caller(c));
+    if (o != null && shop.Orders.Any(x => x != o && Shop.Open.Contains(x.Status) && x.MemberId == id))
+        throw new Biz(411, "This customer is already shopping with another order", "Warning", OrderResp(o));
     if (o != null) o.MemberId = id;
     return OrderResp(o);
 });
@@ -256,15 +268,18 @@ Post("/services/v4/item/override/saleprice", (c, b) =>
 });
 Post("/services/v4/order/sync", (c, b) =>
 {
+    // The client sends its whole list (the order's items plus what it scanned offline or added as bags): the scanned lines become that list.
     var o = OrderOf(b); var errors = new List<object>();
+    shop.Modifiable(o, false);
+    o.Lines.RemoveAll(l => l.Type != 2);
     foreach (var x in G(b, "scannedItems")?.AsArray() ?? new JsonArray())
-        try { shop.AddScan(o, S(x, "scannedBarcode"), (int)(L(x, "quantity") ?? 1), G(x, "entryMethod")); }
+        if (L(x, "type") != 2 && S(x, "type") != "DEPARTMENT") try { shop.AddScan(o, S(x, "scannedBarcode"), (int)(L(x, "quantity") ?? 1), G(x, "entryMethod")); }
         catch (Biz e) when (e.Code != 201 && e.Code != 219 && e.Code != 222) { errors.Add(new { barcode = S(x, "scannedBarcode"), error = e.Message, description = e.Description, imageName = (string)null, errorCode = e.Code }); }
     o.Errors = errors;
     return OrderResp(o);
 });
 Post("/services/v4/order/calculateweight", (c, b) => { var o = OrderOf(b); o.Errors = new List<object>(); return OrderResp(o); });
-Post("/services/v4/mobile/order/validate", (c, b) => OrderResp(shop.Validate(OrderOf(b), S(b, "scannedBarcode"), B(b, "reValidate"))));
+Post("/services/v4/mobile/order/validate", (c, b) => OrderResp(shop.Validate(OrderOf(b), S(b, "scannedBarcode"), B(b, "reValidate"), (int)(L(b, "cartNumber") ?? 0))));
 Post("/services/v4/order/validate", (c, b) =>
 {
     var dev = shop.DeviceByUuid(S(b, "userUuid") ?? Caller(c).Uuid);
@@ -303,12 +318,16 @@ IEnumerable<string> InvoiceLines(Order o)
     foreach (var l in o.Lines) { var p = shop.Price(l); yield return $"{l.Item.Name}  x{(l.Type == 1 ? l.Weight + "g" : l.Qty.ToString())}  {p.total.ToString("0.00", CultureInfo.InvariantCulture)}"; }
     yield return $"Items {t.count}  Discount {t.disc.ToString("0.00", CultureInfo.InvariantCulture)}  Total {t.total.ToString("0.00", CultureInfo.InvariantCulture)}";
 }
-Route("GET", "/services/v4/invoice", (c, b) => Results.Bytes(Files.Pdf(InvoiceLines(shop.Orders.FirstOrDefault(o => o.Id == Q(c, "orderId")) ?? throw new Biz(903, "Invoice not found"))), "application/pdf"));
-Route("GET", "/services/v4/invoiceImg", (c, b) =>
+// The store's own invoice and the external (regional) one are made from the same order data.
+foreach (var (pdf, img) in new[] { ("/services/v4/invoice", "/services/v4/invoiceImg"), ("/services/v4/metro/invoice", "/services/v4/metro/invoiceImg") })
 {
-    var o = shop.Orders.FirstOrDefault(o => o.Id == Q(c, "orderId")) ?? throw new Biz(903, "Invoice not found");
-    return Results.Bytes(Files.Png(o.Lines.Select(l => shop.Price(l).total).Append(shop.Totals(o).total).ToList()), "image/png");
-});
+    Route("GET", pdf, (c, b) => Results.Bytes(Files.Pdf(InvoiceLines(shop.Orders.FirstOrDefault(o => o.Id == Q(c, "orderId")) ?? throw new Biz(903, "Invoice not found"))), "application/pdf"));
+    Route("GET", img, (c, b) =>
+    {
+        var o = shop.Orders.FirstOrDefault(o => o.Id == Q(c, "orderId")) ?? throw new Biz(903, "Invoice not found");
+        return Results.Bytes(Files.Png(o.Lines.Select(l => shop.Price(l).total).Append(shop.Totals(o).total).ToList()), "image/png");
+    });
+}
 List<object> Bags() => shop.D.Items.Where(i => i.Bag).Select(shop.BagJson).ToList();
 Post("/services/v4/packages/own", (c, b) => new { packages = Bags() });
 Post("/services/v4/maintenance/find/packs", (c, b) => { shop.Store(L(b) ?? 0); return Bags(); });
@@ -413,7 +432,14 @@ Post("/services/v4/order/header", (c, b) =>
     if (L(b, "deviceId") is long did) list = list.Where(o => o.Device?.Id == did);
     return new { orders = list.OrderByDescending(o => o.Id).Select(shop.HeaderJson).ToList() };
 });
-Post("/services/v4/admin/hijack", (c, b) => { var o = OrderOf(b); o.OperatorId = shop.Operator(L(b, "operatorId") ?? 0).Id; return OrderResp(o); });
+Post("/services/v4/admin/hijack", (c, b) =>
+{
+    var o = OrderOf(b); var op = shop.Operator(L(b, "operatorId") ?? 0);
+    if (o.Status == "Locked" || o.Status == "Pending") throw new Biz(204, "The order was already sent for payment");
+    o.OperatorId = op.Id;
+    if (o.Device?.OrderId != o.Id) throw new Biz(601, "No device holds this order", "Warning", OrderResp(o));
+    return OrderResp(o);
+});
 Post("/services/v4/order/unlock", (c, b) =>
 {
     var o = OrderOf(b);

@@ -8,9 +8,10 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using Android.App;
+using Xunit;
 
 // The app is one process-wide state (the Android host, the IoC container): tests run one at a time.
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace MivaLin.Tests
 {
@@ -20,6 +21,7 @@ namespace MivaLin.Tests
     {
         public string Url { get; }
         readonly Process process;
+        string dataDir;
 
         public ServerFixture() : this(null) { }
         protected ServerFixture(string dataFile)
@@ -43,13 +45,16 @@ namespace MivaLin.Tests
         }
 
         // Starts the app as the host does (MainApplication, then the launcher activity) on a fresh data folder and points
-        // it at this server through the Settings screen: quick taps on the splash image, serverLocal, the address, save.
+        // it at this server through the Settings screen. The first sign-in (to the address the app is built with, which
+        // this machine can't reach) ends in the offline popup; cancel it, then quick taps on the splash image open Settings.
         public void StartApp()
         {
-            Environment.SetEnvironmentVariable("MIVALIN_DATA_DIR", Path.Combine(Path.GetTempPath(), "mivalin-test-" + Guid.NewGuid().ToString("N")));
+            Environment.SetEnvironmentVariable("MIVALIN_DATA_DIR", dataDir = Path.Combine(Path.GetTempPath(), "mivalin-test-" + Guid.NewGuid().ToString("N")));
             // A start is a new process: the app's one static cache of a resolved service starts empty (other tests fake it).
             typeof(Shared.LanguageUtils).GetField("nativeLanguageUtil", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             AndroidHost.Start(typeof(com.mivalin.android.core.SplashScreenView).Assembly);
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.Find("Cancel") != null), AndroidHost.Dump());
+            AndroidHost.Tap("Cancel");
             AndroidHost.Tap("splashImageView", 9);
             AndroidHost.Tap("serverProduction");
             AndroidHost.Tap("serverLocal");
@@ -57,6 +62,11 @@ namespace MivaLin.Tests
             AndroidHost.Tap("saveButton");
         }
 
-        public void Dispose() { try { process.Kill(true); } catch (InvalidOperationException) { } process.Dispose(); }
+        public void Dispose()
+        {
+            try { process.Kill(true); } catch (InvalidOperationException) { }
+            process.Dispose();
+            if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
+        }
     }
 }
