@@ -16,6 +16,9 @@ namespace com.mivalin.android.core
     [Activity(Label = "UnApprovedInterventionsView", ScreenOrientation = ScreenOrientation.Portrait)]
     public class UnApprovedInterventionsView : MenuableActivity<UnApprovedInterventionsViewModel>
     {
+        // While the screen shows, the order is looked up again every few seconds, so it moves on by itself once staff approve.
+        readonly Handler pollHandler = new Handler();
+
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
@@ -33,6 +36,24 @@ namespace com.mivalin.android.core
             FindViewById<View>(Resource.Id.backLayout).Visibility = ViewStates.Gone;
             FindViewById<View>(Resource.Id.separatorMenu).Visibility = topNavBarView.GetMenuSeparatorViewStates();
             FindViewById<View>(Resource.Id.separatorBack).Visibility = ViewStates.Gone;
+        }
+
+        protected override void OnResume()
+        {
+            base.OnResume();
+            pollHandler.PostDelayed(poll, 3000);
+        }
+
+        void poll()
+        {
+            ViewModel.CheckIntervention();
+            pollHandler.PostDelayed(poll, 3000);
+        }
+
+        protected override void OnPause()
+        {
+            pollHandler.RemoveCallbacksAndMessages(null);
+            base.OnPause();
         }
 
         public override void OnBackPressed()

@@ -32,7 +32,7 @@ namespace MivaLin.Server
     public class Dept { public long Id; public string Name; public bool Saleable; public long DepartmentSequence; }
     public class CartD { public long Id; public string Barcode, Type; public double Weight; public long StoreId; }
     public class Oper { public long Id; public string UserName, Name, Password; public List<string> Roles; public bool Disabled, Expired; }
-    public class Box { public long Id; public string Barcode, Description; public long StoreId; public double? Weight; public double MaxWeight, MinWeight; public bool Online = true; }
+    public class Box { public long Id; public string Barcode, Qr, Description; public long StoreId; public double? Weight; public double MaxWeight, MinWeight; public bool Online = true; }
     public class Reason { public int Id; public string Value; public int Priority; }
     public class Data
     {
@@ -81,7 +81,7 @@ namespace MivaLin.Server
         public Order Active(Device dev) => dev?.OrderId is long id ? Orders.FirstOrDefault(o => o.Id == id && Open.Contains(o.Status)) : null;
         public Shopper ShopperOf(Order o) => o.MemberId == null ? null : Shoppers.FirstOrDefault(s => s.CustomerId == o.MemberId);
         public CartD Cart(string barcode) => D.Carts.FirstOrDefault(c => c.Barcode == barcode);
-        public Box Box(string key) => D.Boxes.FirstOrDefault(b => b.Barcode == key || b.Id.ToString() == key);
+        public Box Box(string key) => D.Boxes.FirstOrDefault(b => b.Barcode == key || b.Qr == key || b.Id.ToString() == key);
 
         public static bool Older(string v, string min)
         {
