@@ -216,7 +216,8 @@ namespace MivaLin.Server
             if (o.Lines.Count == 0) throw new Biz(217, "The order has no items");
             o.Errors = o.Lines.Where(l => l.Item.Price == null && l.Override == null)
                 .Select(l => (object)new { barcode = l.Barcode, error = "PriceNotFound", description = l.Item.Name + ": no price", imageName = (string)null, errorCode = 109 }).ToList();
-            if (o.Errors.Count > 0) return o;
+            // Lines that can't be sold (no price) leave the order and are reported once, as order/sync reports the scans it can't add.
+            if (o.Errors.Count > 0) { o.Lines.RemoveAll(l => l.Item.Price == null && l.Override == null); return o; }
             if (o.Status != "Active") return o;
             double expected = 0, variance = 0;
             foreach (var l in o.Lines)
@@ -248,11 +249,12 @@ namespace MivaLin.Server
                 else
                 {
                     status = "FAILED"; reason = diff > 0 ? "ValidationOverWeight" : "ValidationUnderWeight";
+                    // Items that would explain the difference: to add (the catalogue's item id) or to remove (the order line's id, as a delete names it).
                     var guesses = diff > 0
-                        ? D.Items.Where(i => !i.Weighted && i.Weight > 0).Select(i => (i, k: Math.Max(1, (int)Math.Round(diff / Stats(i).avg)), add: true))
-                        : o.Lines.Where(l => l.Type == 0).Select(l => (i: l.Item, k: Math.Min(l.Qty, Math.Max(1, (int)Math.Round(-diff / Stats(l.Item).avg))), add: false));
+                        ? D.Items.Where(i => !i.Weighted && i.Weight > 0).Select(i => (i, k: Math.Max(1, (int)Math.Round(diff / Stats(i).avg)), add: true, id: i.Id))
+                        : o.Lines.Where(l => l.Type == 0).Select(l => (i: l.Item, k: Math.Min(l.Qty, Math.Max(1, (int)Math.Round(-diff / Stats(l.Item).avg))), add: false, id: l.Id.ToString()));
                     foreach (var g in guesses.OrderBy(g => Math.Abs(Math.Abs(diff) - g.k * Stats(g.i).avg)).Where(g => Math.Abs(Math.Abs(diff) - g.k * Stats(g.i).avg) <= tol).Take(3))
-                        missing.Add(new { description = g.i.Name, existingQuantity = (long)o.Lines.Where(l => l.Item == g.i).Sum(l => l.Qty), itemId = g.i.Id, scannedBarcode = g.i.Barcode, action = g.add ? "Add" : "Remove" });
+                        missing.Add(new { description = g.i.Name, existingQuantity = (long)o.Lines.Where(l => l.Item == g.i).Sum(l => l.Qty), itemId = g.id, scannedBarcode = g.i.Barcode, action = g.add ? "Add" : "Remove" });
                 }
             }
             bool ok = status != "FAILED";
