@@ -68,6 +68,16 @@ namespace com.mivalin.android.core
 			binder.BindCartsList(multipleCartsRecyclerAdapater);
         }
 
+        protected override void OnCreate(Bundle bundle)
+        {
+            base.OnCreate(bundle);
+            bindViews();
+            setupRecycler(this);
+            this.CreateBinding(this).For(v => v.PlaceCartInstructionText).To((VerifyMultipleCartsViewModel vm) => vm.PlaceCartInstructionText).Apply();
+            this.CreateBinding(continueButton).For(b => b.Text).To((VerifyMultipleCartsViewModel vm) => vm.ContinueText).Apply();
+            safeClickImposer.Impose(continueButton, () => ViewModel.VerifyCart.Execute(null));
+        }
+
         void bindViews()
         {
 			continueButton = FindViewById<Android.Widget.Button>(Resource.Id.continueButton);

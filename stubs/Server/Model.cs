@@ -49,7 +49,7 @@ namespace MivaLin.Server
     {
         public long Id; public Device Device; public StoreD Store; public string Status = "Active", MemberId; public bool Pushed; public long? CheckoutTime, OperatorId;
         public List<CartD> Carts = new List<CartD>(); public List<Line> Lines = new List<Line>(); public List<object> Errors = new List<object>();
-        public List<object> Validations = new List<object>(); public List<Interv> Interventions = new List<Interv>(); public int FailedValidations;
+        public List<object> Validations = new List<object>(); public List<Interv> Interventions = new List<Interv>(); public int FailedValidations; public List<double> Readings = new List<double>();
         public double? Rank; public string RateText, Override; public JsonNode Invoice;
     }
 
@@ -238,11 +238,17 @@ namespace MivaLin.Server
                 if (asCart != null || cartNumber > Math.Max(1, o.Carts.Count)) throw new Biz(318, "Invalid cart", "Warning", new { order = OrderJson(o) });
                 var box = Box(wave) ?? throw new Biz(302, "Not a wave code");
                 if (!box.Online) throw new Biz(306, "The box can't be reached");
-                measured = box.Weight ?? expected;  // no reading set: the scale sees exactly what was scanned
-                double diff = measured.Value - expected, tare = o.Carts.Sum(c => c.Weight);
-                // The scale reads less than the carts alone (the cart is not on it), or just the empty carts while the order holds items.
-                if (tare > 0 && measured > 0 && measured < tare - 20) throw new Biz(316, "The cart was not placed on the scale", "Warning", new { order = OrderJson(o) });
-                if (tare > 0 && measured > 0 && Math.Abs(measured.Value - tare) <= 20) throw new Biz(315, "The cart on the scale is empty", "Warning", new { order = OrderJson(o) });
+                // Several carts are weighed one at a time (cartNumber 1..n); no reading set: each cart reads its tare and its share of what was scanned.
+                int n = Math.Max(1, o.Carts.Count), k = Math.Max(1, cartNumber);
+                double tare = o.Carts.Count >= k ? o.Carts[k - 1].Weight : 0, reading = box.Weight ?? tare + (expected - o.Carts.Sum(c => c.Weight)) / n;
+                // The scale reads less than the cart alone (the cart is not on it), or just the empty cart while the order holds items.
+                if (tare > 0 && reading > 0 && reading < tare - 20) throw new Biz(316, "The cart was not placed on the scale", "Warning", new { order = OrderJson(o) });
+                if (tare > 0 && reading > 0 && Math.Abs(reading - tare) <= 20) throw new Biz(315, "The cart on the scale is empty", "Warning", new { order = OrderJson(o) });
+                if (k == 1) o.Readings.Clear();
+                o.Readings.Add(reading);
+                if (k < n) throw new Biz(212, "Place the next cart on the scale", "Warning", new { order = OrderJson(o) });
+                measured = o.Readings.Sum();
+                double diff = measured.Value - expected;
                 if (measured <= 0) { status = "FAILED"; reason = "ScaleZeroWeight"; scaleError = "ScaleZeroWeight"; }
                 else if (measured > box.MaxWeight) { status = "FAILED"; reason = "ScaleOverWeight"; scaleError = "ScaleOverWeight"; }
                 else if (Math.Abs(diff) <= tol) status = "PASSED";
