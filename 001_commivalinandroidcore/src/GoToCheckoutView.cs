@@ -30,6 +30,8 @@ namespace com.mivalin.android.core
 
             var splitBill = FindViewById<CheckBox>(Resource.Id.splitBillCheckBox);
             splitBill.Checked = ViewModel.GetSplitBill();
+            // The choice is offered only where the configuration allows a split bill.
+            splitBill.Visibility = ViewModel.GetAppConfiguration().userFlowConfiguration.allowSplitBill ? ViewStates.Visible : ViewStates.Gone;
             splitBill.CheckedChange += (sender, e) => ViewModel.SetSplitBill(e.IsChecked);
 
             safeClickImposer.Impose(FindViewById(Resource.Id.verifyButton), ViewModel.goToVerify);

@@ -302,6 +302,8 @@ namespace com.mivalin.android.core
 			set {
 				// Each set re-reads Items from the view model. The assigned bool is ignored.
 				adapter.ItemsSource = ViewModel.Items;
+				// The first list (fetched after the recycler was laid out empty) is shown too.
+				adapter.NotifyDataSetChanged();
                 var shouldEnableConfirmationButton = ViewModel.enableConfirmation();
 				// The instruction is hidden only when there is no item list at all. An empty list
 				// still shows it.
