@@ -65,21 +65,24 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void EveryActionHandlerTheSharedViewModelsResolveIsRegistered()
+        public void EveryActionHandlerTheViewModelsResolveAndEveryAgentTheHandlersResolveIsRegistered()
         {
             new SetupActionHandler().Register();
-            var asked = typeof(SmartResolver).Assembly.GetTypes()
-                .Where(t => t.Namespace == "Shared" && (t.Name.EndsWith("ViewModel") || t.DeclaringType?.Name.EndsWith("ViewModel") == true))
-                .SelectMany(ResolvedTypes)
-                .Where(t => typeof(IActionHandlerBase).IsAssignableFrom(t))
+            new SetupServiceAgent().Register();
+            new com.mivalin.android.Sampling.SamplingSetup().Initialize();
+            new com.mivalin.payment.PaymentTower.core.PaymnetTowerBaseSetup().initialize();
+            new com.mivalin.android.payment.cashier.CashierAndroidSetup().Initialize();
+            var types = typeof(SmartResolver).Assembly.GetTypes();
+            var asked = types.Where(t => t.Name.EndsWith("ViewModel") || t.DeclaringType?.Name.EndsWith("ViewModel") == true)
+                .SelectMany(ResolvedTypes).Where(t => typeof(IActionHandlerBase).IsAssignableFrom(t))
+                .Concat(types.Where(t => typeof(IActionHandlerBase).IsAssignableFrom(t) || typeof(IActionHandlerBase).IsAssignableFrom(t.DeclaringType))
+                    .SelectMany(ResolvedTypes).Where(t => typeof(IServiceAgentBase).IsAssignableFrom(t)))
                 .Distinct().ToList();
 
             Assert.Contains(typeof(ISignInActionHandler), asked);
-            foreach (var type in asked)
-            {
-                var handler = typeof(SmartResolver).GetMethod("GetInstance").MakeGenericMethod(type).Invoke(null, null);
-                Assert.True(type.IsInstanceOfType(handler), type.Name + " is not registered");
-            }
+            Assert.Contains(typeof(ISignInServiceAgent), asked);
+            var missing = asked.Where(t => !t.IsInstanceOfType(typeof(SmartResolver).GetMethod("GetInstance").MakeGenericMethod(t).Invoke(null, null)));
+            Assert.True(!missing.Any(), string.Join(", ", missing.Select(t => t.FullName)));
         }
 
         // The T of every SmartResolver.GetInstance<T>() call in the type's method bodies (lambdas

@@ -34,6 +34,7 @@ public abstract class CoreEarlySetup : ICoreEarlySetup {
 		SmartResolver.RegisterSingleton<IBagsModelInspector>(new BagsModelInspector());
 		SmartResolver.RegisterSingleton<IDepartmentsModelInspector>(new DepartmentsModelInspector());
 		SmartResolver.RegisterSingleton<IEditModeModelInspector>(new EditModeModelInspector());
+		SmartResolver.RegisterSingleton<ILinkedItemBarcodesModelInspector>(new LinkedItemBarcodesModelInspector());
 		SmartResolver.RegisterSingleton<IValidationOverrideReasonsListModelInspector>(new ValidationOverrideReasonsListModelInspector());
 		SmartResolver.RegisterSingleton<IOperatorBoxListModelInspector>(new OperatorBoxListModelInspector());
 		SmartResolver.RegisterSingleton<IOperatorBoxModelInspector>(new OperatorBoxModelInspector());

@@ -22,6 +22,7 @@ namespace Shared
             SmartResolver.RegisterType<IChangePasswordActionHandler>(() => { return new ChangePasswordActionHandler(); });
             SmartResolver.RegisterType<IDeleteDepartmentItemActionHandler>(() => { return new DeleteDepartmentItemActionHandler(); });
             SmartResolver.RegisterType<IDeleteScannedItem>(() => { return new DeleteScannedItem(); });
+            SmartResolver.RegisterType<IGetAllStoresActionHandler>(() => { return new GetAllStoresActionHandler(); });
             SmartResolver.RegisterType<IGetBagsActionHandler>(() => { return new GetBagsActionHandler(); });
             SmartResolver.RegisterType<IGetDepartmentsActionHandler>(() => { return new GetDepartmentsActionHandler(); });
             SmartResolver.RegisterType<IGetExternalInvoiceFileActionHandler>(() => { return new GetExternalInvoiceFileActionHandler(); });

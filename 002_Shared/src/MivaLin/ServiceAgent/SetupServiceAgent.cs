@@ -301,6 +301,21 @@ namespace MivaLin.ServiceAgent
                 return new OrderRecoveryServiceAgent();
             });
 
+            SmartResolver.RegisterType<ISdkOrderValidateServiceAgnet>(() =>
+            {
+                return new SdkOrderValidateServiceAgnet();
+            });
+
+            SmartResolver.RegisterType<IOrderUnlockServiceAgent>(() =>
+            {
+                return new OrderUnlockServiceAgent();
+            });
+
+            SmartResolver.RegisterType<com.mivaLin.ServiceAgent.ISendOTHPaymentServiceAgent>(() =>
+            {
+                return new com.mivaLin.ServiceAgent.SendOTHPaymentServiceAgent();
+            });
+
             // Runs after all core registrations, so a subclass registering the same interface here
             // is the later registration.
             RegisterExtension();
