@@ -20,6 +20,8 @@ namespace com.mivalin.Sampling.MobileScale.core
 		private bool shouldReadWeight;
 		private bool isReadingWeight;
 		private bool stopped = false;
+		private bool resetting;
+		private int zeroGrams;
 		private int connnectionAttemptCount = 0;
 		private readonly int maxConnnectionAttempts = 10;
 
@@ -76,8 +78,17 @@ namespace com.mivalin.Sampling.MobileScale.core
 			isReadingWeight = false;
 		}
 
+		/// <summary>
+		/// The Weight Scale service has no zero command: the next reading becomes the scale's zero
+		/// (a tare kept while the app runs); "Resetting weight" shows until it is read.
+		/// </summary>
 		public void ResetScale()
 		{
+			if(!EnableReset) {
+				return;
+			}
+			resetting = true;
+			setWarningText(LanguageUtils.LocalizedString("samplingScaleResettingWeight"));
 		}
 
 		public void ConfirmButtonClicked()
@@ -228,7 +239,7 @@ namespace com.mivalin.Sampling.MobileScale.core
 				FormattedWeight.Set(text);
 				ConfirmButtonTextKey.Set("samplingChosenItemManualAddButton");
 				EnableConfirmation.Set(true);
-				EnableReset = false;
+				EnableReset = true;
 				IsErrorText.Set(false);
 			});
 		}
@@ -243,7 +254,7 @@ namespace com.mivalin.Sampling.MobileScale.core
 				return "";
 			}
 			var units = output[1] | (output[2] << 8);
-			return (units * BluetoothScaleAttributes.GRAMS_PER_UNIT).ToString();
+			return (units * BluetoothScaleAttributes.GRAMS_PER_UNIT - zeroGrams).ToString();
 		}
 
 		public void OnPowerStateChanged(DevicePowerState newState)
@@ -280,6 +291,11 @@ namespace com.mivalin.Sampling.MobileScale.core
 			isReadingWeight = false;
 			if(CanReadWeight() && response.status == RemoteDeviceDataStatus.Success) {
 				var weight = parseOutput(response.data);
+				if(resetting && !string.IsNullOrEmpty(weight)) {
+					resetting = false;
+					zeroGrams += int.Parse(weight);
+					weight = "0";
+				}
 				if(!string.IsNullOrEmpty(weight)) {
 					setWeightText(weight);
 				} else {

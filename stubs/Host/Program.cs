@@ -4,7 +4,7 @@ using System;
 using System.Reflection;
 using Android.App;
 
-const string Usage = "actions: tap ID|\"text\" [TIMES], type ID text, scan BARCODE [TYPE], back, wait SECONDS, quit";
+const string Usage = "actions: tap ID|\"text\" [TIMES], type ID text, scan BARCODE [TYPE], scale GRAMS, back, wait SECONDS, quit";
 AndroidHost.Start(Assembly.Load("MivaLin"));
 Console.WriteLine(AndroidHost.Dump());
 string line;
@@ -21,6 +21,7 @@ while ((line = Console.ReadLine()?.Trim()) != null && line != "quit")
             case "tap": AndroidHost.Tap(first, tail.Length > 0 ? int.Parse(tail) : 1); break;
             case "type": AndroidHost.Type(first, tail); break;
             case "scan": if (!AndroidHost.Scan(first, tail.Length > 0 ? tail : null)) Console.WriteLine("! no scanner took it"); break;
+            case "scale": com.mivalin.android.devices.scale.bluetooth.AndroidBluetoothManager.Weight = double.Parse(first, System.Globalization.CultureInfo.InvariantCulture); AndroidHost.RunUntilIdle(); break;
             case "back": AndroidHost.Back(); break;
             case "wait": AndroidHost.Wait((int)(double.Parse(first, System.Globalization.CultureInfo.InvariantCulture) * 1000)); break;
             default: Console.WriteLine(Usage); continue;

@@ -58,11 +58,19 @@ namespace com.mivalin.android.Sampling.MobileScale
 			unregisterObservers.Clear();
 		}
 
-		public List<DotsMenuComponent> GetMenuComponents() => new List<DotsMenuComponent>();
+		/// <summary>The dots menu gets the scale's reset row, live while the scale shows a weight.</summary>
+		public List<DotsMenuComponent> GetMenuComponents() => new List<DotsMenuComponent> { DotsMenuComponent.ResetWeight };
 
-		public bool ShouldDoAction(DotsMenuComponent component) => true;
+		public bool ShouldDoAction(DotsMenuComponent component) => component != DotsMenuComponent.ResetWeight || sampler.EnableReset;
 
-		public bool MenuComponentClicked(DotsMenuComponent component) => false;
+		public bool MenuComponentClicked(DotsMenuComponent component)
+		{
+			if (component != DotsMenuComponent.ResetWeight)
+				return false;
+			if (sampler.EnableReset)
+				sampler.ResetScale();
+			return true;
+		}
 
 		private void observe<T>(ObservableProperty<T> property, Action<T> onUpdate)
 		{
@@ -88,6 +96,7 @@ namespace com.mivalin.android.Sampling.MobileScale
 		{
 			var text = sampler.FormattedWeight.Get();
 			var isWeight = !sampler.IsErrorText.Get() && double.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out _);
+			viewDelegate?.MenuUpdated(GetMenuComponents());
 			weightTextView.Text = isWeight
 				? displayWeight(text) + " " + LanguageUtils.LocalizedString(UnitOfMeasureUtils.GetUomStringResourceKey())
 				: text;
