@@ -1,0 +1,106 @@
+using System.Net.Http;
+using Android.App;
+using com.mivalin.android.core;
+using com.mivalin.android.devices.scale.bluetooth;
+using com.mivalin.android.Sampling;
+using Xunit;
+using static MivaLin.Tests.AdminJobTests;
+
+namespace MivaLin.Tests
+{
+    // Issue 16, J26-J27: sampling as WelviTec registers it (no store step), from the login or the admin menu, as the host drives it.
+    [Collection("AdminJobs")]
+    public class SamplingJobTests : IClassFixture<ServerFixture>
+    {
+        readonly ServerFixture server;
+        public SamplingJobTests(ServerFixture server) { this.server = server; }
+
+        static void Until(System.Func<bool> condition) => Assert.True(AndroidHost.RunUntil(condition), AndroidHost.Dump());
+
+        [Fact]
+        public void J26_SamplerWeighsItemSamplesWithTheBluetoothScaleAndByHand()
+        {
+            Start(server);
+            Login("3333");
+            AndroidHost.Tap("samplingOptionScaleButton");
+            Until(() => AndroidHost.Find("Weight Scale") != null);
+            AndroidHost.Tap("Weight Scale");
+            Until(() => AndroidHost.TopActivity is SamplingScanItemView);
+            AndroidHost.Scan("7290000000022");
+            Assert.Equal("Bread", Text("itemDecriptionTextView"));
+            AndroidHost.Tap("scannedItemView");
+            Assert.IsType<SamplingItemSamplesView>(AndroidHost.TopActivity);
+            Assert.Equal("0", Text("samplesTextView"));
+            Assert.EndsWith(": 750", Text("weightTextView"));
+            Assert.EndsWith(": 25", Text("stdTextView"));
+
+            foreach (var (grams, count) in new[] { (760, "1"), (745, "2") })
+            {
+                AndroidBluetoothManager.Weight = grams;
+                Until(() => Text("sampleTextView#" + count) == grams + " gr");
+                AndroidHost.Tap("addSampleButton");
+                Until(() => Text("samplesTextView") == count);
+            }
+            AndroidHost.Tap("menuLayout");
+            AndroidHost.Tap("Reset weight");
+            Until(() => Text("sampleTextView#3") == "0 gr");
+
+            AndroidHost.Tap("menuLayout");
+            AndroidHost.Tap("Edit list");
+            AndroidHost.Tap("checkBox");
+            AndroidHost.Tap("deleteButton");
+            Until(() => Text("samplesTextView") == "1");
+
+            AndroidHost.Back();
+            AndroidHost.Back();
+            AndroidHost.Tap("samplingOptionManualButton");
+            AndroidHost.Scan("7290000000022");
+            AndroidHost.Tap("scannedItemView");
+            AndroidHost.Tap("doneButton");
+            AndroidHost.Tap("addSampleButton");
+            AndroidHost.Type("addSampleEditText", "abc");
+            Assert.Equal("", Text("addSampleEditText"));
+            AndroidHost.Tap("addSampleButton");
+            Assert.Equal("1", Text("samplesTextView"));
+            foreach (var (typed, count) in new[] { ("740", "2"), ("755", "3") })
+            {
+                if (count == "3") AndroidHost.Tap("doneButton"); // a refused weight keeps the entry row open; an added one closes it
+                AndroidHost.Type("addSampleEditText", typed);
+                Assert.Equal(typed + " gr", Text("addSampleEditText"));
+                AndroidHost.Tap("addSampleButton");
+                Until(() => Text("samplesTextView") == count);
+            }
+            Assert.EndsWith(": 747", Text("weightTextView"));
+        }
+
+        [Fact]
+        public void J27_AdminRecordsANewCartsTareFromAWaveBox()
+        {
+            Start(server);
+            Login("1111");
+            AndroidHost.Tap("menuLayout");
+            AndroidHost.Tap("Sampling");
+            AndroidHost.Tap("samplingOptionManualButton");
+            AndroidHost.Scan("CART0001", "qr");
+            AndroidHost.Tap("scannedItemView");
+            Assert.IsType<SamplingScanWaveCartView>(AndroidHost.TopActivity);
+            Assert.Null(AndroidHost.Find("cartTypeLayout"));
+            AndroidHost.Back();
+            Assert.IsType<SamplingScanItemView>(AndroidHost.TopActivity);
+
+            AndroidHost.Scan("CART0003", "qr");
+            Assert.Equal("UNKNOWN CART", Text("itemDecriptionTextView"));
+            AndroidHost.Tap("scannedItemView");
+            Assert.NotNull(AndroidHost.Find("cartTypeLayout"));
+            using (var http = new HttpClient()) http.PostAsync(server.Url + "/stub/box/weight?box=WAVE0001&grams=8700", null).GetAwaiter().GetResult().EnsureSuccessStatusCode();
+            AndroidHost.Scan("WAVE0001", "qr");
+            Until(() => Text("newWeightValueTextView") == "8700");
+            AndroidHost.Tap("basketTypeButton");
+            AndroidHost.Tap("doneButton");
+            Until(() => AndroidHost.TopActivity is SamplingScanItemView);
+            AndroidHost.Scan("CART0003", "qr");
+            Assert.Equal("Basket", Text("itemDecriptionTextView"));
+            Assert.Equal("Samples 1", Text("samplesTextView"));
+        }
+    }
+}
