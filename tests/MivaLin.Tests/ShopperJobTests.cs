@@ -18,6 +18,7 @@ namespace MivaLin.Tests
 
         void OnScanCart()
         {
+            BaseViewModel.lastOperationOffline = false; // a start is a new process: a previous app's failed call left no offline mode
             server.StartApp();
             Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is ScanCartView), AndroidHost.Dump());
         }
