@@ -294,12 +294,13 @@ namespace MivaLin.Server
                 dataExtenders = new object[0], signatureDataExtenders = new[] { sig }, weightSignature = sig, additionalIdentifiers = new object[0],
                 promotions = i.Promo == null ? new object[0] : new[] { PromoJson(i) } };
         }
+        // The app holds a scanned line's weight in kg, and only for a weighed line (a weight above 0 marks one).
         public object LineJson(Line l)
         {
             var p = Price(l);
             return new
             {
-                id = l.Id, scanTime = l.Time, scannedBarcode = l.Barcode, item = ItemJson(l.Item), quantity = l.Qty, weight = l.Weight,
+                id = l.Id, scanTime = l.Time, scannedBarcode = l.Barcode, item = ItemJson(l.Item), quantity = l.Qty, weight = l.Type == 1 ? l.Weight / 1000 : 0,
                 promotions = l.Item.Promo == null ? new object[0] : new[] { PromoJson(l.Item) },
                 rewards = p.rew > 0 ? new object[] { new { reductionPrice = p.rew, relatedPormotion = PromoJson(l.Item), relatedItems = new object[0] } } : new object[0],
                 depositItem = l.Item.Deposit == null ? null : new { barcode = l.Item.Deposit.Barcode, description = l.Item.Deposit.Description, price = l.Item.Deposit.Price },
