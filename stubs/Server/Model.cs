@@ -62,6 +62,8 @@ namespace MivaLin.Server
         public long Next() => ++seq;
         public static readonly string[] Open = { "Active", "Validated", "Locked", "Pending" };
         public static double R(double v) => Math.Round(v, 2, MidpointRounding.AwayFromZero);
+        /// <summary>Grams (kept here) as the kilograms the app reads carts, boxes, bags and sampling weights in.</summary>
+        public static double Kg(double grams) => Math.Round(grams / 1000, 6);
         public static long Now() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 
         public Shop(Data d) { D = d; }
@@ -290,9 +292,10 @@ namespace MivaLin.Server
             advancedConfiguration = new { allowPriceOverride = s.AllowPriceOverride, allowdepartmentSale = s.AllowDepartmentSale, itemMaxAllowedWeight = s.ItemMaxAllowedWeight, allowResendingOrderToPOS = s.AllowResendingOrderToPOS },
             appSupportedCurrency = D.Config["supportedCurrencies"]?[0]
         };
-        public object CartJson(CartD c) => c == null ? null : new { id = c.Id, barcode = c.Barcode, weight = c.Weight, store = StoreJson(D.Stores.FirstOrDefault(s => s.Id == c.StoreId)), type = c.Type };
+        public object CartJson(CartD c) => c == null ? null : new { id = c.Id, barcode = c.Barcode, weight = Kg(c.Weight), store = StoreJson(D.Stores.FirstOrDefault(s => s.Id == c.StoreId)), type = c.Type };
         public object PromoJson(Item i) => i.Promo == null ? null : new { id = i.Promo.Id, description = i.Promo.Description, minimumQuantity = (double)i.Promo.Min, discountedPrice = i.Promo.Price, barcode = i.Barcode };
-        public object SampleJson(Sample s) => new { id = s.Id, weight = s.Weight, samplerId = s.SamplerId, itemId = s.ItemId, outlier = s.Outlier, lastUpdateTime = s.LastUpdateTime };
+        public object SampleJson(Sample s) => SampleJson(s, g => g);
+        public object SampleJson(Sample s, Func<double, double> unit) => new { id = s.Id, weight = unit(s.Weight), samplerId = s.SamplerId, itemId = s.ItemId, outlier = s.Outlier, lastUpdateTime = s.LastUpdateTime };
         public string Reliability(Item i) => i.Weighted ? "WEIGHTED" : Stats(i).n >= 10 ? "PERFECT" : Stats(i).n >= 3 || i.Weight > 0 ? "LIMITED" : "NONE";
         public object ItemJson(Item i)
         {
@@ -365,11 +368,11 @@ namespace MivaLin.Server
         public object BagJson(Item i) => new
         {
             id = (long?)null, scannedBarcode = i.Barcode, item = new { type = i.Type, id = i.Id, name = i.Name, description = i.Name, price = i.Price ?? 0, isOwn = false, barcode = i.Barcode, image = (string)null },
-            scanTime = 0L, quantity = 0, weight = i.Weight, pos = 0, promotions = new object[0], rewards = new object[0], depositItem = (object)null, hasDeposit = false, tagged = false, ageRestriction = false,
+            scanTime = 0L, quantity = 0, weight = Kg(i.Weight), pos = 0, promotions = new object[0], rewards = new object[0], depositItem = (object)null, hasDeposit = false, tagged = false, ageRestriction = false,
             ageRestrictionValue = 0.0, salePrice = new { unitPrice = i.Price ?? 0, grossPrice = 0.0, totalPrice = 0.0, priceOverriden = false, quantityPrice = 0.0, depositPrice = 0.0, taxPrice = 0.0, reward = 0.0 },
             entryMethod = new { action = "SELECTED", reason = "ORDER" }, type = 0, reliability = (string)null, splittedQuantity = 0, adminVerificationQuantity = 0
         };
-        public object SigHeader(Item i) { var (avg, std, n) = Stats(i); return new { id = i.Id, barcode = i.Barcode, description = i.Name, validSamplesCount = n, avgWeight = avg, stdDev = std }; }
-        public object SigSamples(Item i) { var (avg, std, n) = Stats(i); return new { id = i.Id, barcode = i.Barcode, description = i.Name, validSamplesCount = n, avgWeight = avg, stdDev = std, samples = i.Samples.Select(SampleJson) }; }
+        public object SigHeader(Item i) { var (avg, std, n) = Stats(i); return new { id = i.Id, barcode = i.Barcode, description = i.Name, validSamplesCount = n, avgWeight = Kg(avg), stdDev = Kg(std) }; }
+        public object SigSamples(Item i) { var (avg, std, n) = Stats(i); return new { id = i.Id, barcode = i.Barcode, description = i.Name, validSamplesCount = n, avgWeight = Kg(avg), stdDev = Kg(std), samples = i.Samples.Select(s => SampleJson(s, Kg)) }; }
     }
 }

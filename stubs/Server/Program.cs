@@ -470,10 +470,10 @@ Post("/services/v4/administration/intervention/approve", (c, b) =>
 });
 Post("/services/v4/box/getbystoreid", (c, b) => shop.D.Boxes.Where(x => x.StoreId == (L(b) ?? 0)).Select(x => new
 {
-    id = x.Id, online = x.Online, description = x.Description, scale = new { id = x.Id, lastWeight = x.Weight ?? 0, maxWeight = x.MaxWeight, minWeight = x.MinWeight, error = 0.0 }
+    id = x.Id, online = x.Online, description = x.Description, scale = new { id = x.Id, lastWeight = Shop.Kg(x.Weight ?? 0), maxWeight = Shop.Kg(x.MaxWeight), minWeight = Shop.Kg(x.MinWeight), error = 0.0 }
 }).ToList());
 Box BoxOf(JsonNode b) => shop.Box(S(b) ?? S(b, "barcode") ?? S(b, "boxId") ?? "") ?? throw new Biz(304, "Box not found");
-Post("/services/v4/box/getweight", (c, b) => { var x = BoxOf(b); if (!x.Online) throw new Biz(306, "The box can't be reached"); return (x.Weight ?? 0).ToString(CultureInfo.InvariantCulture); });
+Post("/services/v4/box/getweight", (c, b) => { var x = BoxOf(b); if (!x.Online) throw new Biz(306, "The box can't be reached"); return Shop.Kg(x.Weight ?? 0).ToString(CultureInfo.InvariantCulture); });
 Post("/services/v4/box/getimage", (c, b) => { var x = BoxOf(b); return Results.Bytes(Files.Png(new[] { x.MaxWeight, x.Weight ?? 0 }), "image/png"); });
 Post("/services/v4/box/reboot", (c, b) => { var x = BoxOf(b); x.Online = true; return new { }; });
 Post("/services/v4/box/reset", (c, b) => { var x = BoxOf(b); x.Weight = null; return new { header = new { status = "Ok" } }; });
@@ -534,7 +534,7 @@ Post("/services/v4/maintenance/carts/save", (c, b) =>
     {
         var cart = (L(x, "id") is long id ? shop.D.Carts.FirstOrDefault(k => k.Id == id) : null) ?? shop.Cart(S(x, "barcode") ?? "");
         if (cart == null) shop.D.Carts.Add(cart = new CartD { Id = shop.D.Carts.Max(k => k.Id) + 1, Barcode = S(x, "barcode") ?? throw new Biz(318, "Invalid cart barcode"), StoreId = L(G(x, "store"), "id") ?? 1 });
-        cart.Weight = Dn(x, "weight") ?? cart.Weight;
+        cart.Weight = Dn(x, "weight") * 1000 ?? cart.Weight;   // the app sends the tare in kg, as the box answered it
         var t = G(x, "type"); cart.Type = t == null ? cart.Type ?? "TROLLEY" : S(t) is "1" or "TROLLEY" or "Trolley" ? "TROLLEY" : "BASKET";
         ids.Add(cart.Id);
     }

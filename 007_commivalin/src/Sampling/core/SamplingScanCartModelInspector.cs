@@ -36,7 +36,7 @@ namespace com.mivalin.Sampling.core
 			}
 		}
 
-		public string currentCartWeightStr => UnitOfMeasureUtils.GetDisplayableWeight(currentCartWeight);
+		public string currentCartWeightStr => UnitOfMeasureUtils.GetDisplayableWeight(currentCartWeight, UnitOfMeasure.Kg);
 
 		public double scannedWaveWeight
 		{
@@ -51,7 +51,7 @@ namespace com.mivalin.Sampling.core
 			}
 		}
 
-		public string scannedWaveWeightStr => UnitOfMeasureUtils.GetDisplayableWeight(scannedWaveWeight);
+		public string scannedWaveWeightStr => UnitOfMeasureUtils.GetDisplayableWeight(scannedWaveWeight, UnitOfMeasure.Kg);
 
 		public bool didScanWave
 		{

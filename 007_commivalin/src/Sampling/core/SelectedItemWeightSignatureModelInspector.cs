@@ -38,7 +38,7 @@ namespace com.mivalin.Sampling.core
 			set { _averageWeight = value; RaisePropertyChanged(() => AverageWeightStr); }
 		}
 
-		public string AverageWeightStr => UnitOfMeasureUtils.GetDisplayableWeight(_averageWeight);
+		public string AverageWeightStr => UnitOfMeasureUtils.GetDisplayableWeight(_averageWeight, UnitOfMeasure.Kg);
 
 		public double STD
 		{
@@ -46,7 +46,7 @@ namespace com.mivalin.Sampling.core
 			set { _std = value; RaisePropertyChanged(() => StdStr); }
 		}
 
-		public string StdStr => UnitOfMeasureUtils.GetDisplayableWeight(_std);
+		public string StdStr => UnitOfMeasureUtils.GetDisplayableWeight(_std, UnitOfMeasure.Kg);
 
 		public List<Sample> Samples
 		{
