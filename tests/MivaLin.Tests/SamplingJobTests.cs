@@ -28,22 +28,23 @@ namespace MivaLin.Tests
             Until(() => AndroidHost.TopActivity is SamplingScanItemView);
             AndroidHost.Scan("7290000000022");
             Assert.Equal("Bread", Text("itemDecriptionTextView"));
+            Assert.Equal("Average weight 0.750 kg", Text("weightTextView")); // the server's kg under its Kg configuration
             AndroidHost.Tap("scannedItemView");
             Assert.IsType<SamplingItemSamplesView>(AndroidHost.TopActivity);
             Assert.Equal("0", Text("samplesTextView"));
-            Assert.EndsWith(": 750", Text("weightTextView"));
-            Assert.EndsWith(": 25", Text("stdTextView"));
+            Assert.EndsWith(": 0.750", Text("weightTextView"));
+            Assert.EndsWith(": 0.025", Text("stdTextView"));
 
-            foreach (var (grams, count) in new[] { (760, "1"), (745, "2") })
+            foreach (var (grams, shown, count) in new[] { (760, "0.760 kg", "1"), (745, "0.745 kg", "2") })
             {
                 AndroidBluetoothManager.Weight = grams;
-                Until(() => Text("sampleTextView#" + count) == grams + " gr");
+                Until(() => Text("sampleTextView#" + count) == shown);
                 AndroidHost.Tap("addSampleButton");
                 Until(() => Text("samplesTextView") == count);
             }
             AndroidHost.Tap("menuLayout");
             AndroidHost.Tap("Reset weight");
-            Until(() => Text("sampleTextView#3") == "0 gr");
+            Until(() => Text("sampleTextView#3") == "0.000 kg");
 
             AndroidHost.Tap("menuLayout");
             AndroidHost.Tap("Edit list");
@@ -62,15 +63,15 @@ namespace MivaLin.Tests
             Assert.Equal("", Text("addSampleEditText"));
             AndroidHost.Tap("addSampleButton");
             Assert.Equal("1", Text("samplesTextView"));
-            foreach (var (typed, count) in new[] { ("740", "2"), ("755", "3") })
+            foreach (var (typed, count) in new[] { ("0.740", "2"), ("0.755", "3") })
             {
                 if (count == "3") AndroidHost.Tap("doneButton"); // a refused weight keeps the entry row open; an added one closes it
                 AndroidHost.Type("addSampleEditText", typed);
-                Assert.Equal(typed + " gr", Text("addSampleEditText"));
+                Assert.Equal(typed + " kg", Text("addSampleEditText"));
                 AndroidHost.Tap("addSampleButton");
                 Until(() => Text("samplesTextView") == count);
             }
-            Assert.EndsWith(": 747", Text("weightTextView"));
+            Assert.EndsWith(": 0.747", Text("weightTextView"));
         }
 
         [Fact]
@@ -94,7 +95,7 @@ namespace MivaLin.Tests
             Assert.NotNull(AndroidHost.Find("cartTypeLayout"));
             using (var http = new HttpClient()) http.PostAsync(server.Url + "/stub/box/weight?box=WAVE0001&grams=8700", null).GetAwaiter().GetResult().EnsureSuccessStatusCode();
             AndroidHost.Scan("WAVE0001", "qr");
-            Until(() => Text("newWeightValueTextView") == "8700");
+            Until(() => Text("newWeightValueTextView") == "8.700");
             AndroidHost.Tap("basketTypeButton");
             AndroidHost.Tap("doneButton");
             Until(() => AndroidHost.TopActivity is SamplingScanItemView);

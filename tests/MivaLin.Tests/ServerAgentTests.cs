@@ -185,7 +185,7 @@ namespace MivaLin.Tests
             await SignIn();
             var cart = await Call<IGetCartServiceAgent, Cart>((a, done) => a.Initialize("BASK0002", done));
             Assert.Equal(CartType.Basket, cart.type);
-            Assert.Equal(500, cart.weight);
+            Assert.Equal(0.5, cart.weight);   // kg
             var missing = await Assert.ThrowsAnyAsync<SmartException>(() => Call<IGetCartServiceAgent, Cart>((a, done) => a.Initialize("NOCART", done)));
             Assert.Equal(SmartException.CartNotFoundExceptionCode, missing.code);
 
@@ -291,7 +291,7 @@ namespace MivaLin.Tests
             await SignIn();
             var header = Assert.Single(await Call<IItemWeightSignatureServiceAgent, List<ItemWeightSignatureHeader>>((a, done) => a.Initialize(cola, 1, done, null)));
             Assert.Equal(colaId, header.id);
-            Assert.Equal(1600, header.avgWeight);
+            Assert.Equal(1.6, header.avgWeight);   // sampling weights come back in kg; samples go out in grams
             var linked = await Assert.ThrowsAsync<LinkedItemSmartWarning>(() => Call<IItemWeightSignatureServiceAgent, List<ItemWeightSignatureHeader>>((a, done) => a.Initialize("7290000000077", 1, done, null)));
             Assert.Equal(2, linked.items.Count);
 
@@ -299,17 +299,17 @@ namespace MivaLin.Tests
             foreach (var grams in new[] { 1598.0, 1601, 1603, 1700 })
                 signature = await Call<IAddWeightSignatureServiceAgent, SampleItemWeightSignature>((a, done) => a.Initialize(grams, sampler, colaId, cola, 1, done));
             var outlier = Assert.Single(signature.samples, x => x.outlier);
-            Assert.Equal(1700, outlier.weight);
+            Assert.Equal(1.7, outlier.weight);
 
             var selected = await Call<ISelectedWeightSignatureServiceAgent, SampleItemWeightSignature>((a, done) => a.Initialize(sampler, cola, colaId, 1, done));
             Assert.Equal(4, selected.samples.Count);
             var left = await Call<IRemoveWeightSignaturesServiceAgent, SampleItemWeightSignature>((a, done) => a.Initialize(new List<Sample> { outlier }, sampler, colaId, cola, 1, done));
-            Assert.Equal(new[] { 1598.0, 1601, 1603 }, left.samples.Select(x => x.weight));
+            Assert.Equal(new[] { 1.598, 1.601, 1.603 }, left.samples.Select(x => x.weight));
 
             var history = await Call<IHistoricalWeightSignaturesServiceAgent, List<ItemWeightSignatureHeader>>((a, done) => a.Initialize(sampler, 1, done));
             var sampled = Assert.Single(history, h => h.barcode == cola);
             Assert.Equal(3, sampled.validSamplesCount);
-            Assert.Equal(1600.67, sampled.avgWeight, 2);
+            Assert.Equal(1.60067, sampled.avgWeight, 5);
         }
 
         [Fact]
@@ -319,17 +319,17 @@ namespace MivaLin.Tests
             try
             {
                 await Stub("/stub/box/weight?box=WAVE0101&grams=1234.5");
-                Assert.Equal(1234.5, await Call<IGetWeightFromBoxServiceAgent, double>((a, done) => a.Initialize("WAVE0101", done)));
+                Assert.Equal(1.2345, await Call<IGetWeightFromBoxServiceAgent, double>((a, done) => a.Initialize("WAVE0101", done)));
             }
             finally { await Stub("/stub/box/weight?box=WAVE0101"); }
             var offline = await Assert.ThrowsAnyAsync<SmartException>(() => Call<IGetWeightFromBoxServiceAgent, double>((a, done) => a.Initialize("WAVE0002", done)));
             Assert.Equal(80500, offline.code);   // a bare-value agent sees the server's error as "80" + HTTP status, not as a parse failure
 
             var barcode = "CART" + DateTime.Now.Ticks % 100000;
-            var ids = await Call<ISaveCartServiceAgent, List<long>>((a, done) => a.initialize(new[] { new Cart(null, barcode, 8200, null, CartType.Basket) }, done));
+            var ids = await Call<ISaveCartServiceAgent, List<long>>((a, done) => a.initialize(new[] { new Cart(null, barcode, 8.2, null, CartType.Basket) }, done));
             var saved = await Call<IGetCartServiceAgent, Cart>((a, done) => a.Initialize(barcode, done));
             Assert.Equal(ids.Single(), saved.id);
-            Assert.Equal(8200, saved.weight);
+            Assert.Equal(8.2, saved.weight);   // the tare travels in kg, as the box answers it
             Assert.Equal(CartType.Basket, saved.type);
         }
     }

@@ -83,8 +83,8 @@ namespace MivaLin.Tests
             AndroidHost.Tap("Yogurt vanilla");
             Assert.Contains("tvItemName TextView \"Yogurt vanilla\"", AndroidHost.Dump());
             Assert.Contains("27.80", Text("totalVatIncludedTextView"));
-            AndroidHost.Scan("2000017007502"); // 750 g of tomatoes, shown in the configured grams
-            Assert.Equal("750", Text("weight"));
+            AndroidHost.Scan("2000017007502"); // 750 g of tomatoes, shown in the configured kg
+            Assert.Equal("0.750", Text("weight"));
             Assert.Contains("34.48", Text("totalVatIncludedTextView"));
         }
 
