@@ -299,7 +299,7 @@ namespace MivaLin.Server
             var p = Price(l);
             return new
             {
-                id = l.Id, scanTime = l.Time, scannedBarcode = l.Barcode, item = ItemJson(l.Item), quantity = l.Qty, weight = l.Weight,
+                id = l.Id, scanTime = l.Time, scannedBarcode = l.Barcode, item = ItemJson(l.Item), quantity = l.Qty, weight = l.Type == 1 ? l.Weight / 1000 : 0,  // the app holds a weighed line's weight in kg; a unit line has none
                 promotions = l.Item.Promo == null ? new object[0] : new[] { PromoJson(l.Item) },
                 rewards = p.rew > 0 ? new object[] { new { reductionPrice = p.rew, relatedPormotion = PromoJson(l.Item), relatedItems = new object[0] } } : new object[0],
                 depositItem = l.Item.Deposit == null ? null : new { barcode = l.Item.Deposit.Barcode, description = l.Item.Deposit.Description, price = l.Item.Deposit.Price },
@@ -327,7 +327,8 @@ namespace MivaLin.Server
             if (i.Errors != null) j["productScanningErrors"] = i.Errors;
             return j;
         }
-        public object ValidationJson(Order o) => new { details = o.Validations, lastValidation = o.Validations.LastOrDefault() };
+        // An order not validated yet carries an empty last validation (no samples): the app reads lastValidation.validationData unguarded.
+        public object ValidationJson(Order o) => new { details = o.Validations, lastValidation = o.Validations.LastOrDefault() ?? (object)new { validationData = new object[0] } };
         public (double total, double gross, double disc, int count) Totals(Order o)
         {
             var ps = o.Lines.Select(Price).ToList();
