@@ -231,7 +231,9 @@ Post("/services/v4/order/delete/item", (c, b) =>
 {
     var o = OrderOf(b);
     if (B(b, "removeAll")) { shop.Modifiable(o, false); o.Lines.Clear(); }
-    else foreach (var x in G(b, "scannedItemTypes")?.AsArray() ?? new JsonArray()) shop.Remove(o, S(x, "barcode"), (int)(L(x, "quantity") ?? 1), L(x, "scannedItemId"));
+    // Items an intervention still flags may be removed after validation (the operator's "remove" on that intervention).
+    else foreach (var x in G(b, "scannedItemTypes")?.AsArray() ?? new JsonArray()) shop.Remove(o, S(x, "barcode"), (int)(L(x, "quantity") ?? 1), L(x, "scannedItemId"),
+        o.Interventions.Any(i => !i.Approved && i.Lines.Any(l => l.Id == L(x, "scannedItemId") || l.Barcode == S(x, "barcode"))));
     return OrderResp(o);
 });
 Post("/services/v4/order/scan/departmentitem", (c, b) =>
