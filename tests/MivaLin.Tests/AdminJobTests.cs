@@ -9,7 +9,7 @@ using Xunit;
 
 namespace MivaLin.Tests
 {
-    // Issue 15, J18-J20: the operator's side from the menu's admin prompt, as the host drives it, against the server stand-in.
+    // Issue 15, J18-J25: the operator's side from the menu's admin prompt, as the host drives it, against the server stand-in.
     [Collection("AdminJobs")]
     public class AdminJobTests : IClassFixture<ServerFixture>
     {
@@ -107,6 +107,74 @@ namespace MivaLin.Tests
             AndroidHost.Type("searchTextEdit", order);
             AndroidHost.Tap("orderIdTextView");
             Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is AdminOrderPageView), AndroidHost.Dump());
+        }
+
+        // A shopper order on CART0002 with milk and beer (beer: an age check once validated), at the wave if asked; then the admin
+        // signs in from the menu's order row and opens it from the store's order list. Returns the order id.
+        internal static string OpenOrder(ServerFixture server, bool validate = false)
+        {
+            Start(server);
+            AndroidHost.Scan("CART0002");
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is MainActivity), AndroidHost.Dump());
+            while (AndroidHost.Find("dialogOkButton") != null) AndroidHost.Tap("dialogOkButton");
+            AndroidHost.Scan("7290000000015");
+            AndroidHost.Scan("7290000000046");
+            if (validate)
+            {
+                AndroidHost.Tap("checkoutButton");
+                AndroidHost.Scan("WAVE0001", "qr");
+                Assert.Equal("Error code 206", Text("dialogErrorCodeTV"));
+                AndroidHost.Tap("dialogOkButton");
+                AndroidHost.Back();
+            }
+            AndroidHost.Tap("menuLayout");
+            var row = Enumerable.Range(1, 5).Select(n => Text("titleTextView#" + n)).First(t => t?.StartsWith("Order ") == true);
+            AndroidHost.Tap(row);
+            Login("1111", false);
+            AndroidHost.Tap("WelviTec Center");
+            AndroidHost.Tap("orderIdTextView");
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is AdminOrderPageView), AndroidHost.Dump());
+            return row.Split(' ').Last();
+        }
+
+        [Fact]
+        public void J21_OrderPageTabsRescanSwapDeviceAndOverrideWithAReason()
+        {
+            var order = OpenOrder(server);
+            Assert.Equal(order, Text("orderIdTextView"));
+            Assert.NotNull(AndroidHost.Find("Milk 1L"));
+            Assert.NotNull(AndroidHost.Find("Beer 6-pack"));
+            AndroidHost.Tap("Interventions");
+            Assert.NotNull(AndroidHost.Find("adminOrderIntverventionsRV"));
+            AndroidHost.Tap("Products");
+
+            AndroidHost.Tap("Rescan");
+            Assert.IsType<com.mivalin.android.core.admin.AdminOrderView>(AndroidHost.TopActivity);
+            Assert.Equal("0/1", Text("tvQuantity"));
+            AndroidHost.Scan("7290000000015");
+            Assert.Equal("1/1", Text("tvQuantity"));
+            Assert.Equal("0/1", Text("tvQuantity#2"));
+            AndroidHost.Scan("7290000000015");
+            Assert.Equal("This item was already scanned", Text("titleTextView"));
+            AndroidHost.Tap("dialogOkButton");
+            AndroidHost.Scan("7290000000046");
+            Assert.Equal("All items were rescanned", Text("titleTextView"));
+            AndroidHost.Tap("dialogOkButton");
+            AndroidHost.Back();
+
+            AndroidHost.Tap("Swap device");
+            var bitmap = ((Android.Graphics.Drawables.BitmapDrawable)((Android.Widget.ImageView)AndroidHost.Find("popupBarcodeIV")).Drawable).Bitmap;
+            var lum = new byte[bitmap.Width * bitmap.Height];
+            for (int y = 0; y < bitmap.Height; y++) for (int x = 0; x < bitmap.Width; x++) lum[y * bitmap.Width + x] = (byte)(bitmap.GetPixel(x, y) & 0xFF);
+            var read = new ZXing.QrCode.QRCodeReader().decode(new ZXing.BinaryBitmap(new ZXing.Common.HybridBinarizer(new ZXing.RGBLuminanceSource(lum, bitmap.Width, bitmap.Height, ZXing.RGBLuminanceSource.BitmapFormat.Gray8))));
+            Assert.Equal("707" + order.PadLeft(10, '0') + "707", read.Text);
+            AndroidHost.Tap("popupBarcodeCloseBT");
+
+            AndroidHost.Tap("Override");
+            Assert.IsType<ValidationOverrideReasonsView>(AndroidHost.TopActivity);
+            AndroidHost.Tap("Scale fault");
+            AndroidHost.Tap("overrideNextBtn");
+            Assert.Equal("The order was pushed to the POS", Text("titleTextView"));
         }
     }
 
