@@ -138,10 +138,40 @@ namespace MivaLin.Tests
         }
 
         [Fact]
+        public void J24_WavesListABoxReadsItsLiveWeightRebootsAndResets()
+        {
+            Start(server);
+            Login("1111");
+            AndroidHost.Tap("WelviTec Center");
+            AndroidHost.Tap("menuLayout");
+            AndroidHost.Tap("Waves");
+            Assert.NotNull(AndroidHost.Find("Checkout box 2"));
+            AndroidHost.Tap("Checkout box 1");
+            Assert.Equal("0", Text("liveWeightTextView"));
+            using (var http = new System.Net.Http.HttpClient()) http.PostAsync(server.Url + "/stub/box/weight?box=WAVE0001&grams=1234", null).Result.EnsureSuccessStatusCode();
+            AndroidHost.Tap("liveWeightButton");
+            Assert.Equal("1234", Text("liveWeightTextView"));
+            AndroidHost.Tap("rebootWaveButton");
+            Assert.Equal("The wave was rebooted successfully", Text("titleTextView"));
+            AndroidHost.Tap("dialogOkButton");
+            AndroidHost.Tap("resetScaleButton");
+            Assert.Equal("The wave was rebooted successfully", Text("titleTextView"));
+            AndroidHost.Tap("dialogOkButton");
+            Assert.Equal("0", Text("liveWeightTextView"));
+        }
+    }
+
+    // Each job below changes the server's data (an order on CART0002, a password): each class has a server of its own.
+    [Collection("AdminJobs")]
+    public class AdminOrderPageTests : IClassFixture<ServerFixture>
+    {
+        readonly ServerFixture server;
+        public AdminOrderPageTests(ServerFixture server) { this.server = server; }
+        [Fact]
         public void J21_OrderPageTabsRescanSwapDeviceAndOverrideWithAReason()
         {
-            var order = OpenOrder(server);
-            Assert.Equal(order, Text("orderIdTextView"));
+            var order = AdminJobTests.OpenOrder(server);
+            Assert.Equal(order, AdminJobTests.Text("orderIdTextView"));
             Assert.NotNull(AndroidHost.Find("Milk 1L"));
             Assert.NotNull(AndroidHost.Find("Beer 6-pack"));
             AndroidHost.Tap("Interventions");
@@ -150,15 +180,15 @@ namespace MivaLin.Tests
 
             AndroidHost.Tap("Rescan");
             Assert.IsType<com.mivalin.android.core.admin.AdminOrderView>(AndroidHost.TopActivity);
-            Assert.Equal("0/1", Text("tvQuantity"));
+            Assert.Equal("0/1", AdminJobTests.Text("tvQuantity"));
             AndroidHost.Scan("7290000000015");
-            Assert.Equal("1/1", Text("tvQuantity"));
-            Assert.Equal("0/1", Text("tvQuantity#2"));
+            Assert.Equal("1/1", AdminJobTests.Text("tvQuantity"));
+            Assert.Equal("0/1", AdminJobTests.Text("tvQuantity#2"));
             AndroidHost.Scan("7290000000015");
-            Assert.Equal("This item was already scanned", Text("titleTextView"));
+            Assert.Equal("This item was already scanned", AdminJobTests.Text("titleTextView"));
             AndroidHost.Tap("dialogOkButton");
             AndroidHost.Scan("7290000000046");
-            Assert.Equal("All items were rescanned", Text("titleTextView"));
+            Assert.Equal("All items were rescanned", AdminJobTests.Text("titleTextView"));
             AndroidHost.Tap("dialogOkButton");
             AndroidHost.Back();
 
@@ -174,7 +204,100 @@ namespace MivaLin.Tests
             Assert.IsType<ValidationOverrideReasonsView>(AndroidHost.TopActivity);
             AndroidHost.Tap("Scale fault");
             AndroidHost.Tap("overrideNextBtn");
-            Assert.Equal("The order was pushed to the POS", Text("titleTextView"));
+            Assert.Equal("The order was pushed to the POS", AdminJobTests.Text("titleTextView"));
+        }
+    }
+
+    [Collection("AdminJobs")]
+    public class AdminEditOrderTests : IClassFixture<ServerFixture>
+    {
+        readonly ServerFixture server;
+        public AdminEditOrderTests(ServerFixture server) { this.server = server; }
+        [Fact]
+        public void J22_EditOrderScansAnItemAndLeavingReturnsToTheOrderPage()
+        {
+            AdminJobTests.OpenOrder(server);
+            AndroidHost.Tap("Edit order");
+            Assert.IsType<MainActivity>(AndroidHost.TopActivity);
+            AndroidHost.Scan("7290000000022");
+            Assert.Equal("3", AdminJobTests.Text("tvCartCounter"));
+            AndroidHost.Back();
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is AdminOrderPageView), AndroidHost.Dump());
+            Assert.NotNull(AndroidHost.Find("Bread"));
+            Assert.Equal("¤ 46.30", AdminJobTests.Text("orderTotalTextView"));
+        }
+    }
+
+    [Collection("AdminJobs")]
+    public class AdminApproveTests : IClassFixture<ServerFixture>
+    {
+        readonly ServerFixture server;
+        public AdminApproveTests(ServerFixture server) { this.server = server; }
+        [Fact]
+        public void J23_AnOperatorApprovesTheAgeCheck()
+        {
+            AdminJobTests.OpenOrder(server, true);
+            Assert.Equal("Validated", AdminJobTests.Text("orderStatusTextView"));
+            AndroidHost.Tap("Interventions");
+            Assert.Equal("Age restriction", AdminJobTests.Text("interventionTopTitle"));
+            AndroidHost.Tap("intervention_age_yesBT");
+            Assert.Equal("Done", AdminJobTests.Text("inteventionOverlayContent"));
+            Assert.False(AndroidHost.Find("intervention_age_yesBT").Enabled);
+        }
+    }
+
+    [Collection("AdminJobs")]
+    public class AdminRemoveTests : IClassFixture<ServerFixture>
+    {
+        readonly ServerFixture server;
+        public AdminRemoveTests(ServerFixture server) { this.server = server; }
+        [Fact]
+        public void J23_AnOperatorRemovesTheFlaggedItem()
+        {
+            AdminJobTests.OpenOrder(server, true);
+            AndroidHost.Tap("Interventions");
+            AndroidHost.Tap("intervention_age_noBT");
+            Assert.Equal("Beer 6-pack", AdminJobTests.Text("interventionTitle"));
+            AndroidHost.Tap("interventionTopButton");
+            Assert.Null(AndroidHost.Find("dialogErrorCodeTV"));
+            AndroidHost.Back();
+            Assert.Equal("¤ 6.90", AdminJobTests.Text("orderTotalTextView"));
+        }
+    }
+
+    [Collection("AdminJobs")]
+    public class AdminUtilityTests : IClassFixture<ServerFixture>
+    {
+        readonly ServerFixture server;
+        public AdminUtilityTests(ServerFixture server) { this.server = server; }
+        [Fact]
+        public void J25_ChangePasswordRefusesMismatchAndWrongOldThenSignsInWithTheNewOne()
+        {
+            AdminJobTests.Start(server);
+            AdminJobTests.Login("1111");
+            AndroidHost.Tap("menuLayout");
+            AndroidHost.Tap("Change password");
+            AndroidHost.Type("changePasswordExistingET", "1111");
+            AndroidHost.Type("changePasswordNewPassET", "5555");
+            AndroidHost.Type("changePasswordRepeatET", "5556");
+            AndroidHost.Tap("dialogOkButton");
+            Assert.Equal("The passwords do not match", AdminJobTests.Text("changePassword_mismatch"));
+            AndroidHost.Type("changePasswordRepeatET", "5555");
+            AndroidHost.Type("changePasswordExistingET", "9999");
+            AndroidHost.Tap("dialogOkButton");
+            Assert.Equal("The current password is incorrect", AdminJobTests.Text("changePassword_invalidPassword"));
+            AndroidHost.Type("changePasswordExistingET", "1111");
+            AndroidHost.Tap("dialogOkButton");
+            Assert.Null(AndroidHost.Find("changePasswordExistingET"));
+            AndroidHost.Tap("menuLayout");
+            AndroidHost.Tap("adminLogOutButton");
+            AdminJobTests.Login("1111");
+            Assert.Equal("Wrong password", AdminJobTests.Text("invalidPasswordTextView"));
+            AdminJobTests.Login("5555", false);
+            Assert.IsType<AdminStoreSelectionView>(AndroidHost.TopActivity);
+            AndroidHost.Tap("menuLayout");
+            AndroidHost.Tap("Change server");
+            Assert.IsType<SettingsActivity>(AndroidHost.TopActivity);
         }
     }
 
