@@ -368,6 +368,7 @@ namespace com.mivalin.android.core.Views.Image
             set
             {
                 rawImage = value;
+                SetImageBitmap(value != null && value.Length > 0 ? BitmapFactory.DecodeByteArray(value, 0, value.Length) : null);
                 Visibility = value != null && value.Length > 0 ? ViewStates.Visible : ViewStates.Invisible;
             }
         }

@@ -21,6 +21,7 @@ namespace com.mivalin.android.core
             setNavBar();
             this.CreateBinding(FindViewById<Android.Widget.TextView>(Resource.Id.boxIdTextView)).For(tv => tv.Text).To((OperatorBoxViewModel vm) => vm.waveModelInspector.BoxId).Apply();
             this.CreateBinding(FindViewById<Android.Widget.TextView>(Resource.Id.liveWeightTextView)).For(tv => tv.Text).To((OperatorBoxViewModel vm) => vm.waveModelInspector.LiveWeight).Apply();
+            this.CreateBinding(FindViewById<Views.Image.ScaleImageView>(Resource.Id.liveImageView)).For(iv => iv.RawImage).To((OperatorBoxViewModel vm) => vm.waveModelInspector.LiveImage).Apply();
             safeClickImposer.Impose(FindViewById(Resource.Id.liveWeightButton), ViewModel.GetLiveWeight);
             safeClickImposer.Impose(FindViewById(Resource.Id.rebootWaveButton), ViewModel.RebootWaver);
             safeClickImposer.Impose(FindViewById(Resource.Id.resetScaleButton), ViewModel.ResetScale);

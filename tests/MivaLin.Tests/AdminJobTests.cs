@@ -148,9 +148,13 @@ namespace MivaLin.Tests
             Assert.NotNull(AndroidHost.Find("Checkout box 2"));
             AndroidHost.Tap("Checkout box 1");
             Assert.Equal("0", Text("liveWeightTextView"));
+            // The box's picture (the stand-in's: one bar a value, max weight then live weight): the second bar is empty before the reading.
+            Android.Graphics.Bitmap Image() => ((Android.Graphics.Drawables.BitmapDrawable)((Android.Widget.ImageView)AndroidHost.Find("liveImageView")).Drawable).Bitmap;
+            Assert.Equal(245, Image().GetPixel(5, 18) & 0xFF);
             using (var http = new System.Net.Http.HttpClient()) http.PostAsync(server.Url + "/stub/box/weight?box=WAVE0001&grams=1234", null).Result.EnsureSuccessStatusCode();
             AndroidHost.Tap("liveWeightButton");
             Assert.Equal("1234", Text("liveWeightTextView"));
+            Assert.Equal(40, Image().GetPixel(5, 18) & 0xFF);
             AndroidHost.Tap("rebootWaveButton");
             Assert.Equal("The wave was rebooted successfully", Text("titleTextView"));
             AndroidHost.Tap("dialogOkButton");

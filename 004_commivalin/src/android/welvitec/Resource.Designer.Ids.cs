@@ -484,6 +484,7 @@ namespace com.mivalin.android.welvitec
 			public const int totalItemsTextView = 2131231140;
 			public const int verifyButton = 2131231141;
 			public const int weightInterventionTextView = 2131231142;
+			public const int liveImageView = 2131231199;
 			
 			private Id()
 			{
