@@ -395,6 +395,8 @@ Route("GET", "/stub/order/paid", (c, b) => OrderResp(Pay(shop.Find(Q(c, "orderId
 // ---------- admin / operator ----------
 Post("/services/v5/admin/auth", (c, b) =>
 {
+    // A backend older than v5 auth (config "adminAuthV5": false) has no such service: the app falls back to become-admin.
+    if ((bool?)shop.D.Config["adminAuthV5"] == false) return Results.NotFound();
     var u = shop.D.Operators.FirstOrDefault(o => o.Password == S(b, "pinCode")) ?? throw new Biz(408, "User not found");
     if (u.Disabled) throw new Biz(415, "User is disabled");
     if (u.Expired) throw new Biz(414, "User has expired");

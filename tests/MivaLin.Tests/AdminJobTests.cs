@@ -42,6 +42,11 @@ namespace MivaLin.Tests
             Assert.Equal("Wrong password", Text("invalidPasswordTextView"));
             Login("4444", false);
             Assert.Equal("The user is disabled", Text("invalidPasswordTextView"));
+            Login("6666", false);
+            Assert.Equal("The password has expired", Text("invalidPasswordTextView"));
+            Login("7777", false);   // no role: the code's not-authorised exception has no text, the prompt comes again
+            Assert.NotNull(AndroidHost.Find("passwordEditText"));
+            Assert.Null(AndroidHost.Find("invalidPasswordTextView"));
             Login("1111", false);
             Assert.IsType<AdminStoreSelectionView>(AndroidHost.TopActivity);
             AndroidHost.Tap("menuLayout");
@@ -308,12 +313,16 @@ namespace MivaLin.Tests
     // A server whose data has one store: the store selection is skipped, and back from the order list signs out.
     public class OneStoreServer : ServerFixture
     {
-        public OneStoreServer() : base(OneStore()) { }
-        static string OneStore()
+        public OneStoreServer() : base(Data(d =>
         {
-            var d = JsonNode.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(ServerFixture).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "ServerDll").Value), "data.json"))).AsObject();
             foreach (var list in new[] { "stores", "carts", "boxes" })
                 foreach (var e in d[list].AsArray().Where(e => (long)(e[list == "stores" ? "id" : "storeId"]) != 1).ToList()) d[list].AsArray().Remove(e);
+        })) { }
+        // The server's seed data with a change, in a file of its own.
+        internal static string Data(System.Action<JsonObject> change)
+        {
+            var d = JsonNode.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(ServerFixture).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "ServerDll").Value), "data.json"))).AsObject();
+            change(d);
             var file = Path.GetTempFileName();
             File.WriteAllText(file, d.ToJsonString());
             return file;
@@ -334,6 +343,24 @@ namespace MivaLin.Tests
             Assert.IsType<AdminOrderListView>(AndroidHost.TopActivity);
             AndroidHost.Back();
             Assert.IsType<ScanCartView>(AndroidHost.TopActivity);
+        }
+    }
+
+    // A backend without the v5 admin service (it answers "not found"): the sign-in falls back to become-admin.
+    public class OldAuthServer : ServerFixture { public OldAuthServer() : base(OneStoreServer.Data(d => d["config"]["adminAuthV5"] = false)) { } }
+
+    [Collection("AdminJobs")]
+    public class AdminOldAuthTests : IClassFixture<OldAuthServer>
+    {
+        readonly OldAuthServer server;
+        public AdminOldAuthTests(OldAuthServer server) { this.server = server; }
+
+        [Fact]
+        public void J18_WithoutV5AuthTheLoginFallsBackToBecomeAdmin()
+        {
+            AdminJobTests.Start(server);
+            AdminJobTests.Login("1111");
+            Assert.IsType<AdminStoreSelectionView>(AndroidHost.TopActivity);
         }
     }
 }
