@@ -211,8 +211,9 @@ namespace Android.Widget
 
     public class ImageButton : ImageView
     {
-        public ImageButton(Context context) : base(context) { }
-        public ImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        // As on Android, an image button has the theme's button background unless the layout names one.
+        public ImageButton(Context context) : this(context, null) { }
+        public ImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { Background ??= new Drawable(); }
     }
 
     public class ProgressBar : View

@@ -123,7 +123,7 @@ namespace MvvmCross.Binding.BindingContext
             try { return action(); }
             catch (Exception e)
             {
-                Console.WriteLine("MvxBind: " + string.Join(".", sourcePath.Select(m => m.Name)) + " -> " + targetPath.Last().Name + " failed: " + (e.InnerException ?? e).Message);
+                Console.WriteLine("MvxBind: " + string.Join(".", sourcePath.Select(m => m.Name)) + " -> " + targetPath.Last().Name + " failed: " + (e.InnerException ?? e));
                 return null;
             }
         }
