@@ -207,7 +207,8 @@ namespace Android.App
             if (TopActivity != null) yield return TopActivity.Window.DecorView;
         }
 
-        // The screen as text: a header per window, then one line per visible view (not gone, invisible or fully transparent) (indented by depth): id, kind, text, state.
+        // The screen as text: a header per window, then one line per visible view (not gone, invisible or fully transparent; a layout
+        // only with an id, text, state or a tap handler) (indented by depth): id, kind, text, state.
         public static string Dump()
         {
             var sb = new StringBuilder();
@@ -225,7 +226,7 @@ namespace Android.App
             if (v.Visibility != ViewStates.Visible || v.Alpha == 0) return;
             var id = v.Id != 0 ? ResourceTable.Name("id", v.Id) ?? v.Id.ToString() : null;
             var text = v.HostText; var state = v.HostState;
-            if (id != null || !string.IsNullOrEmpty(text) || !string.IsNullOrEmpty(state) || !(v is ViewGroup))
+            if (id != null || !string.IsNullOrEmpty(text) || !string.IsNullOrEmpty(state) || !(v is ViewGroup) || v.HandlesTap)
             {
                 sb.Append(' ', depth * 2).Append(id ?? "-").Append(' ').Append(v.HostKind);
                 if (!string.IsNullOrEmpty(text)) sb.Append(" \"").Append(text.Replace("\n", "\\n")).Append('"');
@@ -239,7 +240,8 @@ namespace Android.App
                     .Append(r.Underlay[i].text == null ? "" : " \"" + r.Underlay[i].text + "\"").Append('\n');
         }
 
-        // Finds a visible view by id name (as in @+id/name) or by its text (exact, then ignoring case), topmost window first.
+        // Finds a visible view by id name (as in @+id/name) or by its text (exact, then ignoring case), else a view with no id by its kind
+        // (a button the code builds, shown as "- Kind"), topmost window first.
         // "name#n" takes the n-th such view (1-based), e.g. the third row's button in a list.
         public static View Find(string idOrText)
         {
@@ -251,7 +253,8 @@ namespace Android.App
                 var shown = Visible(root).ToList();
                 var hit = (id != 0 ? shown.Where(v => v.Id == id).ElementAtOrDefault(n - 1) : null)
                     ?? shown.Where(v => v.HostText == idOrText).ElementAtOrDefault(n - 1)
-                    ?? shown.Where(v => string.Equals(v.HostText, idOrText, StringComparison.OrdinalIgnoreCase)).ElementAtOrDefault(n - 1);
+                    ?? shown.Where(v => string.Equals(v.HostText, idOrText, StringComparison.OrdinalIgnoreCase)).ElementAtOrDefault(n - 1)
+                    ?? shown.Where(v => v.Id == 0 && v.HostKind == idOrText).ElementAtOrDefault(n - 1);
                 if (hit != null) return hit;
             }
             return null;
