@@ -223,17 +223,33 @@ namespace MivaLin.Tests
         readonly ServerFixture server;
         public AdminEditOrderTests(ServerFixture server) { this.server = server; }
         [Fact]
-        public void J22_EditOrderScansAnItemAndLeavingReturnsToTheOrderPage()
+        public void J22_EditOrderScansOverridesAPriceDeletesAddsACartAndLeavingReturnsToTheOrderPage()
         {
             AdminJobTests.OpenOrder(server);
             AndroidHost.Tap("Edit order");
             Assert.IsType<MainActivity>(AndroidHost.TopActivity);
             AndroidHost.Scan("7290000000022");
             Assert.Equal("3", AdminJobTests.Text("tvCartCounter"));
+            AndroidHost.Swipe("Bread");
+            AndroidHost.Tap("underlay#2");   // price override
+            Assert.Equal("¤ 9.50", AdminJobTests.Text("currentPriceValueTextView"));
+            AndroidHost.Type("newPriceValueEditText", "5");
+            AndroidHost.Tap("confirmButton");
+            Assert.Equal("¤ 5.00", AdminJobTests.Text("itemPrice"));
+            AndroidHost.Tap("Milk 1L");
+            AndroidHost.Swipe("Milk 1L");
+            AndroidHost.Tap("underlay#1");   // delete
+            Assert.Equal("2", AdminJobTests.Text("tvCartCounter"));
+            AndroidHost.Tap("menuLayout");
+            AndroidHost.Tap("Manage carts");
+            AndroidHost.Scan("CART0001", "qr");
+            Assert.Equal("2", AdminJobTests.Text("rowNumber#2"));
+            AndroidHost.Back();
             AndroidHost.Back();
             Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is AdminOrderPageView), AndroidHost.Dump());
             Assert.NotNull(AndroidHost.Find("Bread"));
-            Assert.Equal("¤ 46.30", AdminJobTests.Text("orderTotalTextView"));
+            Assert.Null(AndroidHost.Find("Milk 1L"));
+            Assert.Equal("¤ 34.90", AdminJobTests.Text("orderTotalTextView"));
         }
     }
 
