@@ -234,6 +234,9 @@ Post("/services/v4/order/delete/item", (c, b) =>
     // Items an intervention still flags may be removed after validation (the operator's "remove" on that intervention).
     else foreach (var x in G(b, "scannedItemTypes")?.AsArray() ?? new JsonArray()) shop.Remove(o, S(x, "barcode"), (int)(L(x, "quantity") ?? 1), L(x, "scannedItemId"),
         o.Interventions.Any(i => !i.Approved && i.Lines.Any(l => l.Id == L(x, "scannedItemId") || l.Barcode == S(x, "barcode"))));
+    // An intervention whose flagged items are all gone is settled; the last one settled sends the validated order on, as an approval does.
+    foreach (var iv in o.Interventions.Where(i => !i.Approved && i.Lines.Count > 0 && i.Lines.All(l => !o.Lines.Contains(l)))) iv.Approved = true;
+    if (o.Status == "Validated" && !shop.Pending(o) && !o.Pushed) { o.Pushed = true; Publish("OrderPushed", o); }
     return OrderResp(o);
 });
 Post("/services/v4/order/scan/departmentitem", (c, b) =>

@@ -287,6 +287,9 @@ namespace MivaLin.Tests
             Assert.Null(AndroidHost.Find("dialogErrorCodeTV"));
             AndroidHost.Back();
             Assert.Equal("¤ 6.90", AdminJobTests.Text("orderTotalTextView"));
+            AndroidHost.Tap("orderIdTextView");
+            AndroidHost.Tap("Interventions");
+            Assert.Equal("Done", AdminJobTests.Text("inteventionOverlayContent"));   // the removal settled the age check
         }
     }
 
