@@ -299,11 +299,16 @@ namespace MivaLin.Tests
         readonly ServerFixture server;
         public AdminUtilityTests(ServerFixture server) { this.server = server; }
         [Fact]
-        public void J25_ChangePasswordRefusesMismatchAndWrongOldThenSignsInWithTheNewOne()
+        public void J25_LanguageAndChangePasswordRefusingMismatchAndWrongOldThenSigningInWithTheNewOneAndChangeServer()
         {
             AdminJobTests.Start(server);
             AdminJobTests.Login("1111");
             AndroidHost.Tap("menuLayout");
+            AndroidHost.Tap("עברית");     // the language row's dropdown; WelviTec has one currency, so no currency row
+            AndroidHost.Tap("English");
+            AndroidHost.Tap("menuLayout");
+            Assert.Equal("English", (AndroidHost.Find("dropdownView") as Android.Views.ViewGroup)?.GetChildAt(0) is Android.Widget.TextView t ? t.Text : null);
+            Assert.Null(AndroidHost.Find("Currency"));
             AndroidHost.Tap("Change password");
             AndroidHost.Type("changePasswordExistingET", "1111");
             AndroidHost.Type("changePasswordNewPassET", "5555");
