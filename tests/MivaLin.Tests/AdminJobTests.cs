@@ -128,9 +128,7 @@ namespace MivaLin.Tests
             {
                 AndroidHost.Tap("checkoutButton");
                 AndroidHost.Scan("WAVE0001", "qr");
-                Assert.Equal("Error code 206", Text("dialogErrorCodeTV"));
-                AndroidHost.Tap("dialogOkButton");
-                AndroidHost.Back();
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is UnApprovedInterventionsView), AndroidHost.Dump());   // J10: waiting for staff
             }
             AndroidHost.Tap("menuLayout");
             var row = Enumerable.Range(1, 5).Select(n => Text("titleTextView#" + n)).First(t => t?.StartsWith("Order ") == true);
@@ -259,7 +257,7 @@ namespace MivaLin.Tests
         readonly ServerFixture server;
         public AdminApproveTests(ServerFixture server) { this.server = server; }
         [Fact]
-        public void J23_AnOperatorApprovesTheAgeCheck()
+        public void J23_AnOperatorApprovesTheAgeCheckAndTheShopperMovesOnToPayment()
         {
             AdminJobTests.OpenOrder(server, true);
             Assert.Equal("Validated", AdminJobTests.Text("orderStatusTextView"));
@@ -268,6 +266,11 @@ namespace MivaLin.Tests
             AndroidHost.Tap("intervention_age_yesBT");
             Assert.Equal("Done", AdminJobTests.Text("inteventionOverlayContent"));
             Assert.False(AndroidHost.Find("intervention_age_yesBT").Enabled);
+            AndroidHost.Back();
+            AndroidHost.Tap("menuLayout");
+            AndroidHost.Tap("adminLogOutButton");
+            // Back in the shopper's flow the order no longer waits for staff: on to payment.
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is PaymentOptionsView), AndroidHost.Dump());
         }
     }
 

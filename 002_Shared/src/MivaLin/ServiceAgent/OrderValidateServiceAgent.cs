@@ -68,7 +68,9 @@ namespace MivaLin.ServiceAgent
 		protected override bool ReportWarning(SmartWarning smartWarning, Action<OrderResponse> successCallback,  OrderResponse response)
 		{
 			if (smartWarning.code == ErrorCode.INVALID_CART_EMPTY_NO_MORE_ITEMS || smartWarning.code == ErrorCode.INVALID_CART ||
-			    smartWarning.code == ErrorCode.INVALID_CART_KNOWN_EMPTY || smartWarning.code == ErrorCode.INVALID_CART_ASSOCIATED_WITH_ORDER)
+			    smartWarning.code == ErrorCode.INVALID_CART_KNOWN_EMPTY || smartWarning.code == ErrorCode.INVALID_CART_ASSOCIATED_WITH_ORDER ||
+			    smartWarning.code == SmartException.UnapprovedInterventionExcpetionCode || smartWarning.code == SmartException.OrderPushedExcpetionCode ||
+			    smartWarning.code == SmartException.OrderNotYetValidated || smartWarning.code == SmartException.NumberOfValidationsExceedsExceptionCode)
 			{
 				throw new OrderSmartWarning(smartWarning, convertSmartOrder(response), convertShopper(response));
 			}
