@@ -115,11 +115,11 @@ namespace MivaLin.Tests
         }
 
         // A shopper order on CART0002 with milk and beer (beer: an age check once validated), at the wave if asked; then the admin
-        // signs in from the menu's order row and opens it from the store's order list. Returns the order id.
-        internal static string OpenOrder(ServerFixture server, bool validate = false)
+        // signs in from the menu's order row and opens it from the store's order list (store 1's admin action: enter = hijack). Returns the order id.
+        internal static string OpenOrder(ServerFixture server, bool validate = false, string cart = "CART0002", string store = "WelviTec Center")
         {
             Start(server);
-            AndroidHost.Scan("CART0002");
+            AndroidHost.Scan(cart);
             Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is MainActivity), AndroidHost.Dump());
             while (AndroidHost.Find("dialogOkButton") != null) AndroidHost.Tap("dialogOkButton");
             AndroidHost.Scan("7290000000015");
@@ -134,7 +134,7 @@ namespace MivaLin.Tests
             var row = Enumerable.Range(1, 5).Select(n => Text("titleTextView#" + n)).First(t => t?.StartsWith("Order ") == true);
             AndroidHost.Tap(row);
             Login("1111", false);
-            AndroidHost.Tap("WelviTec Center");
+            AndroidHost.Tap(store);
             AndroidHost.Tap("orderIdTextView");
             Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is AdminOrderPageView), AndroidHost.Dump());
             return row.Split(' ').Last();
@@ -165,6 +165,9 @@ namespace MivaLin.Tests
             Assert.Equal("The wave was rebooted successfully", Text("titleTextView"));
             AndroidHost.Tap("dialogOkButton");
             Assert.Equal("0", Text("liveWeightTextView"));
+            AndroidHost.Back();
+            Assert.IsType<OperatorBoxListView>(AndroidHost.TopActivity);
+            Assert.NotNull(AndroidHost.Find("Checkout box 1"));
         }
     }
 
@@ -212,6 +215,22 @@ namespace MivaLin.Tests
             AndroidHost.Tap("Scale fault");
             AndroidHost.Tap("overrideNextBtn");
             Assert.Equal("The order was pushed to the POS", AdminJobTests.Text("titleTextView"));
+        }
+    }
+
+    [Collection("AdminJobs")]
+    public class AdminLookupTests : IClassFixture<ServerFixture>
+    {
+        readonly ServerFixture server;
+        public AdminLookupTests(ServerFixture server) { this.server = server; }
+
+        [Fact]
+        public void J21_AStoreWhoseAdminActionIsEditLooksTheOrderUp()
+        {
+            var order = AdminJobTests.OpenOrder(server, cart: "CART0101", store: "WelviTec North");
+            Assert.Equal(order, AdminJobTests.Text("orderIdTextView"));
+            Assert.Equal("Active", AdminJobTests.Text("orderStatusTextView"));
+            Assert.NotNull(AndroidHost.Find("Beer 6-pack"));
         }
     }
 
