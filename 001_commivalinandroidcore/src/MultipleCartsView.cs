@@ -68,6 +68,16 @@ namespace com.mivalin.android.core
 			binder.BindCartsList(multipleCartsRecyclerAdapater);
         }
 
+        protected override void OnCreate(Bundle bundle)
+        {
+            base.OnCreate(bundle);
+            bindViews();
+            setupRecycler(this);
+            this.CreateBinding(this).For(v => v.PlaceCartInstructionText).To((VerifyMultipleCartsViewModel vm) => vm.PlaceCartInstructionText).Apply();
+            this.CreateBinding(continueButton).For(b => b.Text).To((VerifyMultipleCartsViewModel vm) => vm.ContinueText).Apply();
+            safeClickImposer.Impose(continueButton, () => ViewModel.VerifyCart.Execute(null));
+        }
+
         void bindViews()
         {
 			continueButton = FindViewById<Android.Widget.Button>(Resource.Id.continueButton);
@@ -292,6 +302,8 @@ namespace com.mivalin.android.core
 			set {
 				// Each set re-reads Items from the view model. The assigned bool is ignored.
 				adapter.ItemsSource = ViewModel.Items;
+				// The first list (fetched after the recycler was laid out empty) is shown too.
+				adapter.NotifyDataSetChanged();
                 var shouldEnableConfirmationButton = ViewModel.enableConfirmation();
 				// The instruction is hidden only when there is no item list at all. An empty list
 				// still shows it.
