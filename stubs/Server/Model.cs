@@ -272,9 +272,9 @@ namespace MivaLin.Server
             if (!ok) { o.FailedValidations++; return o; }
             o.Status = "Validated";
             foreach (var l in o.Lines.Where(l => l.Item.Age > 0 && !o.Interventions.Any(i => i.Lines.Contains(l))))
-                o.Interventions.Add(new Interv { Id = Next(), Name = "AgeRestrictionApprovalInterventionResult", Age = l.Item.Age, Lines = new List<Line> { l }, Message = l.Item.Name + " needs an age check" });
+                o.Interventions.Add(new Interv { Id = Next(), Name = "AgeRestrictionApprovalInterventionResult", Age = l.Item.Age, Lines = new List<Line> { l }, Message = "ageRestriction" });  // messages are the app's text keys (<message>_Title, <message>_Text)
             if (o.FailedValidations > 0 && !o.Interventions.Any(i => i.Name == "ScanningErrorsInterventionResult"))
-                o.Interventions.Add(new Interv { Id = Next(), Name = "ScanningErrorsInterventionResult", ApprovalRequired = false, Lines = new List<Line>(), Message = o.FailedValidations + " failed validations",
+                o.Interventions.Add(new Interv { Id = Next(), Name = "ScanningErrorsInterventionResult", ApprovalRequired = false, Lines = new List<Line>(), Message = "problematicItemsRestriction",
                     Errors = new List<object> { new { itemId = (string)null, scannedBarcode = wave, description = "Weight mismatch", numOccurrences = o.FailedValidations } } });
             if (Pending(o)) throw new Biz(206, "An operator must approve the order", "Warning", new { order = OrderJson(o) });
             return o;
@@ -336,7 +336,8 @@ namespace MivaLin.Server
             if (i.Errors != null) j["productScanningErrors"] = i.Errors;
             return j;
         }
-        public object ValidationJson(Order o) => new { details = o.Validations, lastValidation = o.Validations.LastOrDefault() };
+        // An order not validated yet carries an empty last validation (no samples): the app reads lastValidation.validationData unguarded.
+        public object ValidationJson(Order o) => new { details = o.Validations, lastValidation = o.Validations.LastOrDefault() ?? (object)new { validationData = new object[0] } };
         public (double total, double gross, double disc, int count) Totals(Order o)
         {
             var ps = o.Lines.Select(Price).ToList();

@@ -44,9 +44,8 @@ namespace MivaLin.Tests
             Assert.Equal("The user is disabled", Text("invalidPasswordTextView"));
             Login("6666", false);
             Assert.Equal("The password has expired", Text("invalidPasswordTextView"));
-            Login("7777", false);   // no role: the code's not-authorised exception has no text, the prompt comes again
-            Assert.NotNull(AndroidHost.Find("passwordEditText"));
-            Assert.Null(AndroidHost.Find("invalidPasswordTextView"));
+            Login("7777", false);   // no role
+            Assert.Equal("Please sign in again.", Text("invalidPasswordTextView"));
             Login("1111", false);
             Assert.IsType<AdminStoreSelectionView>(AndroidHost.TopActivity);
             AndroidHost.Tap("menuLayout");
@@ -159,10 +158,10 @@ namespace MivaLin.Tests
             Assert.Equal("1234", Text("liveWeightTextView"));
             Assert.Equal(40, Image().GetPixel(5, 18) & 0xFF);
             AndroidHost.Tap("rebootWaveButton");
-            Assert.Equal("The wave was rebooted successfully", Text("titleTextView"));
+            Assert.Equal("Wave restarted", Text("titleTextView"));
             AndroidHost.Tap("dialogOkButton");
             AndroidHost.Tap("resetScaleButton");
-            Assert.Equal("The wave was rebooted successfully", Text("titleTextView"));
+            Assert.Equal("Wave restarted", Text("titleTextView"));
             AndroidHost.Tap("dialogOkButton");
             Assert.Equal("0", Text("liveWeightTextView"));
             AndroidHost.Back();
@@ -195,10 +194,10 @@ namespace MivaLin.Tests
             Assert.Equal("1/1", AdminJobTests.Text("tvQuantity"));
             Assert.Equal("0/1", AdminJobTests.Text("tvQuantity#2"));
             AndroidHost.Scan("7290000000015");
-            Assert.Equal("This item was already scanned", AdminJobTests.Text("titleTextView"));
+            Assert.Equal("Item already scanned", AdminJobTests.Text("titleTextView"));
             AndroidHost.Tap("dialogOkButton");
             AndroidHost.Scan("7290000000046");
-            Assert.Equal("All items were rescanned", AdminJobTests.Text("titleTextView"));
+            Assert.Equal("All items rescanned", AdminJobTests.Text("titleTextView"));
             AndroidHost.Tap("dialogOkButton");
             AndroidHost.Back();
 
@@ -214,7 +213,7 @@ namespace MivaLin.Tests
             Assert.IsType<ValidationOverrideReasonsView>(AndroidHost.TopActivity);
             AndroidHost.Tap("Scale fault");
             AndroidHost.Tap("overrideNextBtn");
-            Assert.Equal("The order was pushed to the POS", AdminJobTests.Text("titleTextView"));
+            Assert.Equal("Order sent", AdminJobTests.Text("titleTextView"));
         }
     }
 
@@ -249,10 +248,10 @@ namespace MivaLin.Tests
             Assert.Equal("3", AdminJobTests.Text("tvCartCounter"));
             AndroidHost.Swipe("Bread");
             AndroidHost.Tap("underlay#2");   // price override
-            Assert.Equal("¤ 9.50", AdminJobTests.Text("currentPriceValueTextView"));
+            Assert.Equal("9.50 ₪", AdminJobTests.Text("currentPriceValueTextView"));
             AndroidHost.Type("newPriceValueEditText", "5");
             AndroidHost.Tap("confirmButton");
-            Assert.Equal("¤ 5.00", AdminJobTests.Text("itemPrice"));
+            Assert.Equal("5.00 ₪", AdminJobTests.Text("itemPrice"));
             AndroidHost.Tap("Milk 1L");
             AndroidHost.Swipe("Milk 1L");
             AndroidHost.Tap("underlay#1");   // delete
@@ -266,7 +265,7 @@ namespace MivaLin.Tests
             Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is AdminOrderPageView), AndroidHost.Dump());
             Assert.NotNull(AndroidHost.Find("Bread"));
             Assert.Null(AndroidHost.Find("Milk 1L"));
-            Assert.Equal("¤ 34.90", AdminJobTests.Text("orderTotalTextView"));
+            Assert.Equal("34.90 ₪", AdminJobTests.Text("orderTotalTextView"));
         }
     }
 
@@ -281,7 +280,7 @@ namespace MivaLin.Tests
             AdminJobTests.OpenOrder(server, true);
             Assert.Equal("Validated", AdminJobTests.Text("orderStatusTextView"));
             AndroidHost.Tap("Interventions");
-            Assert.Equal("Age restriction", AdminJobTests.Text("interventionTopTitle"));
+            Assert.Equal("Age restriction 18+", AdminJobTests.Text("interventionTopTitle"));
             AndroidHost.Tap("intervention_age_yesBT");
             Assert.Equal("Done", AdminJobTests.Text("inteventionOverlayContent"));
             Assert.False(AndroidHost.Find("intervention_age_yesBT").Enabled);
@@ -308,7 +307,7 @@ namespace MivaLin.Tests
             AndroidHost.Tap("interventionTopButton");
             Assert.Null(AndroidHost.Find("dialogErrorCodeTV"));
             AndroidHost.Back();
-            Assert.Equal("¤ 6.90", AdminJobTests.Text("orderTotalTextView"));
+            Assert.Equal("6.90 ₪", AdminJobTests.Text("orderTotalTextView"));
             AndroidHost.Tap("orderIdTextView");
             AndroidHost.Tap("Interventions");
             Assert.Equal("Done", AdminJobTests.Text("inteventionOverlayContent"));   // the removal settled the age check
