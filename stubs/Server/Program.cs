@@ -231,7 +231,12 @@ Post("/services/v4/order/delete/item", (c, b) =>
 {
     var o = OrderOf(b);
     if (B(b, "removeAll")) { shop.Modifiable(o, false); o.Lines.Clear(); }
-    else foreach (var x in G(b, "scannedItemTypes")?.AsArray() ?? new JsonArray()) shop.Remove(o, S(x, "barcode"), (int)(L(x, "quantity") ?? 1), L(x, "scannedItemId"));
+    // Items an intervention still flags may be removed after validation (the operator's "remove" on that intervention).
+    else foreach (var x in G(b, "scannedItemTypes")?.AsArray() ?? new JsonArray()) shop.Remove(o, S(x, "barcode"), (int)(L(x, "quantity") ?? 1), L(x, "scannedItemId"),
+        o.Interventions.Any(i => !i.Approved && i.Lines.Any(l => l.Id == L(x, "scannedItemId") || l.Barcode == S(x, "barcode"))));
+    // An intervention whose flagged items are all gone is settled; the last one settled sends the validated order on, as an approval does.
+    foreach (var iv in o.Interventions.Where(i => !i.Approved && i.Lines.Count > 0 && i.Lines.All(l => !o.Lines.Contains(l)))) iv.Approved = true;
+    if (o.Status == "Validated" && !shop.Pending(o) && !o.Pushed) { o.Pushed = true; Publish("OrderPushed", o); }
     return OrderResp(o);
 });
 Post("/services/v4/order/scan/departmentitem", (c, b) =>
@@ -393,6 +398,8 @@ Route("GET", "/stub/order/paid", (c, b) => OrderResp(Pay(shop.Find(Q(c, "orderId
 // ---------- admin / operator ----------
 Post("/services/v5/admin/auth", (c, b) =>
 {
+    // A backend older than v5 auth (config "adminAuthV5": false) has no such service: the app falls back to become-admin.
+    if ((bool?)shop.D.Config["adminAuthV5"] == false) return Results.NotFound();
     var u = shop.D.Operators.FirstOrDefault(o => o.Password == S(b, "pinCode")) ?? throw new Biz(408, "User not found");
     if (u.Disabled) throw new Biz(415, "User is disabled");
     if (u.Expired) throw new Biz(414, "User has expired");
