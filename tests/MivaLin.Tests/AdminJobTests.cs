@@ -155,7 +155,7 @@ namespace MivaLin.Tests
             Assert.Equal(245, Image().GetPixel(5, 18) & 0xFF);
             using (var http = new System.Net.Http.HttpClient()) http.PostAsync(server.Url + "/stub/box/weight?box=WAVE0001&grams=1234", null).Result.EnsureSuccessStatusCode();
             AndroidHost.Tap("liveWeightButton");
-            Assert.Equal("1234", Text("liveWeightTextView"));
+            Assert.Equal("1.234", Text("liveWeightTextView"));
             Assert.Equal(40, Image().GetPixel(5, 18) & 0xFF);
             AndroidHost.Tap("rebootWaveButton");
             Assert.Equal("Wave restarted", Text("titleTextView"));
