@@ -145,7 +145,8 @@ JsonObject MobileConfig()
         o["pubSubConnectionData"] = new JsonObject { ["pubsubUrl"] = "127.0.0.1", ["pubsubPort"] = broker.Port, ["pubsubUsername"] = broker.User, ["pubsubPassword"] = broker.Password };
     return o;
 }
-Post("/services/v4/mobile/configuration", (c, b) => MobileConfig());
+// A backend older than the mobile-configuration service (config "mobileConfigurationV4": false) answers 404: the app falls back to the category list.
+Post("/services/v4/mobile/configuration", (c, b) => (bool?)shop.D.Config["mobileConfigurationV4"] == false ? Results.NotFound() : MobileConfig());
 // The category list (name/value strings) the app-configuration agents read: v1 names the category in the body, v4 in the route.
 List<object> ConfigList(string cat)
 {

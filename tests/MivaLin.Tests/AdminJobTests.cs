@@ -408,4 +408,31 @@ namespace MivaLin.Tests
             Assert.IsType<AdminStoreSelectionView>(AndroidHost.TopActivity);
         }
     }
+
+    // A backend without the mobile-configuration service: the app reads the category list, where department sale is on (store 1 allows it).
+    public class OldConfigServer : ServerFixture { public OldConfigServer() : base(OneStoreServer.Data(d => d["config"]["mobileConfigurationV4"] = false)) { } }
+
+    [Collection("AdminJobs")]
+    public class AdminDepartmentSaleTests : IClassFixture<OldConfigServer>
+    {
+        readonly OldConfigServer server;
+        public AdminDepartmentSaleTests(OldConfigServer server) { this.server = server; }
+
+        [Fact]
+        public void J22_EditOrderSellsByDepartmentWithAPrice()
+        {
+            AdminJobTests.OpenOrder(server);
+            AndroidHost.Tap("Edit order");
+            AndroidHost.Tap("ManualBarcodeButton");
+            AndroidHost.Tap("departmentLayout");
+            AndroidHost.Type("autocompleteTextView", "Bak");
+            AndroidHost.Tap("01 - Bakery");
+            AndroidHost.Type("priceEditText", "12.5");
+            AndroidHost.Tap("manualButtonApproveBT#2");
+            AndroidHost.Back();
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is AdminOrderPageView), AndroidHost.Dump());
+            Assert.NotNull(AndroidHost.Find("Bakery"));
+            Assert.Equal("49.30 ₪", AdminJobTests.Text("orderTotalTextView"));
+        }
+    }
 }

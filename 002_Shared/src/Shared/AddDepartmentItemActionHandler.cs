@@ -51,9 +51,9 @@ namespace Shared
         ///OVERRIDE///
         protected override void successCallback(SmartOrder order, Shopper shopper)
         {
-            // Unlike the delete and scan handlers, this one does not store the order itself and
-            // relies on base.successCallback.
+            // The returned order replaces the active one, as in the delete and scan handlers.
             base.successCallback(order, shopper);
+            SmartResolver.GetInstance<ITransactionLifecycleManager>().SetSmartOrder(order);
             generateOutcome();
         }
 
