@@ -153,10 +153,13 @@ namespace MivaLin.Server
             if (!admin && o.Status != "Active") throw new Biz(201, "The order can no longer be changed");
         }
 
+        // The shopper picks bags on the payment screen, after the order was validated.
+        static bool BagAfterValidation(Order o, Item it) => o.Status == "Validated" && it?.Bag == true;
+
         /// <summary>Adds a scan to the order; unit items with the same barcode share one line.</summary>
         public void AddScan(Order o, string barcode, int qty, JsonNode entry, bool admin = false)
         {
-            Modifiable(o, admin);
+            Modifiable(o, admin || BagAfterValidation(o, ItemFor(barcode, out _)));
             if (D.LinkedItems != null && barcode != null && D.LinkedItems.TryGetValue(barcode, out var linked))
                 throw new Biz(118, "Choose the item", "Warning", new { order = OrderJson(o), linkedItems = linked.Select(b => ItemFor(b, out _)).Where(i => i != null)
                     .Select(i => new { barcode = i.Barcode, itemId = i.Id, description = i.Name, units = 1 }) }, "This barcode belongs to several items");
@@ -177,8 +180,9 @@ namespace MivaLin.Server
 
         public void Remove(Order o, string barcode, int qty, long? lineId, bool admin = false)
         {
-            Modifiable(o, admin);
-            var line = o.Lines.FirstOrDefault(l => lineId != null ? l.Id == lineId : l.Barcode == barcode) ?? throw new Biz(102, "Item is not in the order");
+            var line = o.Lines.FirstOrDefault(l => lineId != null ? l.Id == lineId : l.Barcode == barcode);
+            Modifiable(o, admin || BagAfterValidation(o, line?.Item));
+            if (line == null) throw new Biz(102, "Item is not in the order");
             line.Qty -= qty <= 0 ? line.Qty : qty;
             if (line.Qty <= 0 || line.Type != 0) o.Lines.Remove(line); else line.Weight = line.Item.Weight * line.Qty;
         }

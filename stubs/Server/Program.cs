@@ -374,15 +374,14 @@ Post("/services/v4/ticket/load", (c, b) =>
     o.Status = "Pending"; o.Pushed = true;
     return OrderResp(o);
 });
-// Posting a validated order to the store's POS (no agent in the app calls it yet); publishes OrderPushed once.
+// Posting a validated order to the store's POS (the cashier screen's Done). No OrderPushed: the shopper is on payment already.
 Post("/services/v4/order/post", (c, b) =>
 {
     var o = OrderOf(b);
     if (o.Status == "Paid") throw new Biz(219, "The order was already paid");
     if (!new[] { "Validated", "Locked", "Pending" }.Contains(o.Status)) throw new Biz(212, "The order is not validated yet");
     if (shop.Pending(o)) throw new Biz(206, "An operator must approve the order");
-    o.Status = "Locked";
-    if (!o.Pushed) { o.Pushed = true; Publish("OrderPushed", o); }
+    o.Status = "Locked"; o.Pushed = true;
     return OrderResp(o);
 });
 Post("/services/v4/heartbeat", (c, b) => new { });
