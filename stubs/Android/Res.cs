@@ -58,7 +58,7 @@ namespace Android
                     {
                         var a = asm; var r = res;
                         f[res] = () => a.GetManifestResourceStream(r);
-                        if (res.StartsWith("res/values")) using (var s = a.GetManifestResourceStream(r)) ReadValues(XDocument.Load(s), v);
+                        if (res.StartsWith("res/values")) using (var s = a.GetManifestResourceStream(r)) ReadValues(XDocument.Load(s), v, res[10] == '-' ? res.Substring(11, res.IndexOf('/', 11) - 11) + ":" : "");
                     }
                     var manifest = asm.GetManifestResourceNames().FirstOrDefault(r => r == "AndroidManifest.xml");
                     if (manifest != null) using (var s = asm.GetManifestResourceStream(manifest)) PackageName = XDocument.Load(s).Root?.Attribute("package")?.Value ?? PackageName;
@@ -68,7 +68,8 @@ namespace Android
             }
         }
 
-        static void ReadValues(XDocument doc, Dictionary<string, string> v)
+        // res/values-iw/... holds the values for that language (prefix "iw:"); Android picks them by the configuration's locale.
+        static void ReadValues(XDocument doc, Dictionary<string, string> v, string qualifier)
         {
             foreach (var e in doc.Root.Elements())
             {
@@ -76,7 +77,7 @@ namespace Android
                 if (name == null) continue;
                 var kind = e.Name.LocalName == "item" ? e.Attribute("type")?.Value : e.Name.LocalName;
                 if (kind == null) continue;
-                v[kind + "/" + name] = kind == "string" ? Unescape(string.Concat(e.Nodes().Select(x => x is XText t ? t.Value : x.ToString()))) : e.Value.Trim();
+                v[qualifier + kind + "/" + name] = kind == "string" ? Unescape(string.Concat(e.Nodes().Select(x => x is XText t ? t.Value : x.ToString()))) : e.Value.Trim();
             }
         }
         static string Unescape(string s)
@@ -98,7 +99,12 @@ namespace Android
         internal static string Value(string kind, int id)
         {
             var n = Name(kind, id);
-            return n != null && values.TryGetValue(kind + "/" + n, out var v) ? (kind == "string" ? v : Resolve(v)) : null;
+            return n != null && Lookup(kind + "/" + n, out var v) ? (kind == "string" ? v : Resolve(v)) : null;
+        }
+        static bool Lookup(string key, out string v)
+        {
+            var lang = Android.Content.Res.Resources.App.Configuration.Locale?.Language;
+            return lang != null && (values.TryGetValue(lang + ":" + key, out v) || lang == "he" && values.TryGetValue("iw:" + key, out v)) || values.TryGetValue(key, out v);
         }
         // "@+id/x", "@id/x", "@layout/x" ... -> number.
         internal static int Reference(string raw)
@@ -122,7 +128,7 @@ namespace Android
             if (kind == null) return raw;
             Load();
             if (raw.StartsWith("@android:")) return raw;
-            return values.TryGetValue(kind + "/" + name, out var v) ? (kind == "string" ? v : Resolve(v)) : raw;
+            return Lookup(kind + "/" + name, out var v) ? (kind == "string" ? v : Resolve(v)) : raw;
         }
 
         internal static int Color(int id)

@@ -209,7 +209,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J17_MenuAddsAndRemovesCartsRatesAndResetsTheOrder()
+        public void J17_MenuAddsAndRemovesCartsSwitchesLanguageAndResetsTheOrder()
         {
             server = new PaymentServer();
             server.StartApp();
@@ -235,7 +235,18 @@ namespace MivaLin.Tests
             AndroidHost.Tap("doneButton");
             Until(() => AndroidHost.TopActivity is MainActivity);
 
+            AndroidHost.Tap("menuLayout"); // a new device starts in the first language, Hebrew; the texts follow the choice
+            Assert.NotNull(AndroidHost.Find("שפה"));
+            AndroidHost.Tap("עברית");
+            AndroidHost.Tap("English");
+            Until(() => AndroidHost.TopActivity is MainActivity && AndroidHost.Find("שפה") == null);
             AndroidHost.Tap("menuLayout");
+            Assert.NotNull(AndroidHost.Find("Language"));
+            AndroidHost.Tap("English");
+            AndroidHost.Tap("עברית");
+            Until(() => AndroidHost.TopActivity is MainActivity && AndroidHost.Find("Language") == null);
+            AndroidHost.Tap("menuLayout");
+            Assert.NotNull(AndroidHost.Find("שפה"));
             AndroidHost.Tap("Reset order");
             AndroidHost.Tap("dialogOkButton");
             Until(() => AndroidHost.TopActivity is ScanCartView);
