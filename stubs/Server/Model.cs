@@ -32,7 +32,7 @@ namespace MivaLin.Server
     public class Dept { public long Id; public string Name; public bool Saleable; public long DepartmentSequence; }
     public class CartD { public long Id; public string Barcode, Type; public double Weight; public long StoreId; }
     public class Oper { public long Id; public string UserName, Name, Password; public List<string> Roles; public bool Disabled, Expired; }
-    public class Box { public long Id; public string Barcode, Description; public long StoreId; public double? Weight; public double MaxWeight, MinWeight; public bool Online = true; }
+    public class Box { public long Id; public string Barcode, Qr, Description; public long StoreId; public double? Weight; public double MaxWeight, MinWeight; public bool Online = true; }
     public class Reason { public int Id; public string Value; public int Priority; }
     public class Data
     {
@@ -49,7 +49,7 @@ namespace MivaLin.Server
     {
         public long Id; public Device Device; public StoreD Store; public string Status = "Active", MemberId; public bool Pushed; public long? CheckoutTime, OperatorId;
         public List<CartD> Carts = new List<CartD>(); public List<Line> Lines = new List<Line>(); public List<object> Errors = new List<object>();
-        public List<object> Validations = new List<object>(); public List<Interv> Interventions = new List<Interv>(); public int FailedValidations;
+        public List<object> Validations = new List<object>(); public List<Interv> Interventions = new List<Interv>(); public int FailedValidations; public List<double> Readings = new List<double>();
         public double? Rank; public string RateText, Override; public JsonNode Invoice;
     }
 
@@ -81,7 +81,7 @@ namespace MivaLin.Server
         public Order Active(Device dev) => dev?.OrderId is long id ? Orders.FirstOrDefault(o => o.Id == id && Open.Contains(o.Status)) : null;
         public Shopper ShopperOf(Order o) => o.MemberId == null ? null : Shoppers.FirstOrDefault(s => s.CustomerId == o.MemberId);
         public CartD Cart(string barcode) => D.Carts.FirstOrDefault(c => c.Barcode == barcode);
-        public Box Box(string key) => D.Boxes.FirstOrDefault(b => b.Barcode == key || b.Id.ToString() == key);
+        public Box Box(string key) => D.Boxes.FirstOrDefault(b => b.Barcode == key || b.Qr == key || b.Id.ToString() == key);
 
         public static bool Older(string v, string min)
         {
@@ -220,7 +220,8 @@ namespace MivaLin.Server
             if (o.Lines.Count == 0) throw new Biz(217, "The order has no items");
             o.Errors = o.Lines.Where(l => l.Item.Price == null && l.Override == null)
                 .Select(l => (object)new { barcode = l.Barcode, error = "PriceNotFound", description = l.Item.Name + ": no price", imageName = (string)null, errorCode = 109 }).ToList();
-            if (o.Errors.Count > 0) return o;
+            // Lines that can't be sold (no price) leave the order and are reported once, as order/sync reports the scans it can't add.
+            if (o.Errors.Count > 0) { o.Lines.RemoveAll(l => l.Item.Price == null && l.Override == null); return o; }
             if (o.Status != "Active") return o;
             double expected = 0, variance = 0;
             foreach (var l in o.Lines)
@@ -241,22 +242,29 @@ namespace MivaLin.Server
                 if (asCart != null || cartNumber > Math.Max(1, o.Carts.Count)) throw new Biz(318, "Invalid cart", "Warning", new { order = OrderJson(o) });
                 var box = Box(wave) ?? throw new Biz(302, "Not a wave code");
                 if (!box.Online) throw new Biz(306, "The box can't be reached");
-                measured = box.Weight ?? expected;  // no reading set: the scale sees exactly what was scanned
-                double diff = measured.Value - expected, tare = o.Carts.Sum(c => c.Weight);
-                // The scale reads less than the carts alone (the cart is not on it), or just the empty carts while the order holds items.
-                if (tare > 0 && measured > 0 && measured < tare - 20) throw new Biz(316, "The cart was not placed on the scale", "Warning", new { order = OrderJson(o) });
-                if (tare > 0 && measured > 0 && Math.Abs(measured.Value - tare) <= 20) throw new Biz(315, "The cart on the scale is empty", "Warning", new { order = OrderJson(o) });
+                // Several carts are weighed one at a time (cartNumber 1..n); no reading set: each cart reads its tare and its share of what was scanned.
+                int n = Math.Max(1, o.Carts.Count), k = Math.Max(1, cartNumber);
+                double tare = o.Carts.Count >= k ? o.Carts[k - 1].Weight : 0, reading = box.Weight ?? tare + (expected - o.Carts.Sum(c => c.Weight)) / n;
+                // The scale reads less than the cart alone (the cart is not on it), or just the empty cart while the order holds items.
+                if (tare > 0 && reading > 0 && reading < tare - 20) throw new Biz(316, "The cart was not placed on the scale", "Warning", new { order = OrderJson(o) });
+                if (tare > 0 && reading > 0 && Math.Abs(reading - tare) <= 20) throw new Biz(315, "The cart on the scale is empty", "Warning", new { order = OrderJson(o) });
+                if (k == 1) o.Readings.Clear();
+                o.Readings.Add(reading);
+                if (k < n) throw new Biz(212, "Place the next cart on the scale", "Warning", new { order = OrderJson(o) });
+                measured = o.Readings.Sum();
+                double diff = measured.Value - expected;
                 if (measured <= 0) { status = "FAILED"; reason = "ScaleZeroWeight"; scaleError = "ScaleZeroWeight"; }
                 else if (measured > box.MaxWeight) { status = "FAILED"; reason = "ScaleOverWeight"; scaleError = "ScaleOverWeight"; }
                 else if (Math.Abs(diff) <= tol) status = "PASSED";
                 else
                 {
                     status = "FAILED"; reason = diff > 0 ? "ValidationOverWeight" : "ValidationUnderWeight";
+                    // Items that would explain the difference: to add (the catalogue's item id) or to remove (the order line's id, as a delete names it).
                     var guesses = diff > 0
-                        ? D.Items.Where(i => !i.Weighted && i.Weight > 0).Select(i => (i, k: Math.Max(1, (int)Math.Round(diff / Stats(i).avg)), add: true))
-                        : o.Lines.Where(l => l.Type == 0).Select(l => (i: l.Item, k: Math.Min(l.Qty, Math.Max(1, (int)Math.Round(-diff / Stats(l.Item).avg))), add: false));
+                        ? D.Items.Where(i => !i.Weighted && i.Weight > 0).Select(i => (i, k: Math.Max(1, (int)Math.Round(diff / Stats(i).avg)), add: true, id: i.Id))
+                        : o.Lines.Where(l => l.Type == 0).Select(l => (i: l.Item, k: Math.Min(l.Qty, Math.Max(1, (int)Math.Round(-diff / Stats(l.Item).avg))), add: false, id: l.Id.ToString()));
                     foreach (var g in guesses.OrderBy(g => Math.Abs(Math.Abs(diff) - g.k * Stats(g.i).avg)).Where(g => Math.Abs(Math.Abs(diff) - g.k * Stats(g.i).avg) <= tol).Take(3))
-                        missing.Add(new { description = g.i.Name, existingQuantity = (long)o.Lines.Where(l => l.Item == g.i).Sum(l => l.Qty), itemId = g.i.Id, scannedBarcode = g.i.Barcode, action = g.add ? "Add" : "Remove" });
+                        missing.Add(new { description = g.i.Name, existingQuantity = (long)o.Lines.Where(l => l.Item == g.i).Sum(l => l.Qty), itemId = g.id, scannedBarcode = g.i.Barcode, action = g.add ? "Add" : "Remove" });
                 }
             }
             bool ok = status != "FAILED";
@@ -298,12 +306,13 @@ namespace MivaLin.Server
                 dataExtenders = new object[0], signatureDataExtenders = new[] { sig }, weightSignature = sig, additionalIdentifiers = new object[0],
                 promotions = i.Promo == null ? new object[0] : new[] { PromoJson(i) } };
         }
+        // The app holds a scanned line's weight in kg, and only for a weighed line (a weight above 0 marks one).
         public object LineJson(Line l)
         {
             var p = Price(l);
             return new
             {
-                id = l.Id, scanTime = l.Time, scannedBarcode = l.Barcode, item = ItemJson(l.Item), quantity = l.Qty, weight = l.Weight,
+                id = l.Id, scanTime = l.Time, scannedBarcode = l.Barcode, item = ItemJson(l.Item), quantity = l.Qty, weight = l.Type == 1 ? l.Weight / 1000 : 0,
                 promotions = l.Item.Promo == null ? new object[0] : new[] { PromoJson(l.Item) },
                 rewards = p.rew > 0 ? new object[] { new { reductionPrice = p.rew, relatedPormotion = PromoJson(l.Item), relatedItems = new object[0] } } : new object[0],
                 depositItem = l.Item.Deposit == null ? null : new { barcode = l.Item.Deposit.Barcode, description = l.Item.Deposit.Description, price = l.Item.Deposit.Price },

@@ -18,6 +18,7 @@ namespace MivaLin.Tests
 
         void OnScanCart()
         {
+            BaseViewModel.lastOperationOffline = false; // a start is a new process: a previous app's failed call left no offline mode
             server.StartApp();
             Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is ScanCartView), AndroidHost.Dump());
         }
@@ -82,6 +83,9 @@ namespace MivaLin.Tests
             AndroidHost.Tap("Yogurt vanilla");
             Assert.Contains("tvItemName TextView \"Yogurt vanilla\"", AndroidHost.Dump());
             Assert.Contains("27.80", Text("totalVatIncludedTextView"));
+            AndroidHost.Scan("2000017007502"); // 750 g of tomatoes, shown in the configured grams
+            Assert.Equal("750", Text("weight"));
+            Assert.Contains("34.48", Text("totalVatIncludedTextView"));
         }
 
         [Fact]
