@@ -73,7 +73,7 @@ namespace MivaLin.Tests
             AndroidHost.Scan(item);
             AndroidHost.Tap("checkoutButton");
             AndroidHost.Scan(wave, "qr");
-            Until(() => AndroidHost.TopActivity is PaymentOptionsView || AndroidHost.TopActivity is PaymentTowerView || AndroidHost.Find("dialogErrorCodeTV") != null);
+            Until(() => AndroidHost.TopActivity is PaymentOptionsView || AndroidHost.TopActivity is PaymentTowerView || AndroidHost.TopActivity is UnApprovedInterventionsView);
         }
 
         // The cashier screen: a plastic bag is taken, Done posts the order and the payment barcode shows.
@@ -176,8 +176,7 @@ namespace MivaLin.Tests
         {
             server = new PaymentServer(rabbitPort: PaymentServer.BrokerPort());
             Validated(item: "7290000000046"); // beer: an age check the operator approves
-            Assert.Contains("Error code 206", AndroidHost.Dump());
-            AndroidHost.Tap("dialogOkButton");
+            Assert.IsType<UnApprovedInterventionsView>(AndroidHost.TopActivity);
             var token = (string)JsonNode.Parse(server.Post("/security/login", "{\"user\":\"desk\"}"))["token"];
             var order = JsonNode.Parse(server.Post("/services/v4/order/lookup", "{\"orderId\":" + Order.id + "}", token))["order"];
             foreach (var iv in order["interventionResults"].AsArray())
@@ -252,6 +251,22 @@ namespace MivaLin.Tests
             Until(() => AndroidHost.TopActivity is ScanCartView);
             AndroidHost.Scan("CART0002", "qr"); // the released order let its carts go
             Until(() => AndroidHost.TopActivity is MainActivity);
+        }
+
+        [Fact]
+        public void J17_OnPaymentTheMenuRatesTheExperienceAndStartsANewOrder()
+        {
+            server = new PaymentServer();
+            PostedAtCashier();
+            AndroidHost.Tap("menuLayout");
+            AndroidHost.Tap("Rate experience");
+            AndroidHost.Type("rating", "3");
+            AndroidHost.Tap("rateBtn");
+            Assert.Null(AndroidHost.Find("rateBtn"));
+            AndroidHost.Tap("menuLayout");
+            AndroidHost.Tap("Start a new order");
+            AndroidHost.Tap("dialogOkButton");
+            Until(() => AndroidHost.TopActivity is ScanCartView);
         }
     }
 }
