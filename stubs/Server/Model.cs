@@ -39,6 +39,7 @@ namespace MivaLin.Server
         public string EulaVersion, MinAppVersion, LatestAppVersion; public bool EulaRequired; public JsonObject Config;
         public List<StoreD> Stores; public List<Dept> Departments; public List<Item> Items; public Dictionary<string, List<string>> LinkedItems;
         public List<CartD> Carts; public List<Oper> Operators; public List<Box> Boxes; public List<string> Stations; public List<Reason> OverrideReasons;
+        public List<string> MissingRoutes; // routes an older backend does not have: answered 404
     }
 
     public class Device { public long Id; public string Uuid, AppVersion, DeviceType, ApprovedEula; public long? OrderId; }

@@ -35,6 +35,7 @@ var open = new HashSet<string> { "/security/login", "/services/v4/customer/signi
 app.Use(async (ctx, next) =>
 {
     var path = ctx.Request.Path.Value.TrimEnd('/');
+    if (shop.D.MissingRoutes?.Contains(path) == true) { ctx.Response.StatusCode = 404; return; }
     if (!open.Contains(path) && !path.StartsWith("/stub/"))
     {
         var auth = ctx.Request.Headers.Authorization.ToString();

@@ -54,7 +54,7 @@ namespace MivaLin.Tests
         }
 
         // The paths of the HTTP requests the app sends while it lives.
-        sealed class Requests : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>, IDisposable
+        internal sealed class Requests : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>, IDisposable
         {
             readonly List<IDisposable> subscriptions = new List<IDisposable>();
             readonly List<string> paths = new List<string>();

@@ -16,7 +16,7 @@ using Xunit;
 namespace MivaLin.Tests
 {
     // The backend replacement (stubs/Server, built with the tests once) as a child process on a free loopback port.
-    // A test class takes it through IClassFixture<ServerFixture>; a derived fixture may pass its own data file.
+    // A test class takes it through IClassFixture<ServerFixture>; a derived fixture may pass its own data file and a broker port.
     public class ServerFixture : IDisposable
     {
         public string Url { get; }
@@ -24,14 +24,14 @@ namespace MivaLin.Tests
         string dataDir;
 
         public ServerFixture() : this(null) { }
-        protected ServerFixture(string dataFile)
+        protected ServerFixture(string dataFile, int rabbitPort = 0)
         {
             var dll = typeof(ServerFixture).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "ServerDll").Value;
             var l = new TcpListener(IPAddress.Loopback, 0); l.Start();
             int port = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
             Url = "http://127.0.0.1:" + port;
             var psi = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
-            foreach (var a in new[] { dll, "--urls", Url, "--rabbit-port", "0" }) psi.ArgumentList.Add(a);
+            foreach (var a in new[] { dll, "--urls", Url, "--rabbit-port", rabbitPort.ToString() }) psi.ArgumentList.Add(a);
             if (dataFile != null) { psi.ArgumentList.Add("--data"); psi.ArgumentList.Add(dataFile); }
             process = Process.Start(psi);
             process.OutputDataReceived += (s, e) => { }; process.BeginOutputReadLine();
@@ -52,6 +52,10 @@ namespace MivaLin.Tests
             Environment.SetEnvironmentVariable("MIVALIN_DATA_DIR", dataDir = Path.Combine(Path.GetTempPath(), "mivalin-test-" + Guid.NewGuid().ToString("N")));
             // A start is a new process: the app's one static cache of a resolved service starts empty (other tests fake it).
             typeof(Shared.LanguageUtils).GetField("nativeLanguageUtil", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            // So does the broker connection (one per process): the old device's queue is closed.
+            var pubSub = typeof(Shared.PubSubConnector).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
+            (pubSub.GetValue(null) as Shared.PubSubConnector)?.disconnect();
+            pubSub.SetValue(null, null);
             AndroidHost.Start(typeof(com.mivalin.android.core.SplashScreenView).Assembly);
             Assert.True(AndroidHost.RunUntil(() => AndroidHost.Find("Cancel") != null), AndroidHost.Dump());
             AndroidHost.Tap("Cancel");
