@@ -35,6 +35,7 @@ var open = new HashSet<string> { "/security/login", "/services/v4/customer/signi
 app.Use(async (ctx, next) =>
 {
     var path = ctx.Request.Path.Value.TrimEnd('/');
+    if (shop.D.MissingRoutes?.Contains(path) == true) { ctx.Response.StatusCode = 404; return; }
     if (!open.Contains(path) && !path.StartsWith("/stub/"))
     {
         var auth = ctx.Request.Headers.Authorization.ToString();
@@ -145,8 +146,7 @@ JsonObject MobileConfig()
         o["pubSubConnectionData"] = new JsonObject { ["pubsubUrl"] = "127.0.0.1", ["pubsubPort"] = broker.Port, ["pubsubUsername"] = broker.User, ["pubsubPassword"] = broker.Password };
     return o;
 }
-// A backend older than the mobile-configuration service (config "mobileConfigurationV4": false) answers 404: the app falls back to the category list.
-Post("/services/v4/mobile/configuration", (c, b) => (bool?)shop.D.Config["mobileConfigurationV4"] == false ? Results.NotFound() : MobileConfig());
+Post("/services/v4/mobile/configuration", (c, b) => MobileConfig());
 // The category list (name/value strings) the app-configuration agents read: v1 names the category in the body, v4 in the route.
 List<object> ConfigList(string cat)
 {
@@ -380,15 +380,14 @@ Post("/services/v4/ticket/load", (c, b) =>
     o.Status = "Pending"; o.Pushed = true;
     return OrderResp(o);
 });
-// Posting a validated order to the store's POS (no agent in the app calls it yet); publishes OrderPushed once.
+// Posting a validated order to the store's POS (the cashier screen's Done). No OrderPushed: the shopper is on payment already.
 Post("/services/v4/order/post", (c, b) =>
 {
     var o = OrderOf(b);
     if (o.Status == "Paid") throw new Biz(219, "The order was already paid");
     if (!new[] { "Validated", "Locked", "Pending" }.Contains(o.Status)) throw new Biz(212, "The order is not validated yet");
     if (shop.Pending(o)) throw new Biz(206, "An operator must approve the order");
-    o.Status = "Locked";
-    if (!o.Pushed) { o.Pushed = true; Publish("OrderPushed", o); }
+    o.Status = "Locked"; o.Pushed = true;
     return OrderResp(o);
 });
 Post("/services/v4/heartbeat", (c, b) => new { });

@@ -410,7 +410,7 @@ namespace MivaLin.Tests
     }
 
     // A backend without the mobile-configuration service: the app reads the category list, where department sale is on (store 1 allows it).
-    public class OldConfigServer : ServerFixture { public OldConfigServer() : base(OneStoreServer.Data(d => d["config"]["mobileConfigurationV4"] = false)) { } }
+    public class OldConfigServer : ServerFixture { public OldConfigServer() : base(OneStoreServer.Data(d => d["missingRoutes"] = new JsonArray("/services/v4/mobile/configuration"))) { } }
 
     [Collection("AdminJobs")]
     public class AdminDepartmentSaleTests : IClassFixture<OldConfigServer>
@@ -418,6 +418,16 @@ namespace MivaLin.Tests
         readonly OldConfigServer server;
         public AdminDepartmentSaleTests(OldConfigServer server) { this.server = server; }
 
+        [Fact]
+        public void J22_EditOwnBags()
+        {
+            AdminJobTests.OpenOrder(server);
+            AndroidHost.Tap("Edit order");
+            AndroidHost.Tap("menuLayout");
+            System.Console.WriteLine(AndroidHost.Dump());
+            AndroidHost.Tap("Edit own bags");
+            System.Console.WriteLine(AndroidHost.Dump());
+        }
         [Fact]
         public void J22_EditOrderSellsByDepartmentWithAPrice()
         {
