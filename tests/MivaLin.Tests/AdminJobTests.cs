@@ -409,8 +409,9 @@ namespace MivaLin.Tests
         }
     }
 
-    // A backend without the mobile-configuration service: the app reads the category list, where department sale is on (store 1 allows it).
-    public class OldConfigServer : ServerFixture { public OldConfigServer() : base(OneStoreServer.Data(d => d["missingRoutes"] = new JsonArray("/services/v4/mobile/configuration"))) { } }
+    // A backend without the mobile-configuration service: the app reads the category list, where department sale is on (store 1
+    // allows it); own bags are on in its configuration.
+    public class OldConfigServer : ServerFixture { public OldConfigServer() : base(OneStoreServer.Data(d => { d["missingRoutes"] = new JsonArray("/services/v4/mobile/configuration"); d["config"]["useOwnPackages"] = true; })) { } }
 
     [Collection("AdminJobs")]
     public class AdminDepartmentSaleTests : IClassFixture<OldConfigServer>
@@ -419,14 +420,20 @@ namespace MivaLin.Tests
         public AdminDepartmentSaleTests(OldConfigServer server) { this.server = server; }
 
         [Fact]
-        public void J22_EditOwnBags()
+        public void J22_EditOwnBagsListsTheStoresBagsAndAddsOne()
         {
-            AdminJobTests.OpenOrder(server);
+            AdminJobTests.OpenOrder(server, cart: "CART0001");
             AndroidHost.Tap("Edit order");
             AndroidHost.Tap("menuLayout");
-            System.Console.WriteLine(AndroidHost.Dump());
-            AndroidHost.Tap("Edit own bags");
-            System.Console.WriteLine(AndroidHost.Dump());
+            AndroidHost.Tap("Edit owned bags");
+            Assert.Equal("Plastic bag", AdminJobTests.Text("tvItemName#1"));
+            AndroidHost.Tap("addButton#2");
+            Assert.Equal("1", (AndroidHost.Find("quantitySelector#2") as Android.Widget.Button)?.Text);
+            Assert.False(AndroidHost.Find("doneButton").Enabled);   // the order was never validated: nothing to confirm, back returns
+            AndroidHost.Back();
+            Assert.IsType<MainActivity>(AndroidHost.TopActivity);
+            Assert.Equal("3", AdminJobTests.Text("tvCartCounter"));
+            Assert.NotNull(AndroidHost.Find("Reusable bag"));
         }
         [Fact]
         public void J22_EditOrderSellsByDepartmentWithAPrice()
