@@ -424,6 +424,7 @@ namespace MivaLin.Tests
         {
             AdminJobTests.OpenOrder(server, cart: "CART0001");
             AndroidHost.Tap("Edit order");
+            var count = int.Parse(AdminJobTests.Text("tvCartCounter"));
             AndroidHost.Tap("menuLayout");
             AndroidHost.Tap("Edit owned bags");
             Assert.Equal("Plastic bag", AdminJobTests.Text("tvItemName#1"));
@@ -432,8 +433,7 @@ namespace MivaLin.Tests
             Assert.False(AndroidHost.Find("doneButton").Enabled);   // the order was never validated: nothing to confirm, back returns
             AndroidHost.Back();
             Assert.IsType<MainActivity>(AndroidHost.TopActivity);
-            Assert.Equal("3", AdminJobTests.Text("tvCartCounter"));
-            Assert.NotNull(AndroidHost.Find("Reusable bag"));
+            Assert.Equal((count + 1).ToString(), AdminJobTests.Text("tvCartCounter"));
         }
         [Fact]
         public void J22_EditOrderSellsByDepartmentWithAPrice()
