@@ -6,6 +6,7 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Support.V4.Content;
 using Android.Support.V7.Widget;
+using Android.Support.V7.Widget.Helper;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
@@ -187,10 +188,10 @@ namespace com.mivalin.android.core
             backgroundView = RowParts.Find<View>(itemView, "backgroundView", null) ?? itemView;
             cartImage = RowParts.Find(itemView, "cartImage", c => new ImageView(c));
             rowNumber = RowParts.Find(itemView, "rowNumber", c => new TextView(c));
-            cartIdContainer = RowParts.Find(itemView, "cartIdContainer", c => new LinearLayout(c));
+            cartIdContainer = RowParts.Find<View>(itemView, "cartIdContainer", c => new LinearLayout(c));
             cartIdTextView = RowParts.Find(cartIdContainer, "cartIdTextView", c => new TextView(c));
             checkmarkImage = RowParts.Find(itemView, "checkmarkImage", c => new ImageView(c));
-            removeButton = RowParts.Find(itemView, "removeButton", c => new Button(c) { Text = LanguageUtils.LocalizedString("remove") });
+            removeButton = RowParts.Find<View>(itemView, "removeButton", c => new Button(c) { Text = LanguageUtils.LocalizedString("remove") });
         }
 
         public void populateViews(MultipleCartsRow row, int position)
@@ -224,8 +225,8 @@ namespace com.mivalin.android.core
     }
 
     /// <summary>
-    /// The carts list of the scan-carts screen: one row per cart of the order, each with a
-    /// remove button that asks the view model to take the cart off the order.
+    /// The carts list of the scan-carts screen: one row per cart of the order; its remove button,
+    /// or a swipe of the row, asks the view model to take the cart off the order.
     /// </summary>
     public class MultipleCartsRecyclerView : RecyclerView, IMultipleCartListSize
     {
@@ -253,6 +254,29 @@ namespace com.mivalin.android.core
             SetAdapter(adapter);
             binder.BindCartsList(adapter);
             binder.bindDidScanCart(this);
+            new ItemTouchHelper(new SwipeToRemove(adapter)).AttachToRecyclerView(this);
+        }
+
+        // A swiped row slides back at once; the removal itself is confirmed by the view model's popup.
+        private class SwipeToRemove : ItemTouchHelper.SimpleCallback
+        {
+            private readonly Adapter adapter;
+
+            public SwipeToRemove(Adapter adapter) : base(0, ItemTouchHelper.Left | ItemTouchHelper.Right)
+            {
+                this.adapter = adapter;
+            }
+
+            public override bool OnMove(RecyclerView recyclerView, ViewHolder viewHolder, ViewHolder target)
+            {
+                return false;
+            }
+
+            public override void OnSwiped(ViewHolder viewHolder, int direction)
+            {
+                adapter.NotifyItemChanged(viewHolder.AdapterPosition);
+                (viewHolder as ScanCartRowHolder).removeCart();
+            }
         }
 
         private class ScanCartsAdapter : Adapter, IMultipleCartsListSource
@@ -302,7 +326,7 @@ namespace com.mivalin.android.core
                 populateViews(row, position);
             }
 
-            private void removeCart()
+            public void removeCart()
             {
                 long cartId;
                 var order = SmartResolver.GetInstance<ITransactionLifecycleManager>()?.GetSmartOrder();

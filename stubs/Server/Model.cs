@@ -6,12 +6,12 @@ using System.Text.Json.Nodes;
 
 namespace MivaLin.Server
 {
-    /// <summary>A business answer: HTTP 200 with header.status "Error" or "Warning" and the code the client maps.</summary>
+    /// <summary>A business answer: HTTP 200 with header.status "Error" or "Warning", its level (the status unless given) and the code the client maps.</summary>
     public class Biz : Exception
     {
-        public int Code; public string Status; public object Extra; public string Description;
-        public Biz(int code, string message, string status = "Error", object extra = null, string description = null) : base(message)
-        { Code = code; Status = status; Extra = extra; Description = description ?? message; }
+        public int Code; public string Status, Level; public object Extra; public string Description;
+        public Biz(int code, string message, string status = "Error", object extra = null, string description = null, string level = null) : base(message)
+        { Code = code; Status = status; Level = level ?? status; Extra = extra; Description = description ?? message; }
     }
 
     public class Deposit { public string Barcode, Description; public double Price; }
@@ -26,7 +26,7 @@ namespace MivaLin.Server
     public class StoreD
     {
         public long Id; public string Code, Name, Address, ManagerName, WifiName, ValidationAction;
-        public bool IsOrderingInactive, AllowPriceOverride, AllowDepartmentSale, AllowResendingOrderToPOS;
+        public bool IsOrderingInactive, AdminServiceInactive, AllowPriceOverride, AllowDepartmentSale, AllowResendingOrderToPOS;
         public double ItemMaxAllowedWeight; public List<string> PaymentOptions;
     }
     public class Dept { public long Id; public string Name; public bool Saleable; public long DepartmentSequence; }

@@ -91,7 +91,7 @@ void Route(string method, string path, Func<HttpContext, JsonNode, object> h) =>
     catch (Biz e)
     {
         var o = e.Extra == null ? new JsonObject() : JsonSerializer.SerializeToNode(e.Extra, outJson).AsObject();
-        o["header"] = new JsonObject { ["status"] = e.Status, ["code"] = e.Code, ["level"] = e.Status, ["message"] = e.Message, ["description"] = e.Description };
+        o["header"] = new JsonObject { ["status"] = e.Status, ["code"] = e.Code, ["level"] = e.Level, ["message"] = e.Message, ["description"] = e.Description };
         r = o;
     }
     catch (Exception e) when (e is InvalidOperationException || e is FormatException || e is NullReferenceException)
@@ -235,6 +235,8 @@ Post("/services/v4/order/delete/item", (c, b) =>
     // Items an intervention still flags may be removed after validation (the operator's "remove" on that intervention).
     else foreach (var x in G(b, "scannedItemTypes")?.AsArray() ?? new JsonArray()) shop.Remove(o, S(x, "barcode"), (int)(L(x, "quantity") ?? 1), L(x, "scannedItemId"),
         o.Interventions.Any(i => !i.Approved && i.Lines.Any(l => l.Id == L(x, "scannedItemId") || l.Barcode == S(x, "barcode"))));
+    // A store whose admin service is inactive settles no intervention: the removal stands, and the caller is asked whether to go on with it.
+    if (o.Store.AdminServiceInactive) throw new Biz(203, "The admin service is inactive", "Warning", OrderResp(o), level: "Approve");
     // An intervention whose flagged items are all gone is settled; the last one settled sends the validated order on, as an approval does.
     foreach (var iv in o.Interventions.Where(i => !i.Approved && i.Lines.Count > 0 && i.Lines.All(l => !o.Lines.Contains(l)))) iv.Approved = true;
     if (o.Status == "Validated" && !shop.Pending(o) && !o.Pushed) { o.Pushed = true; Publish("OrderPushed", o); }

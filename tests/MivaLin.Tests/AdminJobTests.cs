@@ -270,6 +270,26 @@ namespace MivaLin.Tests
     }
 
     [Collection("AdminJobs")]
+    public class AdminRemoveAllCartsTests : IClassFixture<ServerFixture>
+    {
+        readonly ServerFixture server;
+        public AdminRemoveAllCartsTests(ServerFixture server) { this.server = server; }
+        [Fact]
+        public void J17_EditingAnOrderRemoveAllTakesEveryCartOffAndLeavingNeedsOneAgain()
+        {
+            AdminJobTests.OpenOrder(server);
+            AndroidHost.Tap("Edit order");
+            AndroidHost.Tap("menuLayout");
+            AndroidHost.Tap("Manage carts");
+            AndroidHost.Tap("removeAllCartsButton");
+            AndroidHost.Tap("dialogOkButton");
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.Find("rowNumber") == null), AndroidHost.Dump());
+            AndroidHost.Back();
+            Assert.Equal("Error code 30012", AdminJobTests.Text("dialogErrorCodeTV"));
+        }
+    }
+
+    [Collection("AdminJobs")]
     public class AdminApproveTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture server;
@@ -311,6 +331,31 @@ namespace MivaLin.Tests
             AndroidHost.Tap("orderIdTextView");
             AndroidHost.Tap("Interventions");
             Assert.Equal("Done", AdminJobTests.Text("inteventionOverlayContent"));   // the removal settled the age check
+        }
+    }
+
+    // A server whose stores' admin service is inactive: an item removal answers warning 203 for the operator to confirm.
+    public class InactiveAdminServiceServer : ServerFixture
+    {
+        public InactiveAdminServiceServer() : base(OneStoreServer.Data(d => { foreach (var store in d["stores"].AsArray()) store["adminServiceInactive"] = true; })) { }
+    }
+
+    [Collection("AdminJobs")]
+    public class AdminReleaseTests : IClassFixture<InactiveAdminServiceServer>
+    {
+        readonly InactiveAdminServiceServer server;
+        public AdminReleaseTests(InactiveAdminServiceServer server) { this.server = server; }
+        [Fact]
+        public void J23_DecliningTheRemovalWhileTheAdminServiceIsInactiveReleasesTheOrder()
+        {
+            AdminJobTests.OpenOrder(server, true);
+            AndroidHost.Tap("Interventions");
+            AndroidHost.Tap("intervention_age_noBT");
+            AndroidHost.Tap("interventionTopButton");
+            Assert.Equal("The admin service is not active right now.", AdminJobTests.Text("descriptionTextView"));
+            AndroidHost.Tap("dialogCnacelButton");
+            // The splash screen finds the device without an order: the release went through.
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is ScanCartView), AndroidHost.Dump());
         }
     }
 

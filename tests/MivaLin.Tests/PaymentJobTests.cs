@@ -5,9 +5,11 @@ using System.Net.Http;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 using Android.App;
 using Android.Widget;
+using RabbitMQ.Client;
 using com.mivalin.android.core;
 using com.mivalin.android.payment.cashier.pendingOrder;
 using com.mivalin.android.payment.PaymentTower;
@@ -41,14 +43,6 @@ namespace MivaLin.Tests
             catch (AggregateException) { answers = false; }
             Assert.True(answers, $"No RabbitMQ broker answers on 127.0.0.1:{port}: start rabbitmq-server (or run .ci/run, which does) and set MIVALIN_RABBIT_PORT if it is not 5672.");
             return port;
-        }
-
-        public string Post(string path, string json, string token = null)
-        {
-            using var http = new HttpClient();
-            var req = new HttpRequestMessage(HttpMethod.Post, Url + path) { Content = new StringContent(json, Encoding.UTF8, "application/json") };
-            if (token != null) req.Headers.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", token);
-            return http.Send(req).Content.ReadAsStringAsync().Result;
         }
     }
 
@@ -175,12 +169,13 @@ namespace MivaLin.Tests
         public void J15_OrderPushedOnTheBrokerMovesTheWaitingShopperToPayment()
         {
             server = new PaymentServer(rabbitPort: PaymentServer.BrokerPort());
-            Validated(item: "7290000000046"); // beer: an age check the operator approves
+            Validated(item: "7290000000046"); // beer: an age check the shopper waits on
             Assert.IsType<UnApprovedInterventionsView>(AndroidHost.TopActivity);
-            var token = (string)JsonNode.Parse(server.Post("/security/login", "{\"user\":\"desk\"}"))["token"];
-            var order = JsonNode.Parse(server.Post("/services/v4/order/lookup", "{\"orderId\":" + Order.id + "}", token))["order"];
-            foreach (var iv in order["interventionResults"].AsArray())
-                server.Post("/services/v4/administration/intervention/approve", "{\"id\":" + iv["id"] + "}", token);
+            // Published here, with the age check still open on the server, so the waiting screen's own order checks can't move it.
+            using var connection = new ConnectionFactory { HostName = "127.0.0.1", Port = PaymentServer.BrokerPort() }.CreateConnection();
+            using var channel = connection.CreateModel();
+            var inner = JsonSerializer.SerializeToUtf8Bytes(new { deviceId = DeviceUtils.getId(), orderId = Order.id, status = "Validated", totalPrice = 20.0 });
+            channel.BasicPublish("", DeviceUtils.getUuid(), null, JsonSerializer.SerializeToUtf8Bytes(new { messageType = "OrderPushed", messageBody = inner, messageId = "1" }));
             Until(() => AndroidHost.TopActivity is PaymentOptionsView);
         }
 
@@ -228,7 +223,7 @@ namespace MivaLin.Tests
             Assert.Single(Order.carts);
             AndroidHost.Scan("CART0002", "qr");
             Until(() => AndroidHost.Find("rowNumber#2") != null);
-            AndroidHost.Tap("remove#2");
+            AndroidHost.Swipe("rowNumber#2");
             AndroidHost.Tap("dialogOkButton");
             Until(() => Order.carts.Count == 1 && AndroidHost.Find("rowNumber#2") == null);
             AndroidHost.Tap("doneButton");
