@@ -27,9 +27,7 @@ namespace com.mivalin.android.core
         protected override void setNavBar()
         {
             base.setNavBar();
-            safeClickImposer.Impose(FindViewById(Resource.Id.backLayout), OnBackPressed);
-            FindViewById<View>(Resource.Id.separatorMenu).Visibility = topNavBarView.GetMenuSeparatorViewStates();
-            FindViewById<View>(Resource.Id.separatorBack).Visibility = topNavBarView.GetBackSeparatorViewStates();
+            setBackNavBar();
         }
 
         protected override void OnResume()

@@ -52,9 +52,7 @@ namespace com.mivalin.android.core
         {
             base.setNavBar();
             SmartResolver.GetInstance<IEwpsViewTopNavBar>()?.InitializeBackButton(Window.DecorView);
-            safeClickImposer.Impose(FindViewById(Resource.Id.backLayout), OnBackPressed);
-            FindViewById<View>(Resource.Id.separatorMenu).Visibility = topNavBarView.GetMenuSeparatorViewStates();
-            FindViewById<View>(Resource.Id.separatorBack).Visibility = topNavBarView.GetBackSeparatorViewStates();
+            setBackNavBar();
         }
 
         public override void OnBackPressed()

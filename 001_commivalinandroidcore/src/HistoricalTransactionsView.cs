@@ -25,10 +25,8 @@ namespace com.mivalin.android.core
         protected override void setNavBar()
         {
             base.setNavBar();
-            safeClickImposer.Impose(FindViewById(Resource.Id.backLayout), OnBackPressed);
+            setBackNavBar();
             RemoveTotals();
-            FindViewById<View>(Resource.Id.separatorMenu).Visibility = topNavBarView.GetMenuSeparatorViewStates();
-            FindViewById<View>(Resource.Id.separatorBack).Visibility = topNavBarView.GetBackSeparatorViewStates();
         }
 
         public override void OnBackPressed()

@@ -111,6 +111,16 @@ namespace com.mivalin.android.core.sdk
             return (int)(dp * Resources.DisplayMetrics.Density + 0.5f);
         }
 
+        /// <summary>
+        /// The top bar's back button runs OnBackPressed, and its separators show as the bar says.
+        /// </summary>
+        protected void setBackNavBar()
+        {
+            safeClickImposer.Impose(FindViewById(Resource.Id.backLayout), OnBackPressed);
+            FindViewById<View>(Resource.Id.separatorMenu).Visibility = topNavBarView.GetMenuSeparatorViewStates();
+            FindViewById<View>(Resource.Id.separatorBack).Visibility = topNavBarView.GetBackSeparatorViewStates();
+        }
+
         protected void RemoveTotals()
         {
             topNavBarView?.removeTotals();
