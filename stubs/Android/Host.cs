@@ -68,8 +68,21 @@ namespace Android.App
         {
             var end = Looper.Now + maxMs;
             while (Looper.Now < end)
-                if (!Looper.MainLooper.RunOne(quietMs) && NetWatch.InFlight == 0) return true;
+                if (!Looper.MainLooper.RunOne(quietMs) && NetWatch.InFlight == 0 && !LayOut()) return true;
             return false;
+        }
+        // The layout pass before a screen is drawn: each list on screen (not gone) whose rows no longer match its adapter is laid out again.
+        static bool LayOut()
+        {
+            bool any = false;
+            void Walk(View v)
+            {
+                if (v.Visibility == ViewStates.Gone) return;
+                if (v is Android.Support.V7.Widget.RecyclerView r) any |= r.LayOut();
+                if (v is ViewGroup g) foreach (var c in g.Children.ToArray()) Walk(c);
+            }
+            foreach (var root in Roots().ToList()) Walk(root);
+            return any;
         }
 
         // Counts HTTP requests in flight through the runtime's HTTP diagnostics events.
@@ -211,6 +224,7 @@ namespace Android.App
         // only with an id, text, state or a tap handler) (indented by depth): id, kind, text, state.
         public static string Dump()
         {
+            LayOut();
             var sb = new StringBuilder();
             var top = TopActivity;
             sb.Append("== ").Append(top?.GetType().Name ?? "(no activity)").Append('\n');

@@ -106,6 +106,8 @@ namespace Android.Support.V7.Widget
             adapter.OnBindViewHolder(holders[position], position);
         }
         internal int Count => holders.Count;
+        // Android's layout pass: rows that no longer match the adapter's ItemCount are built again. True if it did.
+        internal bool LayOut() { if (adapter == null || layout == null || holders.Count == adapter.ItemCount) return false; Populate(); return true; }
         // A row swiped open by the item touch helper and what its callback drew under it.
         internal View SwipedRow;
         internal List<(RectF rect, Color color, string text)> Underlay = new List<(RectF, Color, string)>();

@@ -321,7 +321,7 @@ namespace MivaLin.Server
                 rewards = p.rew > 0 ? new object[] { new { reductionPrice = p.rew, relatedPormotion = PromoJson(l.Item), relatedItems = new object[0] } } : new object[0],
                 depositItem = l.Item.Deposit == null ? null : new { barcode = l.Item.Deposit.Barcode, description = l.Item.Deposit.Description, price = l.Item.Deposit.Price },
                 hasDeposit = l.Item.Deposit != null, tagged = false, ageRestriction = l.Item.Age > 0, ageRestrictionValue = (double)l.Item.Age,
-                salePrice = new { unitPrice = p.unit, grossPrice = p.gross, totalPrice = p.total, priceOverriden = l.Override != null, quantityPrice = p.qp, depositPrice = p.dep, taxPrice = R(p.total * 17 / 117), reward = p.rew },
+                salePrice = new { unitPrice = p.unit, grossPrice = p.gross, totalPrice = p.gross, priceOverriden = l.Override != null, quantityPrice = p.qp, depositPrice = p.dep, taxPrice = R(p.total * 17 / 117), reward = p.rew },
                 entryMethod = l.Entry ?? JsonNode.Parse("{\"action\":\"SCANNED\",\"reason\":\"ORDER\"}"), type = l.Type, reliability = Reliability(l.Item)
             };
         }

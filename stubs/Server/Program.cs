@@ -238,8 +238,9 @@ Post("/services/v4/order/delete/item", (c, b) =>
     // A store whose admin service is inactive settles no intervention: the removal stands, and the caller is asked whether to go on with it.
     if (o.Store.AdminServiceInactive) throw new Biz(203, "The admin service is inactive", "Warning", OrderResp(o), level: "Approve");
     // An intervention whose flagged items are all gone is settled; the last one settled sends the validated order on, as an approval does.
-    foreach (var iv in o.Interventions.Where(i => !i.Approved && i.Lines.Count > 0 && i.Lines.All(l => !o.Lines.Contains(l)))) iv.Approved = true;
-    if (o.Status == "Validated" && !shop.Pending(o) && !o.Pushed) { o.Pushed = true; Publish("OrderPushed", o); }
+    var settled = o.Interventions.Where(i => !i.Approved && i.Lines.Count > 0 && i.Lines.All(l => !o.Lines.Contains(l))).ToList();
+    foreach (var iv in settled) iv.Approved = true;
+    if (settled.Count > 0 && o.Status == "Validated" && !shop.Pending(o) && !o.Pushed) { o.Pushed = true; Publish("OrderPushed", o); }
     return OrderResp(o);
 });
 Post("/services/v4/order/scan/departmentitem", (c, b) =>

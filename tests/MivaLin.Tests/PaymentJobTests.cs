@@ -106,7 +106,7 @@ namespace MivaLin.Tests
         [Fact]
         public void J13_CashierBagsAreAddedAndRemovedDonePostsTheOrderAndShowsItsBarcodeThenTheRatePopup()
         {
-            server = new PaymentServer();
+            server = new PaymentServer(rabbitPort: PaymentServer.BrokerPort()); // a removal settles no intervention: no order event moves the shopper
             Validated();
             AndroidHost.Tap("Cashier");
             Until(() => AndroidHost.Find("BagsDoneButton") != null);
@@ -116,6 +116,8 @@ namespace MivaLin.Tests
             AndroidHost.Tap("-");
             Assert.Equal(1, Order.items.Single(i => i.item.barcode == "7290000000107").quantity);
             Assert.Equal(7.0, Order.totalPrice, 2);
+            AndroidHost.Wait(1000);
+            Assert.IsType<PosPaymentView>(AndroidHost.TopActivity);
             AndroidHost.Tap("BagsDoneButton");
             Until(() => !string.IsNullOrEmpty(Text("orderIdTv")));
             Assert.Equal(OrderStatus.Locked, Order.status);
@@ -216,6 +218,10 @@ namespace MivaLin.Tests
             Until(() => AndroidHost.TopActivity is ScanMultipleCartsView);
             AndroidHost.Scan("CART0002", "qr");
             Until(() => Order.carts.Count == 2 && AndroidHost.Find("rowNumber#2") != null);
+            AndroidHost.Scan("BASK0001", "qr"); // a third cart is beyond the store's maxCartNum, 2
+            Assert.Equal("Too many carts", Text("titleTextView"));
+            Assert.Contains("2", Text("descriptionTextView"));
+            AndroidHost.Tap("dialogOkButton");
             AndroidHost.Tap("removeCartButton");
             Until(() => AndroidHost.TopActivity is RemoveCartView);
             AndroidHost.Scan("CART0002", "qr");

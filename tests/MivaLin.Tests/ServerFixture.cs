@@ -60,8 +60,8 @@ namespace MivaLin.Tests
             Assert.True(AndroidHost.RunUntil(() => AndroidHost.Find("Cancel") != null), AndroidHost.Dump());
             AndroidHost.Tap("Cancel");
             AndroidHost.Tap("splashImageView", 9);
-            AndroidHost.Tap("serverProduction");
-            AndroidHost.Tap("serverLocal");
+            AndroidHost.Tap("Production");
+            AndroidHost.Tap("Local");
             AndroidHost.Type("serverIpEditText", Url);
             AndroidHost.Tap("saveButton");
         }

@@ -51,12 +51,16 @@ namespace MivaLin.Tests
         public void J3AnOrderCodeContinuesTheOrderOnThisDevice()
         {
             OnScanScreen();
+            for (int i = 0; i < 3; i++) AndroidHost.Scan("7290000000053");
             long order = OrderId;
             OnScanCart(); // another device
             AndroidHost.Scan("707" + order.ToString("D10") + "707");
             AndroidHost.Tap("dialogOkButton"); // confirm
             Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is MainActivity), AndroidHost.Dump());
             Assert.Equal(order, OrderId);
+            // The order's rows show at once; the row's price is before the promotion's reward ("3 for 12": 15 - 3).
+            Assert.Equal("Chocolate 100g", Text("tvItemName"));
+            Assert.Contains("12.00", Text("itemPrice"));
         }
 
         [Fact]

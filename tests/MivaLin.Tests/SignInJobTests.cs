@@ -93,6 +93,7 @@ namespace MivaLin.Tests
             // v4 sign-in is not found: v3 answers that the EULA must be approved.
             Assert.True(AndroidHost.RunUntil(() => AndroidHost.Find("eulaCloseBtn") != null), AndroidHost.Dump());
             Before(requests.Paths, "/services/v4/customer/signin", "/services/v3/customer/signin");
+            Assert.Null(AndroidHost.Find("chkState")); // the build changes no EULA language
             AndroidHost.Tap("eulaCloseBtn");
             Until<ScanCartView>();
             var paths = requests.Paths;

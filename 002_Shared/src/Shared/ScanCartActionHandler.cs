@@ -60,14 +60,14 @@ namespace Shared
 
         protected override void ReportError(SmartException smartException)
         {
-            // Code 210 only fills the {maxCartNumber} placeholder and is not passed to
-            // base.ReportError, so no base error handling runs for it.
+            // Codes 210 and 314 fill their placeholders before the base reports them.
             if (smartException.code == 210)
 			{
 				var maxCartNumber = SmartResolver.GetInstance<IApplicationLifecycleManager>().GetAppConfiguration()
                                                  .userFlowConfiguration.maxCartNum;
 
                 smartException.description = smartException.description.Replace("{maxCartNumber}", $"{maxCartNumber}");
+                base.ReportError(smartException);
 			}
             else if (smartException.code == 314)
             {
@@ -81,6 +81,7 @@ namespace Shared
                     // format string.
                     smartException.message = string.Format(smartException.message, LanguageUtils.LocalizedString(isTrolley));
                 }
+                base.ReportError(smartException);
             }
             else if (smartException.code == 208)
             {
