@@ -82,7 +82,8 @@ namespace MivaLin.Tests
             AndroidHost.Tap("menuLayout");
             AndroidHost.Tap("Sampling");
             AndroidHost.Tap("samplingOptionManualButton");
-            AndroidHost.Scan("CART0001", "qr");
+            AndroidHost.Scan("7290000000022");
+            AndroidHost.Scan("CART0001", "qr"); // the card opens what was scanned last
             AndroidHost.Tap("scannedItemView");
             Assert.IsType<SamplingScanWaveCartView>(AndroidHost.TopActivity);
             Assert.Null(AndroidHost.Find("cartTypeLayout"));

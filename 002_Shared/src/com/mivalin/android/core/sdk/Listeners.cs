@@ -82,6 +82,9 @@ namespace com.mivalin.android.core.sdk
         public void Impose(View view, Action action)
         {
             if (view == null) return;
+            // As SetOnClickListener does: a view's new action replaces the one imposed before.
+            foreach (var pair in imposed.FindAll(p => p.Key == view)) view.Click -= pair.Value;
+            imposed.RemoveAll(p => p.Key == view);
             EventHandler handler = (s, e) => Run(view, action);
             view.Click += handler;
             imposed.Add(new KeyValuePair<View, EventHandler>(view, handler));
