@@ -55,6 +55,9 @@ namespace MivaLin.Tests
             AndroidHost.Back();
             AndroidHost.Back();
             AndroidHost.Tap("samplingOptionManualButton");
+            AndroidHost.Scan("7290000000077"); // linked items: the chosen one is looked up
+            AndroidHost.Tap("Yogurt vanilla");
+            Assert.Equal("Yogurt vanilla", Text("itemDecriptionTextView"));
             AndroidHost.Scan("7290000000022");
             AndroidHost.Tap("scannedItemView");
             AndroidHost.Tap("doneButton");

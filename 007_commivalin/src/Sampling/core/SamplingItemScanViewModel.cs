@@ -56,7 +56,18 @@ namespace com.mivalin.Sampling.core
 					itemHandler.Initialize(barcode.Data, SamplingStore.Id(), action);
 					handler = itemHandler;
 				}
-				ExecuteActionHandlerAsync(handler, true, result => SmartResolver.GetInstance<IScannerManager>().Resume());
+				ExecuteActionHandlerAsync(handler, true, result =>
+				{
+					// As MainViewModel does: the chosen linked item is looked up as if it was scanned.
+					if (result == ActionHandlerOutcome.LinkedItemWarning)
+						SmartPopup.Instance.ShowLinkedItemPopup(index =>
+						{
+							var items = SmartResolver.GetInstance<ILinkedItemModelInspector>().Items;
+							if (index >= 0 && index < items.Count)
+								OnScanBarcode(new SmartBarcode(items[index].barcode, BarcodeType.Code128), BarcodeEntryAction.SELECTED);
+						});
+					SmartResolver.GetInstance<IScannerManager>().Resume();
+				});
 			});
 		}
 
