@@ -495,9 +495,12 @@ Route("POST", "/stub/box/weight", (c, b) =>
 });
 
 // ---------- sampling ----------
-Item SampleItem(JsonNode b)
+var unattached = new Dictionary<string, Item>(); // samples of barcodes that name no item (the app's unknown product), kept under the barcode
+Item SampleItem(JsonNode b, bool lookup = false)
 {
     var it = (S(b, "itemId") is string id ? shop.D.Items.FirstOrDefault(i => i.Id == id) : null) ?? shop.ItemFor(S(b, "barcode"), out _);
+    if (it == null && !lookup && S(b, "itemId") == null && S(b, "barcode") is string code && code.Length > 0)
+        it = unattached.TryGetValue(code, out var u) ? u : unattached[code] = new Item { Barcode = code };
     return it ?? throw new Biz(102, "Item not found");
 }
 Post("/services/v4/weightsignatures", (c, b) =>
@@ -508,7 +511,7 @@ Post("/services/v4/weightsignatures", (c, b) =>
         var items = linked.Select(x => shop.ItemFor(x, out _)).Where(i => i != null).ToList();
         throw new Biz(118, "Choose the item", "Warning", new { itemWeightSignatureTypes = items.Select(shop.SigHeader), linkedItems = items.Select(i => new { barcode = i.Barcode, itemId = i.Id, description = i.Name, units = 1 }) });
     }
-    var list = code == null ? shop.D.Items.Where(i => !i.Weighted).ToList() : new List<Item> { SampleItem(b) };
+    var list = code == null ? shop.D.Items.Where(i => !i.Weighted).ToList() : new List<Item> { SampleItem(b, true) };
     return new { itemWeightSignatureTypes = list.Select(shop.SigHeader), linkedItems = new object[0] };
 });
 Post("/services/v4/itemforsamples", (c, b) => new { itemWeightSignatureSampleType = shop.SigSamples(SampleItem(b)) });

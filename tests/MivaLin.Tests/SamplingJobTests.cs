@@ -78,6 +78,23 @@ namespace MivaLin.Tests
         }
 
         [Fact]
+        public void J26_ASampleIsTakenForAnUnknownProduct()
+        {
+            Start(server);
+            Login("3333");
+            AndroidHost.Tap("samplingOptionManualButton");
+            AndroidHost.Scan("7290000009999");
+            Assert.Equal("UNKNOWN PRODUCT", Text("itemDecriptionTextView"));
+            AndroidHost.Tap("scannedItemView");
+            AndroidHost.Tap("doneButton");
+            AndroidHost.Type("addSampleEditText", "1.2");
+            AndroidHost.Tap("addSampleButton");
+            Until(() => Text("sampleTextView") == "1.200 kg");
+            AndroidHost.Back();
+            Assert.Equal("Samples 1", Text("samplesTextView"));
+        }
+
+        [Fact]
         public void J27_AdminRecordsANewCartsTareFromAWaveBox()
         {
             Start(server);
