@@ -62,7 +62,7 @@ namespace Android.Views
         public virtual ViewStates Visibility { get; set; }
         bool enabled = true, clickable;
         public virtual bool Enabled { get => enabled; set => enabled = value; }
-        public virtual bool Clickable { get => clickable || click != null || clickListener != null; set => clickable = value; }
+        public virtual bool Clickable { get => clickable; set => clickable = value; }
         public bool Activated { get; set; }
         public float Alpha { get; set; } = 1f;
         public float ScaleX { get; set; } = 1f;
@@ -161,8 +161,9 @@ namespace Android.Views
         IOnLongClickListener longClickListener;
         readonly List<IOnLayoutChangeListener> layoutListeners = new List<IOnLayoutChangeListener>();
         readonly List<IOnAttachStateChangeListener> attachListeners = new List<IOnAttachStateChangeListener>();
-        public event EventHandler Click { add => click += value; remove => click -= value; }
-        public void SetOnClickListener(IOnClickListener l) => clickListener = l;
+        // As on Android, a click listener makes the view clickable; a later Clickable = false stops the taps.
+        public event EventHandler Click { add { click += value; clickable = true; } remove => click -= value; }
+        public void SetOnClickListener(IOnClickListener l) { clickListener = l; clickable = true; }
         public void SetOnTouchListener(IOnTouchListener l) => touchListener = l;
         public void SetOnLongClickListener(IOnLongClickListener l) => longClickListener = l;
         public void AddOnLayoutChangeListener(IOnLayoutChangeListener l) { layoutListeners.Add(l); Post(FireLayoutChange); }
@@ -180,7 +181,7 @@ namespace Android.Views
         }
 
         // What a finger does: touch listener first (Down, Up); if it does not consume, a click on the innermost view that takes it.
-        internal virtual bool HandlesTap => touchListener != null || clickListener != null || click != null || clickable;
+        internal virtual bool HandlesTap => touchListener != null || clickable;
         internal bool DispatchTouch(MotionEvent e) => touchListener != null && Enabled && touchListener.OnTouch(this, e);
         internal bool DispatchTap()
         {

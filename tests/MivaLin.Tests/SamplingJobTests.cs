@@ -114,6 +114,8 @@ namespace MivaLin.Tests
             Assert.Equal("UNKNOWN CART", Text("itemDecriptionTextView"));
             AndroidHost.Tap("scannedItemView");
             Assert.NotNull(AndroidHost.Find("cartTypeLayout"));
+            AndroidHost.Tap("doneButton"); // no box read yet: nothing to save
+            Assert.IsType<SamplingScanWaveCartView>(AndroidHost.TopActivity);
             using (var http = new HttpClient()) http.PostAsync(server.Url + "/stub/box/weight?box=WAVE0001&grams=8700", null).GetAwaiter().GetResult().EnsureSuccessStatusCode();
             AndroidHost.Scan("WAVE0001", "qr");
             Until(() => Text("newWeightValueTextView") == "8.700");
