@@ -267,7 +267,9 @@ namespace Android.App
         }
         static View Require(string idOrText) => Find(idOrText) ?? throw new InvalidOperationException($"No view \"{idOrText}\" on screen.\n{Dump()}");
 
-        static void BeginAction() => toasts.Clear();
+        // The work that came due on the UI thread while the host waited for the action runs first, as a device's UI thread
+        // runs it before the touch (a scale read's reply posted after the last action must not be left in flight).
+        static void BeginAction() { toasts.Clear(); while (Looper.MainLooper.RunOne(0)) { } }
 
         // Taps a view: its touch listener, or a click on it or the nearest ancestor that takes clicks (a list row: the list's item click).
         // times > 1: quick taps in a row (work already queued runs between them, nothing is waited for).

@@ -39,6 +39,7 @@ namespace MivaLin.Tests
             {
                 AndroidBluetoothManager.Weight = grams;
                 Until(() => Text("sampleTextView#" + count) == shown);
+                System.Threading.Thread.Sleep(2000); // the sampler looks before Add: the scale's next read starts meanwhile
                 AndroidHost.Tap("addSampleButton");
                 Until(() => Text("samplesTextView") == count);
             }
