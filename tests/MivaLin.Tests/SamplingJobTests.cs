@@ -39,6 +39,7 @@ namespace MivaLin.Tests
             {
                 AndroidBluetoothManager.Weight = grams;
                 Until(() => Text("sampleTextView#" + count) == shown);
+                System.Threading.Thread.Sleep(2000); // the sampler looks before Add: the scale's next read starts meanwhile
                 AndroidHost.Tap("addSampleButton");
                 Until(() => Text("samplesTextView") == count);
             }
@@ -55,6 +56,9 @@ namespace MivaLin.Tests
             AndroidHost.Back();
             AndroidHost.Back();
             AndroidHost.Tap("samplingOptionManualButton");
+            AndroidHost.Scan("7290000000077"); // linked items: the chosen one is looked up
+            AndroidHost.Tap("Yogurt vanilla");
+            Assert.Equal("Yogurt vanilla", Text("itemDecriptionTextView"));
             AndroidHost.Scan("7290000000022");
             AndroidHost.Tap("scannedItemView");
             AndroidHost.Tap("doneButton");
@@ -75,6 +79,23 @@ namespace MivaLin.Tests
         }
 
         [Fact]
+        public void J26_ASampleIsTakenForAnUnknownProduct()
+        {
+            Start(server);
+            Login("3333");
+            AndroidHost.Tap("samplingOptionManualButton");
+            AndroidHost.Scan("7290000009999");
+            Assert.Equal("UNKNOWN PRODUCT", Text("itemDecriptionTextView"));
+            AndroidHost.Tap("scannedItemView");
+            AndroidHost.Tap("doneButton");
+            AndroidHost.Type("addSampleEditText", "1.2");
+            AndroidHost.Tap("addSampleButton");
+            Until(() => Text("sampleTextView") == "1.200 kg");
+            AndroidHost.Back();
+            Assert.Equal("Samples 1", Text("samplesTextView"));
+        }
+
+        [Fact]
         public void J27_AdminRecordsANewCartsTareFromAWaveBox()
         {
             Start(server);
@@ -82,7 +103,8 @@ namespace MivaLin.Tests
             AndroidHost.Tap("menuLayout");
             AndroidHost.Tap("Sampling");
             AndroidHost.Tap("samplingOptionManualButton");
-            AndroidHost.Scan("CART0001", "qr");
+            AndroidHost.Scan("7290000000022");
+            AndroidHost.Scan("CART0001", "qr"); // the card opens what was scanned last
             AndroidHost.Tap("scannedItemView");
             Assert.IsType<SamplingScanWaveCartView>(AndroidHost.TopActivity);
             Assert.Null(AndroidHost.Find("cartTypeLayout"));
@@ -93,6 +115,8 @@ namespace MivaLin.Tests
             Assert.Equal("UNKNOWN CART", Text("itemDecriptionTextView"));
             AndroidHost.Tap("scannedItemView");
             Assert.NotNull(AndroidHost.Find("cartTypeLayout"));
+            AndroidHost.Tap("doneButton"); // no box read yet: nothing to save
+            Assert.IsType<SamplingScanWaveCartView>(AndroidHost.TopActivity);
             using (var http = new HttpClient()) http.PostAsync(server.Url + "/stub/box/weight?box=WAVE0001&grams=8700", null).GetAwaiter().GetResult().EnsureSuccessStatusCode();
             AndroidHost.Scan("WAVE0001", "qr");
             Until(() => Text("newWeightValueTextView") == "8.700");
