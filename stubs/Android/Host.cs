@@ -71,19 +71,8 @@ namespace Android.App
                 if (!Looper.MainLooper.RunOne(quietMs) && NetWatch.InFlight == 0 && !LayOut()) return true;
             return false;
         }
-        // The layout pass before a screen is drawn: each list on screen (not gone) whose rows no longer match its adapter is laid out again.
-        static bool LayOut()
-        {
-            bool any = false;
-            void Walk(View v)
-            {
-                if (v.Visibility == ViewStates.Gone) return;
-                if (v is Android.Support.V7.Widget.RecyclerView r) any |= r.LayOut();
-                if (v is ViewGroup g) foreach (var c in g.Children.ToArray()) Walk(c);
-            }
-            foreach (var root in Roots().ToList()) Walk(root);
-            return any;
-        }
+        // The layout pass before a screen is drawn: each list on screen whose rows no longer match its adapter is laid out again.
+        static bool LayOut() => Roots().SelectMany(Visible).OfType<Android.Support.V7.Widget.RecyclerView>().ToList().Count(r => r.LayOut()) > 0;
 
         // Counts HTTP requests in flight through the runtime's HTTP diagnostics events.
         sealed class NetWatch : IObserver<System.Diagnostics.DiagnosticListener>, IObserver<KeyValuePair<string, object>>
