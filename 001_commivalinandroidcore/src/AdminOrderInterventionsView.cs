@@ -140,8 +140,11 @@ namespace com.mivalin.android.core
                 callback();
 
                 _interventionResults = viewModel.GetInterventionResults(null);
-                // Runs after the removal completes, so adapter must still be set; a detach in
-                // between leaves it null here.
+                // Runs after the removal completes; a detach in between leaves adapter null here,
+                // so only the stored list is updated.
+                if (adapter == null)
+                    return;
+
                 adapter.SetupData(_interventionResults);
                 adapter.NotifyDataSetChanged();
             });
