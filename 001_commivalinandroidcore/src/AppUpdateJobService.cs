@@ -28,22 +28,32 @@ namespace com.mivalin.android.core
             }
 
             // The update check runs asynchronously after OnStartJob has already returned, and
-            // JobFinished is only called from OnUpdateComplete once an update actually runs.
+            // JobFinished is called once the check completes, directly or from OnUpdateComplete.
             shouldUpdate((update) =>
             {
-                if (!update) return;
+                if (!update)
+                {
+                    JobFinished(@params, false);
+                    return;
+                }
                 var appUpdateCheckHandler = SmartResolver.GetInstance<ICheckForUpdatesExecuter>();
-                appUpdateCheckHandler?.Initialize(null, OnUpdateComplete);
-                appUpdateCheckHandler?.Execute();
+                if (appUpdateCheckHandler == null)
+                {
+                    JobFinished(@params, false);
+                    return;
+                }
+                appUpdateCheckHandler.Initialize(null, OnUpdateComplete);
+                appUpdateCheckHandler.Execute();
             });
             
 
-            return false;
+            return true;
         }
 
         private void OnUpdateComplete(bool success)
         {
-            JobFinished(@params, success);
+            // The job is periodic, so the next check is its next run, not a back-off retry.
+            JobFinished(@params, false);
         }
 
         public override bool OnStopJob(JobParameters @params)
