@@ -68,11 +68,14 @@ namespace com.mivalin.android.core
 
         public void init()
         {
-            // Attaches the layout to this view, so a second attach inflates a second copy and
-            // replaces the adapter.
-            container = LayoutInflater.From(Context).Inflate(Resource.Layout.add_bags_layout, this, true) as RelativeLayout;
+            // Attaches the layout to this view once; a later attach keeps the same copy and
+            // adapter.
+            if (container == null)
+            {
+                container = LayoutInflater.From(Context).Inflate(Resource.Layout.add_bags_layout, this, true) as RelativeLayout;
 
-            bagsAdapter = new BagsListAdapter(Context);
+                bagsAdapter = new BagsListAdapter(Context);
+            }
 
             bagsManager.bagsViewDelegate = this;
         }
