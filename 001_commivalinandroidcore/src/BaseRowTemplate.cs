@@ -98,7 +98,6 @@ namespace com.mivalin.android.core {
 				rootLayout = null;
 				if(ItemView != null) {
 					ItemView.SetOnClickListener(null);
-					this.ItemView = null;
 				}
 			}
 			base.Dispose(disposing);

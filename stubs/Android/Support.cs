@@ -24,7 +24,7 @@ namespace Android.Support.V7.Widget
         {
             protected ViewHolder(View itemView) { ItemView = itemView ?? throw new ArgumentException("itemView may not be null"); }
             protected ViewHolder(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
-            public View ItemView { get; set; }
+            public View ItemView { get; }
             internal int Position = -1;
             internal RecyclerView Owner;
             public int AdapterPosition => Owner == null ? -1 : Position;
