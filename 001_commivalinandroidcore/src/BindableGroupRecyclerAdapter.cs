@@ -98,6 +98,7 @@ namespace com.mivalin.android.core
 				{
 					NotifyDataSetChanged();
 					lastCount = _itemsSource.Count;
+					itemIndexDeleted = -1;
 					offlineFindItemAndScrollListTo();
 					return;
 				}
@@ -371,11 +372,17 @@ namespace com.mivalin.android.core
 			// so the layout does not shift.
 			if(item.item.isOwn)
 			{
-				holder.unitPrice.Money = 0d;
+				if(holder.unitPrice != null)
+				{
+					holder.unitPrice.Money = 0d;
+					holder.unitPrice.Visibility = ViewStates.Invisible;
+				}
 				holder.itemPrice.Money = 0d;
-				holder.unitPrice.Visibility = ViewStates.Invisible;
 				holder.itemPrice.Visibility = ViewStates.Invisible;
-				holder.tvPerUnit.Visibility = ViewStates.Invisible;
+				if(holder.tvPerUnit != null)
+				{
+					holder.tvPerUnit.Visibility = ViewStates.Invisible;
+				}
 			}else{
 				if(holder.unitPrice != null)
 				{
@@ -581,6 +588,7 @@ namespace com.mivalin.android.core
 						ClickedRowPosition --;
 					}
 				}
+				itemIndexDeleted = -1;
 				notifyChangesAfterItemAddOrRemoved();
 			}else{
 				ClickedRowPosition = -1;
@@ -739,6 +747,7 @@ namespace com.mivalin.android.core
 
 						if(!canContinueAnimation(holder)) {
 							compeletion();
+							resetSwipeHint(mainView, holder, removeItemLayout);
 							return;
 						}
 
@@ -769,12 +778,14 @@ namespace com.mivalin.android.core
 
 							if(!canContinueAnimation(holder)) {
 								compeletion();
+								resetSwipeHint(mainView, holder, removeItemLayout);
 								return;
 							}
 
 							mainView.RunOnUiThread(() => {
 								if(!canContinueAnimation(holder)) {
 									compeletion();
+									resetSwipeHint(mainView, holder, removeItemLayout);
 									return;
 								}
 
@@ -789,16 +800,18 @@ namespace com.mivalin.android.core
 
 							if(!canContinueAnimation(holder)) {
 								compeletion();
+								resetSwipeHint(mainView, holder, removeItemLayout);
 								return;
 							}
 
 							mainView.RunOnUiThread(() => {
-								// The hint is marked as done even if the cleanup below is skipped,
-								// so it will not play again in this transaction.
+								// The hint is marked as done even if it was cut short, so it will
+								// not play again in this transaction.
 								didAnimateRow = true;
 
 								if(!canContinueAnimation(holder)) {
 									compeletion();
+									resetSwipeHint(mainView, holder, removeItemLayout);
 									return;
 								}
 
@@ -831,6 +844,23 @@ namespace com.mivalin.android.core
 				&& mainView != null
 				&& !mainView.IsFinishing
 				&& !mainView.IsDestroyed;
+		}
+
+		private void resetSwipeHint(MainActivity mainView, BaseRowTemplate holder, RelativeLayout removeItemLayout)
+		{
+			mainView?.RunOnUiThread(() =>
+			{
+				if(holder?.constraintLayout != null)
+				{
+					holder.constraintLayout.Animate().Cancel();
+					holder.constraintLayout.TranslationX = 0;
+				}
+				if(removeItemLayout != null)
+				{
+					removeItemLayout.RemoveAllViews();
+					holder?.rootLayout?.RemoveView(removeItemLayout);
+				}
+			});
 		}
 
 		/// <summary>

@@ -307,6 +307,7 @@ namespace Android.Views
         public ViewPropertyAnimator SetDuration(long duration) => this;
         public ViewPropertyAnimator SetStartDelay(long delay) => this;
         public void Start() { }
+        public void Cancel() { }
     }
 
     public class LayoutInflater : Java.Lang.Object
