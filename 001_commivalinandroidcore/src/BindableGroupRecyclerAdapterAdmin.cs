@@ -171,6 +171,8 @@ namespace com.mivalin.android.core
 		/// </summary>
 		private bool findItemAndScrollListTo()
 		{
+			if (mRecyclerView == null)
+				return false;
 			string barcode = transactionLifecycleManager.GetLastScannedBarcode();
 			foreach (ScannedItem item in this._itemsSource)
 			{
@@ -192,6 +194,8 @@ namespace com.mivalin.android.core
 		{
 			base.OnAttachedToRecyclerView(recyclerView);
 			this.mRecyclerView = recyclerView;
+			if (_itemsSource != null)
+				findItemAndScrollListTo();
 		}
 	}
 }
