@@ -54,7 +54,9 @@ namespace com.mivalin.android.core
         private int getSectionCount()
         {
             var sectionCount = 0;
-            // Once set, an index is not reset to -1 when its list later becomes empty.
+            // Both indexes are reset to -1 so an empty or null list drops its section.
+            guessedItemSection = -1;
+            guessedCategorySection = -1;
             if (guessedItems != null && guessedItems.Count > 0)
             {
                 guessedItemSection = sectionCount;
@@ -156,6 +158,7 @@ namespace com.mivalin.android.core
                 var category = guessedCategories[position];
                 guessedObject = category;
                 viewHolder.addRemoveButton.SetImageResource(Resource.Drawable.question_mark_ic);
+                viewHolder.addRemoveButton.SetOnClickListener(null);
                 new ImageViewItemAssociator().associateByImageName(viewHolder.itemImage, category.description);
             }
 
