@@ -37,7 +37,7 @@ namespace com.mivalin.android.core
                                      (View view, int position) =>
                                      {
                                      }, null);
-            this.CreateBinding(mainView)
+            mainView.CreateBinding(this)
                 .For(source => source.ItemsSource)
                 .To<Shared.HistoricalTransactionsViewModel>(vm => vm.historicalOrdersModelInspector.HistoricalOrders).Apply();
         }

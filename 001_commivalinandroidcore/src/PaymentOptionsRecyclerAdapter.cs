@@ -44,8 +44,8 @@ namespace com.mivalin.android.core
                                          ((PaymentOptionsView)weakContext).ViewModel.PaymentSelectedCommand.Execute(ItemsSource[position]);
                                      }, null);
             // The context must be a PaymentOptionsView; any other context gives the binding a null
-            // target.
-            this.CreateBinding(context as PaymentOptionsView)
+            // owner.
+            (context as PaymentOptionsView).CreateBinding(this)
                 .For(source => source.ItemsSource)
                 .To<PaymentOptionsViewModel>(vm => vm.PaymentOptions).Apply();
         }

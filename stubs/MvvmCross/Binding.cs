@@ -284,10 +284,6 @@ namespace MvvmCross.Binding.BindingContext
         public static MvxFluentBindingDescription<TTarget> CreateBinding<TTarget>(this IMvxBindingContextOwner owner, TTarget target) where TTarget : class
             => new MvxFluentBindingDescription<TTarget>(owner, target);
 
-        /// <summary>Called on the target (an adapter) with the owner whose view model is the source.</summary>
-        public static MvxFluentBindingDescription<TTarget> CreateBinding<TTarget>(this TTarget target, IMvxBindingContextOwner owner) where TTarget : class
-            => new MvxFluentBindingDescription<TTarget>(owner, target);
-
         public static MvxFluentBindingDescriptionSet<TOwningTarget, TSource> CreateBindingSet<TOwningTarget, TSource>(this TOwningTarget owner)
             where TOwningTarget : class, IMvxBindingContextOwner
             => new MvxFluentBindingDescriptionSet<TOwningTarget, TSource>(owner);
