@@ -102,11 +102,15 @@ namespace com.mivalin.android.core
             }
             else if (items[position] is NotificationInterventionResult)
             {
-                // Of the notification results, only "itemWeightMissing" gets a layout; any other
-                // message leaves the recycled holder showing whatever it was bound to before.
+                // Of the notification results, only "itemWeightMissing" gets its own layout; any
+                // other message gets the plain one-button layout.
                 if (items[position].message == "itemWeightMissing")
                 {
                     viewHolder.setupWeightItemIntervention(items[position], goToNextCellAction);
+                }
+                else
+                {
+                    viewHolder.setupRiskyItemIntervention(items[position], goToNextCellAction);
                 }
             }
             else if (items[position] is ItemExpiredInterventionResult)
@@ -116,6 +120,10 @@ namespace com.mivalin.android.core
             else if (items[position] is TrackedShopperInterventionResult)
             {
                 viewHolder.setupTrackedIntervention(items[position], goToNextCellAction);
+            }
+            else
+            {
+                viewHolder.setupRiskyItemIntervention(items[position], goToNextCellAction);
             }
         }
 
@@ -253,6 +261,8 @@ namespace com.mivalin.android.core
 
                 recycler.Visibility = ViewStates.Gone;
 
+                resetDoneState();
+
                 // Cards approved earlier show the done overlay with the buttons disabled, and no
                 // click handlers are attached.
                 if (intervention.approved)
@@ -344,6 +354,8 @@ namespace com.mivalin.android.core
                 this.topCellTitle.Text = titleString;
                 this.topCellText.Text = textString;
                 recycler.Visibility = isRecyclerVisible ? ViewStates.Visible : ViewStates.Gone;
+
+                resetDoneState();
                 
                 if (intervention.approved)
                 {
@@ -468,6 +480,21 @@ namespace com.mivalin.android.core
             {
                 setDoneOverlay();
                 topDoneButton.Enabled = false;
+            }
+
+            private void resetDoneState()
+            {
+                if (isInterventionEnabled)
+                {
+                    overlay.Visibility = ViewStates.Gone;
+                }
+                else
+                {
+                    setupGrayedOutOverlay();
+                }
+                topDoneButton.Enabled = true;
+                topYesButton.Enabled = true;
+                topNoButton.Enabled = true;
             }
 
             private void revealView(View layout)
