@@ -69,8 +69,8 @@ namespace com.mivalin.android.core
             if (ViewModel.historicalOrdersModelInspector.InvoiceImage == null)
             {
                 // The image loads only once; after that a restart reuses InvoiceImage. Here the
-                // switch is read inverted, unlike the share path.
-                ViewModel.GetInvoiceImage(switchInvoice != null && !switchInvoice.Checked, null);
+                // switch is read the same way as the share path.
+                ViewModel.GetInvoiceImage(switchInvoice != null && switchInvoice.Checked, null);
             }
          
         }
