@@ -530,8 +530,6 @@ namespace com.mivalin.android.core
             selectedHolder.vsc.Visibility = Android.Views.ViewStates.Gone; 
 
 			populateUnitItemRowViewHolder(selectedHolder, itemForPosition, regularFont, boldFont, position);
-			boldFont.Dispose();
-			regularFont.Dispose();
 		}
 	}
 
