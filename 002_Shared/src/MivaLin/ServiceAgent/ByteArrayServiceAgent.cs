@@ -26,9 +26,18 @@ namespace MivaLin.ServiceAgent
             }
             catch { /* NOT an BaseResponse object */ }
 
-            // A body that is not a BaseResponse is passed on as the payload bytes.
+            // A body that is not a BaseResponse is passed on as the payload bytes when the request succeeded.
             if (response == null)
             {
+                if (httpResponseMessage.StatusCode == System.Net.HttpStatusCode.Unauthorized)
+                    throw new UnauthorizedSmartException();
+
+                if (!httpResponseMessage.IsSuccessStatusCode)
+                {
+                    HandleErrorStatus(httpResponseMessage, new byte[0]);
+                    return false;
+                }
+
                 var contentByte = await httpResponseMessage.Content.ReadAsByteArrayAsync();
                 HandleOkStatusCode(successCallback, contentByte);
                 return true;
