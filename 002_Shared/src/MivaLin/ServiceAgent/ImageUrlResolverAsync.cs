@@ -55,12 +55,18 @@ namespace MivaLin.ServiceAgent {
                 completion("");
                 return;
             }
-            // This cache read happens outside the lock. Entries are only ever added, never
+            // This cache read happens under the cache's own lock. Entries are only ever added, never
             // replaced.
-            if (this.imagesUrls.ContainsKey(itemParam))
+            string cachedUrl;
+            bool isCached;
+            lock (this.imagesUrls)
+            {
+                isCached = this.imagesUrls.TryGetValue(itemParam, out cachedUrl);
+            }
+            if (isCached)
             {
                 //Image URL already retrived
-                completion(this.imagesUrls[itemParam]);
+                completion(cachedUrl);
                 return;
             }
             // Checking and adding under one lock keeps two callers from both starting a fetch for
@@ -84,16 +90,27 @@ namespace MivaLin.ServiceAgent {
          protected virtual async void executeActionHandlerAsync(IProductParamsProvider productParamsProvider, Action<string> completion)
          {
             string itemParam = this.getItemParam(productParamsProvider);
-            IGetItemImageUrlActionHandler getItemImageUrlActionHandler = SmartResolver.GetInstance<IGetItemImageUrlActionHandler>();
-            getItemImageUrlActionHandler.Initialize(itemParam);
-            string url = await getItemImageUrlActionHandler.ExecuteAsync();
-            //Just for storage id importent for server 
-            url = this.manipulateUrl(url);
-            // Null or empty URLs are not cached, so a later call tries the fetch again.
-            if (this.imagesUrls.ContainsKey(itemParam) == false && !String.IsNullOrEmpty(url))
+            string url = null;
+            try
             {
-                //valid result is being added
-                this.imagesUrls.Add(itemParam, url);
+                IGetItemImageUrlActionHandler getItemImageUrlActionHandler = SmartResolver.GetInstance<IGetItemImageUrlActionHandler>();
+                getItemImageUrlActionHandler.Initialize(itemParam);
+                url = await getItemImageUrlActionHandler.ExecuteAsync();
+                //Just for storage id importent for server 
+                url = this.manipulateUrl(url);
+            }
+            catch (Exception)
+            {
+                url = null;
+            }
+            // Null or empty URLs are not cached, so a later call tries the fetch again.
+            lock (this.imagesUrls)
+            {
+                if (this.imagesUrls.ContainsKey(itemParam) == false && !String.IsNullOrEmpty(url))
+                {
+                    //valid result is being added
+                    this.imagesUrls.Add(itemParam, url);
+                }
             }
             lock (this.fatchingImageUrls)
             {
