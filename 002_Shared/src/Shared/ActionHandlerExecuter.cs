@@ -19,7 +19,7 @@ namespace Shared
 
         /// <summary>
         /// Returns false and reports InProcess without running when a handler is already running
-        /// here. If the handler throws, isInProcess stays true.
+        /// here. If the handler throws, isInProcess is reset to false.
         /// </summary>
         public async Task<bool> ExecuteAsync(IActionHandlerBase actionHandler, System.Action<ActionHandlerOutcome> callback = null)
         {
@@ -31,8 +31,15 @@ namespace Shared
 
             cancelRequested = false;
             isInProcess = true;
-            var result = await actionHandler.ExecuteAsync();
-            isInProcess = false;
+            ActionHandlerOutcome result;
+            try
+            {
+                result = await actionHandler.ExecuteAsync();
+            }
+            finally
+            {
+                isInProcess = false;
+            }
             callback?.Invoke(result);
             return true;
         }
