@@ -124,6 +124,7 @@ namespace Shared
                 //validated
                 case ActionHandlerOutcome.OrderAlreadyPushed:
                 case ActionHandlerOutcome.OrderValidateSuccess:
+                case ActionHandlerOutcome.OrderValidateCompletedWithWarnings:
                     checkErrors(outcome);
                     break;
             }
