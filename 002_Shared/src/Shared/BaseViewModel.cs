@@ -282,7 +282,12 @@ namespace Shared
             SmartResolver.GetInstance<IReleaseOrder>().goToRelease();
         }
 
-        protected async void ExecuteActionHandlerAsync(IActionHandlerBase actionHandler, bool showHud = true, Action<ActionHandlerOutcome> completion = null)
+        protected void ExecuteActionHandlerAsync(IActionHandlerBase actionHandler, bool showHud = true, Action<ActionHandlerOutcome> completion = null)
+        {
+            ExecuteActionHandlerAsync(actionHandler, showHud, completion, true);
+        }
+
+        private async void ExecuteActionHandlerAsync(IActionHandlerBase actionHandler, bool showHud, Action<ActionHandlerOutcome> completion, bool refreshOnUnauthorized)
         {
             IsLoading = true;
 
@@ -299,11 +304,11 @@ namespace Shared
                 // On Unauthorized the caller's completion is not invoked yet: a token refresh runs
                 // first and then the same handler is executed again with the same arguments, so
                 // completion sees the retried outcome instead.
-                if (outcome == ActionHandlerOutcome.Unauthorized)
+                if (outcome == ActionHandlerOutcome.Unauthorized && refreshOnUnauthorized)
                 {
                     refreshToken(() =>
                     {
-                        ExecuteActionHandlerAsync(actionHandler, showHud, completion);
+                        ExecuteActionHandlerAsync(actionHandler, showHud, completion, false);
                     }, showHud);
                 }
                 else
@@ -311,18 +316,23 @@ namespace Shared
             })) HUD.Instance.Hide();
         }
 
-        protected async void SilentExecuteActionHandlerAsync(IActionHandlerBase actionHandler, Action<ActionHandlerOutcome> completion = null)
+        protected void SilentExecuteActionHandlerAsync(IActionHandlerBase actionHandler, Action<ActionHandlerOutcome> completion = null)
+        {
+            SilentExecuteActionHandlerAsync(actionHandler, completion, true);
+        }
+
+        private async void SilentExecuteActionHandlerAsync(IActionHandlerBase actionHandler, Action<ActionHandlerOutcome> completion, bool refreshOnUnauthorized)
         {
             await actionHandlerExecuter.SilentExecuteAsync(actionHandler, (outcome) =>
             {
 
                 // Same refresh-and-retry path as the visible variant, but the refresh runs with
                 // the HUD off so nothing is shown to the user.
-                if (outcome == ActionHandlerOutcome.Unauthorized)
+                if (outcome == ActionHandlerOutcome.Unauthorized && refreshOnUnauthorized)
                 {
                     refreshToken(() =>
                     {
-                        SilentExecuteActionHandlerAsync(actionHandler, completion);
+                        SilentExecuteActionHandlerAsync(actionHandler, completion, false);
                     }, false);
                 }
                 else
@@ -336,11 +346,11 @@ namespace Shared
             refreshTokenActionHandler.Initialize(DeviceUtils.getUuid());
             // The callback runs whatever the refresh outcome is, so the original action is always
             // retried once after a refresh attempt; if the retry returns Unauthorized again,
-            // another refresh and retry follow.
+            // that outcome is passed to the caller's completion.
             ExecuteActionHandlerAsync(refreshTokenActionHandler, showHud, (outcome) =>
             {
                 callback?.Invoke();
-            });
+            }, false);
         }
 
         public void ExecuteOrderlookupForOrderRefresh(SmartOrder order, Action callback, Boolean showHud = false)
