@@ -38,9 +38,8 @@ namespace Shared
             // Non-Department objects sort before this one.
             if (!(obj is Department another)) return 1;
 
-            // Never returns 0, so equal sequences compare as -1 both ways and their relative order
-            // is not stable.
-            return this.departmentSequence > another.departmentSequence ? 1 : -1;
+            // Equal sequences compare as 0; their relative order is not stable.
+            return this.departmentSequence.CompareTo(another.departmentSequence);
         }
 
         /// <summary>
