@@ -12,11 +12,11 @@ namespace Shared
 
         public void SignInCompleted(Action<IActionHandlerBase, bool, Action<ActionHandlerOutcome>> executeActionHandlerAsync = null)
         {
-            // Without carts the shopper must scan one first. With a member card, no validation is
-            // needed.
+            // Without carts the shopper must scan one first. With a member card, or with no executor
+            // to run the check (as in DidScanCart), no validation is run.
             if (helper.hasCarts())
             {
-                if (helper.hasMemberCard())
+                if (helper.hasMemberCard() || executeActionHandlerAsync == null)
                 {
                     NavigateWithActiveOrder(false, executeActionHandlerAsync);
                 }
