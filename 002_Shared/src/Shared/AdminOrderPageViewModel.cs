@@ -47,7 +47,7 @@ public class AdminOrderPageViewModel : AdminMenuViewModel, IAdminOrderTabDotsMen
 	public void OrderUpdated() {
 		updateView();
 		SmartOrder order = GetSmartOrder();
-		if (order != null && !didOrderPerformRecalculation() && order.validation.lastValidation.validationData.Count > 0) {
+		if (order != null && !didOrderPerformRecalculation() && order.validation.lastValidation?.validationData.Count > 0) {
 			performRecalculation();
 		}
 	}

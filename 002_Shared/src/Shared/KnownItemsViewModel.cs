@@ -248,7 +248,7 @@ namespace Shared
         private void moveForward()
         {
 
-            bool isValidationRequired = isEditOwnedBags && (GetSmartOrder().validation.lastValidation.validationData.Count > 0);
+            bool isValidationRequired = isEditOwnedBags && (GetSmartOrder().validation.lastValidation?.validationData.Count > 0);
 
             if (isValidationRequired)
             {

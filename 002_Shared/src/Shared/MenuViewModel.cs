@@ -83,7 +83,7 @@ namespace Shared
         /// <summary>
         /// The sign-in is first tried with the V5 handler; on ServiceNotFound it retries with isV5
         /// passed as isV4 and false for V5, so a second ServiceNotFound falls to the older handler
-        /// without V4 and then keeps retrying it.
+        /// without V4, and a further ServiceNotFound ends the attempt.
         /// </summary>
         void ExecuteAdminSignInActionHandler(string pass, bool isV4, bool isV5)
         {
@@ -105,7 +105,8 @@ namespace Shared
                         }
                         break;
                     case ActionHandlerOutcome.ServiceNotFound:
-                        ExecuteAdminSignInActionHandler(pass, isV5, false);
+                        if (isV4 || isV5)
+                            ExecuteAdminSignInActionHandler(pass, isV5, false);
                         break;
                     // Each rejected sign-in re-prompts for the password with a distinct error,
                     // feeding back into AdminPromptResult until the user cancels.
@@ -261,7 +262,7 @@ namespace Shared
         public void recalculateOrderAndExitEditMode()
         {            
             if (SmartResolver.GetInstance<IEditModeModelInspector>().didMakeChanges() &&
-                GetSmartOrder().validation.lastValidation.validationData.Count>0)
+                GetSmartOrder().validation.lastValidation?.validationData.Count>0)
             {
                 recalculate();
             }
