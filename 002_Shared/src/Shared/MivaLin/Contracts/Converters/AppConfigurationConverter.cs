@@ -105,12 +105,11 @@ namespace Shared.MivaLin.Contracts.Converters
             var weightUnitOfMeasure = UnitOfMeasure.Kg;
             if (hasConfig(weightUnitOfMeasureKey))
             {
-                // Enum.Parse ignores case but throws on an unknown value; it never returns null,
-                // so the null check does not provide a fallback.
-                var result = Enum.Parse(typeof(UnitOfMeasure), getConfig(weightUnitOfMeasureKey), true);
-                if (result != null)
+                // Case is ignored; an unknown value keeps the Kg default.
+                UnitOfMeasure parsedUnit;
+                if (Enum.TryParse(getConfig(weightUnitOfMeasureKey), true, out parsedUnit))
                 {
-                    weightUnitOfMeasure = (UnitOfMeasure)result;
+                    weightUnitOfMeasure = parsedUnit;
                 }
             }
 
@@ -118,16 +117,16 @@ namespace Shared.MivaLin.Contracts.Converters
             if (hasConfig(retailerCartTypesKey))
             {
                 // Spaces are not removed here, unlike the languages, so "Trolley, Basket" passes "
-                // Basket" with a leading space to Enum.Parse.
+                // Basket" with a leading space to Enum.TryParse.
                 string[] stringCartTypes = getConfig(retailerCartTypesKey).Split(',');
                 cartTypes = new CartType[stringCartTypes.Length];
                 for (int i = 0; i < stringCartTypes.Length; i++)
                 {
                     string stringCartType = stringCartTypes[i];
-                    var result = Enum.Parse(typeof(CartType), stringCartType, true);
-                    if (result != null)
+                    CartType parsedCartType;
+                    if (Enum.TryParse(stringCartType, true, out parsedCartType))
                     {
-                        cartTypes[i] = (CartType)result;
+                        cartTypes[i] = parsedCartType;
                     }
                     else
                     {
