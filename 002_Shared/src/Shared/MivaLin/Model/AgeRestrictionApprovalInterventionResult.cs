@@ -25,8 +25,8 @@ namespace Shared.MivaLin.Model
 				return 0;
 
 			AgeRestrictionApprovalInterventionResult other = obj as AgeRestrictionApprovalInterventionResult;
-			// Never returns 0, so equal ages still compare unequal; a higher age sorts first.
-			return this.age < other.age ? 1 : -1;
+			// Equal ages compare as 0; a higher age sorts first.
+			return other.age.CompareTo(this.age);
 		}
 
 		public override void Serialize(ISerializer serializer, int flags)
