@@ -83,9 +83,9 @@ namespace Shared.MivaLin.Views.Converters
         {
             if (shouldResizeDecimal)
             {
-                // The start is derived from the same offset as the price end, so it lands on the
-                // separator, not on the first decimal.
-                var rangeStart = length - currencyLength - 3;
+                // The start skips the separator after the price end, so it lands on the first
+                // decimal.
+                var rangeStart = length - currencyLength - 2;
                 var rangeLength = 2;
                 return new SmartRange(rangeStart, rangeLength);
             }
