@@ -53,7 +53,7 @@ namespace Shared.MivaLin.Views.Converters
 			// Loops until the text is exactly 5 characters. Input that is already longer never
 			// reaches that length.
 			while (zeroesOutput.Length != 5){
-				var stringBuilder = new StringBuilder(zeroesOutput);
+				var stringBuilder = new StringBuilder(zeroesOutput.Replace(".", ""));
 				stringBuilder.Insert(0, "0");
 				stringBuilder.Insert(1, ".");
 				zeroesOutput = stringBuilder.ToString();
