@@ -72,7 +72,7 @@ namespace Shared
             {
                 existingItem = existingItems[0];
             }
-            if (scannedItemId != null && existingItem.id != null && scannedItemId == existingItem.id)
+            if (scannedItemId != null && existingItem != null && existingItem.id != null && scannedItemId == existingItem.id)
             { }
             else if (!isSelected && quantity > 0 && existingItem != null && existingItem.entryMethod != null &&
                      existingItem.entryMethod.action == BarcodeEntryAction.SELECTED)
