@@ -108,9 +108,8 @@ namespace Shared
             // IF OBJECTS HAVE SAME STATUS compare ids
             if (objFilterStatus == comparedFilterStatus)
             {
-                // Equal ids give -1 both ways, including an order compared with itself, so sorting
-                // must not rely on that result.
-                return (this.id > comparedOrderHeader.id) ? 1 : -1;
+                // Equal ids compare as equal, including an order compared with itself.
+                return this.id.CompareTo(comparedOrderHeader.id);
             }
 
             // IF THEY ARE DIFFERENT PRIORITIES LIKE PENDING APPROVAL > FAILED_VALIDATION > IN_PROGRESS  > VALIDATED > LOCKED > PENDING PAYMENT > PAID
