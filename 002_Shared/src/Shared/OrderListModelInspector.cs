@@ -125,14 +125,14 @@ namespace Shared
             }
         }
         /// <summary>
-        /// Narrowing from the current results only works while text grows. When it gets shorter,
-        /// the status filter is reapplied first to bring back orders the longer text had removed.
-        /// Text of equal length that differs does not widen the list again.
+        /// Narrowing from the current results only works while text grows. When it does not extend
+        /// the previous text, the status filter is reapplied first to bring back orders the previous
+        /// text had removed.
         /// </summary>
         public void Filter(string filterBy)
         {
             // filterBy must not be null; Length would throw.
-            if (filterBy.Length < this.filterText.Length)
+            if (!filterBy.StartsWith(this.filterText, StringComparison.Ordinal))
             {
                 Filter(_filterList);
             }
