@@ -12,16 +12,16 @@ namespace Shared
 
         public long? samplerId { get; set; }
         public string itemId { get; set; }
+        private static readonly DateTime Epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         /// <summary>
-        /// Starts at the Unix epoch; lastUpdateTime is read back as ticks from year 1, not
-        /// milliseconds since the epoch.
+        /// Starts at the Unix epoch; lastUpdateTime is read back as milliseconds since the epoch.
         /// </summary>
         public DateTime? cUpdateTime { get; private set; } = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
         public bool outlier { get; set; }
         public long? lastUpdateTime
         {
-            get => cUpdateTime?.Ticks;
+            get => cUpdateTime == null ? (long?)null : (long)(cUpdateTime.Value - Epoch).TotalMilliseconds;
             set
             {
                 // A null value is ignored, so the previous time is kept.
@@ -47,9 +47,8 @@ namespace Shared
 
         private void setUpdateTime(long ms)
         {
-            // The time is added to the current value rather than replacing it, so setting it twice
-            // sums both.
-            cUpdateTime = cUpdateTime?.AddMilliseconds(ms);
+            // The time replaces the current value, counted in milliseconds from the epoch.
+            cUpdateTime = Epoch.AddMilliseconds(ms);
         }
 
         public void Serialize(ISerializer serializer, int flags)
@@ -63,7 +62,8 @@ namespace Shared
             serializer.WriteBoolean(outlier);
             serializer.WriteBoolean(selectedForDeletion);
 
-            serializer.WriteLong(lastUpdateTime ?? -1);
+            // Stored as ticks, as earlier builds wrote it; the server gets milliseconds.
+            serializer.WriteLong(cUpdateTime?.Ticks ?? -1);
         }
 
         public void Deserialize(IDeserializer deserializer)
@@ -80,9 +80,9 @@ namespace Shared
             itemId = deserializer.ReadString();
             outlier = deserializer.ReadBoolean();
             selectedForDeletion = deserializer.ReadBoolean();
-            // The stored time is read only to advance the stream and is discarded, so the
-            // deserialized time stays at the epoch.
-            deserializer.ReadLong();
+            // The stored time is restored from its ticks.
+            var ticks = deserializer.ReadLong();
+            if (ticks >= 0) { cUpdateTime = new DateTime(ticks, DateTimeKind.Utc); }
         }
     }
 }
