@@ -293,6 +293,7 @@ namespace Shared
 		public void RestoreState (IDeserializer deserializer)
 		{
 			userType = deserializer.ReadEnum<LifecycleUserType> ();
+			transactionModelInspector = userType == LifecycleUserType.Operator ? (ITransactionModelInspectorBase) operatorTransactionModelInspector : customerTransactionModelInspector;
 
 			var initialized = deserializer.ReadBoolean ();
 			if (initialized) {
