@@ -103,6 +103,7 @@ namespace Java.Util
         public string Language { get; }
         public string Country { get; }
         public static Locale English { get; } = new Locale("en");
+        public static Locale Us { get; } = new Locale("en", "US");
         static Locale def = new Locale(System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName);
         public static Locale Default { get => def; set => def = value; }
         public override string ToString() => Country.Length > 0 ? Language + "_" + Country : Language;

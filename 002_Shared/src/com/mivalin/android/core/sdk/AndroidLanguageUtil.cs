@@ -98,7 +98,7 @@ namespace com.mivalin.android.core.sdk
         private Locale getCurrencyLocale(string culture)
         {
             // Uses the first and last dash-separated parts, so "sr-Latn-RS" gives language "sr"
-            // and country "RS". A culture with no dash falls back to Locale.English.
+            // and country "RS". A culture with no dash falls back to Locale.Us.
             var cultureSplit = culture.Split("-");
             if (cultureSplit.Length >= 2)
             {
@@ -106,7 +106,7 @@ namespace com.mivalin.android.core.sdk
                 var readCurrencyCultureCountry = cultureSplit[cultureSplit.Length - 1];
                 return new Locale(readCurrencyCulture, readCurrencyCultureCountry);
             }
-            return Locale.English;
+            return Locale.Us;
         }
 
     }
