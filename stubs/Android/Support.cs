@@ -47,6 +47,8 @@ namespace Android.Support.V7.Widget
             public void NotifyItemChanged(int position) => Each(r => r.Rebind(position));
             public void NotifyItemInserted(int position) => Each(r => r.Populate());
             public void NotifyItemRemoved(int position) => Each(r => r.Populate());
+            public void NotifyItemRangeInserted(int positionStart, int itemCount) => Each(r => r.Populate());
+            public void NotifyItemRangeRemoved(int positionStart, int itemCount) => Each(r => r.Populate());
             public void NotifyItemRangeChanged(int positionStart, int itemCount) => Each(r => { for (int i = 0; i < itemCount; i++) r.Rebind(positionStart + i); });
         }
 

@@ -54,8 +54,18 @@ namespace com.mivalin.android.core.sdk
 
         void itemChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // Only events with OldItems, such as replace or remove, refresh rows; pure additions
-            // rely on the items setter.
+            // Additions and removals are notified by position; other events with OldItems, such as
+            // replace, refresh rows.
+            if (e.Action == NotifyCollectionChangedAction.Add)
+            {
+                NotifyItemRangeInserted(e.NewStartingIndex, e.NewItems.Count);
+                return;
+            }
+            if (e.Action == NotifyCollectionChangedAction.Remove)
+            {
+                NotifyItemRangeRemoved(e.OldStartingIndex, e.OldItems.Count);
+                return;
+            }
             if (e.OldItems == null)
             {
                 return;
@@ -65,7 +75,7 @@ namespace com.mivalin.android.core.sdk
             {
                 var bluetoothDevice = item as SmartBluetoothDevice;
                 
-                // For a removed item IndexOf gives -1.
+                // A replaced item is found again by address equality.
                 NotifyItemChanged(items.IndexOf(bluetoothDevice));
             }
         }
