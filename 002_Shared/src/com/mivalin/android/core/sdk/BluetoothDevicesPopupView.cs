@@ -99,10 +99,18 @@ namespace com.mivalin.android.core.sdk
 
             // dismiss handling
             Action dismissAction = null;
+            Action dismissDialog = null;
+            bool dismissed = false;
             // Declared first and assigned after so the dismiss invoker and the dismiss listener
             // share one delegate.
             dismissAction = () =>
             {
+                if (dismissed)
+                {
+                    return;
+                }
+                dismissed = true;
+
                 modelInspector.Title.UnregisterObserver(titleObserver);
                 modelInspector.Subtitle.UnregisterObserver(subtitleObserver);
                 modelInspector.IsBluetoothDisabled.UnregisterObserver(bluetoothDisabledObserver);
@@ -115,9 +123,13 @@ namespace com.mivalin.android.core.sdk
                 onDismiss?.Invoke();
             };
 
-            // The caller gets a way to run the cleanup without the dialog; it can then also run
-            // again from the dismiss listener.
-            dismissInvoker?.Invoke(() => dismissAction?.Invoke());
+            // The caller gets a way to run the cleanup and close the dialog; the cleanup runs only
+            // once.
+            dismissInvoker?.Invoke(() =>
+            {
+                dismissAction?.Invoke();
+                act.RunOnUiThread(() => dismissDialog?.Invoke());
+            });
 
             var dismissListener = new DialogOnDismissListener(dismissAction);
 
@@ -127,6 +139,7 @@ namespace com.mivalin.android.core.sdk
                 dialog.SetOnDismissListener(dismissListener);
                 dialog.SetCanceledOnTouchOutside(false);
                 cancelButton.SetOnClickListener(new OnClickListener(() => dialog.Dismiss()));
+                dismissDialog = () => dialog.Dismiss();
 
                 dialog.Window.SetBackgroundDrawable(new ColorDrawable(Color.Transparent));
                 contentView.LayoutDirection = Android.Views.LayoutDirection.Locale;
@@ -135,7 +148,7 @@ namespace com.mivalin.android.core.sdk
 
                 // The activity may finish between scheduling and running on the UI thread; showing
                 // then would fail.
-                if (!act.IsFinishing)
+                if (!act.IsFinishing && !dismissed)
                 {
                     dialog.Show();
                 }
