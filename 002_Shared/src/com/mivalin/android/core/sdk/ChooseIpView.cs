@@ -58,7 +58,7 @@ namespace com.mivalin.android.core.sdk
                 approveButton.SetOnClickListener(new OnClickListener(() =>
                 {
                     var textAddress = ipEditText.Text.Split(":");
-                    if (textAddress.Length == 2)
+                    if (textAddress.Length == 2 && !string.IsNullOrEmpty(textAddress[0]) && !string.IsNullOrEmpty(textAddress[1]))
                     {
                         var ip = textAddress[0];
                         // A port part that fails to parse leaves port at 0 and is still passed on.
