@@ -35,12 +35,13 @@ namespace com.mivalin.android.core.sdk
         public void show(bool needsToApprove, Action onToggleChanged, Action<bool> completion)
         {
             // The progress HUD is shown at once and hidden in eulaLoadingFinished, which only the
-            // web view load triggers.
+            // web view load triggers, or hidden here when no usable activity is available.
             HUD.Instance.Show("");
 
             activity = SmartResolver.GetInstance<ITopActivity>().getTopActivity();
             if (activity == null || activity.IsFinishing)
             {
+                HUD.Instance.Hide();
                 return;
             }
 
@@ -217,10 +218,9 @@ namespace com.mivalin.android.core.sdk
             Rect displayRectangle = new Rect();
             activity.Window.DecorView.GetWindowVisibleDisplayFrame(displayRectangle);
 
-            // Dimensions are divided by density, so these values are in dp while the other terms
-            // are in pixels.
-            float titleTopHeightPixels = activity.Resources.GetDimension(Resource.Dimension.eulaTopHeight) / activity.Resources.DisplayMetrics.Density;
-            float bottomButtonsHeightPixels = activity.Resources.GetDimension(Resource.Dimension.eulaBottomButtonsHeight) / activity.Resources.DisplayMetrics.Density;
+            // Dimensions are read in pixels, like the other terms.
+            float titleTopHeightPixels = activity.Resources.GetDimension(Resource.Dimension.eulaTopHeight);
+            float bottomButtonsHeightPixels = activity.Resources.GetDimension(Resource.Dimension.eulaBottomButtonsHeight);
             // The dialog takes 90% of the visible frame; the web view gets the rest after the
             // header, the buttons and a 58 dp margin.
             float maxHeight = displayRectangle.Height() * 0.9f;
