@@ -12,7 +12,7 @@ using Exception = System.Exception;
 namespace com.mivalin.android.core.sdk
 {
     /// <summary>
-    /// Header bar with back, title and menu slots. Views are inflated on every attach, so delegates
+    /// Header bar with back, title and menu slots. Views are bound on every attach, so delegates
     /// must be set before the view is attached to a window.
     /// </summary>
     public class HeaderView : Android.Widget.RelativeLayout
@@ -85,9 +85,11 @@ namespace com.mivalin.android.core.sdk
 
         private void init()
         {
-            // Attaches the layout to this view, so every re-attach inflates another copy into the
-            // same parent.
-            this.container = LayoutInflater.From(this.Context).Inflate(Resource.Layout.header_layout, this, true) as ConstraintLayout;
+            // Attaches the layout to this view once; later re-attaches reuse the inflated copy.
+            if(this.menuLayout == null)
+            {
+                this.container = LayoutInflater.From(this.Context).Inflate(Resource.Layout.header_layout, this, true) as ConstraintLayout;
+            }
 
             this.menuLayout = this.FindViewById<ConstraintLayout>(Resource.Id.menuLayout);
             this.menuImage = this.FindViewById<ImageView>(Resource.Id.headerMenuImage);
@@ -207,6 +209,7 @@ namespace com.mivalin.android.core.sdk
                 this.backLayout.Visibility = ViewStates.Gone;
                 return;
             }
+            this.backLayout.Visibility = ViewStates.Visible;
 
             if(this.viewDelegate.GetBackButtonViewType() == HeaderViewType.IMAGE)
             {
@@ -248,6 +251,7 @@ namespace com.mivalin.android.core.sdk
                 this.menuLayout.Visibility = ViewStates.Gone;
                 return;
             }
+            this.menuLayout.Visibility = ViewStates.Visible;
             
             // Drawable names are looked up lower-cased, so the delegate may return a name in any
             // case.
