@@ -49,8 +49,8 @@ namespace com.mivalin.android.core.sdk
         }
 
         /// <summary>
-        /// Appending stops at the first item already present, so later items in the batch are not
-        /// added, and the list is refreshed either way.
+        /// Items already present are skipped, later items in the batch are still added, and the
+        /// list is refreshed either way.
         /// </summary>
         public void AddItems(List<ItemErrorDto> items)
         {
@@ -58,7 +58,7 @@ namespace com.mivalin.android.core.sdk
             {
                 if (mDataSource.Contains(item))
                 {
-                    break;
+                    continue;
                 }
 
                 mDataSource.Add(item);
