@@ -225,8 +225,8 @@ namespace com.mivalin.android.core.sdk
                     }
             }
 
-            // Components without a case, or SwitchScanner with its flag off, return null.
-            return row;
+            // Components without a case, or SwitchScanner with its flag off, get an empty view.
+            return row ?? new View(parent.Context);
         }
 
         private View generateTransactionCell(ViewGroup parent)
