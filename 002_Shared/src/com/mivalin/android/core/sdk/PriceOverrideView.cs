@@ -70,7 +70,7 @@ namespace com.mivalin.android.core.sdk
                     decimal parsedPrice = SmartCurrency.SmartDecimalParse(newPriceValueEditText.Text);
                     if (parsedPrice > 0)
                     {
-                        
+                        didConfirm = true;
                         approveAction(item, Convert.ToDouble(parsedPrice));
                     }
                     dialog.Dismiss();
@@ -78,9 +78,13 @@ namespace com.mivalin.android.core.sdk
                 cancelButton.SetOnClickListener(new OnClickListener(() => { dialog.Dismiss(); }));
                 dialog.SetCanceledOnTouchOutside(false);
                 // SetOnDismissListener keeps only the last listener set, so this one replaces the
-                // earlier listener and the scanner resumes on every dismissal.
+                // earlier listener; it resumes the scanner and reports the outcome on every dismissal.
                 dialog.SetOnDismissListener(new DialogOnDismissListener(() =>
-                    SmartResolver.GetInstance<IScannerManager>().Resume(false)));
+                {
+                    SmartResolver.GetInstance<IScannerManager>().Resume(false);
+                    onDismiss?.Invoke(didConfirm);
+                    didConfirm = false;
+                }));
                 dialog.Window.SetBackgroundDrawable(new ColorDrawable(Color.Transparent));
                 contentView.LayoutDirection = LayoutDirection.Locale;
                 dialog.SetView(contentView);
