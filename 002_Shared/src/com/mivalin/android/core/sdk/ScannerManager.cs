@@ -23,6 +23,7 @@ namespace com.mivalin.android.core.sdk
         private RelativeLayout scannerView;
         private RelativeLayout scannerContainer;
         private ScanAnimation scanAnimation;
+        private System.Threading.CancellationTokenSource delayCancellation;
 
 
         public ScannerManager(IScanner scanner) : base(scanner)
@@ -40,12 +41,18 @@ namespace com.mivalin.android.core.sdk
             if (delayScanner && scanner.shouldDelay())
             {
                 SetupInitializationView();
+                delayCancellation = delayCancellation ?? new System.Threading.CancellationTokenSource();
+                var token = delayCancellation.Token;
                 System.Threading.Tasks.Task.Delay(TimeSpan.FromSeconds(3)).ContinueWith(delegate
                 {
                     // The delay finishes off the UI thread, so the view work is posted back to the
                     // layout.
                     scanLayout.Post(() =>
                     {
+                        if (token.IsCancellationRequested)
+                        {
+                            return;
+                        }
                         scannerInitializingViewAssociator?.Remove();
                         if (scanLayout != null)
                         {
@@ -64,6 +71,8 @@ namespace com.mivalin.android.core.sdk
         {
             // Base cleanup runs first, then the views this class added are removed.
             base.Remove();
+            delayCancellation?.Cancel();
+            delayCancellation = null;
             scannerInitializingViewAssociator?.Remove();
             manualBarcodeButton?.Remove();
             manualBarcodeButton = null;
