@@ -157,10 +157,10 @@ namespace com.mivalin.android.core.sdk
                     else
                     {
                         // If the user opted out through the DONT_RATE preference, the method
-                        // returns without calling onDismiss, so callers waiting on it are never
-                        // notified.
+                        // calls onDismiss and returns without showing the rating.
                         if(!global::Android.App.Application.Context.GetSharedPreferences("DONT_RATE", 0).GetBoolean("show", true))
                         {
+                            onDismiss?.Invoke();
                             return;
                         }
 
