@@ -94,6 +94,7 @@ namespace com.mivalin.android.core.sdk
         {
             this.resumed = true;
             this.completed = false;
+            this.allowCompleteSwipe = false;
             ResetButton();
         }
 
@@ -120,6 +121,7 @@ namespace com.mivalin.android.core.sdk
             this.allowCompleteSwipe = this.listener?.onInterceptSwipeComplete(this) ?? false;
             if (allowCompleteSwipe)
             {
+                completed = true;
                 listener?.onSwipeComplete(this);
             } else if (!completed)
             {
@@ -235,6 +237,17 @@ namespace com.mivalin.android.core.sdk
                         return true;
                     }
 
+                    return false;
+                case MotionEventActions.Cancel:
+                    isTouching = false;
+                    if (!completed)
+                    {
+                        if (!allowCompleteSwipe)
+                        {
+                            ResetButton();
+                        }
+                        listener?.onSwipeCanceled(this);
+                    }
                     return false;
                 default:
                     return false;
