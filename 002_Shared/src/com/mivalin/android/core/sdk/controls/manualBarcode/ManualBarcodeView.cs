@@ -430,8 +430,8 @@ namespace com.mivalin.android.core.sdk.controls.manualBarcode
         }
 
         /// <summary>
-        /// Case-insensitive contains filter; results are written into the adapter's shared
-        /// suggestions list as well as returned.
+        /// Case-insensitive contains filter; each pass builds a new list that becomes the adapter's
+        /// suggestions and is returned.
         /// </summary>
         class ContainsFilter : Filter
         {
@@ -452,13 +452,14 @@ namespace com.mivalin.android.core.sdk.controls.manualBarcode
 
             protected override FilterResults PerformFiltering(Java.Lang.ICharSequence constraint)
             {
-                // Cleared at the start, so a null constraint leaves no suggestions and an empty
-                // result.
-                adapter.suggestions.Clear();
+                // Starts from an empty list, so a null constraint leaves no suggestions and an
+                // empty result.
+                var matches = new List<string>();
                 FilterResults filterResults = new FilterResults();
                 
                 if (constraint == null)
                 {
+                    adapter.suggestions = matches;
                     return filterResults;
                 }
 
@@ -470,13 +471,15 @@ namespace com.mivalin.android.core.sdk.controls.manualBarcode
                     // can show.
                     if (item.ToLower().Contains(constraintString))
                     {
-                        adapter.suggestions.Add(item);
+                        matches.Add(item);
                     }
                 }
 
-                filterResults.Values = new JavaObjectWrapper<List<string>> { Obj = adapter.suggestions };
+                adapter.suggestions = matches;
+
+                filterResults.Values = new JavaObjectWrapper<List<string>> { Obj = matches };
                 
-                filterResults.Count = adapter.suggestions.Count;
+                filterResults.Count = matches.Count;
 
                 return filterResults;
             }
