@@ -120,9 +120,12 @@ namespace com.mivalin.Sampling.core
 			ItemWeightSignatureHeader newlyAddedWeightSignature = new ItemWeightSignatureHeader();
 			// Samples without a samplerId never match, so anonymous samples cannot make an item
 			// appear in the history.
+			// Nothing is added if the list was never loaded or was cleared, because
+			// _weightSignatures is then null.
 			if (selectedWeightSignatureModelInspector.Samples.Find((sample) => sample.samplerId.HasValue && sample.samplerId == selectedWeightSignatureOperatorId) != null
 			    && !string.IsNullOrEmpty(selectedWeightSignatureModelInspector.itemId)
-			    && !string.IsNullOrEmpty(selectedWeightSignatureModelInspector.ItemDescription))
+			    && !string.IsNullOrEmpty(selectedWeightSignatureModelInspector.ItemDescription)
+			    && _weightSignatures != null)
 			{
 				newlyAddedWeightSignature.id = selectedWeightSignatureModelInspector.itemId;
 				newlyAddedWeightSignature.barcode = selectedWeightSignatureModelInspector.itemBarcode;
@@ -130,8 +133,6 @@ namespace com.mivalin.Sampling.core
 				newlyAddedWeightSignature.stdDev = selectedWeightSignatureModelInspector.STD;
 				newlyAddedWeightSignature.avgWeight = selectedWeightSignatureModelInspector.AverageWeight;
 				newlyAddedWeightSignature.validSamplesCount = selectedWeightSignatureModelInspector.NumberOfSamples;
-				// This throws if the list was never loaded or was cleared, because
-				// _weightSignatures is then null.
 				_weightSignatures.Insert(0, newlyAddedWeightSignature);
 				weightSignatures = _weightSignatures;
 			}
