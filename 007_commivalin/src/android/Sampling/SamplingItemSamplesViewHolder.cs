@@ -44,6 +44,7 @@ namespace com.mivalin.android.Sampling
             this.sampleTextView = itemView.FindViewById<TextView>(Resource.Id.sampleTextView);
             this.outlierImageView = itemView.FindViewById<ImageView>(Resource.Id.outlierImageView);
             this.clickListener = clickListener;
+            itemView.SetOnClickListener(this);
 
             FontsManager.Instance.overrideFont(this.sampleTextView, true);
 
