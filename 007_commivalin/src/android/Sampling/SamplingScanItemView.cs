@@ -317,7 +317,8 @@ namespace com.mivalin.android.Sampling
                 if (scannedItemView.Visibility != ViewStates.Gone)
                     scannedItemView.Visibility = ViewStates.Gone;
 
-                if (coordinatorLayout.Visibility != ViewStates.Gone)
+                bool hasRecentSamples = recentSamples != null && recentSamples.Count > 0;
+                if (!hasRecentSamples && coordinatorLayout.Visibility != ViewStates.Gone)
                     coordinatorLayout.Visibility = ViewStates.Gone;
 
                 if (appBar.Visibility != ViewStates.Visible)
