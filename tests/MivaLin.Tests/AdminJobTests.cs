@@ -108,6 +108,10 @@ namespace MivaLin.Tests
             AndroidHost.Type("searchTextEdit", "999999");
             Assert.Null(AndroidHost.Find("orderIdTextView"));
             Assert.Equal("No orders found", Text("emptyListTextView"));
+            AndroidHost.Type("searchTextEdit", "0123456789".First(c => !order.Contains(c)).ToString());
+            Assert.Null(AndroidHost.Find("orderIdTextView"));
+            AndroidHost.Type("searchTextEdit", order.Substring(0, 1)); // other text of the same length: the list widens again
+            Assert.Equal(order, Text("orderIdTextView"));
             AndroidHost.Type("searchTextEdit", order);
             AndroidHost.Tap("orderIdTextView");
             Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is AdminOrderPageView), AndroidHost.Dump());

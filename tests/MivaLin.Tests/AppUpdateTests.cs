@@ -51,6 +51,23 @@ namespace MivaLin.Tests
             Assert.True(updated);
             Assert.Equal(new[] { "/services/v4/maintenance/version/search" }, requests.Paths);
             Assert.Single(AndroidHost.ExternalIntents, i => i.Action == Intent.ActionInstallPackage);
+
+            // Inside the window the job works on while the check runs, and is finished, not retried, once the package went to the installer.
+            try
+            {
+                var now = DateTime.UtcNow;
+                Environment.SetEnvironmentVariable("TZ", $"Etc/GMT{(now.Hour - (now.Minute < 30 ? 3 : 2) + 36) % 24 - 12:+0;-0}");
+                TimeZoneInfo.ClearCachedData();
+                var log = new List<string>();
+                var output = AndroidHost.Output;
+                AndroidHost.Output = s => { lock (log) log.Add(s); output?.Invoke(s); };
+                ((JobScheduler)AndroidHost.Application.GetSystemService(Context.JobSchedulerService)).Schedule(new JobInfo.Builder(1, new ComponentName(AndroidHost.Application, Java.Lang.Class.FromType(typeof(AppUpdateJobService)))).SetPeriodic(3600000).Build());
+                Assert.True(AndroidHost.RunUntil(() => { lock (log) return log.Any(s => s.Contains("job 1 finished")); }));
+                AndroidHost.Output = output;
+                Assert.Contains(log, s => s.Contains("job 1 ran") && s.EndsWith("works on"));
+                Assert.DoesNotContain(log, s => s.Contains("reschedule"));
+            }
+            finally { Environment.SetEnvironmentVariable("TZ", tz); TimeZoneInfo.ClearCachedData(); }
         }
 
         // The paths of the HTTP requests the app sends while it lives.

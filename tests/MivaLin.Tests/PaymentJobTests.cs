@@ -195,8 +195,13 @@ namespace MivaLin.Tests
             AndroidHost.Tap("My orders");
             Until(() => AndroidHost.Find("historicalTransactionId") != null);
             Assert.Equal(paid.ToString(), Text("historicalTransactionId"));
-            AndroidHost.Tap("viewHistoricalTransactionBtn");
-            Until(() => ((com.mivalin.android.core.Views.Image.ScaleImageView)AndroidHost.Find("invoicepdfview"))?.RawImage?.Length > 0);
+            using (var requests = new AppUpdateTests.Requests())
+            {
+                AndroidHost.Tap("viewHistoricalTransactionBtn");
+                Until(() => ((com.mivalin.android.core.Views.Image.ScaleImageView)AndroidHost.Find("invoicepdfview"))?.RawImage?.Length > 0);
+                // The switch starts on the retailer's invoice, and the first image asked for is that one.
+                Assert.EndsWith("/metro/invoiceImg", requests.Paths.First(p => p.EndsWith("invoiceImg")));
+            }
             int intents = AndroidHost.ExternalIntents.Count;
             AndroidHost.Tap("Share");
             Until(() => AndroidHost.ExternalIntents.Count > intents);

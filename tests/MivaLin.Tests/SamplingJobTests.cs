@@ -1,4 +1,5 @@
 using System.Net.Http;
+using System.Text.Json.Nodes;
 using Android.App;
 using com.mivalin.android.core;
 using com.mivalin.android.devices.scale.bluetooth;
@@ -126,6 +127,32 @@ namespace MivaLin.Tests
             AndroidHost.Scan("CART0003", "qr");
             Assert.Equal("Basket", Text("itemDecriptionTextView"));
             Assert.Equal("Samples 1", Text("samplesTextView"));
+        }
+    }
+
+    // A backend without the sampler's history: the list of recent samples never loads.
+    public class NoSamplerHistoryServer : ServerFixture { public NoSamplerHistoryServer() : base(OneStoreServer.Data(d => d["missingRoutes"] = new JsonArray("/services/v4/samplerhistory"))) { } }
+
+    [Collection("AdminJobs")]
+    public class SamplingWithoutHistoryTests : IClassFixture<NoSamplerHistoryServer>
+    {
+        readonly NoSamplerHistoryServer server;
+        public SamplingWithoutHistoryTests(NoSamplerHistoryServer server) { this.server = server; }
+
+        [Fact]
+        public void J26_WithoutTheHistoryASampleIsAddedAndBackReturnsToTheScan()
+        {
+            Start(server);
+            Login("3333");
+            AndroidHost.Tap("samplingOptionManualButton");
+            AndroidHost.Scan("7290000000022");
+            AndroidHost.Tap("scannedItemView");
+            AndroidHost.Tap("doneButton");
+            AndroidHost.Type("addSampleEditText", "0.760");
+            AndroidHost.Tap("addSampleButton");
+            Assert.True(AndroidHost.RunUntil(() => Text("samplesTextView") == "1"), AndroidHost.Dump());
+            AndroidHost.Back();
+            Assert.IsType<SamplingScanItemView>(AndroidHost.TopActivity);
         }
     }
 }

@@ -26,6 +26,7 @@ namespace MivaLin.Tests
         static readonly string ServerDll = typeof(ServerFixture).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "ServerDll").Value;
 
         // An older backend: the v4 sign-in, mobile configuration and order lookup are not found, and its EULA must be approved.
+        // Its configuration names a weight unit and a cart type the app doesn't know.
         class OldServer : ServerFixture
         {
             public OldServer() : base(Data()) { }
@@ -33,6 +34,8 @@ namespace MivaLin.Tests
             {
                 var d = JsonNode.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(ServerDll), "data.json")));
                 d["eulaRequired"] = true;
+                d["config"]["weightUOM"] = "Oz";
+                d["config"]["supportedCartTypes"] = new JsonArray("BASKET", "CRATE");
                 d["missingRoutes"] = new JsonArray(new[] { "customer/signin", "mobile/configuration", "configuration/mobile", "order/lookup" }.Select(r => (JsonNode)("/services/v4/" + r)).ToArray());
                 var file = Path.Combine(Path.GetTempPath(), "mivalin-old-" + Guid.NewGuid().ToString("N") + ".json");
                 File.WriteAllText(file, d.ToJsonString());
@@ -94,6 +97,8 @@ namespace MivaLin.Tests
             Assert.True(AndroidHost.RunUntil(() => AndroidHost.Find("eulaCloseBtn") != null), AndroidHost.Dump());
             Before(requests.Paths, "/services/v4/customer/signin", "/services/v3/customer/signin");
             Assert.Null(AndroidHost.Find("chkState")); // the build changes no EULA language
+            // The page fills the 1920 px screen at density 2 but the title (64 dp), the buttons (56 dp) and the margins (58 px).
+            Assert.Equal(1372, AndroidHost.Find("webViewContainer").LayoutParameters.Height);
             AndroidHost.Tap("eulaCloseBtn");
             Until<ScanCartView>();
             var paths = requests.Paths;
