@@ -9,7 +9,7 @@ using Xunit;
 
 namespace MivaLin.Tests
 {
-    // Issue 15, J18-J25: the operator's side from the menu's admin prompt, as the host drives it, against the server stand-in.
+    // The operator's side from the menu's admin prompt, as the host drives it, against the server stand-in.
     [Collection("AdminJobs")]
     public class AdminJobTests : IClassFixture<ServerFixture>
     {
@@ -33,7 +33,7 @@ namespace MivaLin.Tests
         internal static string Text(string id) => (AndroidHost.Find(id) as Android.Widget.TextView)?.Text;
 
         [Fact]
-        public void J18_AdminLoginRefusesWrongAndDisabledAndEmptyThenEntersByRoleAndLogsOut()
+        public void AdminLoginRefusesWrongAndDisabledAndEmptyThenEntersByRoleAndLogsOut()
         {
             Start(server);
             Login("9999");
@@ -58,7 +58,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J19_StoresAreListedSearchedAndPickedAndBackSignsOut()
+        public void StoresAreListedSearchedAndPickedAndBackSignsOut()
         {
             Start(server);
             Login("2222");
@@ -76,7 +76,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J20_OrderListFiltersByStatusAndCartSearchesByIdAndARowOpensTheOrder()
+        public void OrderListFiltersByStatusAndCartSearchesByIdAndARowOpensTheOrder()
         {
             Start(server);
             AndroidHost.Scan("CART0002");
@@ -131,7 +131,7 @@ namespace MivaLin.Tests
             {
                 AndroidHost.Tap("checkoutButton");
                 AndroidHost.Scan("WAVE0001", "qr");
-                Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is UnApprovedInterventionsView), AndroidHost.Dump());   // J10: waiting for staff
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is UnApprovedInterventionsView), AndroidHost.Dump());   // waiting for staff
             }
             AndroidHost.Tap("menuLayout");
             var row = Enumerable.Range(1, 5).Select(n => Text("titleTextView#" + n)).First(t => t?.StartsWith("Order ") == true);
@@ -144,7 +144,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J24_WavesListABoxReadsItsLiveWeightRebootsAndResets()
+        public void WavesListABoxReadsItsLiveWeightRebootsAndResets()
         {
             Start(server);
             Login("1111");
@@ -181,7 +181,7 @@ namespace MivaLin.Tests
         readonly ServerFixture server;
         public AdminOrderPageTests(ServerFixture server) { this.server = server; }
         [Fact]
-        public void J21_OrderPageTabsRescanSwapDeviceAndOverrideWithAReason()
+        public void OrderPageTabsRescanSwapDeviceAndOverrideWithAReason()
         {
             var order = AdminJobTests.OpenOrder(server);
             Assert.Equal(order, AdminJobTests.Text("orderIdTextView"));
@@ -228,7 +228,7 @@ namespace MivaLin.Tests
         public AdminLookupTests(ServerFixture server) { this.server = server; }
 
         [Fact]
-        public void J21_AStoreWhoseAdminActionIsEditLooksTheOrderUp()
+        public void AStoreWhoseAdminActionIsEditLooksTheOrderUp()
         {
             var order = AdminJobTests.OpenOrder(server, cart: "CART0101", store: "WelviTec North");
             Assert.Equal(order, AdminJobTests.Text("orderIdTextView"));
@@ -243,7 +243,7 @@ namespace MivaLin.Tests
         readonly ServerFixture server;
         public AdminEditOrderTests(ServerFixture server) { this.server = server; }
         [Fact]
-        public void J22_EditOrderScansOverridesAPriceDeletesAddsACartAndLeavingReturnsToTheOrderPage()
+        public void EditOrderScansOverridesAPriceDeletesAddsACartAndLeavingReturnsToTheOrderPage()
         {
             AdminJobTests.OpenOrder(server);
             AndroidHost.Tap("Edit order");
@@ -279,7 +279,7 @@ namespace MivaLin.Tests
         readonly ServerFixture server;
         public AdminRemoveAllCartsTests(ServerFixture server) { this.server = server; }
         [Fact]
-        public void J17_EditingAnOrderRemoveAllTakesEveryCartOffAndLeavingNeedsOneAgain()
+        public void EditingAnOrderRemoveAllTakesEveryCartOffAndLeavingNeedsOneAgain()
         {
             AdminJobTests.OpenOrder(server);
             AndroidHost.Tap("Edit order");
@@ -299,7 +299,7 @@ namespace MivaLin.Tests
         readonly ServerFixture server;
         public AdminApproveTests(ServerFixture server) { this.server = server; }
         [Fact]
-        public void J23_AnOperatorApprovesTheAgeCheckAndTheShopperMovesOnToPayment()
+        public void AnOperatorApprovesTheAgeCheckAndTheShopperMovesOnToPayment()
         {
             AdminJobTests.OpenOrder(server, true);
             Assert.Equal("Validated", AdminJobTests.Text("orderStatusTextView"));
@@ -322,7 +322,7 @@ namespace MivaLin.Tests
         readonly ServerFixture server;
         public AdminRemoveTests(ServerFixture server) { this.server = server; }
         [Fact]
-        public void J23_AnOperatorRemovesTheFlaggedItem()
+        public void AnOperatorRemovesTheFlaggedItem()
         {
             AdminJobTests.OpenOrder(server, true);
             AndroidHost.Tap("Interventions");
@@ -350,7 +350,7 @@ namespace MivaLin.Tests
         readonly InactiveAdminServiceServer server;
         public AdminReleaseTests(InactiveAdminServiceServer server) { this.server = server; }
         [Fact]
-        public void J23_DecliningTheRemovalWhileTheAdminServiceIsInactiveReleasesTheOrder()
+        public void DecliningTheRemovalWhileTheAdminServiceIsInactiveReleasesTheOrder()
         {
             AdminJobTests.OpenOrder(server, true);
             AndroidHost.Tap("Interventions");
@@ -369,7 +369,7 @@ namespace MivaLin.Tests
         readonly ServerFixture server;
         public AdminUtilityTests(ServerFixture server) { this.server = server; }
         [Fact]
-        public void J25_LanguageAndChangePasswordRefusingMismatchAndWrongOldThenSigningInWithTheNewOneAndChangeServer()
+        public void LanguageAndChangePasswordRefusingMismatchAndWrongOldThenSigningInWithTheNewOneAndChangeServer()
         {
             AdminJobTests.Start(server);
             AdminJobTests.Login("1111");
@@ -430,7 +430,7 @@ namespace MivaLin.Tests
         public AdminOneStoreTests(OneStoreServer server) { this.server = server; }
 
         [Fact]
-        public void J19_ASingleStoreIsSkippedAndBackSignsOut()
+        public void ASingleStoreIsSkippedAndBackSignsOut()
         {
             AdminJobTests.Start(server);
             AdminJobTests.Login("1111");
@@ -450,7 +450,7 @@ namespace MivaLin.Tests
         public AdminOldAuthTests(OldAuthServer server) { this.server = server; }
 
         [Fact]
-        public void J18_WithoutV5AuthTheLoginFallsBackToBecomeAdmin()
+        public void WithoutV5AuthTheLoginFallsBackToBecomeAdmin()
         {
             AdminJobTests.Start(server);
             AdminJobTests.Login("1111");
@@ -469,7 +469,7 @@ namespace MivaLin.Tests
         public AdminDepartmentSaleTests(OldConfigServer server) { this.server = server; }
 
         [Fact]
-        public void J22_EditOwnBagsListsTheStoresBagsAndAddsOne()
+        public void EditOwnBagsListsTheStoresBagsAndAddsOne()
         {
             AdminJobTests.OpenOrder(server, cart: "CART0001");
             AndroidHost.Tap("Edit order");
@@ -485,7 +485,7 @@ namespace MivaLin.Tests
             Assert.Equal((count + 1).ToString(), AdminJobTests.Text("tvCartCounter"));
         }
         [Fact]
-        public void J22_EditOrderSellsByDepartmentWithAPrice()
+        public void EditOrderSellsByDepartmentWithAPrice()
         {
             AdminJobTests.OpenOrder(server);
             AndroidHost.Tap("Edit order");

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace MivaLin.Tests
 {
-    // Issue 17: the update job through the JobScheduler stand-in, and the update check as the job runs it.
+    // The update job through the JobScheduler stand-in, and the update check as the job runs it.
     public class AppUpdateTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture server;

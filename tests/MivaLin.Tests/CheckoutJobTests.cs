@@ -12,7 +12,7 @@ using Xunit;
 
 namespace MivaLin.Tests
 {
-    // Issue 13: the shopper's checkout jobs J7-J11 from the start, as the host drives them, each on a fresh server stand-in.
+    // The shopper's checkout jobs from the start, as the host drives them, each on a fresh server stand-in.
     public class CheckoutJobTests : IDisposable
     {
         // The seed data with the mobile configuration's own bags and split bill switched on.
@@ -61,7 +61,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J7CheckoutShowsTheTotalsTheWaveValidatesOneCartAtATime()
+        public void CheckoutShowsTheTotalsTheWaveValidatesOneCartAtATime()
         {
             Filled("CART0001", "7290000000015", "7290000000022");
             AndroidHost.Tap("menuLayout");
@@ -82,7 +82,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J7AWaveCodeOnTheScanScreenValidatesItemErrorsShowInTheirPopup()
+        public void AWaveCodeOnTheScanScreenValidatesItemErrorsShowInTheirPopup()
         {
             Filled("BASK0001", "7290000000015", "7290000000060");
             AndroidHost.Scan("2110000000001211", "datamatrix");
@@ -94,7 +94,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J8OwnBagsAreAddedAndRemovedThenDoneGoesOnToCheckout()
+        public void OwnBagsAreAddedAndRemovedThenDoneGoesOnToCheckout()
         {
             server = new FlagsServer();
             Filled("CART0001", "7290000000015");
@@ -115,7 +115,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J9AFailedWeighingOffersGuessesToAddOrRemoveRetryAndBack()
+        public void AFailedWeighingOffersGuessesToAddOrRemoveRetryAndBack()
         {
             Filled("CART0001", "7290000000015", "7290000000022");
             Post("/stub/box/weight?box=WAVE0001&grams=11830", null); // one milk more than scanned
@@ -143,7 +143,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J10TheWaitingScreenMovesOnOnceAnOperatorApproves()
+        public void TheWaitingScreenMovesOnOnceAnOperatorApproves()
         {
             Filled("CART0001", "7290000000046");
             AndroidHost.Tap("checkoutButton");
@@ -160,7 +160,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J11SplitTheBillDoneGoesToPaymentBackAsks()
+        public void SplitTheBillDoneGoesToPaymentBackAsks()
         {
             server = new FlagsServer();
             Filled("CART0001", "7290000000015", "7290000000022", "7290000000022");

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace MivaLin.Tests
 {
-    // Issue 7: every layout the code sets or inflates exists and inflates, and every view id the code reads is declared.
+    // Every layout the code sets or inflates exists and inflates, and every view id the code reads is declared.
     public class LayoutTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture server;

@@ -46,7 +46,7 @@ namespace MivaLin.Tests
         }
     }
 
-    // Issue 14, J12-J17: payment, receipt, history and the shopper menu, from the start as the host drives them, each on a fresh server stand-in.
+    // Payment, receipt, history and the shopper menu, from the start as the host drives them, each on a fresh server stand-in.
     public class PaymentJobTests : IDisposable
     {
         PaymentServer server;
@@ -88,7 +88,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J12_TwoCardOrCashOptionsGoToTheTowerSeveralOpenTheChoiceWhereCreditCardStaysOff()
+        public void TwoCardOrCashOptionsGoToTheTowerSeveralOpenTheChoiceWhereCreditCardStaysOff()
         {
             server = new PaymentServer(PaymentServer.WithPaymentOptions(new[] { "CreditCard", "Cashier", "PaymentTower" }, new[] { "CreditCard", "Cashier" }));
             Validated();
@@ -104,7 +104,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J13_CashierBagsAreAddedAndRemovedDonePostsTheOrderAndShowsItsBarcodeThenTheRatePopup()
+        public void CashierBagsAreAddedAndRemovedDonePostsTheOrderAndShowsItsBarcodeThenTheRatePopup()
         {
             server = new PaymentServer(rabbitPort: PaymentServer.BrokerPort()); // a removal settles no intervention: no order event moves the shopper
             Validated();
@@ -128,7 +128,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J14_TheTowerShowsTotalAndBarcodeItsScanLoadsTheTicketTheFinishScreenRatesAndGoesBack()
+        public void TheTowerShowsTotalAndBarcodeItsScanLoadsTheTicketTheFinishScreenRatesAndGoesBack()
         {
             server = new PaymentServer();
             Validated("CART0101", "WAVE0101"); // store 2 has one option, the tower
@@ -149,7 +149,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J15_OrderPaidOnTheBrokerShowsTheInvoiceAndFinishStartsANewOrder()
+        public void OrderPaidOnTheBrokerShowsTheInvoiceAndFinishStartsANewOrder()
         {
             server = new PaymentServer(rabbitPort: PaymentServer.BrokerPort());
             PostedAtCashier();
@@ -168,7 +168,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J15_OrderPushedOnTheBrokerMovesTheWaitingShopperToPayment()
+        public void OrderPushedOnTheBrokerMovesTheWaitingShopperToPayment()
         {
             server = new PaymentServer(rabbitPort: PaymentServer.BrokerPort());
             Validated(item: "7290000000046"); // beer: an age check the shopper waits on
@@ -182,7 +182,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J16_MyOrdersListsThePaidOrderARowOpensItsInvoiceAndShareHandsItOn()
+        public void MyOrdersListsThePaidOrderARowOpensItsInvoiceAndShareHandsItOn()
         {
             server = new PaymentServer(rabbitPort: PaymentServer.BrokerPort());
             PostedAtCashier();
@@ -210,7 +210,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J17_MenuAddsAndRemovesCartsSwitchesLanguageAndResetsTheOrder()
+        public void MenuAddsAndRemovesCartsSwitchesLanguageAndResetsTheOrder()
         {
             server = new PaymentServer();
             server.StartApp();
@@ -260,7 +260,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J17_OnPaymentTheMenuRatesTheExperienceAndStartsANewOrder()
+        public void OnPaymentTheMenuRatesTheExperienceAndStartsANewOrder()
         {
             server = new PaymentServer();
             PostedAtCashier();

@@ -9,7 +9,7 @@ using static MivaLin.Tests.AdminJobTests;
 
 namespace MivaLin.Tests
 {
-    // Issue 16, J26-J27: sampling as WelviTec registers it (no store step), from the login or the admin menu, as the host drives it.
+    // Sampling as WelviTec registers it (no store step), from the login or the admin menu, as the host drives it.
     [Collection("AdminJobs")]
     public class SamplingJobTests : IClassFixture<ServerFixture>
     {
@@ -19,7 +19,7 @@ namespace MivaLin.Tests
         static void Until(System.Func<bool> condition) => Assert.True(AndroidHost.RunUntil(condition), AndroidHost.Dump());
 
         [Fact]
-        public void J26_SamplerWeighsItemSamplesWithTheBluetoothScaleAndByHand()
+        public void SamplerWeighsItemSamplesWithTheBluetoothScaleAndByHand()
         {
             Start(server);
             Login("3333");
@@ -80,7 +80,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J26_ASampleIsTakenForAnUnknownProduct()
+        public void ASampleIsTakenForAnUnknownProduct()
         {
             Start(server);
             Login("3333");
@@ -97,7 +97,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J27_AdminRecordsANewCartsTareFromAWaveBox()
+        public void AdminRecordsANewCartsTareFromAWaveBox()
         {
             Start(server);
             Login("1111");
@@ -140,7 +140,7 @@ namespace MivaLin.Tests
         public SamplingWithoutHistoryTests(NoSamplerHistoryServer server) { this.server = server; }
 
         [Fact]
-        public void J26_WithoutTheHistoryASampleIsAddedAndBackReturnsToTheScan()
+        public void WithoutTheHistoryASampleIsAddedAndBackReturnsToTheScan()
         {
             Start(server);
             Login("3333");

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace MivaLin.Tests
 {
-    // Issue 12: the shopper's jobs J2-J6 from the start, as the host drives them (taps, scans, typing), each on a fresh server stand-in.
+    // The shopper's jobs from the start, as the host drives them (taps, scans, typing), each on a fresh server stand-in.
     public class ShopperJobTests : IDisposable
     {
         readonly ServerFixture server = new ServerFixture();
@@ -33,7 +33,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J2ScanningACartOpensAnOrderAnUnknownOrUsedCartIsRefused()
+        public void ScanningACartOpensAnOrderAnUnknownOrUsedCartIsRefused()
         {
             OnScanCart();
             AndroidHost.Scan("CART9999", "qr");
@@ -48,7 +48,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J3AnOrderCodeContinuesTheOrderOnThisDevice()
+        public void AnOrderCodeContinuesTheOrderOnThisDevice()
         {
             OnScanScreen();
             for (int i = 0; i < 3; i++) AndroidHost.Scan("7290000000053");
@@ -64,7 +64,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J4ScannedItemsListTheServersTotalsCouponUnknownAndLinkedItems()
+        public void ScannedItemsListTheServersTotalsCouponUnknownAndLinkedItems()
         {
             OnScanScreen();
             AndroidHost.Scan("7290000000015");
@@ -93,7 +93,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J5SwipeRemovesARowTheSpinnerSetsTheQuantity()
+        public void SwipeRemovesARowTheSpinnerSetsTheQuantity()
         {
             OnScanScreen();
             AndroidHost.Scan("7290000000015");
@@ -109,7 +109,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J6ATypedBarcodeIsAddedAnEmptyOneIsNot()
+        public void ATypedBarcodeIsAddedAnEmptyOneIsNot()
         {
             OnScanScreen();
             AndroidHost.Tap("ManualBarcodeButton");

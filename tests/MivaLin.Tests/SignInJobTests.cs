@@ -20,7 +20,7 @@ using Xunit;
 
 namespace MivaLin.Tests
 {
-    // Issue 12, J1 and J28: the splash screen's sign-in chain and the Settings screen, from the start as the host drives them.
+    // The splash screen's sign-in chain and the Settings screen, from the start as the host drives them.
     public class SignInJobTests : IDisposable
     {
         static readonly string ServerDll = typeof(ServerFixture).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "ServerDll").Value;
@@ -87,7 +87,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J1_AnOlderServerIsSignedInThroughTheFallbacksTheEulaFirstAndADeviceWithAnOrderReturnsToIt()
+        public void AnOlderServerIsSignedInThroughTheFallbacksTheEulaFirstAndADeviceWithAnOrderReturnsToIt()
         {
             server = new OldServer();
             using var requests = new AppUpdateTests.Requests();
@@ -119,7 +119,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J1_AServerOutOfReachGivesTryAgainAndTheRetrySignsInOnceItIsUp()
+        public void AServerOutOfReachGivesTryAgainAndTheRetrySignsInOnceItIsUp()
         {
             // A free loopback port where no server listens yet.
             var l = new TcpListener(IPAddress.Loopback, 0); l.Start();
@@ -145,7 +145,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J1_ThePubSubQueueOfTheDeviceIsOpenWhenTheConfigurationNamesABroker()
+        public void ThePubSubQueueOfTheDeviceIsOpenWhenTheConfigurationNamesABroker()
         {
             server = new BrokerServer();
             server.StartApp();
@@ -161,7 +161,7 @@ namespace MivaLin.Tests
         }
 
         [Fact]
-        public void J28_AnAddressShorterThanFourCharactersBecomesTheCodesLocalAddress()
+        public void AnAddressShorterThanFourCharactersBecomesTheCodesLocalAddress()
         {
             // The app's own proxy setting points at a listener here, which records the request line and answers nothing:
             // the address the app would use is seen, and nothing beyond this machine is called.

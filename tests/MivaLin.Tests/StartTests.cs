@@ -4,7 +4,7 @@ using Xunit;
 
 namespace MivaLin.Tests
 {
-    // Issue 9: the start chain runs for real, from MainApplication to the splash screen's sign-in against the server.
+    // The start chain runs for real, from MainApplication to the splash screen's sign-in against the server.
     public class StartTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture server;
