@@ -1,145 +1,48 @@
-using Android.Graphics;
-using System;
-using System.Collections.Generic;
-using System.Text.RegularExpressions;
-
 namespace Shared.MivaLin.Views.Converters
 {
-	/// <summary>
-	/// Formats free-typed weight text as digits, at most one decimal part and a trailing unit
-	/// postfix, for example "1,2345" with postfix "kg" becomes "1.234 kg" when the separator is
-	/// ".".
-	/// </summary>
-	public class PostfixWeightStringFormatter : BaseWeightStringFormatter
+	public class WeightConverter
 	{
-		private string numberDecimalSeparator = "";
-
-		private int maxCharacters;
-		protected string postfix;
-
-
-		public PostfixWeightStringFormatter(int maxCharacters, string postfix)
+		/// <summary>
+		/// Values are grams unless valueUom says otherwise. Any unit other than Gr is treated as
+		/// thousandths-based, e.g. 1500 Gr shown as Kg gives 1.5.
+		/// </summary>
+		public double ConvertForDisplay(double value, UnitOfMeasure cunfigUom, UnitOfMeasure valueUom = UnitOfMeasure.Gr)
 		{
-			this.postfix = postfix;
-			this.maxCharacters = maxCharacters;
-			var uom = UnitOfMeasureUtils.GetUnitOfMeasure();
-			// Gram input is whole numbers only, so the separator is empty and every "." or "," is
-			// removed below.
-			numberDecimalSeparator = uom != UnitOfMeasure.Gr ? SmartCurrency.GetNumberDecimalSeparator() : "";
-		}
 
-		protected override string reformatWeight(string weight)
-		{
-			if (weight == null || weight.Length == 0)
+			switch (valueUom)
 			{
-				return weight;
-			}
-
-			// The match drops the postfix's last character, so text whose final postfix letter was
-			// just deleted is still recognised and stripped.
-			var endsWithPostfix = weight.EndsWith(postfix.Substring(0, postfix.Length - 1),
-				StringComparison.Ordinal);
-
-			// The extra 1 accounts for the space that is put between number and postfix.
-			var indexToCut = weight.Length - postfix.Length - 1;
-			if (endsWithPostfix && indexToCut >= 0)
-			{
-				weight = weight.Substring(0, indexToCut);
-			}
-
-			// Both "." and "," map to the locale separator, so either key types a decimal point.
-			weight = weight.Replace(".", numberDecimalSeparator);
-			weight = weight.Replace(",", numberDecimalSeparator);
-
-			// Keeps only digits and the separator. With an empty separator the class is just
-			// digits.
-			weight = Regex.Replace(weight, "[^\\d" + numberDecimalSeparator + "]", "");
-
-			if (weight.Length == 0)
-			{
-				return weight;
-			}
-
-			if (!string.IsNullOrEmpty(numberDecimalSeparator))
-			{
-				// A lone separator becomes "0." so the field never starts with a bare point.
-				if (weight.Equals(numberDecimalSeparator))
-				{
-					weight = "0" + numberDecimalSeparator;
-				}
-				else if (weight.EndsWith(numberDecimalSeparator))
-				{
-					var split = weight.Split(numberDecimalSeparator);
-					// A trailing separator that is a second one (three split parts, e.g. "1.2.")
-					// is dropped, so only one decimal point can exist.
-					if (split.Length > 2)
+				case UnitOfMeasure.Gr:
+					switch (cunfigUom)
 					{
-						weight = weight.Remove(weight.Length - numberDecimalSeparator.Length);
+						case UnitOfMeasure.Gr:
+							return value;
+						default:
+							return value / 1000;
 					}
-				}
-				else if (weight.Contains(numberDecimalSeparator))
-				{
-					var indexOfPostfix = weight.LastIndexOf(numberDecimalSeparator);
-					// Cuts trailing digits until at most three remain after the last separator,
-					// e.g. "1.23456" becomes "1.234".
-					while (indexOfPostfix < weight.Length - 4)
+				default:
+					switch (cunfigUom)
 					{
-						weight = weight.Substring(0, weight.Length - 1);
+						case UnitOfMeasure.Gr:
+							return value * 1000;
+						default:
+							return value;
 					}
-				}
 			}
-
-			return weight + " " + postfix;
 		}
 
-		public override string unformat(string weight)
+		/// <summary>
+		/// Service values are grams, so a non-gram input is multiplied by 1000, e.g. 1.5 gives
+		/// 1500.
+		/// </summary>
+		public double ConvertForService(UnitOfMeasure uom, double value)
 		{
-			// Strips the postfix plus its leading space, so this expects text produced by
-			// reformatWeight.
-			if (weight.ToLower().Contains(postfix.ToLower()))
+			switch (uom)
 			{
-				weight = weight.Substring(0, weight.Length - postfix.Length - 1);
+				case UnitOfMeasure.Gr:
+					return value;
+				default:
+					return value * 1000;
 			}
-
-			// A trailing separator left over from editing is removed so the result parses as a
-			// number.
-			if (!string.IsNullOrEmpty(numberDecimalSeparator) && weight.EndsWith(numberDecimalSeparator))
-			{
-				weight = weight.Remove(weight.Length - numberDecimalSeparator.Length);
-			}
-
-			return weight;
 		}
-
-		protected override int getMaxCharacters()
-		{
-			return maxCharacters;
-		}
-	}
-
-	/// <summary>
-	/// Template for weight formatters: subclasses supply the reformatting and the length limit.
-	/// </summary>
-	public abstract class BaseWeightStringFormatter
-	{
-		public string format(string weight)
-		{
-			// Removes the last character and reformats until the text fits the limit, since
-			// reformatting adds the postfix.
-			while (weight.Length > getMaxCharacters())
-			{
-				weight = reformatWeight((weight).Substring(0, weight.Length - 1));
-			}
-			return reformatWeight(weight);
-		}
-
-		public virtual string unformat(string weight)
-		{
-			return weight;
-		}
-
-		protected abstract string reformatWeight(string weight);
-
-		protected abstract int getMaxCharacters();
 	}
 }
