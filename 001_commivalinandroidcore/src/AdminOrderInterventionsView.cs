@@ -87,7 +87,7 @@ namespace com.mivalin.android.core
             // rotations of the view.
             if (adapter == null)
             {
-                adapter = new InterventionsHorizontalAdapter(viewModel.ExecuteApproveIntervention, rg, viewModel.isInterventionEnabled());
+                adapter = new InterventionsHorizontalAdapter(viewModel.ExecuteApproveIntervention, removeItems, viewModel.isInterventionEnabled());
                 adapter.SetupData(viewModel.GetInterventionResults(_interventionResults));
             }
 
@@ -133,7 +133,7 @@ namespace com.mivalin.android.core
         /// Removal handler given to the adapter; after removal the caller's callback runs first,
         /// then the list is reloaded from the view model.
         /// </summary>
-        void rg(List<ScannedItem> items, Action callback)
+        void removeItems(List<ScannedItem> items, Action callback)
         {
             Action _callback = new Action(() =>
             {

@@ -224,7 +224,7 @@ namespace com.mivalin.android.core
             base.OnActivityResult(requestCode, resultCode, data);
         }
 
-        void hk()
+        void shareInvoiceFile()
         {
             ViewModel.GetInvoiceFile(isInvoiceSwitchExistsAndChecked(), () =>
             {

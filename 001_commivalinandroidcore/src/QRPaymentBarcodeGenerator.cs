@@ -16,8 +16,8 @@ namespace com.mivalin.android.core {
 				smartOrderId = "0" + smartOrderId;
 			}
 			// Payload is the padded id between two "123" marks, e.g. "1230000004521123".
-			string strrr123 = "123" + smartOrderId + "123";
-			SmartBarcode barcode = new SmartBarcode(strrr123, BarcodeType.QR);
+			string qrPayload = "123" + smartOrderId + "123";
+			SmartBarcode barcode = new SmartBarcode(qrPayload, BarcodeType.QR);
 			var barcodeBitmap = barcodeGenerator.Generate(barcode);
 			return barcodeBitmap;
 		}
@@ -27,8 +27,7 @@ namespace com.mivalin.android.core {
 			ITransactionLifecycleManager transactionManager = SmartResolver.GetInstance<ITransactionLifecycleManager>();
 			// Shown text is the plain order id without padding or the "123" marks.
 			long smartOrderId = transactionManager.GetSmartOrder().id;
-			string strrr = string.Format("{0}", smartOrderId);
-			return strrr;
+			return string.Format("{0}", smartOrderId);
 		}
 
 		public bool isSquare()

@@ -43,8 +43,7 @@ namespace com.mivalin.android.Sampling
                     icon = ContextCompat.GetDrawable(item.Context, Resource.Drawable.ic_reset_scale);
                     break;
                 default:
-                    var y = base.GetView(position, convertView, parent);
-                    return y;
+                    return base.GetView(position, convertView, parent);
             }
             // With no delegate the row counts as active, while a delegate that refuses the action
             // greys it out.
