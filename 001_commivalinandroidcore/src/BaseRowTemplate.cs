@@ -66,13 +66,13 @@ namespace com.mivalin.android.core {
 
 		public TextView getExtraInfoTextView()
 		{
-			return ((View)rootLayout).FindViewById<TextView>(Resource.Id.extraInfoTextView);
+			return rootLayout.FindViewById<TextView>(Resource.Id.extraInfoTextView);
 		}
 
 		public Android.Graphics.Color? getExtraInfoTextColor()
 		{
 			// The color is read again from resources on every call.
-			return new Android.Graphics.Color(Android.Support.V4.Content.ContextCompat.GetColor(((View)rootLayout).Context, Resource.Color.itemRowExtraInfoLabelTextColor));
+			return new Android.Graphics.Color(Android.Support.V4.Content.ContextCompat.GetColor(rootLayout.Context, Resource.Color.itemRowExtraInfoLabelTextColor));
 		}
 
 		public bool isExtraInfoLabelHidden()

@@ -248,7 +248,7 @@ namespace com.mivalin.android.core
 				rowHolder.vsc.Visibility = ViewStates.Invisible;
 			}
 
-			Shared.SmartResolver.GetInstance<IItemRowInfoExtenderGeneralViewDelegate>()?.Initilize((IItemInfoExtenderRow)rowHolder, item);
+			Shared.SmartResolver.GetInstance<IItemRowInfoExtenderGeneralViewDelegate>()?.Initilize(rowHolder, item);
 
 			animateRow(rowHolder, position);
 		}
@@ -618,11 +618,11 @@ namespace com.mivalin.android.core
 			Context context;
             _weakContext.TryGetTarget(out context);
 
-            var tvCartCounter = ((context as MainActivity) as Activity).FindViewById<TextView>(Resource.Id.tvCartCounter);
+            var tvCartCounter = (context as MainActivity).FindViewById<TextView>(Resource.Id.tvCartCounter);
             // The dimension resource is in pixels; dividing by density turns it back into dp,
             // which is the unit SetTextSize is given.
-            var dimension = (Int32)(((ViewGroup)baseRecyclerView).Context.Resources.GetDimension(Resource.Dimension.navbarTotaltemsInCartText)
-                                    / ((ViewGroup)baseRecyclerView).Context.Resources.DisplayMetrics.Density);
+            var dimension = (Int32)(baseRecyclerView.Context.Resources.GetDimension(Resource.Dimension.navbarTotaltemsInCartText)
+                                    / baseRecyclerView.Context.Resources.DisplayMetrics.Density);
 
 
             // Counters of three or more characters are shrunk to 65%. For example, a 20dp size

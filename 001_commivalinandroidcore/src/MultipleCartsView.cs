@@ -55,7 +55,7 @@ namespace com.mivalin.android.core
 
 			var c = Shared.SmartResolver.GetInstance<IMultipleCartsModelInspector>();
 
-			layoutManager.SetSpanSizeLookup(new MultipleCartsSpanSizeLookup(c) as GridLayoutManager.SpanSizeLookup);
+			layoutManager.SetSpanSizeLookup(new MultipleCartsSpanSizeLookup(c));
 			layoutManager.SpanCount = 2;
 
 			cartsRecycler.SetLayoutManager(layoutManager);

@@ -137,7 +137,7 @@ namespace Shared
         public virtual void ReadViewModelAttributes(IViewModelAttributesMediator viewModelAttributesMediator)
         {
             // Defaults to false when no saved value exists.
-            lastOperationOffline = (bool)viewModelAttributesMediator.GetBoolean(LAST_OPERATION_OFFLINE_ATTR, false);
+            lastOperationOffline = viewModelAttributesMediator.GetBoolean(LAST_OPERATION_OFFLINE_ATTR, false);
         }
 
 

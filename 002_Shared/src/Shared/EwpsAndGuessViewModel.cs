@@ -284,8 +284,7 @@ namespace Shared
 
         private GuessedItem searchForItemInGuessedItems(string barcode)
         {
-            var item = _guessedItems.Where(gi => { return gi.scannedBarcode == barcode;}).FirstOrDefault();
-            return item;
+            return _guessedItems.Where(gi => { return gi.scannedBarcode == barcode;}).FirstOrDefault();
         }
 
         /// <summary>

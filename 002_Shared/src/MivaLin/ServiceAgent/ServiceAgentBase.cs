@@ -164,10 +164,10 @@ namespace MivaLin.ServiceAgent {
             HttpStatusCode code = httpResponseMessage.StatusCode;
             // Any 2xx status passes. A 401 always becomes UnauthorizedSmartException, whatever the
             // body says.
-            if (((int) code == 200) || httpResponseMessage.IsSuccessStatusCode) {
+            if ((code == HttpStatusCode.OK) || httpResponseMessage.IsSuccessStatusCode) {
                 return;
             }
-            if ((int)code == 401) {
+            if (code == HttpStatusCode.Unauthorized) {
                 throw new UnauthorizedSmartException();
             }
             SmartException smartException = DeserializeSmartException(httpResponseMessage, content);

@@ -209,7 +209,7 @@ namespace com.mivalin.android.Sampling
             var iconWidth = Resources.GetDimensionPixelSize(Resource.Dimension.dotsMenuItemIconSize) + marginSize;
             // The width is the widest label, plus the icon and its margin, plus a margin on each
             // side and a 20 dp allowance.
-            menuLayoutParams.Width = (int)menuWidth + iconWidth + (marginSize * 2) + (int)DpiToPixelConverter.Convert(20);
+            menuLayoutParams.Width = (int)menuWidth + iconWidth + (marginSize * 2) + DpiToPixelConverter.Convert(20);
             this.menuList.LayoutParameters = menuLayoutParams;
 
             this.darkView = FindViewById<FrameLayout>(Resource.Id.adminOrderDarkView);

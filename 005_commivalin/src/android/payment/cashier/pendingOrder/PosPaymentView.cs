@@ -118,7 +118,7 @@ namespace com.mivalin.android.payment.cashier.pendingOrder
 
         private void setApproveImageColor()
         {
-            ImageView checkImageView = (ImageView)FindViewById<ImageView>(Resource.Id.imageView1);
+            ImageView checkImageView = FindViewById<ImageView>(Resource.Id.imageView1);
             int color = Android.Support.V4.Content.ContextCompat.GetColor(this, Resource.Color.topnav);
             Android.Graphics.Color newColor = new Android.Graphics.Color(color);
             // SrcAtop tints only the icon's opaque pixels with the topnav color.

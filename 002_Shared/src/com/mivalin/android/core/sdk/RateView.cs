@@ -56,7 +56,7 @@ namespace com.mivalin.android.core.sdk
             
             // "Don't rate" stores show=false in the DONT_RATE preferences, and Commit writes it
             // synchronously.
-            dontRate = (TextView)contentView.FindViewById<TextView>(Resource.Id.textView2);
+            dontRate = contentView.FindViewById<TextView>(Resource.Id.textView2);
             dontRate.SetOnClickListener(new OnClickListener(() => {
                 ISharedPreferencesEditor editor = Android.App.Application.Context.GetSharedPreferences("DONT_RATE", FileCreationMode.Private).Edit();
                 editor.PutBoolean("show", false);
