@@ -31,7 +31,7 @@ namespace Shared
                 {
                     ReportWarning(e as SmartWarning);
                 }
-                else if(e.code == 80401)
+                else if(e.code == SmartException.UserNotAuthorizedSmartExceptionCode)
                 {
                     ReportUnauthorized();
                 }

@@ -99,12 +99,12 @@ namespace Shared
         /// errorCallback helpers ///
         protected override void ReportError(SmartException smartException)
         {
-            if (smartException.code == 311)
+            if (smartException.code == SmartException.DepartmentNotFoundExceptionCode)
             {
                 // Code 311 shows an alert that includes the barcode and does not call the base
                 // handler.
                 SmartPopup.Instance.Alert(smartException, barcode: this.barcode);
-            } else if (smartException.code == 120)
+            } else if (smartException.code == SmartException.ItemOverweightExceptionCode)
             {
                 // Code 120 becomes the ItemOverweight outcome.
                 outcome = ActionHandlerOutcome.ItemOverweight;

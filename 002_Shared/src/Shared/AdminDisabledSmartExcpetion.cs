@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Code 415, Password level, alongside the expired case.
         /// </summary>
-        public AdminDisabledSmartExcpetion() : base(415, ExceptionLevel.Password) { }
+        public AdminDisabledSmartExcpetion() : base(UserDisabledExceptionCode, ExceptionLevel.Password) { }
     }
 }

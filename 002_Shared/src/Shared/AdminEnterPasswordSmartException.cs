@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Password level makes the UI prompt for the admin password.
         /// </summary>
-        public AdminEnterPasswordSmartException() : base(30001, ExceptionLevel.Password) { }
+        public AdminEnterPasswordSmartException() : base(AdminEnterPasswordExceptionCode, ExceptionLevel.Password) { }
     }
 }

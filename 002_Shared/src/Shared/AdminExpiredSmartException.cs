@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Code 414 sits outside the 3xxxx admin range but still uses the password flow.
         /// </summary>
-        public AdminExpiredSmartException() : base(414, ExceptionLevel.Password) { }
+        public AdminExpiredSmartException() : base(UserExpiredExceptionCode, ExceptionLevel.Password) { }
     }
 }

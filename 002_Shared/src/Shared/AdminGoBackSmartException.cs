@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Approve level: the user confirms before leaving.
         /// </summary>
-        public AdminGoBackSmartException() : base(30006, ExceptionLevel.Approve) { }
+        public AdminGoBackSmartException() : base(AdminGoBackExcpetionCode, ExceptionLevel.Approve) { }
     }
 }

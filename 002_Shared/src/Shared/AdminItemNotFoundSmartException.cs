@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Code 30005, Error level.
         /// </summary>
-        public AdminItemNotFoundSmartException() : base(30005, ExceptionLevel.Error) { }
+        public AdminItemNotFoundSmartException() : base(AdminItemNotFoundExcpetionCode, ExceptionLevel.Error) { }
     }
 }

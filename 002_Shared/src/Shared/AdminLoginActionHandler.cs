@@ -48,19 +48,19 @@ namespace Shared
             int code = smartException.code;
             switch (code)
             {
-                case 408:
+                case SmartException.UserNotFoundExceptionCode:
                     outcome = ActionHandlerOutcome.AdminNotExist;
                     break;
-                case 414:
+                case SmartException.UserExpiredExceptionCode:
                     outcome = ActionHandlerOutcome.AdminHasExprired;
                     break;
-                case 415:
+                case SmartException.UserDisabledExceptionCode:
                     outcome = ActionHandlerOutcome.AdminDisabled;
                     break;
-                case 416:
+                case SmartException.UserHasNoAuthorityExceptionCode:
                     outcome = ActionHandlerOutcome.AdminNotAuthorized;
                     break;
-                case 80404:
+                case SmartException.ServiceNotFoundExceptopnCode:
                     ReportServiceNotFound();
                     break;
                 default:

@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Code 80401 uses the Password level, so the user is asked for credentials again.
         /// </summary>
-        public AdminNotAuthorizedSmartException() : base(80401, ExceptionLevel.Password) { }
+        public AdminNotAuthorizedSmartException() : base(UserNotAuthorizedSmartExceptionCode, ExceptionLevel.Password) { }
     }
 }

@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Same Password level as the prompt, so the user can type the password again.
         /// </summary>
-        public AdminWrongPasswordSmartException() : base(30002, ExceptionLevel.Password) { }
+        public AdminWrongPasswordSmartException() : base(AdminWrongPasswordExceptionCode, ExceptionLevel.Password) { }
     }
 }

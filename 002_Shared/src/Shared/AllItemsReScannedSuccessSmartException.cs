@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Info level: a success notice routed through the error pipeline.
         /// </summary>
-        public AllItemsReScannedSuccessSmartException() : base(30003, ExceptionLevel.Info) { }
+        public AllItemsReScannedSuccessSmartException() : base(AllItemsReScannedSuccessExceptionCode, ExceptionLevel.Info) { }
     }
 }

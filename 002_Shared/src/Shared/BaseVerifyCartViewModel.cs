@@ -75,7 +75,7 @@ namespace Shared
             // An empty order is never sent for validation; the shopper gets error 217 instead.
             if (order.items.Count == 0)
             {
-                SmartException exception = new SmartException(217, ExceptionLevel.Error);
+                SmartException exception = new SmartException(SmartException.OrderHasNoItemsExceptionCode, ExceptionLevel.Error);
                 ShowErrorWithMessage(exception);
                 return;
             }

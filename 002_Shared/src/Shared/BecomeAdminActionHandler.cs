@@ -54,7 +54,7 @@ namespace Shared
         /// </summary>
         protected override void ReportError(SmartException smartException)
         {
-			if(smartException.code == 80404){
+			if(smartException.code == SmartException.ServiceNotFoundExceptopnCode){
 				ReportServiceNotFound();
 				return;
 			}

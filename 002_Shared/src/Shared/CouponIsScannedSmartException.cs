@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Coupon codes start at 90001; this one rejects a coupon that was already scanned.
         /// </summary>
-        public CouponIsScannedSmartException() : base(90001, ExceptionLevel.Error) { }
+        public CouponIsScannedSmartException() : base(CouponIsScannedExceptionCode, ExceptionLevel.Error) { }
     }
 }

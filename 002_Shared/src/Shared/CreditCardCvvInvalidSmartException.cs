@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Code 50006: a CVV is present but invalid.
         /// </summary>
-        public CreditCardCvvInvalidSmartException() : base(50006, ExceptionLevel.Error) { }
+        public CreditCardCvvInvalidSmartException() : base(CreditCardCvvInvalidExceptionCode, ExceptionLevel.Error) { }
     }
 }

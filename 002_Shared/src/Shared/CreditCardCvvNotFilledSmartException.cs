@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Empty CVV (50005) is kept apart from an invalid one (50006).
         /// </summary>
-        public CreditCardCvvNotFilledSmartException() : base(50005, ExceptionLevel.Error) { }
+        public CreditCardCvvNotFilledSmartException() : base(CreditCardCvvNotFilledExceptionCode, ExceptionLevel.Error) { }
     }
 }

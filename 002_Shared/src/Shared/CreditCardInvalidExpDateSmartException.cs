@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Code 50004 covers the expiry date check.
         /// </summary>
-        public CreditCardInvalidExpDateSmartException() : base(50004, ExceptionLevel.Error) { }
+        public CreditCardInvalidExpDateSmartException() : base(CreditCardNumberInvalidExpDateExceptionCode, ExceptionLevel.Error) { }
     }
 }

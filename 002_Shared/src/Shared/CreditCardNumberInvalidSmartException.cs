@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Code 50003: a number is present but fails validation.
         /// </summary>
-        public CreditCardNumberInvalidSmartException() : base(50003, ExceptionLevel.Error) { }
+        public CreditCardNumberInvalidSmartException() : base(CreditCardNumberInvalidExceptionCode, ExceptionLevel.Error) { }
     }
 }

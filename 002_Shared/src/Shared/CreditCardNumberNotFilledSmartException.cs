@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Raised when the card number is empty, as distinct from 50003 for a malformed one.
         /// </summary>
-        public CreditCardNumberNotFilledSmartException() : base(50002, ExceptionLevel.Error) { }
+        public CreditCardNumberNotFilledSmartException() : base(CreditCardNumberNotFilledExceptionCode, ExceptionLevel.Error) { }
     }
 }

@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Payment validation codes run from 50001 upward, one per field check.
         /// </summary>
-        public CreditCardTypeNotSelectedSmartException() : base(50001, ExceptionLevel.Error) { }
+        public CreditCardTypeNotSelectedSmartException() : base(CreditCardTypeNotSelectedExceptionCode, ExceptionLevel.Error) { }
     }
 }

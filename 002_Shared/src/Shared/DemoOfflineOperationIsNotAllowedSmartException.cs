@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Code 91001: blocks offline actions in demo mode.
         /// </summary>
-        public DemoOfflineOperationIsNotAllowedSmartException() : base(91001, ExceptionLevel.Error) { }
+        public DemoOfflineOperationIsNotAllowedSmartException() : base(DemoOfflineOperationIsNotAllowedExceptionCode, ExceptionLevel.Error) { }
     }
 }

@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Info level: a success notice carried as an exception so it reuses the same display path.
         /// </summary>
-        public DeviceRegisteredSuccesfullSmartExceptopn() : base(99801, ExceptionLevel.Info) { }
+        public DeviceRegisteredSuccesfullSmartExceptopn() : base(DeviceRegisteredSuccesfullExceptopnCode, ExceptionLevel.Info) { }
     }
 }

@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Code 50007: the wallet payment did not complete.
         /// </summary>
-        public DigitalWalletPaymentFailedSmartException() : base(50007, ExceptionLevel.Error) { }
+        public DigitalWalletPaymentFailedSmartException() : base(DigitalWalletPaymentFailedExceptionCode, ExceptionLevel.Error) { }
     }
 }

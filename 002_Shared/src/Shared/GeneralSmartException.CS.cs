@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Base code 80001 is the generic error; sibling classes pass it and then overwrite code.
         /// </summary>
-        public GeneralSmartException() : base(80001, ExceptionLevel.Error) { }
+        public GeneralSmartException() : base(GeneralErrorExceptionCode, ExceptionLevel.Error) { }
     }
 }

@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Code 30008 at Error level; raised when the cart has no items.
         /// </summary>
-        public HijackWithNoItemsSmartException() : base(30008, ExceptionLevel.Error) { }
+        public HijackWithNoItemsSmartException() : base(HijackWithNoItemsExceptionCode, ExceptionLevel.Error) { }
     }
 }

@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Code 60002 at Error level.
         /// </summary>
-        public HistoryInvoiceNotFoundSmartException() : base(60002, ExceptionLevel.Error) { }
+        public HistoryInvoiceNotFoundSmartException() : base(HistoryInvoiceNotFoundExceptionCode, ExceptionLevel.Error) { }
     }
 }

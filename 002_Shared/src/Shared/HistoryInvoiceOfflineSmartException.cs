@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Code 10002: invoice history needs the network.
         /// </summary>
-        public HistoryInvoiceOfflineSmartException() : base(10002, ExceptionLevel.Error) { }
+        public HistoryInvoiceOfflineSmartException() : base(HistoryNetworkExceptionCode, ExceptionLevel.Error) { }
     }
 }

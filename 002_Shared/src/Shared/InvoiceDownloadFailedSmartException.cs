@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Warning level, so a failed download can be retried by the user.
         /// </summary>
-        public InvoiceDownloadFailedSmartException() : base(60003, ExceptionLevel.Warning) { }
+        public InvoiceDownloadFailedSmartException() : base(InvoiceDownloadFailedExceptionCode, ExceptionLevel.Warning) { }
     }
 }

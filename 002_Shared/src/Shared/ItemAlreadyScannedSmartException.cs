@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Warning level: a duplicate scan is reported but does not stop the flow.
         /// </summary>
-        public ItemAlreadyScannedSmartException() : base(30004, ExceptionLevel.Warning) { }
+        public ItemAlreadyScannedSmartException() : base(ItemAlreadyScannedExceptionCode, ExceptionLevel.Warning) { }
     }
 }

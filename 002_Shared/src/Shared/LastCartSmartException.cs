@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Approve level: asks for confirmation when the cart is the last one.
         /// </summary>
-        public LastCartSmartException() : base(30009, ExceptionLevel.Approve) { }
+        public LastCartSmartException() : base(LastCartExceptionCode, ExceptionLevel.Approve) { }
     }
 }

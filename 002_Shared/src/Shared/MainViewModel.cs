@@ -327,7 +327,7 @@ namespace Shared
                     // as shown.
                     SmartResolver.GetInstance<ICacher>().SaveLong("deepLink_lastShowed", nowDate.Ticks);
 
-                    SmartException exception = new SmartException(99401, ExceptionLevel.Approve);
+                    SmartException exception = new SmartException(SmartException.RetailerAppDeepLinkExceptionCode, ExceptionLevel.Approve);
                     SmartPopup.Instance.Confirm(exception, null,
                         confirm =>
                         {
@@ -462,7 +462,7 @@ namespace Shared
         {
             if (outcome == ActionHandlerOutcome.ItemOverweight)
             {
-                var smartException = new SmartException(120, ExceptionLevel.Error);
+                var smartException = new SmartException(SmartException.ItemOverweightExceptionCode, ExceptionLevel.Error);
 
                 var maxAmount = GetUserLifecycleManager().GetBUConfiguration().advancedConfiguration.itemMaxAllowedWeight;
                 // Converts grams into the display unit for the alert, then truncates to 2
@@ -534,7 +534,7 @@ namespace Shared
                 return;
             }
             
-            var items = (int)GetSmartOrder().totalItems;
+            var items = GetSmartOrder().totalItems;
             
             // Runs the weight calculation every N items in the order. For example, with N=5 it
             // runs at 5, 10, 15 and so on, counted by total items rather than by scans.
@@ -888,7 +888,7 @@ namespace Shared
                     for (int i = itemErrors.Count - 1; i >= 0; --i)
                     {
                         ItemErrorDto itemError = itemErrors[i];
-                        if (itemError.errorCode == 118) // handled seperately
+                        if (itemError.errorCode == SmartException.LinkedItemExceptionCode) // handled seperately
                         {
                             linkedItemErrors.Add(itemError);
                             itemErrors.RemoveAt(i);

@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Approve level, so the shopper is asked to decide instead of being blocked.
         /// </summary>
-        public MemberNotRegisteredException() : base(90002, ExceptionLevel.Approve) { }
+        public MemberNotRegisteredException() : base(MemberNotRegisteredExceptionCode, ExceptionLevel.Approve) { }
     }
 }

@@ -350,7 +350,7 @@ namespace Shared
             }
             else if(outcome == ActionHandlerOutcome.UnapprovedInterventions)
             {
-                var exception = new SmartException(206,
+                var exception = new SmartException(SmartException.UnapprovedInterventionExcpetionCode,
                                                      ExceptionLevel.Approve);
 
                 exception.okText = LanguageUtils.LocalizedString("goToIntervention");

@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Uses 903 rather than a 9xxxx code, so it is matched by that exact value.
         /// </summary>
-        public MetroInvoiceNotFoundSmartException() : base(903, ExceptionLevel.Warning) { }
+        public MetroInvoiceNotFoundSmartException() : base(MetroInvoiceNotFoundExceptionCode, ExceptionLevel.Warning) { }
     }
 }

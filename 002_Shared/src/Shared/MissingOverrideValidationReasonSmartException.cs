@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Error level: an override needs a reason before it can proceed.
         /// </summary>
-        public MissingOverrideValidationReasonSmartException() : base(30007, ExceptionLevel.Error) { }
+        public MissingOverrideValidationReasonSmartException() : base(MissingOverrideValidationReasonExceptionCode, ExceptionLevel.Error) { }
     }
 }

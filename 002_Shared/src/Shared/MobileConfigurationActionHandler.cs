@@ -55,12 +55,12 @@ namespace Shared
             
             // Code 80404 is reported as service not found, and 80406 becomes ServiceNotAcceptable.
             // Any other code falls through to the base error handling.
-            if(smartException.code == 80404) {
+            if(smartException.code == SmartException.ServiceNotFoundExceptopnCode) {
                 ReportServiceNotFound();                
                 return;
             }
             
-            if(smartException.code == 80406) {
+            if(smartException.code == SmartException.ServiceNotAcceptableExceptopnCode) {
                 outcome = ActionHandlerOutcome.ServiceNotAcceptable;
                 return;
             }

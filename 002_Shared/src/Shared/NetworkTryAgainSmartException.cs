@@ -6,6 +6,6 @@ namespace Shared
         /// The "tryAgain" key labels the confirm button; this shares code 701 with
         /// TimeOutSmartException and differs only by level and button.
         /// </summary>
-        public NetworkTryAgainSmartException() : base(701, ExceptionLevel.Approve, "tryAgain") { }
+        public NetworkTryAgainSmartException() : base(NetworkExceptionCode, ExceptionLevel.Approve, "tryAgain") { }
     }
 }

@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Info level: an empty history is reported, not treated as a failure.
         /// </summary>
-        public NoHistoricalOrdersSmartException() : base(60001, ExceptionLevel.Info) { }
+        public NoHistoricalOrdersSmartException() : base(NoHistoricalOrdersExceptionCode, ExceptionLevel.Info) { }
     }
 }

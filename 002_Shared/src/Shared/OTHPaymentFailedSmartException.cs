@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Code 50008, Error level.
         /// </summary>
-        public OTHPaymentFailedSmartException() : base(50008, ExceptionLevel.Error) { }
+        public OTHPaymentFailedSmartException() : base(OTHPaymentFailedExceptionCode, ExceptionLevel.Error) { }
     }
 }

@@ -43,7 +43,7 @@ namespace Shared
                 // clears the box state.
                 if (outcome == ActionHandlerOutcome.ScaleUnreachable)
                 {
-                    var exception = new SmartException(317, ExceptionLevel.Error);
+                    var exception = new SmartException(SmartException.ScaleUnreachableExceptionCode, ExceptionLevel.Error);
                     SmartPopup.Instance.Alert(exception, null, GoBack);
                 }
                 else{

@@ -48,7 +48,7 @@ namespace Shared
         protected override void ReportError(SmartException smartException)
         {
             // Code 80404 sets ServiceNotFound without a popup, letting callers fall back.
-            if (smartException.code == 80404)
+            if (smartException.code == SmartException.ServiceNotFoundExceptopnCode)
             {
                 ReportServiceNotFound();
                 return;

@@ -44,7 +44,7 @@ namespace Shared
 		protected override void ReportError(SmartException smartException)
 		{
 			// Code 80404 is not reported, so the outcome stays at whatever the base handler set.
-			if (smartException.code == 80404)
+			if (smartException.code == SmartException.ServiceNotFoundExceptopnCode)
 			{
 				return;
 			}

@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Code 40011 at Error level; callers tell this case apart by the code, so keep it unique.
         /// </summary>
-        public OrderNotYetPaidSmartException() : base(40011, ExceptionLevel.Error) { }
+        public OrderNotYetPaidSmartException() : base(OrderNotYetPaidExceptionCode, ExceptionLevel.Error) { }
     }
 }

@@ -46,7 +46,7 @@ namespace Shared
         {
             // Code 204 means the order was already pushed, which is treated as its own outcome
             // instead of an error.
-            if (smartException.code == 204)
+            if (smartException.code == SmartException.OrderPushedExcpetionCode)
             {
                 outcome = ActionHandlerOutcome.OrderAlreadyPushed;
             }

@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Approve level with no button keys, so the prompt uses the base class defaults.
         /// </summary>
-        public OrderUnlockSmartException() : base(40012, ExceptionLevel.Approve) {}
+        public OrderUnlockSmartException() : base(OrderUnlockExcpetionCode, ExceptionLevel.Approve) {}
     }
 }

@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Info level: reports that the unlock finished rather than asking for anything.
         /// </summary>
-        public OrderUnlockedSmartException() : base(40013, ExceptionLevel.Info) { }
+        public OrderUnlockedSmartException() : base(OrderUnlockedExcpetionCode, ExceptionLevel.Info) { }
     }
 }

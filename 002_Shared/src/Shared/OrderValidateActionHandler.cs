@@ -99,19 +99,19 @@ namespace Shared
                 var order = orderWarning.smartOrder;
 
                 // Code 206 (unapproved interventions) leaves the order and shopper untouched.
-                if (smartWarning.code == 206)
+                if (smartWarning.code == SmartException.UnapprovedInterventionExcpetionCode)
                 { 
                     outcome = ActionHandlerOutcome.UnapprovedInterventions;
                     return;
                 }
-				else if (smartWarning.code == 204)
+				else if (smartWarning.code == SmartException.OrderPushedExcpetionCode)
                 {
                     successCallback(order, orderWarning.shopper);
                     // successCallback sets its own outcome, so this outcome must be assigned after
                     // it to take effect.
                     outcome = ActionHandlerOutcome.OrderAlreadyPushed;
                     return;
-                } else if (smartWarning.code == 212)
+                } else if (smartWarning.code == SmartException.OrderNotYetValidated)
 				{
                     successCallback(order, orderWarning.shopper);
                     outcome = ActionHandlerOutcome.OrderNotYetValidated;
@@ -120,7 +120,7 @@ namespace Shared
                     // becomes 3.
                     orderValidateModelInspector.CartsValidated = cartNumber++;
                     return;
-                } else if (smartWarning.code == 310){
+                } else if (smartWarning.code == SmartException.NumberOfValidationsExceedsExceptionCode){
                     // Failed is set now. The order is applied only if the popup is cancelled, and
                     // that path then reports through warningCallback.
                     outcome = ActionHandlerOutcome.Failed;

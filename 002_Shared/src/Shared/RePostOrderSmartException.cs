@@ -6,6 +6,6 @@ namespace Shared
         /// The two strings are keys for the button labels, passed as the okay and cancel keys in
         /// that order.
         /// </summary>
-        public RePostOrderSmartException() : base(40014, ExceptionLevel.Approve, "confirm", "cancel") { }
+        public RePostOrderSmartException() : base(RePostOrderExcpetionCode, ExceptionLevel.Approve, "confirm", "cancel") { }
     }
 }

@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Approve level: the confirmation before removing all carts.
         /// </summary>
-        public RemoveAllCartsException() : base(30011, ExceptionLevel.Approve) { }
+        public RemoveAllCartsException() : base(RemoveAllCartsExceptionCode, ExceptionLevel.Approve) { }
     }
 }

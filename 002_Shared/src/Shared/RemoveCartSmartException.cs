@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Approve level: removing a cart must be confirmed.
         /// </summary>
-        public RemoveCartSmartException() : base(30010, ExceptionLevel.Approve) { }
+        public RemoveCartSmartException() : base(RemoveCartExceptionCode, ExceptionLevel.Approve) { }
     }
 }

@@ -61,7 +61,7 @@ namespace Shared
         protected override void ReportError(SmartException smartException)
         {
             // Codes 210 and 314 fill their placeholders before the base reports them.
-            if (smartException.code == 210)
+            if (smartException.code == SmartException.OrderNumOfCartsExceedsTheMaximum)
 			{
 				var maxCartNumber = SmartResolver.GetInstance<IApplicationLifecycleManager>().GetAppConfiguration()
                                                  .userFlowConfiguration.maxCartNum;
@@ -69,7 +69,7 @@ namespace Shared
                 smartException.description = smartException.description.Replace("{maxCartNumber}", $"{maxCartNumber}");
                 base.ReportError(smartException);
 			}
-            else if (smartException.code == 314)
+            else if (smartException.code == SmartException.MultipleCartCombinationExceptionCode)
             {
                 if (transactionLifecycleManager.GetSmartOrder()?.carts?.Count > 0)
                 {
@@ -83,7 +83,7 @@ namespace Shared
                 }
                 base.ReportError(smartException);
             }
-            else if (smartException.code == 208)
+            else if (smartException.code == SmartException.CartAlreadyExistsExceptionCode)
             {
                 // A cart that is already scanned becomes its own outcome rather than an error.
                 outcome = ActionHandlerOutcome.CartAlreadyScanned;
@@ -101,7 +101,7 @@ namespace Shared
                 OrderSmartWarning orderWarning = smartWarning as OrderSmartWarning;
                 // Warning 209 is handled as a full success, returning before the base warning
                 // handling.
-                if (smartWarning.code == 209){
+                if (smartWarning.code == ErrorCode.SCAN_CART_IN_USE){
                     successCallback(orderWarning.smartOrder, orderWarning.shopper);
                     return;
                 }

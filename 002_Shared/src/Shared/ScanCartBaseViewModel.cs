@@ -82,17 +82,17 @@ namespace Shared
                     });
                     break;
                 case ActionHandlerOutcome.CartAlreadyScanned:
-                    SmartPopup.Instance.Alert(new SmartException(208, ExceptionLevel.Error, null, null));
+                    SmartPopup.Instance.Alert(new SmartException(SmartException.CartAlreadyExistsExceptionCode, ExceptionLevel.Error, null, null));
                     cartAlreadyScanned();
                     resumeScanner();
                     break;
                 case ActionHandlerOutcome.AdminServiceInactive:
                     // The cast fails if the attribute for 203 is missing or not a bool. In this
                     // branch the scanner is not resumed.
-                    var shouldShowWarning = (bool) AppManager.instance.GetObjectFromAdditionalAttributes(203.ToString()??"");
+                    var shouldShowWarning = (bool) AppManager.instance.GetObjectFromAdditionalAttributes(SmartException.AdminServiceInactiveExceptionCode.ToString()??"");
                     if (!shouldShowWarning)
                     {
-                        SmartPopup.Instance.Alert(new SmartWarning(203, ExceptionLevel.Warning, null, null));
+                        SmartPopup.Instance.Alert(new SmartWarning(SmartException.AdminServiceInactiveExceptionCode, ExceptionLevel.Warning, null, null));
                     }
                     break;
                 default:

@@ -6,6 +6,6 @@ namespace Shared
         /// Warning rather than Error, so scanning offline is reported without being treated as
         /// fatal.
         /// </summary>
-        public ScanItemsOfflineSmartException() : base(10003, ExceptionLevel.Warning) { }
+        public ScanItemsOfflineSmartException() : base(ScanItemsOfflineExceptionCode, ExceptionLevel.Warning) { }
     }
 }

@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Code 80406 is a fixed value, not overwritten after construction.
         /// </summary>
-        public ServiceNotAcceptableSmartException() : base(80406, ExceptionLevel.Error) { }
+        public ServiceNotAcceptableSmartException() : base(ServiceNotAcceptableExceptopnCode, ExceptionLevel.Error) { }
     }
 }

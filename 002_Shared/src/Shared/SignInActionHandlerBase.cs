@@ -14,11 +14,11 @@ namespace Shared
 			SmartLogger.log(GetType().Name, "Sign in exception - " + smartException.code);
 			// 410 maps to an incompatible agreement version and 403 to an outdated app; neither
 			// reaches the base error reporting.
-			if (smartException.code == 410)
+			if (smartException.code == SmartException.IncompitbleEulaVersion)
 			{
 				outcome = ActionHandlerOutcome.IncompitbleEulaVersion;
 			}
-			else if (smartException.code == 403)
+			else if (smartException.code == SmartException.IncompatibleClientVersionExceptionCode)
 			{
 				outcome = ActionHandlerOutcome.VersionOutOfDate;
 			}

@@ -9,7 +9,7 @@ namespace Shared
         /// </summary>
         public virtual bool shouldShowImage(int exceptionCode)
         {
-            return exceptionCode != 90002;
+            return exceptionCode != SmartException.MemberNotRegisteredExceptionCode;
         }
 
         public virtual bool shouldOverrideExceptionImage(int exception)

@@ -130,7 +130,7 @@ namespace Shared
             }
             else if (outcome == ActionHandlerOutcome.VersionOutOfDate)
             {
-                SmartException exception = new SmartException(403, ExceptionLevel.Approve);
+                SmartException exception = new SmartException(SmartException.IncompatibleClientVersionExceptionCode, ExceptionLevel.Approve);
                 SmartPopup.Instance.Confirm(exception, null, (confirm) =>
                 {
                     var taskSource = new TaskCompletionSource<bool>();

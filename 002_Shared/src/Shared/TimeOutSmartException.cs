@@ -6,6 +6,6 @@ namespace Shared
         /// Same code 701 as the try-again case but at Warning level with no button key, so level is
         /// what separates them.
         /// </summary>
-        public TimeOutSmartException() : base(701, ExceptionLevel.Warning) { }
+        public TimeOutSmartException() : base(NetworkExceptionCode, ExceptionLevel.Warning) { }
     }
 }

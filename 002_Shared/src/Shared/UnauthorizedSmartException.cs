@@ -5,7 +5,7 @@ namespace Shared
         /// <summary>
         /// Fixed code 80401 at Error level.
         /// </summary>
-        public UnauthorizedSmartException() : base(80401, ExceptionLevel.Error)
+        public UnauthorizedSmartException() : base(UserNotAuthorizedSmartExceptionCode, ExceptionLevel.Error)
         {
         }
     }

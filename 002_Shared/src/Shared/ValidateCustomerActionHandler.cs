@@ -63,17 +63,17 @@ namespace Shared
         /// </summary>
         protected override void ReportError(SmartException smartException)
         {
-            if (smartException.code == 80404)
+            if (smartException.code == SmartException.ServiceNotFoundExceptopnCode)
             {
                 ReportServiceNotFound();
             }
-            else if (smartException.code == 410)
+            else if (smartException.code == SmartException.IncompitbleEulaVersion)
             {
                 // Code 410 is reported as an incompatible EULA version so the caller can ask the
                 // shopper to approve it.
                 outcome = ActionHandlerOutcome.IncompitbleEulaVersion;
             }
-            else if (smartException.code == 80001)
+            else if (smartException.code == SmartException.GeneralErrorExceptionCode)
             {
                 // Code 80001 is treated as success.
                 outcome = ActionHandlerOutcome.Success;

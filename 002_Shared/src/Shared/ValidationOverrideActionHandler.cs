@@ -64,7 +64,7 @@ namespace Shared
 	    /// </summary>
 	    protected override void ReportError(SmartException smartException)
 	    {
-			if(smartException.code == 206){
+			if(smartException.code == SmartException.UnapprovedInterventionExcpetionCode){
 				outcome = ActionHandlerOutcome.UnapprovedInterventions;
 			}
 			

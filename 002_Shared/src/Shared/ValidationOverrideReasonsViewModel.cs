@@ -55,7 +55,7 @@ namespace Shared
 			}
             else if (outcome == ActionHandlerOutcome.UnapprovedInterventions)
             {
-                SmartException exception = new SmartException(206, ExceptionLevel.Approve);
+                SmartException exception = new SmartException(SmartException.UnapprovedInterventionExcpetionCode, ExceptionLevel.Approve);
                 exception.okText = LanguageUtils.LocalizedString("goToIntervention");
                 SmartPopup.Instance.Confirm(exception, null, approveAction);
             }

@@ -6,6 +6,6 @@ namespace Shared
         /// Same code 10004 as WifiAvailableException, but at Approve level so the user must
         /// confirm.
         /// </summary>
-        public WifiAvailableConfirmException() : base(10004, ExceptionLevel.Approve) { }
+        public WifiAvailableConfirmException() : base(WifiAvailableExceptionCode, ExceptionLevel.Approve) { }
     }
 }

@@ -5,6 +5,6 @@ namespace Shared
         /// <summary>
         /// Shares code 10004 with WifiAvailableConfirmException; this one is the Info-level notice.
         /// </summary>
-        public WifiAvailableException() : base(10004, ExceptionLevel.Info) { }
+        public WifiAvailableException() : base(WifiAvailableExceptionCode, ExceptionLevel.Info) { }
     }
 }

@@ -87,7 +87,7 @@ namespace MivaLin.ServiceAgent
         protected override bool ReportWarning(SmartWarning smartWarning, Action<AddScannedItemResponse> successCallback, AddScannedItemResponse response)
         {
             // With code 118 and no linked items, the base handling applies instead.
-            if(smartWarning.code == 118 && response.linkedItems != null && response.linkedItems.Count > 0)
+            if(smartWarning.code == ErrorCode.LINKED_ITEM && response.linkedItems != null && response.linkedItems.Count > 0)
             {
                 // Throwing here means the success callback does not run for this response.
                 throw new LinkedItemSmartWarning(smartWarning, linkedItemConverter.Convert(response.linkedItems));

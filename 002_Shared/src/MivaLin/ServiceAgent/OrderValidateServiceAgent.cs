@@ -69,7 +69,7 @@ namespace MivaLin.ServiceAgent
 		{
 			if (smartWarning.code == ErrorCode.INVALID_CART_EMPTY_NO_MORE_ITEMS || smartWarning.code == ErrorCode.INVALID_CART ||
 			    smartWarning.code == ErrorCode.INVALID_CART_KNOWN_EMPTY || smartWarning.code == ErrorCode.INVALID_CART_ASSOCIATED_WITH_ORDER ||
-			    smartWarning.code == 206 || smartWarning.code == 204 || smartWarning.code == 212 || smartWarning.code == 310)
+			    smartWarning.code == SmartException.UnapprovedInterventionExcpetionCode || smartWarning.code == SmartException.OrderPushedExcpetionCode || smartWarning.code == SmartException.OrderNotYetValidated || smartWarning.code == SmartException.NumberOfValidationsExceedsExceptionCode)
 			{
 				throw new OrderSmartWarning(smartWarning, convertSmartOrder(response), convertShopper(response));
 			}

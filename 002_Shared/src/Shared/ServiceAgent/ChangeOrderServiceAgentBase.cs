@@ -18,7 +18,7 @@ namespace Shared.ServiceAgent
 		/// </summary>
 		protected override bool ReportWarning(SmartWarning smartWarning, Action<TResponseBase> successCallback, TResponseBase response)
         {
-            if (smartWarning.code == 203)
+            if (smartWarning.code == SmartException.AdminServiceInactiveExceptionCode)
             {
                 throw createWarningFromResponse(smartWarning, successCallback, response);
             }

@@ -1398,7 +1398,7 @@ namespace com.mivalin.android.welvitec
 		{
 			// These two codes keep the default image. Every other code, including unknown ones, is
 			// overridden.
-			if (exception == 221 || exception == 312)
+			if (exception == SmartException.OrderWeightCloseToLimit || exception == SmartException.ScaleOverWeightExceptionCode)
 				return false;
 			
 			return true;

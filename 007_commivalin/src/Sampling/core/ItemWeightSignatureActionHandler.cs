@@ -76,7 +76,7 @@ namespace com.mivalin.Sampling.core
 		{
 			// Error code 102 is not shown as an error; the barcode is kept as an unknown product
 			// so a sample can still be recorded against it.
-			if (smartException.code == 102)
+			if (smartException.code == SmartException.ItemNotFoundExceptionCode)
 			{
 				ItemWeightSignatureHeader unidentifiedWeightSignatureHeader = new ItemWeightSignatureHeader();
 				unidentifiedWeightSignatureHeader.avgWeight = 0;

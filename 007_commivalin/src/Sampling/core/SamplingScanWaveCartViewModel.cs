@@ -52,7 +52,7 @@ namespace com.mivalin.Sampling.core
 			if (outcome == ActionHandlerOutcome.Failed)
 			{
 				// Any error is shown as the same fatal alert code, whatever the actual cause.
-				SmartException weightOutOfRangeException = new SmartException(99903, ExceptionLevel.Critical);
+				SmartException weightOutOfRangeException = new SmartException(SmartException.SamplingWaveNotFoundExceptionCode, ExceptionLevel.Critical);
 				SmartPopup.Instance.Alert(weightOutOfRangeException);
 			}
 

@@ -41,7 +41,7 @@ namespace com.mivalin.android.core.sdk
             {
                 itemErrorDto.barcode = LanguageUtils.LocalizedString("errorOfflineListBarcodeText");
                 itemErrorDto.error = LanguageUtils.LocalizedString("errorOfflineListErrorText");
-                itemErrorDto.errorCode = 93001;
+                itemErrorDto.errorCode = SmartException.ItemErrorDtoErrorTitleExceptionCode;
                 // A localized header row is placed at index 0 and rendered as column titles by
                 // handleOfflineRowView.
                 mDataSource.Insert(0, itemErrorDto);
