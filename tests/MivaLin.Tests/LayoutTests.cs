@@ -18,10 +18,9 @@ namespace MivaLin.Tests
         {
             var root = new DirectoryInfo(System.AppContext.BaseDirectory);
             while (!File.Exists(Path.Combine(root.FullName, "MivaLin.csproj"))) root = root.Parent;
-            var code = Directory.GetDirectories(root.FullName, "00*").SelectMany(d => Directory.GetFiles(d, "*.cs", SearchOption.AllDirectories))
+            var code = Directory.GetFiles(Path.Combine(root.FullName, "src"), "*.cs", SearchOption.AllDirectories)
                 .Where(f => !Path.GetFileName(f).StartsWith("Resource.")).Select(File.ReadAllText).ToList();
-            var xml = string.Concat(Directory.GetDirectories(root.FullName, "00*")
-                .SelectMany(d => Directory.GetFiles(d, "*.xml", SearchOption.AllDirectories)).Select(File.ReadAllText));
+            var xml = string.Concat(Directory.GetFiles(Path.Combine(root.FullName, "Resources"), "*.xml", SearchOption.AllDirectories).Select(File.ReadAllText));
             string[] Names(string kind) => code.SelectMany(s => Regex.Matches(s, @"Resource\." + kind + @"\.(\w+)").Select(m => m.Groups[1].Value)).Distinct().ToArray();
 
             server.StartApp();
