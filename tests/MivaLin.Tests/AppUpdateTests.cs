@@ -25,16 +25,17 @@ namespace MivaLin.Tests
             Assert.True(AndroidHost.RunUntil(() => AndroidHost.TopActivity is ScanCartView), AndroidHost.Dump());
             using var requests = new Requests();
             var tz = Environment.GetEnvironmentVariable("TZ");
+            var scheduler = (JobScheduler)AndroidHost.Application.GetSystemService(Context.JobSchedulerService);
+            var job = new JobInfo.Builder(1, new ComponentName(AndroidHost.Application, Java.Lang.Class.FromType(typeof(AppUpdateJobService)))).SetPeriodic(3600000).Build();
             try
             {
                 // The clock at local noon, outside the job's 02:30-03:31 window.
                 Environment.SetEnvironmentVariable("TZ", $"Etc/GMT{DateTime.UtcNow.Hour - 12:+0;-0}");
                 TimeZoneInfo.ClearCachedData();
-                var scheduler = (JobScheduler)AndroidHost.Application.GetSystemService(Context.JobSchedulerService);
                 bool ran = false;
                 var output = AndroidHost.Output;
                 AndroidHost.Output = s => { ran |= s.Contains("job 1 ran"); output?.Invoke(s); };
-                scheduler.Schedule(new JobInfo.Builder(1, new ComponentName(AndroidHost.Application, Java.Lang.Class.FromType(typeof(AppUpdateJobService)))).SetPeriodic(3600000).Build());
+                scheduler.Schedule(job);
                 Assert.True(AndroidHost.RunUntil(() => ran));
                 AndroidHost.Output = output;
                 AndroidHost.RunUntilIdle();
@@ -61,7 +62,7 @@ namespace MivaLin.Tests
                 var log = new List<string>();
                 var output = AndroidHost.Output;
                 AndroidHost.Output = s => { lock (log) log.Add(s); output?.Invoke(s); };
-                ((JobScheduler)AndroidHost.Application.GetSystemService(Context.JobSchedulerService)).Schedule(new JobInfo.Builder(1, new ComponentName(AndroidHost.Application, Java.Lang.Class.FromType(typeof(AppUpdateJobService)))).SetPeriodic(3600000).Build());
+                scheduler.Schedule(job);
                 Assert.True(AndroidHost.RunUntil(() => { lock (log) return log.Any(s => s.Contains("job 1 finished")); }));
                 AndroidHost.Output = output;
                 Assert.Contains(log, s => s.Contains("job 1 ran") && s.EndsWith("works on"));
