@@ -299,7 +299,6 @@ namespace Shared
 			if (initialized) {
 				// Operator state precedes customer state in the stream, so it must be read first.
 				if (userType == LifecycleUserType.Operator) {
-					transactionModelInspector = operatorTransactionModelInspector;
 					operatorTransactionModelInspector.RestoreState (deserializer);
 				}
 
