@@ -58,11 +58,6 @@ namespace com.mivalin.android.core.sdk
                 AlertDialog dialog = VersionCheck.GetBuilder(act);
                 // didConfirm is local to this dialog instance and is passed to onDismiss.
                 bool didConfirm = false;  
-                dialog.SetOnDismissListener(new DialogOnDismissListener(() => 
-                { 
-                    onDismiss?.Invoke(didConfirm);
-                    didConfirm = false;
-                }));
                 confirmButton.SetOnClickListener(new OnClickListener(() =>
                 {
                     // Only a strictly positive parsed price is approved. Zero, negative or
@@ -77,8 +72,7 @@ namespace com.mivalin.android.core.sdk
                 }));
                 cancelButton.SetOnClickListener(new OnClickListener(() => { dialog.Dismiss(); }));
                 dialog.SetCanceledOnTouchOutside(false);
-                // SetOnDismissListener keeps only the last listener set, so this one replaces the
-                // earlier listener; it resumes the scanner and reports the outcome on every dismissal.
+                // Resumes the scanner and reports the outcome on every dismissal.
                 dialog.SetOnDismissListener(new DialogOnDismissListener(() =>
                 {
                     SmartResolver.GetInstance<IScannerManager>().Resume(false);
