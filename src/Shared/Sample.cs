@@ -16,7 +16,7 @@ namespace Shared
         /// <summary>
         /// Starts at the Unix epoch; lastUpdateTime is read back as milliseconds since the epoch.
         /// </summary>
-        public DateTime? cUpdateTime { get; private set; } = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+        public DateTime? cUpdateTime { get; private set; } = Epoch;
 
         public bool outlier { get; set; }
         public long? lastUpdateTime
