@@ -120,6 +120,8 @@ namespace Android.Support.V7.Widget
             var canvas = new Canvas(null);
             cb.OnSelectedChanged(holder, Helper.ItemTouchHelper.ActionStateSwipe);
             cb.OnChildDraw(canvas, this, holder, left ? -row.Width : row.Width, 0, Helper.ItemTouchHelper.ActionStateSwipe, true);
+            // A row dragged no further than the callback's threshold (a fraction of the list's width) slides back.
+            if (row.Width <= cb.GetSwipeThreshold(holder) * Width) { cb.OnSelectedChanged(null, Helper.ItemTouchHelper.ActionStateIdle); return; }
             cb.OnSwiped(holder, left ? Helper.ItemTouchHelper.Left : Helper.ItemTouchHelper.Right);
             cb.OnSelectedChanged(null, Helper.ItemTouchHelper.ActionStateIdle);
             if (HolderOf(row) != null) { SwipedRow = row; Underlay = canvas.Drawn; }

@@ -103,10 +103,10 @@ namespace com.mivalin.android.core
 
             swipedPos = pos;
             var buttonCount = gestureListener.buttons == null ? 0 : gestureListener.buttons.Count;
-            // The threshold is set to half the width of the revealed buttons. For example, 2
-            // buttons × 75 dp × 0.5 gives 75 dp worth of pixels. When there are no buttons yet,
-            // the threshold becomes 0.
-            swipeThreshold = 0.5f * buttonCount * BUTTON_WIDTH;
+            // The threshold is half the width of the revealed buttons, as a fraction of the row's
+            // width. For example, 2 buttons × 75 dp × 0.5 gives 75 dp of the row. When there are
+            // no buttons yet, the threshold becomes 0.
+            swipeThreshold = 0.5f * buttonCount * BUTTON_WIDTH / viewHolder.ItemView.Width;
             recoverSwipedItem();
         }
 
