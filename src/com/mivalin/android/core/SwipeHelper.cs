@@ -380,12 +380,11 @@ namespace com.mivalin.android.core
             {
                 return;
             }
-            // Any move while a row is open redraws the queued rows. It does not close the open
-            // row, because swipedPos is left as it is.
+            // Any move while a row is open redraws the queued rows, and then goes on like a press
+            // or a lift: inside the open row to the gesture detector, outside it closing the row.
             if (e.Action == MotionEventActions.Move)
             {
                 recoverSwipedItem();
-                return;
             }
 
             var holder = recyclerView.FindViewHolderForAdapterPosition(swipedPos);
