@@ -18,6 +18,7 @@ namespace com.mivalin.android.core.sdk
 
         public SmartCheckBox(Context context) : base(context)
         {
+            checkBoxColor = new Android.Graphics.Color(Android.Support.V4.Content.ContextCompat.GetColor(context, Resource.Color.mainColor));
             initialize();
         }
 
@@ -44,11 +45,11 @@ namespace com.mivalin.android.core.sdk
             // state uses one color.
             if (VersionCheck.IsVersionSdkAbove(BuildVersionCodes.Lollipop))
             {
-                CompoundButtonCompat.SetButtonTintList(this, Android.Content.Res.ColorStateList.ValueOf(checkBoxColor));
+                this.ButtonTintList = Android.Content.Res.ColorStateList.ValueOf(checkBoxColor);
             }
             else
             {
-                this.ButtonTintList = Android.Content.Res.ColorStateList.ValueOf(checkBoxColor);
+                CompoundButtonCompat.SetButtonTintList(this, Android.Content.Res.ColorStateList.ValueOf(checkBoxColor));
             }
         }
     }
