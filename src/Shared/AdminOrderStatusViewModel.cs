@@ -77,7 +77,7 @@ namespace Shared
             }
 
             // compute order score
-            OrderScore orderScore = GetOrderScore();
+            OrderScore orderScore = GetOrderScore(order);
 
             // The title model always comes first, ahead of any status models.
             this.models.Add(new AdminOrderTitleModel(order.totalItems, order.totalPrice, orderScore, ShopperUtils.getTrustScore(), ShopperUtils.getTrustLabel()));
@@ -100,7 +100,7 @@ namespace Shared
             // status model.
             if (orderheadertype.CheckFailureValidations())
             {
-                this.setupFailedStatus(orderheadertype);
+                this.setupFailedStatus(orderheadertype, order);
             }
             else
             {
@@ -109,13 +109,13 @@ namespace Shared
             }
         }
 
-        private void setupFailedStatus(OrderHeaderType orderHeader)
+        private void setupFailedStatus(OrderHeaderType orderHeader, SmartOrder order)
         {
             // get valid result for paframeter
             int scanErrorCount = orderHeader.validation.details.Length;
 
 
-            MivaLin.Model.ValidatorResult gaussValidatorResult = this.getGaussianValidatorResult();
+            MivaLin.Model.ValidatorResult gaussValidatorResult = this.getGaussianValidatorResult(order);
             double weightGap = 0;
             if (gaussValidatorResult != null && gaussValidatorResult is GaussianValidatorResult)
             {
@@ -159,7 +159,7 @@ namespace Shared
 
             }
             var modelInspector = SmartResolver.GetInstance<IInterventionModelInspector>();
-            modelInspector.CalculateUnapprovedInterventionCount(GetSmartOrder());
+            modelInspector.CalculateUnapprovedInterventionCount(order);
             // A pending-approval model is added on top of the failure models whenever any
             // intervention is still unapproved.
             if (modelInspector.UnapprovedInterventionCount > 0)
@@ -174,9 +174,8 @@ namespace Shared
             }
         }
 
-        public OrderScore GetOrderScore()
+        public OrderScore GetOrderScore(SmartOrder smartOrder)
         {
-            SmartOrder smartOrder = GetSmartOrder();
             var orderScore = new OrderScore();
 
             // A weight-data-extender result takes priority and supplies a risk score; otherwise
@@ -200,9 +199,8 @@ namespace Shared
             return orderScore;
         }
 
-        public MivaLin.Model.ValidatorResult getGaussianValidatorResult()
+        public MivaLin.Model.ValidatorResult getGaussianValidatorResult(SmartOrder order)
         {
-            SmartOrder order = this.GetSmartOrder();
             MivaLin.Model.ValidatorResult gaussValidatorResult = null;
 
             // Returns the first Gaussian result, or null if there is none.
